@@ -1,0 +1,124 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using CymeFen;
+using Aspose.Email.Mapi;
+using Microsoft.Exchange.WebServices.Data;
+using Microsoft.Exchange.WebServices.Autodiscover;
+using Microsoft.Win32;
+using Welbelix;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+
+namespace CymeFen
+{
+	public partial class CymeFen : Form
+	{
+		
+		private sealed class MessageContext
+		{
+			public PstMessageCounter Progress;
+
+			public PstFolderContext Controls;
+
+			public PstFolderState Export;
+
+			public MapiMessage message;
+
+			public ExMailHeaderClass tempheader;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void AddListItem()
+			{
+				// Progress.i must lie within the bar's Minimum..Maximum, or setting Value throws.
+				Controls.hm.progressBar.Value = Progress.i;
+				((ObjectListView)Controls.hm.messageListView).AddObject(tempheader);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void UpdateProgress()
+			{
+				Controls.hm.progressBar.Value = Progress.i;
+				if (message.Subject != null)
+				{
+					Controls.hm.statusLabel.Text = ((StringLookup.StringTable.bFEC5UJbeO(49196) + Progress.i) + StringLookup.StringTable.bFEC5UJbeO(3946)) + Progress.counter + StringLookup.StringTable.bFEC5UJbeO(3952) + message.Subject.ToString() + StringLookup.StringTable.bFEC5UJbeO(3872);
+					// Any failure updating the alert is ignored; the status label is already set.
+					try
+					{
+						Controls.hm.progressAlert.ProgressValue = Progress.i;
+						Controls.hm.progressAlert.prStatus = (((StringLookup.StringTable.bFEC5UJbeO(49196) + Progress.i) + StringLookup.StringTable.bFEC5UJbeO(3946)) + Progress.counter + StringLookup.StringTable.bFEC5UJbeO(3952) + message.Subject.ToString() + StringLookup.StringTable.bFEC5UJbeO(3872));
+					}
+					catch
+					{
+					}
+				}
+			}
+		}
+	}
+
+	public class IconReader
+	{
+		public enum IconSize
+		{
+			Large,
+			Small
+		}
+
+		public enum FolderType
+		{
+			Open,
+			Closed
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static Icon GetFileIcon(string name, IconSize size, bool linkOverlay)
+		{
+			Shell32.SHFILEINFO sHFILEINFO = default(Shell32.SHFILEINFO);
+			// SHGFI_ICON | SHGFI_USEFILEATTRIBUTES, so the icon comes from the name and attributes
+			// and the file need not exist.
+			uint num = (uint)(0x100 | 0x10);
+			if (linkOverlay)
+			{
+				num |= 32768u;
+			}
+			if (IconSize.Small == size)
+			{
+				num |= 1u;
+			}
+			Shell32.SHGetFileInfo(name, 128u, ref sHFILEINFO, (uint)Marshal.SizeOf(sHFILEINFO), num);
+			// Clone takes a managed copy because FromHandle does not own the handle, so the shell
+			// icon can then be destroyed without the returned Icon going stale.
+			Icon icon = (Icon)Icon.FromHandle(sHFILEINFO.hIcon).Clone();
+			User32.DestroyIcon(sHFILEINFO.hIcon);
+			return icon;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static Icon GetFolderIcon(IconSize size, FolderType folderType)
+		{
+			uint num = (uint)(0x100 | 0x10);
+			if (FolderType.Open == folderType)
+			{
+				// Bit 2 is clear in 0x110, so adding 2 acts as SHGFI_OPENICON: 0x110 + 2 = 0x112.
+				num += 2u;
+			}
+			if (IconSize.Small == size)
+			{
+				num |= 1u;
+			}
+			Shell32.SHFILEINFO sHFILEINFO = default(Shell32.SHFILEINFO);
+			// A null path with the directory attribute yields the generic folder icon.
+			Shell32.SHGetFileInfo(null, 16u, ref sHFILEINFO, (uint)Marshal.SizeOf(sHFILEINFO), num);
+			Icon icon = (Icon)Icon.FromHandle(sHFILEINFO.hIcon).Clone();
+			User32.DestroyIcon(sHFILEINFO.hIcon);
+			return icon;
+		}
+	}
+
+	public class User32
+	{
+		[DllImport("User32.dll")]
+		public static extern int DestroyIcon(IntPtr hIcon);
+	}
+}

@@ -1,0 +1,1057 @@
+using Guifreaks.NavigationBar;
+using Microsoft.Exchange.WebServices.Data;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Net.Mail;
+using System.Windows.Forms;
+using Aspose.Email.Mapi;
+
+using Exception = System.Exception;
+using System.Collections.Concurrent;
+using Application = System.Windows.Forms.Application;
+using Point = System.Drawing.Point;
+using System.Runtime.CompilerServices;
+using System.Management;
+using Aspose.Email;
+using System.ComponentModel;
+using System.Security.Permissions;
+using Welbelix;
+
+
+namespace CymeFen
+{
+    public partial class CymeFen : Form
+    {
+        
+
+        /// <summary>
+        /// Builds the whole window; layout stays suspended until the end, and each
+        /// resources.GetObject key must match an entry in the form's resource file or loading
+        /// throws.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CymeFen));
+            this.menuStrip = new System.Windows.Forms.MenuStrip();
+            this.fileMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.fileOpenMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.exitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.helpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.aboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.viewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.languageMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStrip = new System.Windows.Forms.ToolStrip();
+            this.openButton = new System.Windows.Forms.ToolStripButton();
+            this.openSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.saveButton = new System.Windows.Forms.ToolStripButton();
+            this.saveSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.stopButton = new System.Windows.Forms.ToolStripButton();
+            this.stopSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.BuyButton = new System.Windows.Forms.ToolStripButton();
+            this.refreshSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.ActivateButton = new System.Windows.Forms.ToolStripButton();
+            this.cancelSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.closeButton = new System.Windows.Forms.ToolStripButton();
+            this.statusStrip = new System.Windows.Forms.StatusStrip();
+            this.progressBar = new System.Windows.Forms.ToolStripProgressBar();
+            this.statusLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.mainSplitContainer = new System.Windows.Forms.SplitContainer();
+            this.navigationBar = new Guifreaks.NavigationBar.NaviBar(this.components);
+            this.SentBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.SentTree = new System.Windows.Forms.TreeView();
+            this.smallImageList = new System.Windows.Forms.ImageList(this.components);
+            this.AboutBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.AboutTree = new System.Windows.Forms.TreeView();
+            this.DefaultBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.folderTree = new System.Windows.Forms.TreeView();
+            this.ContactsBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.ContactsTree = new System.Windows.Forms.TreeView();
+            this.JournalBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.JournalTree = new System.Windows.Forms.TreeView();
+            this.DraftsBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.DraftsTree = new System.Windows.Forms.TreeView();
+            this.TrashBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.TrashTree = new System.Windows.Forms.TreeView();
+            this.listSplitContainer = new System.Windows.Forms.SplitContainer();
+            this.messageListView = new Welbelix.FastObjectListView();
+            this.folderColumn = new Welbelix.OLVColumn();
+            this.subjectColumn = new Welbelix.OLVColumn();
+            this.fromColumn = new Welbelix.OLVColumn();
+            this.dateColumn = new Welbelix.OLVColumn();
+            this.sizeColumn = new Welbelix.OLVColumn();
+            this.attachmentColumn = new Welbelix.OLVColumn();
+            this.largeImageList2 = new System.Windows.Forms.ImageList(this.components);
+            this.previewTabControl = new System.Windows.Forms.TabControl();
+            this.messageTabPage = new System.Windows.Forms.TabPage();
+            this.OfferBrowser = new System.Windows.Forms.WebBrowser();
+            this.folderTabPage = new System.Windows.Forms.TabPage();
+            this.attachmentListView = new System.Windows.Forms.ListView();
+            this.folderTreePanel = new System.Windows.Forms.Panel();
+            this.dateTextBox = new System.Windows.Forms.TextBox();
+            this.ccTextBox = new System.Windows.Forms.TextBox();
+            this.destinationTextBox = new System.Windows.Forms.TextBox();
+            this.searchTextBox = new System.Windows.Forms.TextBox();
+            this.fromTextBox = new System.Windows.Forms.TextBox();
+            this.sourceFileLabel = new System.Windows.Forms.Label();
+            this.destinationLabel = new System.Windows.Forms.Label();
+            this.progressLabel2 = new System.Windows.Forms.Label();
+            this.progressLabel = new System.Windows.Forms.Label();
+            this.countLabel = new System.Windows.Forms.Label();
+            this.logoPictureBox = new System.Windows.Forms.PictureBox();
+            this.helpButton = new System.Windows.Forms.ToolStripButton();
+            this.helpSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.menuStrip.SuspendLayout();
+            this.toolStrip.SuspendLayout();
+            this.statusStrip.SuspendLayout();
+            this.mainSplitContainer.Panel1.SuspendLayout();
+            this.mainSplitContainer.Panel2.SuspendLayout();
+            this.mainSplitContainer.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.navigationBar)).BeginInit();
+            this.navigationBar.SuspendLayout();
+            this.SentBand.ClientArea.SuspendLayout();
+            this.SentBand.SuspendLayout();
+            this.AboutBand.ClientArea.SuspendLayout();
+            this.AboutBand.SuspendLayout();
+            this.DefaultBand.ClientArea.SuspendLayout();
+            this.DefaultBand.SuspendLayout();
+            this.ContactsBand.ClientArea.SuspendLayout();
+            this.ContactsBand.SuspendLayout();
+            this.JournalBand.ClientArea.SuspendLayout();
+            this.JournalBand.SuspendLayout();
+            this.DraftsBand.ClientArea.SuspendLayout();
+            this.DraftsBand.SuspendLayout();
+            this.TrashBand.ClientArea.SuspendLayout();
+            this.TrashBand.SuspendLayout();
+            this.listSplitContainer.Panel1.SuspendLayout();
+            this.listSplitContainer.Panel2.SuspendLayout();
+            this.listSplitContainer.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.messageListView)).BeginInit();
+            this.previewTabControl.SuspendLayout();
+            this.messageTabPage.SuspendLayout();
+            this.folderTabPage.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // menuStrip
+            // 
+            this.menuStrip.AutoSize = false;
+            this.menuStrip.BackColor = System.Drawing.Color.White;
+            this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.fileMenuItem,
+            this.helpMenuItem,
+            this.aboutMenuItem,
+            this.viewMenuItem,
+            this.languageMenuItem});
+            this.menuStrip.Location = new System.Drawing.Point(0, 0);
+            this.menuStrip.Name = "menuStrip1";
+            this.menuStrip.Size = new System.Drawing.Size(997, 27);
+            this.menuStrip.TabIndex = 0;
+            this.menuStrip.Text = "menuStrip1";
+            // 
+            // fileMenuItem
+            // 
+            this.fileMenuItem.BackColor = System.Drawing.Color.Transparent;
+            this.fileMenuItem.CheckOnClick = true;
+            this.fileMenuItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.fileMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolsMenuItem,
+            this.fileOpenMenuItem,
+            this.exitMenuItem});
+            this.fileMenuItem.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
+            this.fileMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("isGYXOGL7j.Image")));
+            this.fileMenuItem.Name = "fileMenuItem";
+            this.fileMenuItem.Size = new System.Drawing.Size(46, 23);
+            this.fileMenuItem.Text = "FILE";
+            // 
+            // toolsMenuItem
+            // 
+            this.toolsMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("wBfYl8RID8.Image")));
+            this.toolsMenuItem.Name = "toolsMenuItem";
+            this.toolsMenuItem.Size = new System.Drawing.Size(154, 22);
+            this.toolsMenuItem.Text = "Add GalnoRo OST ...";
+            this.toolsMenuItem.Click += new System.EventHandler(this.OnAddFileClicked);
+            // 
+            // fileOpenMenuItem
+            // 
+            this.fileOpenMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("EA1nrFs62R.Image")));
+            this.fileOpenMenuItem.Name = "fileOpenMenuItem";
+            this.fileOpenMenuItem.Size = new System.Drawing.Size(154, 22);
+            this.fileOpenMenuItem.Text = "Add Folder DIR";
+            this.fileOpenMenuItem.Click += new System.EventHandler(this.RunSaveFromButton);
+            // 
+            // exitMenuItem
+            // 
+            this.exitMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("A6snSLfeWU.Image")));
+            this.exitMenuItem.Name = "exitMenuItem";
+            this.exitMenuItem.Size = new System.Drawing.Size(154, 22);
+            this.exitMenuItem.Text = "Export ...";
+            this.exitMenuItem.Click += new System.EventHandler(this.ExitClicked);
+            // 
+            // helpMenuItem
+            // 
+            this.helpMenuItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.helpMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("EtPn5L9CLg.Image")));
+            this.helpMenuItem.Name = "helpMenuItem";
+            this.helpMenuItem.Size = new System.Drawing.Size(65, 23);
+            this.helpMenuItem.Text = "VIEW";
+            this.helpMenuItem.Click += new System.EventHandler(this.OpenHelpUrl);
+            // 
+            // aboutMenuItem
+            // 
+            this.aboutMenuItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.aboutMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("YVtnqDKP6B.Image")));
+            this.aboutMenuItem.Name = "aboutMenuItem";
+            this.aboutMenuItem.Size = new System.Drawing.Size(76, 23);
+            this.aboutMenuItem.Text = "HELP";
+            this.aboutMenuItem.Click += new System.EventHandler(this.OpenLicenseDialog);
+            // 
+            // viewMenuItem
+            // 
+            this.viewMenuItem.BackColor = System.Drawing.Color.Transparent;
+            this.viewMenuItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.viewMenuItem.ForeColor = System.Drawing.Color.Black;
+            this.viewMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("mgdnds988W.Image")));
+            this.viewMenuItem.Name = "viewMenuItem";
+            this.viewMenuItem.Size = new System.Drawing.Size(97, 23);
+            this.viewMenuItem.Text = "วิธีใช้โปรแกรม";
+            this.viewMenuItem.Click += new System.EventHandler(this.OpenReviewForm);
+            // 
+            // languageMenuItem
+            // 
+            this.languageMenuItem.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(107)))), ((int)(((byte)(92)))), ((int)(((byte)(115)))));
+            this.languageMenuItem.ForeColor = System.Drawing.Color.White;
+            this.languageMenuItem.Name = "languageMenuItem";
+            this.languageMenuItem.Size = new System.Drawing.Size(195, 23);
+            this.languageMenuItem.Text = "ห้ามแก้ไขอ่อบเจ็ค GalnoRo";
+            this.languageMenuItem.Visible = false;
+            this.languageMenuItem.Click += new System.EventHandler(this.OpenDemoUrl);
+            // 
+            // toolStrip
+            // 
+            this.toolStrip.AutoSize = false;
+            this.toolStrip.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(242)))), ((int)(((byte)(242)))), ((int)(((byte)(242)))));
+            this.toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.openButton,
+            this.openSeparator,
+            this.saveButton,
+            this.saveSeparator,
+            this.stopButton,
+            this.stopSeparator,
+            this.helpButton,
+            this.helpSeparator,
+            this.BuyButton,
+            this.refreshSeparator,
+            this.ActivateButton,
+            this.cancelSeparator,
+            this.closeButton});
+            this.toolStrip.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.HorizontalStackWithOverflow;
+            this.toolStrip.Location = new System.Drawing.Point(0, 27);
+            this.toolStrip.Name = "toolStrip1";
+            this.toolStrip.RenderMode = System.Windows.Forms.ToolStripRenderMode.Professional;
+            this.toolStrip.Size = new System.Drawing.Size(997, 54);
+            this.toolStrip.TabIndex = 1;
+            this.toolStrip.Text = "toolStrip1";
+            // 
+            // openButton
+            // 
+            this.openButton.Image = ((System.Drawing.Image)(resources.GetObject("lp9neTNunK.Image")));
+            this.openButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.openButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.openButton.Name = "openButton";
+            this.openButton.Size = new System.Drawing.Size(108, 51);
+            this.openButton.Text = "เพิ่ม GalnoRo OST";
+            this.openButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.openButton.Click += new System.EventHandler(this.RunSaveFromMenu);
+            // 
+            // openSeparator
+            //
+            this.openSeparator.Name = "openSeparator";
+            this.openSeparator.Size = new System.Drawing.Size(6, 54);
+            // 
+            // saveButton
+            // 
+            this.saveButton.Image = ((System.Drawing.Image)(resources.GetObject("H8lnnxaYtx.Image")));
+            this.saveButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.saveButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.saveButton.Name = "saveButton";
+            this.saveButton.Size = new System.Drawing.Size(107, 51);
+            this.saveButton.Text = "เพิ่มโฟลเดอร์ ";
+            this.saveButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.saveButton.Click += new System.EventHandler(this.OpenSaveOptions);
+            // 
+            // saveSeparator
+            // 
+            this.saveSeparator.Name = "saveSeparator";
+            this.saveSeparator.Size = new System.Drawing.Size(6, 54);
+            // 
+            // stopButton
+            // 
+            this.stopButton.Image = ((System.Drawing.Image)(resources.GetObject("nTDn7w3KXn.Image")));
+            this.stopButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.stopButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.stopButton.Name = "stopButton";
+            this.stopButton.Size = new System.Drawing.Size(118, 51);
+            this.stopButton.Text = "ค้นหา  /  กรอง";
+            this.stopButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.stopButton.Click += new System.EventHandler(this.ExportToOffice365Primary);
+            // 
+            // stopSeparator
+            // 
+            this.stopSeparator.Name = "stopSeparator";
+            this.stopSeparator.Size = new System.Drawing.Size(6, 54);
+            // 
+            // BuyButton
+            // 
+            this.BuyButton.Image = ((System.Drawing.Image)(resources.GetObject("e3enEq1f1B.Image")));
+            this.BuyButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.BuyButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.BuyButton.Name = "BuyButton";
+            this.BuyButton.Size = new System.Drawing.Size(113, 51);
+            this.BuyButton.Text = "ส่งออกไฟล์ PST";
+            this.BuyButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.BuyButton.Click += new System.EventHandler(this.OpenBuyPage);
+            // 
+            // refreshSeparator
+            // 
+            this.refreshSeparator.Name = "refreshSeparator";
+            this.refreshSeparator.Size = new System.Drawing.Size(6, 54);
+            // 
+            // ActivateButton
+            // 
+            this.ActivateButton.Image = ((System.Drawing.Image)(resources.GetObject("K5mnHfsDLf.Image")));
+            this.ActivateButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.ActivateButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.ActivateButton.Name = "ActivateButton";
+            this.ActivateButton.Size = new System.Drawing.Size(119, 51);
+            this.ActivateButton.Text = "ส่งออกเป็น PDF";
+            this.ActivateButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.ActivateButton.Click += new System.EventHandler(this.OpenActivateForm);
+            // 
+            // cancelSeparator
+            // 
+            this.cancelSeparator.Name = "cancelSeparator";
+            this.cancelSeparator.Size = new System.Drawing.Size(6, 54);
+            // 
+            // closeButton
+            // 
+            this.closeButton.Image = ((System.Drawing.Image)(resources.GetObject("lUanc75lNG.Image")));
+            this.closeButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.closeButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.closeButton.Name = "closeButton";
+            this.closeButton.Size = new System.Drawing.Size(84, 51);
+            this.closeButton.Text = "ตัวเลือก";
+            this.closeButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.closeButton.Click += new System.EventHandler(this.CloseClicked);
+            // 
+            // statusStrip
+            // 
+            this.statusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.progressBar,
+            this.statusLabel});
+            this.statusStrip.Location = new System.Drawing.Point(0, 677);
+            this.statusStrip.Name = "statusStrip1";
+            this.statusStrip.Size = new System.Drawing.Size(997, 22);
+            this.statusStrip.TabIndex = 2;
+            this.statusStrip.Text = "statusStrip1";
+            // 
+            // progressBar
+            // 
+            this.progressBar.Name = "progressBar";
+            this.progressBar.Size = new System.Drawing.Size(400, 16);
+            // 
+            // statusLabel
+            // 
+            this.statusLabel.Name = "statusLabel";
+            this.statusLabel.Size = new System.Drawing.Size(0, 17);
+            // 
+            // mainSplitContainer
+            // 
+            this.mainSplitContainer.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.mainSplitContainer.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.mainSplitContainer.Location = new System.Drawing.Point(6, 84);
+            this.mainSplitContainer.Name = "mainSplitContainer";
+            // 
+            // mainSplitContainer.Panel1
+            // 
+            this.mainSplitContainer.Panel1.Controls.Add(this.navigationBar);
+            // 
+            // mainSplitContainer.Panel2
+            // 
+            this.mainSplitContainer.Panel2.Controls.Add(this.listSplitContainer);
+            this.mainSplitContainer.Size = new System.Drawing.Size(985, 590);
+            this.mainSplitContainer.SplitterDistance = 259;
+            this.mainSplitContainer.TabIndex = 3;
+            // 
+            // navigationBar
+            // 
+            this.navigationBar.ActiveBand = this.SentBand;
+            this.navigationBar.AutoScroll = true;
+            this.navigationBar.BackColor = System.Drawing.Color.White;
+            this.navigationBar.ButtonHeight = 35;
+            this.navigationBar.Controls.Add(this.SentBand);
+            this.navigationBar.Controls.Add(this.AboutBand);
+            this.navigationBar.Controls.Add(this.DefaultBand);
+            this.navigationBar.Controls.Add(this.ContactsBand);
+            this.navigationBar.Controls.Add(this.JournalBand);
+            this.navigationBar.Controls.Add(this.DraftsBand);
+            this.navigationBar.Controls.Add(this.TrashBand);
+            this.navigationBar.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.navigationBar.HeaderHeight = 32;
+            this.navigationBar.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.navigationBar.Location = new System.Drawing.Point(0, 0);
+            this.navigationBar.MinimizedButtonWidth = 32;
+            this.navigationBar.MinimizedPanelHeight = 35;
+            this.navigationBar.Name = "navigationBar";
+            this.navigationBar.ShowCollapseButton = false;
+            this.navigationBar.Size = new System.Drawing.Size(259, 590);
+            this.navigationBar.TabIndex = 4;
+            this.navigationBar.Text = "naviBar1";
+            this.navigationBar.ActiveBandChanging += new Guifreaks.NavigationBar.NaviBandEventHandler(this.OnActiveBandChanged);
+            // 
+            // SentBand.ClientArea
+            // 
+            this.SentBand.ClientArea.Controls.Add(this.SentTree);
+            this.SentBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.SentBand.ClientArea.Name = "ClientArea";
+            this.SentBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.SentBand.ClientArea.TabIndex = 0;
+            this.SentBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("qyWni9qw7F.LargeImage")));
+            this.SentBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.SentBand.Location = new System.Drawing.Point(1, 32);
+            this.SentBand.Name = "SentBand";
+            this.SentBand.Size = new System.Drawing.Size(257, 515);
+            this.SentBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("qyWni9qw7F.SmallImage")));
+            this.SentBand.TabIndex = 3;
+            this.SentBand.Text = "Inbox";
+            // 
+            // SentTree
+            // 
+            this.SentTree.CheckBoxes = true;
+            this.SentTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.SentTree.ImageIndex = 0;
+            this.SentTree.ImageList = this.smallImageList;
+            this.SentTree.Location = new System.Drawing.Point(0, 0);
+            this.SentTree.Name = "SentTree";
+            this.SentTree.SelectedImageIndex = 0;
+            this.SentTree.Size = new System.Drawing.Size(257, 515);
+            this.SentTree.TabIndex = 18;
+            this.SentTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.SentTreeAfterCheck);
+            this.SentTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnPrimaryFolderSelected);
+            // 
+            // smallImageList
+            // 
+            this.smallImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("Ey9nD7ZhQZ.ImageStream")));
+            this.smallImageList.TransparentColor = System.Drawing.Color.Transparent;
+            this.smallImageList.Images.SetKeyName(0, "default (1).png");
+            this.smallImageList.Images.SetKeyName(1, "pst.png");
+            this.smallImageList.Images.SetKeyName(2, "blue_file.png");
+            this.smallImageList.Images.SetKeyName(3, "open.png");
+            this.smallImageList.Images.SetKeyName(4, "imap_new1.png");
+            this.smallImageList.Images.SetKeyName(5, "default (2).png");
+            this.smallImageList.Images.SetKeyName(6, "default (4).png");
+            this.smallImageList.Images.SetKeyName(7, "default (6).png");
+            this.smallImageList.Images.SetKeyName(8, "default (3).png");
+            this.smallImageList.Images.SetKeyName(9, "default5.png");
+            this.smallImageList.Images.SetKeyName(10, "imap_new2.png");
+            this.smallImageList.Images.SetKeyName(11, "imap_new3.png");
+            this.smallImageList.Images.SetKeyName(12, "imap_new4.png");
+            this.smallImageList.Images.SetKeyName(13, "formmailcenterbtnNEW.png");
+            this.smallImageList.Images.SetKeyName(14, "imap_172.png");
+            // 
+            // AboutBand.ClientArea
+            // 
+            this.AboutBand.ClientArea.Controls.Add(this.AboutTree);
+            this.AboutBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.AboutBand.ClientArea.Name = "ClientArea";
+            this.AboutBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.AboutBand.ClientArea.TabIndex = 0;
+            this.AboutBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("iO4n6QwUtG.LargeImage")));
+            this.AboutBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.AboutBand.Location = new System.Drawing.Point(1, 32);
+            this.AboutBand.Name = "AboutBand";
+            this.AboutBand.Size = new System.Drawing.Size(257, 515);
+            this.AboutBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("iO4n6QwUtG.SmallImage")));
+            this.AboutBand.TabIndex = 14;
+            this.AboutBand.Text = "Drafts";
+            // 
+            // AboutTree
+            // 
+            this.AboutTree.CheckBoxes = true;
+            this.AboutTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.AboutTree.ImageIndex = 0;
+            this.AboutTree.ImageList = this.smallImageList;
+            this.AboutTree.Location = new System.Drawing.Point(0, 0);
+            this.AboutTree.Name = "AboutTree";
+            this.AboutTree.SelectedImageIndex = 0;
+            this.AboutTree.Size = new System.Drawing.Size(257, 515);
+            this.AboutTree.TabIndex = 18;
+            this.AboutTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.AboutTreeAfterCheck);
+            this.AboutTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnTertiaryFolderSelected);
+            // 
+            // DefaultBand.ClientArea
+            // 
+            this.DefaultBand.ClientArea.Controls.Add(this.folderTree);
+            this.DefaultBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.DefaultBand.ClientArea.Name = "ClientArea";
+            this.DefaultBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.DefaultBand.ClientArea.TabIndex = 0;
+            this.DefaultBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("nEUnBRt9Ds.LargeImage")));
+            this.DefaultBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.DefaultBand.Location = new System.Drawing.Point(1, 32);
+            this.DefaultBand.Name = "DefaultBand";
+            this.DefaultBand.Size = new System.Drawing.Size(257, 515);
+            this.DefaultBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("nEUnBRt9Ds.SmallImage")));
+            this.DefaultBand.TabIndex = 0;
+            this.DefaultBand.Text = "naviBar1";
+            // 
+            // folderTree
+            // 
+            this.folderTree.BackColor = System.Drawing.Color.White;
+            this.folderTree.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.folderTree.CheckBoxes = true;
+            this.folderTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.folderTree.ImageIndex = 0;
+            this.folderTree.ImageList = this.smallImageList;
+            this.folderTree.Location = new System.Drawing.Point(0, 0);
+            this.folderTree.Name = "folderTree";
+            this.folderTree.SelectedImageIndex = 0;
+            this.folderTree.Size = new System.Drawing.Size(257, 515);
+            this.folderTree.TabIndex = 0;
+            this.folderTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.FolderTreeAfterCheck);
+            this.folderTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnFolderSelected);
+            // 
+            // ContactsBand.ClientArea
+            // 
+            this.ContactsBand.ClientArea.BackColor = System.Drawing.SystemColors.ActiveCaption;
+            this.ContactsBand.ClientArea.Controls.Add(this.ContactsTree);
+            this.ContactsBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.ContactsBand.ClientArea.Name = "ClientArea";
+            this.ContactsBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.ContactsBand.ClientArea.TabIndex = 0;
+            this.ContactsBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("B42nx3WwDh.LargeImage")));
+            this.ContactsBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.ContactsBand.Location = new System.Drawing.Point(1, 32);
+            this.ContactsBand.Name = "ContactsBand";
+            this.ContactsBand.Size = new System.Drawing.Size(257, 515);
+            this.ContactsBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("B42nx3WwDh.SmallImage")));
+            this.ContactsBand.TabIndex = 1;
+            this.ContactsBand.Text = "Sent Mail";
+            // 
+            // ContactsTree
+            // 
+            this.ContactsTree.CheckBoxes = true;
+            this.ContactsTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ContactsTree.ImageIndex = 0;
+            this.ContactsTree.ImageList = this.smallImageList;
+            this.ContactsTree.Location = new System.Drawing.Point(0, 0);
+            this.ContactsTree.Name = "ContactsTree";
+            this.ContactsTree.SelectedImageIndex = 0;
+            this.ContactsTree.Size = new System.Drawing.Size(257, 515);
+            this.ContactsTree.TabIndex = 18;
+            this.ContactsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.ContactsTreeAfterCheck);
+            this.ContactsTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnQuaternaryFolderSelected);
+            // 
+            // JournalBand.ClientArea
+            // 
+            this.JournalBand.ClientArea.Controls.Add(this.JournalTree);
+            this.JournalBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.JournalBand.ClientArea.Name = "ClientArea";
+            this.JournalBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.JournalBand.ClientArea.TabIndex = 0;
+            this.JournalBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("S9Unt3sdua.LargeImage")));
+            this.JournalBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.JournalBand.Location = new System.Drawing.Point(1, 32);
+            this.JournalBand.Name = "JournalBand";
+            this.JournalBand.Size = new System.Drawing.Size(257, 515);
+            this.JournalBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("S9Unt3sdua.SmallImage")));
+            this.JournalBand.TabIndex = 5;
+            this.JournalBand.Text = "Outbox";
+            // 
+            // JournalTree
+            // 
+            this.JournalTree.CheckBoxes = true;
+            this.JournalTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.JournalTree.ImageIndex = 0;
+            this.JournalTree.ImageList = this.smallImageList;
+            this.JournalTree.Location = new System.Drawing.Point(0, 0);
+            this.JournalTree.Name = "JournalTree";
+            this.JournalTree.SelectedImageIndex = 0;
+            this.JournalTree.Size = new System.Drawing.Size(257, 515);
+            this.JournalTree.TabIndex = 18;
+            this.JournalTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.JournalTreeAfterCheck);
+            this.JournalTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnJournalFolderSelected);
+            // 
+            // DraftsBand.ClientArea
+            // 
+            this.DraftsBand.ClientArea.Controls.Add(this.DraftsTree);
+            this.DraftsBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.DraftsBand.ClientArea.Name = "ClientArea";
+            this.DraftsBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.DraftsBand.ClientArea.TabIndex = 0;
+            this.DraftsBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("sJTn8kOHjp.LargeImage")));
+            this.DraftsBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.DraftsBand.Location = new System.Drawing.Point(1, 32);
+            this.DraftsBand.Name = "DraftsBand";
+            this.DraftsBand.Size = new System.Drawing.Size(257, 515);
+            this.DraftsBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("sJTn8kOHjp.SmallImage")));
+            this.DraftsBand.TabIndex = 2;
+            this.DraftsBand.Text = "Junk Email";
+            this.DraftsBand.Click += new System.EventHandler(this.NoOpHandlerB);
+            // 
+            // DraftsTree
+            // 
+            this.DraftsTree.CheckBoxes = true;
+            this.DraftsTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.DraftsTree.ImageIndex = 0;
+            this.DraftsTree.ImageList = this.smallImageList;
+            this.DraftsTree.Location = new System.Drawing.Point(0, 0);
+            this.DraftsTree.Name = "DraftsTree";
+            this.DraftsTree.SelectedImageIndex = 0;
+            this.DraftsTree.Size = new System.Drawing.Size(257, 515);
+            this.DraftsTree.TabIndex = 18;
+            this.DraftsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.DraftsTreeAfterCheck);
+            this.DraftsTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnSecondaryFolderSelected);
+            // 
+            // TrashBand.ClientArea
+            // 
+            this.TrashBand.ClientArea.Controls.Add(this.TrashTree);
+            this.TrashBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.TrashBand.ClientArea.Name = "ClientArea";
+            this.TrashBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.TrashBand.ClientArea.TabIndex = 0;
+            this.TrashBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("F8inp5BDoP.LargeImage")));
+            this.TrashBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.TrashBand.Location = new System.Drawing.Point(1, 32);
+            this.TrashBand.Name = "TrashBand";
+            this.TrashBand.Size = new System.Drawing.Size(257, 515);
+            this.TrashBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("F8inp5BDoP.SmallImage")));
+            this.TrashBand.TabIndex = 4;
+            this.TrashBand.Text = "Deleted Items";
+            // 
+            // TrashTree
+            // 
+            this.TrashTree.CheckBoxes = true;
+            this.TrashTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.TrashTree.ImageIndex = 0;
+            this.TrashTree.ImageList = this.smallImageList;
+            this.TrashTree.Location = new System.Drawing.Point(0, 0);
+            this.TrashTree.Name = "TrashTree";
+            this.TrashTree.SelectedImageIndex = 0;
+            this.TrashTree.Size = new System.Drawing.Size(257, 515);
+            this.TrashTree.TabIndex = 18;
+            this.TrashTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TrashTreeAfterCheck);
+            this.TrashTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnQuinaryFolderSelected);
+            // 
+            // listSplitContainer
+            // 
+            this.listSplitContainer.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.listSplitContainer.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.listSplitContainer.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.listSplitContainer.Location = new System.Drawing.Point(0, 0);
+            this.listSplitContainer.Name = "listSplitContainer";
+            this.listSplitContainer.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            // 
+            // listSplitContainer.Panel1
+            // 
+            this.listSplitContainer.Panel1.Controls.Add(this.messageListView);
+            // 
+            // listSplitContainer.Panel2
+            // 
+            this.listSplitContainer.Panel2.BackColor = System.Drawing.SystemColors.ButtonFace;
+            this.listSplitContainer.Panel2.Controls.Add(this.previewTabControl);
+            this.listSplitContainer.Panel2.Controls.Add(this.folderTreePanel);
+            this.listSplitContainer.Panel2.Controls.Add(this.dateTextBox);
+            this.listSplitContainer.Panel2.Controls.Add(this.ccTextBox);
+            this.listSplitContainer.Panel2.Controls.Add(this.destinationTextBox);
+            this.listSplitContainer.Panel2.Controls.Add(this.searchTextBox);
+            this.listSplitContainer.Panel2.Controls.Add(this.fromTextBox);
+            this.listSplitContainer.Panel2.Controls.Add(this.sourceFileLabel);
+            this.listSplitContainer.Panel2.Controls.Add(this.destinationLabel);
+            this.listSplitContainer.Panel2.Controls.Add(this.progressLabel2);
+            this.listSplitContainer.Panel2.Controls.Add(this.progressLabel);
+            this.listSplitContainer.Panel2.Controls.Add(this.countLabel);
+            this.listSplitContainer.Size = new System.Drawing.Size(722, 590);
+            this.listSplitContainer.SplitterDistance = 253;
+            this.listSplitContainer.TabIndex = 0;
+            // 
+            // messageListView
+            // 
+            this.messageListView.AllColumns.Add(this.folderColumn);
+            this.messageListView.AllColumns.Add(this.subjectColumn);
+            this.messageListView.AllColumns.Add(this.fromColumn);
+            this.messageListView.AllColumns.Add(this.dateColumn);
+            this.messageListView.AllColumns.Add(this.sizeColumn);
+            this.messageListView.AllColumns.Add(this.attachmentColumn);
+            this.messageListView.AllowColumnReorder = true;
+            this.messageListView.AllowDrop = true;
+            this.messageListView.AlternateRowBackColor = System.Drawing.Color.MintCream;
+            this.messageListView.BackColor = System.Drawing.Color.White;
+            this.messageListView.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.messageListView.CellEditTabChangesRows = true;
+            this.messageListView.CellEditUseWholeCell = false;
+            this.messageListView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.folderColumn,
+            this.subjectColumn,
+            this.fromColumn,
+            this.dateColumn,
+            this.sizeColumn,
+            this.attachmentColumn});
+            this.messageListView.Cursor = System.Windows.Forms.Cursors.Default;
+            this.messageListView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.messageListView.FullRowSelect = true;
+            this.messageListView.GridLines = true;
+            this.messageListView.HeaderWordWrap = true;
+            this.messageListView.HideSelection = false;
+            this.messageListView.HighlightBackgroundColor = System.Drawing.Color.Empty;
+            this.messageListView.HighlightForegroundColor = System.Drawing.Color.Empty;
+            this.messageListView.IncludeColumnHeadersInCopy = true;
+            this.messageListView.LargeImageList = this.largeImageList2;
+            this.messageListView.Location = new System.Drawing.Point(0, 0);
+            this.messageListView.Name = "messageListView";
+            this.messageListView.RowHeight = 20;
+            this.messageListView.SelectColumnsOnRightClickBehaviour = Welbelix.ObjectListView.ColumnSelectBehaviour.Submenu;
+            this.messageListView.ShowGroups = false;
+            this.messageListView.ShowImagesOnSubItems = true;
+            this.messageListView.Size = new System.Drawing.Size(720, 251);
+            this.messageListView.SmallImageList = this.largeImageList2;
+            this.messageListView.StateImageList = this.largeImageList2;
+            this.messageListView.TabIndex = 0;
+            this.messageListView.UnfocusedSelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(192)))), ((int)(((byte)(255)))));
+            this.messageListView.UnfocusedSelectedForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(128)))), ((int)(((byte)(255)))));
+            this.messageListView.UseCompatibleStateImageBehavior = false;
+            this.messageListView.UseSubItemCheckBoxes = true;
+            this.messageListView.View = System.Windows.Forms.View.Details;
+            this.messageListView.VirtualMode = true;
+            this.messageListView.SelectedIndexChanged += new System.EventHandler(this.OnMessageSelected);
+            // 
+            // folderColumn
+            // 
+            this.folderColumn.AspectName = "";
+            this.folderColumn.HeaderCheckBox = true;
+            this.folderColumn.HeaderCheckBoxUpdatesRowCheckBoxes = false;
+            this.folderColumn.MaximumWidth = 1;
+            this.folderColumn.Text = "Checked";
+            this.folderColumn.Width = 1;
+            // 
+            // subjectColumn
+            // 
+            this.subjectColumn.AspectName = "";
+            this.subjectColumn.ButtonMaxWidth = 80;
+            this.subjectColumn.HeaderImageKey = "mail_attach.png";
+            this.subjectColumn.ImageAspectName = "";
+            this.subjectColumn.MaximumWidth = 80;
+            this.subjectColumn.Text = "";
+            this.subjectColumn.ToolTipText = "mail_attach.png";
+            this.subjectColumn.Width = 80;
+            // 
+            // fromColumn
+            // 
+            this.fromColumn.AspectName = "";
+            this.fromColumn.ButtonMaxWidth = 90;
+            this.fromColumn.HeaderImageKey = "flag_red.png";
+            this.fromColumn.MaximumWidth = 90;
+            this.fromColumn.Text = "";
+            this.fromColumn.Width = 90;
+            // 
+            // dateColumn
+            // 
+            this.dateColumn.AspectName = "From";
+            this.dateColumn.Text = "From";
+            this.dateColumn.Width = 209;
+            // 
+            // sizeColumn
+            // 
+            this.sizeColumn.AspectName = "Subject";
+            this.sizeColumn.FillsFreeSpace = true;
+            this.sizeColumn.Text = "Subject";
+            this.sizeColumn.Width = 277;
+            // 
+            // attachmentColumn
+            // 
+            this.attachmentColumn.AspectName = "Date";
+            this.attachmentColumn.Text = "Date";
+            this.attachmentColumn.Width = 200;
+            // 
+            // largeImageList2
+            // 
+            this.largeImageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("ohinVdFyQ1.ImageStream")));
+            this.largeImageList2.TransparentColor = System.Drawing.Color.Transparent;
+            this.largeImageList2.Images.SetKeyName(0, "mailread.png");
+            this.largeImageList2.Images.SetKeyName(1, "envelope_letter_.png");
+            this.largeImageList2.Images.SetKeyName(2, "mail_attach.png");
+            this.largeImageList2.Images.SetKeyName(3, "20797634-Flag-sign-isolated-on-white-background-with-clipping-path.jpg");
+            this.largeImageList2.Images.SetKeyName(4, "w0EoN.jpg");
+            this.largeImageList2.Images.SetKeyName(5, "43464296-cute-cartoon-funny-outlined-funny-turquoise-smiling-emoticon-with-let-s-get-started-text-smil.jpg");
+            this.largeImageList2.Images.SetKeyName(6, "default_blank.PNG");
+            this.largeImageList2.Images.SetKeyName(7, "blue_file.png");
+            // 
+            // previewTabControl
+            // 
+            this.previewTabControl.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.previewTabControl.Controls.Add(this.messageTabPage);
+            this.previewTabControl.Controls.Add(this.folderTabPage);
+            this.previewTabControl.Location = new System.Drawing.Point(-1, 77);
+            this.previewTabControl.Name = "previewTabControl";
+            this.previewTabControl.Padding = new System.Drawing.Point(12, 5);
+            this.previewTabControl.SelectedIndex = 0;
+            this.previewTabControl.Size = new System.Drawing.Size(721, 241);
+            this.previewTabControl.TabIndex = 17;
+            // 
+            // messageTabPage
+            // 
+            this.messageTabPage.Controls.Add(this.OfferBrowser);
+            this.messageTabPage.Location = new System.Drawing.Point(4, 26);
+            this.messageTabPage.Name = "messageTabPage";
+            this.messageTabPage.Padding = new System.Windows.Forms.Padding(2);
+            this.messageTabPage.Size = new System.Drawing.Size(713, 211);
+            this.messageTabPage.TabIndex = 0;
+            this.messageTabPage.Text = "Message";
+            this.messageTabPage.UseVisualStyleBackColor = true;
+            // 
+            // OfferBrowser
+            // 
+            this.OfferBrowser.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.OfferBrowser.Location = new System.Drawing.Point(2, 2);
+            this.OfferBrowser.MinimumSize = new System.Drawing.Size(20, 20);
+            this.OfferBrowser.Name = "OfferBrowser";
+            this.OfferBrowser.Size = new System.Drawing.Size(709, 207);
+            this.OfferBrowser.TabIndex = 2;
+            // 
+            // folderTabPage
+            // 
+            this.folderTabPage.Controls.Add(this.attachmentListView);
+            this.folderTabPage.Location = new System.Drawing.Point(4, 26);
+            this.folderTabPage.Name = "folderTabPage";
+            this.folderTabPage.Padding = new System.Windows.Forms.Padding(3);
+            this.folderTabPage.Size = new System.Drawing.Size(713, 211);
+            this.folderTabPage.TabIndex = 1;
+            this.folderTabPage.Text = "Attachment";
+            this.folderTabPage.UseVisualStyleBackColor = true;
+            // 
+            // attachmentListView
+            // 
+            this.attachmentListView.BackColor = System.Drawing.Color.White;
+            this.attachmentListView.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.attachmentListView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.attachmentListView.Location = new System.Drawing.Point(3, 3);
+            this.attachmentListView.Name = "attachmentListView";
+            this.attachmentListView.Size = new System.Drawing.Size(707, 205);
+            this.attachmentListView.TabIndex = 9;
+            this.attachmentListView.UseCompatibleStateImageBehavior = false;
+            // 
+            // folderTreePanel
+            // 
+            this.folderTreePanel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.folderTreePanel.BackColor = System.Drawing.SystemColors.ActiveCaption;
+            this.folderTreePanel.Location = new System.Drawing.Point(0, 76);
+            this.folderTreePanel.Name = "folderTreePanel";
+            this.folderTreePanel.Size = new System.Drawing.Size(720, 1);
+            this.folderTreePanel.TabIndex = 16;
+            // 
+            // dateTextBox
+            // 
+            this.dateTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.dateTextBox.BackColor = System.Drawing.SystemColors.ButtonFace;
+            this.dateTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.dateTextBox.Enabled = false;
+            this.dateTextBox.Location = new System.Drawing.Point(405, 9);
+            this.dateTextBox.Name = "dateTextBox";
+            this.dateTextBox.Size = new System.Drawing.Size(309, 13);
+            this.dateTextBox.TabIndex = 14;
+            this.dateTextBox.Text = "ObjFileName";
+            // 
+            // ccTextBox
+            // 
+            this.ccTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.ccTextBox.BackColor = System.Drawing.SystemColors.ButtonFace;
+            this.ccTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.ccTextBox.Enabled = false;
+            this.ccTextBox.Location = new System.Drawing.Point(402, 32);
+            this.ccTextBox.Name = "ccTextBox";
+            this.ccTextBox.Size = new System.Drawing.Size(312, 13);
+            this.ccTextBox.TabIndex = 13;
+            this.ccTextBox.Text = "ObjFileName";
+            // 
+            // destinationTextBox
+            // 
+            this.destinationTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.destinationTextBox.BackColor = System.Drawing.SystemColors.ButtonFace;
+            this.destinationTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.destinationTextBox.Enabled = false;
+            this.destinationTextBox.Location = new System.Drawing.Point(56, 52);
+            this.destinationTextBox.Name = "destinationTextBox";
+            this.destinationTextBox.Size = new System.Drawing.Size(285, 13);
+            this.destinationTextBox.TabIndex = 12;
+            this.destinationTextBox.Text = "ObjFileName";
+            // 
+            // searchTextBox
+            // 
+            this.searchTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.searchTextBox.BackColor = System.Drawing.SystemColors.ButtonFace;
+            this.searchTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.searchTextBox.Enabled = false;
+            this.searchTextBox.Location = new System.Drawing.Point(56, 26);
+            this.searchTextBox.Name = "searchTextBox";
+            this.searchTextBox.Size = new System.Drawing.Size(263, 13);
+            this.searchTextBox.TabIndex = 11;
+            this.searchTextBox.Text = "ObjFileName";
+            // 
+            // fromTextBox
+            // 
+            this.fromTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.fromTextBox.BackColor = System.Drawing.SystemColors.ButtonFace;
+            this.fromTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.fromTextBox.Enabled = false;
+            this.fromTextBox.Location = new System.Drawing.Point(56, 6);
+            this.fromTextBox.Name = "fromTextBox";
+            this.fromTextBox.Size = new System.Drawing.Size(261, 13);
+            this.fromTextBox.TabIndex = 10;
+            this.fromTextBox.Text = "ObjFileName";
+            // 
+            // sourceFileLabel
+            // 
+            this.sourceFileLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.sourceFileLabel.AutoSize = true;
+            this.sourceFileLabel.Location = new System.Drawing.Point(360, 8);
+            this.sourceFileLabel.Name = "sourceFileLabel";
+            this.sourceFileLabel.Size = new System.Drawing.Size(39, 13);
+            this.sourceFileLabel.TabIndex = 8;
+            this.sourceFileLabel.Text = "ไฟล์ : ";
+            // 
+            // destinationLabel
+            // 
+            this.destinationLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.destinationLabel.AutoSize = true;
+            this.destinationLabel.Location = new System.Drawing.Point(360, 32);
+            this.destinationLabel.Name = "destinationLabel";
+            this.destinationLabel.Size = new System.Drawing.Size(29, 13);
+            this.destinationLabel.TabIndex = 7;
+            this.destinationLabel.Text = "VMB : ";
+            // 
+            // progressLabel2
+            // 
+            this.progressLabel2.AutoSize = true;
+            this.progressLabel2.Location = new System.Drawing.Point(5, 52);
+            this.progressLabel2.Name = "progressLabel2";
+            this.progressLabel2.Size = new System.Drawing.Size(29, 13);
+            this.progressLabel2.TabIndex = 6;
+            this.progressLabel2.Text = "To : ";
+            // 
+            // progressLabel
+            // 
+            this.progressLabel.AutoSize = true;
+            this.progressLabel.Location = new System.Drawing.Point(4, 26);
+            this.progressLabel.Name = "progressLabel";
+            this.progressLabel.Size = new System.Drawing.Size(52, 13);
+            this.progressLabel.TabIndex = 5;
+            this.progressLabel.Text = "Subject : ";
+            // 
+            // countLabel
+            // 
+            this.countLabel.AutoSize = true;
+            this.countLabel.Location = new System.Drawing.Point(5, 4);
+            this.countLabel.Name = "countLabel";
+            this.countLabel.Size = new System.Drawing.Size(39, 13);
+            this.countLabel.TabIndex = 4;
+            this.countLabel.Text = "From : ";
+            // 
+            // logoPictureBox
+            // 
+            this.logoPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.logoPictureBox.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(242)))), ((int)(((byte)(242)))), ((int)(((byte)(242)))));
+            this.logoPictureBox.Image = ((System.Drawing.Image)(resources.GetObject("jJVnUopbZv.Image")));
+            this.logoPictureBox.Location = new System.Drawing.Point(793, 33);
+            this.logoPictureBox.Name = "logoPictureBox";
+            this.logoPictureBox.Size = new System.Drawing.Size(182, 42);
+            this.logoPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.logoPictureBox.TabIndex = 4;
+            this.logoPictureBox.TabStop = false;
+            // 
+            // helpButton
+            // 
+            this.helpButton.Image = ((System.Drawing.Image)(resources.GetObject("T5NnXTjtDJ.Image")));
+            this.helpButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.helpButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.helpButton.Name = "helpButton";
+            this.helpButton.Size = new System.Drawing.Size(114, 51);
+            this.helpButton.Text = "ค่าตัวเลือก";
+            this.helpButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.helpButton.Click += new System.EventHandler(this.ExportToImapServer);
+            // 
+            // helpSeparator
+            // 
+            this.helpSeparator.Name = "helpSeparator";
+            this.helpSeparator.Size = new System.Drawing.Size(6, 54);
+            // 
+            // CymeFen
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.BackColor = System.Drawing.Color.White;
+            this.ClientSize = new System.Drawing.Size(997, 699);
+            this.Controls.Add(this.logoPictureBox);
+            this.Controls.Add(this.mainSplitContainer);
+            this.Controls.Add(this.statusStrip);
+            this.Controls.Add(this.toolStrip);
+            this.Controls.Add(this.menuStrip);
+            this.ForeColor = System.Drawing.Color.Black;
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.MainMenuStrip = this.menuStrip;
+            this.Name = "CymeFen";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "GalnoRo OST TO PST - ตัวแปลงอีเมล GalnoRo.OST ไปเป็น PST";
+            this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
+            this.Load += new System.EventHandler(this.OnFormLoad);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ConfirmClose);
+            this.menuStrip.ResumeLayout(false);
+            this.menuStrip.PerformLayout();
+            this.toolStrip.ResumeLayout(false);
+            this.toolStrip.PerformLayout();
+            this.statusStrip.ResumeLayout(false);
+            this.statusStrip.PerformLayout();
+            this.mainSplitContainer.Panel1.ResumeLayout(false);
+            this.mainSplitContainer.Panel2.ResumeLayout(false);
+            this.mainSplitContainer.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.navigationBar)).EndInit();
+            this.navigationBar.ResumeLayout(false);
+            this.SentBand.ClientArea.ResumeLayout(false);
+            this.SentBand.ResumeLayout(false);
+            this.AboutBand.ClientArea.ResumeLayout(false);
+            this.AboutBand.ResumeLayout(false);
+            this.DefaultBand.ClientArea.ResumeLayout(false);
+            this.DefaultBand.ResumeLayout(false);
+            this.ContactsBand.ClientArea.ResumeLayout(false);
+            this.ContactsBand.ResumeLayout(false);
+            this.JournalBand.ClientArea.ResumeLayout(false);
+            this.JournalBand.ResumeLayout(false);
+            this.DraftsBand.ClientArea.ResumeLayout(false);
+            this.DraftsBand.ResumeLayout(false);
+            this.TrashBand.ClientArea.ResumeLayout(false);
+            this.TrashBand.ResumeLayout(false);
+            this.listSplitContainer.Panel1.ResumeLayout(false);
+            this.listSplitContainer.Panel2.ResumeLayout(false);
+            this.listSplitContainer.Panel2.PerformLayout();
+            this.listSplitContainer.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.messageListView)).EndInit();
+            this.previewTabControl.ResumeLayout(false);
+            this.messageTabPage.ResumeLayout(false);
+            this.folderTabPage.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+    }
+}

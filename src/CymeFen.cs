@@ -1,0 +1,355 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Resources;
+using System.Windows.Forms;
+using Guifreaks.NavigationBar;
+using Welbelix;
+
+namespace CymeFen
+{
+    public partial class CymeFen : Form
+    {
+        private IContainer components;
+
+        private MenuStrip menuStrip;
+
+        private ToolStrip toolStrip;
+
+        private StatusStrip statusStrip;
+
+        private SplitContainer mainSplitContainer;
+
+        private SplitContainer listSplitContainer;
+
+        private ToolStripMenuItem fileMenuItem;
+
+        private ToolStripMenuItem toolsMenuItem;
+
+        private FastObjectListView messageListView;
+
+        private OLVColumn subjectColumn;
+
+        private OLVColumn fromColumn;
+
+        private OLVColumn dateColumn;
+
+        private OLVColumn sizeColumn;
+
+        private OLVColumn attachmentColumn;
+
+        private WebBrowser OfferBrowser;
+
+        private OLVColumn folderColumn;
+
+        private ListView itemListView;
+
+        private Label sourceFileLabel;
+
+        private Label destinationLabel;
+
+        private Label progressLabel2;
+
+        private Label progressLabel;
+
+        private Label countLabel;
+
+        private TextBox ccTextBox;
+
+        private TextBox destinationTextBox;
+
+        private TextBox searchTextBox;
+
+        private TextBox fromTextBox;
+
+        private TextBox dateTextBox;
+
+        private Panel folderTreePanel;
+
+        private ToolStripButton openButton;
+
+        private ToolStripSeparator openSeparator;
+
+        private ToolStripButton saveButton;
+
+        private ToolStripSeparator saveSeparator;
+
+        private ToolStripButton exportButton;
+
+        private ToolStripMenuItem fileOpenMenuItem;
+
+        private ToolStripMenuItem exitMenuItem;
+
+        private ToolStripMenuItem helpMenuItem;
+
+        private ToolStripMenuItem aboutMenuItem;
+
+        private ToolStripStatusLabel statusLabel;
+
+        private ImageList smallImageList;
+
+        private ImageList largeImageList2;
+
+        private TabControl viewTabControl;
+
+        private TabPage messageTabPage;
+
+        private TabPage folderTabPage;
+
+        private ToolStripButton stopButton;
+
+        private ToolStripSeparator stopSeparator;
+
+        private ToolStripProgressBar progressBar;
+
+        private NaviBar navigationBar;
+
+        private NaviBand DefaultBand;
+
+        private TreeView folderTree;
+
+        private NaviBand AboutBand;
+
+        private TreeView AboutTree;
+
+        private NaviBand DraftsBand;
+
+        private TreeView DraftsTree;
+
+        private NaviBand ContactsBand;
+
+        private TreeView ContactsTree;
+
+        private NaviBand JournalBand;
+
+        private TreeView JournalTree;
+
+        private NaviBand SentBand;
+
+        private TreeView SentTree;
+
+        private NaviBand TrashBand;
+
+        private TreeView TrashTree;
+
+        private PictureBox logoPictureBox;
+
+        private ToolStripMenuItem viewMenuItem;
+
+        private ToolStripButton BuyButton;
+
+        private ToolStripSeparator refreshSeparator;
+
+        private ToolStripButton ActivateButton;
+
+        private ToolStripSeparator cancelSeparator;
+
+        private ToolStripMenuItem languageMenuItem;
+
+        private ToolStripButton helpButton;
+
+        private ToolStripSeparator helpSeparator;
+
+        /// <summary>
+        /// Because this is static, the flag is shared across all instances of the form, as is
+        /// isConverting. One window setting it is visible to every other window.
+        /// </summary>
+        private static bool isExporting;
+
+        private string PrimaryOstPath;
+
+        private string alternateRootPath;
+
+        private string outputFilePath;
+
+        private string searchText;
+
+        private string selectedFolderName;
+
+        private string userName;
+
+        private string ExportMode;
+
+        /// <summary>
+        /// This path is static, like logFilePath and installPath, so it holds one value per process
+        /// instead of one per form.
+        /// </summary>
+        private static string appDataPath;
+
+        private static string logFilePath;
+
+        private static string installPath;
+
+        private bool isBusy;
+
+        private string currentFolderPath;
+
+        private string pendingPath;
+
+        private string exportLog;
+
+        private string workingPath;
+
+        private string activeRootPath;
+
+        /// <summary>
+        /// The four message and header lists are kept as separate fields, so the full set and the
+        /// filtered set can be held at the same time.
+        /// </summary>
+        private List<Mime> messages;
+
+        private List<clsMessageHeader> messageHeaders;
+
+        private List<Mime> filteredMessages;
+
+        private List<clsMessageHeader> filteredHeaders;
+
+        private AlertForm progressAlert;
+
+        /// <summary>
+        /// Search results are held apart from filteredMessages and filteredHeaders, so a search
+        /// does not overwrite the filtered view.
+        /// </summary>
+        private List<Mime> searchResults;
+
+        private List<clsMessageHeader> searchResultHeaders;
+
+        private bool stopRequested;
+
+        private Aspose.Email.Storage.Pst.PersonalStorage personalStorage;
+
+        private List<clsFolderList> folderList;
+
+        private List<clsFolderList> ContactsFolderList;
+
+        private List<clsFolderList> DraftsFolderList;
+
+        private List<clsFolderList> SentFolderList;
+
+        private List<clsFolderList> JournalFolderList;
+
+        private List<clsFolderList> TrashFolderList;
+
+        private List<clsFolderList> AboutFolderList;
+
+        private List<Aspose.Email.Mapi.MapiMessage> mapiMessages;
+
+        public List<ExMailHeaderClass> tempMessageHeaderList;
+
+        private clsFolderList selectedFolder;
+
+        private ResourceManager Resources;
+
+        private CymeFen activeForm;
+
+        private BackgroundWorker loadWorker2;
+
+        private BackgroundWorker loadWorker;
+
+        private bool isLoading;
+
+        private string LicenseStatus;
+
+        private string ostFilePath;
+
+        private string pstFilePath;
+
+        public static string PdName;
+
+        private Lisense License;
+
+        private Product Product;
+
+        private string ActiveBandKey;
+
+        private string mailboxName;
+
+        private string mailboxId;
+
+        public string EDBTempPath;
+
+        /// <summary>
+        /// These counters use long rather than int. A byte total for a large mailbox file can pass
+        /// the Int32 limit of 2,147,483,647 and would otherwise overflow.
+        /// </summary>
+        private long totalMessageCount;
+
+        private long exportedCount;
+
+        private long totalBytes;
+
+        private List<ExMailBoxFolderTreeClass> mailboxFolderTree;
+
+        private List<ExMailBoxDetailsClass> mailboxDetails;
+
+        private List<ExMailHeaderClass> mailHeaders;
+
+        private static bool isConverting;
+
+        private ImageList smallImageList2;
+
+        private ImageList largeImageList;
+
+        private IconListManager iconManager;
+
+        private string selectedTableName;
+
+        /// <summary>
+        /// This list is static, so its contents outlive any single form instance and are shared
+        /// between instances. tableColumns, by contrast, is per instance.
+        /// </summary>
+        private static List<ExMailBoxTableList> tableList;
+
+        private List<ExMailBoxTableColumnList> tableColumns;
+
+        private Hashtable columnTable;
+
+        private List<ExMailHeaderClass> exportHeaders;
+
+        private List<ExSetColumnNameWithIndex> columnNameIndexes;
+
+        private BackgroundWorker indexWorker;
+
+        /// <summary>
+        /// These handler fields are static, so a handler stored here is shared by every CymeFen
+        /// instance rather than belonging to one window. A second instance that assigns one
+        /// replaces the value seen by the first.
+        /// </summary>
+        private static FormClosedEventHandler alertFormClosed;
+
+        private static FormClosedEventHandler EvaluationsClosed;
+
+        private static FormClosedEventHandler SaveOptionsClosed;
+
+        private static FormClosedEventHandler LicenseDialogClosed;
+
+        private static FormClosedEventHandler Office365ExportClosed;
+
+        private static FormClosedEventHandler Office365ServerExportClosed;
+
+        private static FormClosedEventHandler ReviewFormClosed;
+
+        private static FormClosedEventHandler ActivateFormClosed;
+
+        private static FormClosedEventHandler ImapExportClosed;
+
+        [DebuggerNonUserCode]
+        protected override void Dispose(bool disposing)
+        {
+            // The null check is needed because the designer creates this container only when the
+            // form has components that require it. Without the check, disposing a form that never
+            // created one would throw NullReferenceException.
+            if (disposing && components != null)
+            {
+                // This disposes only the components that were added to this container. Controls
+                // are released separately by the base Form disposal below.
+                components.Dispose();
+            }
+            // This runs on both the disposing and finalizer paths, so the base form always
+            // releases its window handle and child controls, even when managed components were
+            // skipped.
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,573 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Aspose.Email.Mapi;
+using Aspose.Email.Storage.Pst;
+
+namespace CymeFen
+{
+	public partial class SaveostpstOptions : Form
+	{
+		/// <summary>
+		/// A null string yields 0 because the NullReferenceException is caught. Any string,
+		/// including an empty one, yields its Length.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private int MeasureLength(string str)
+		{
+			int result = 0;
+			try
+			{
+				result = str.Length;
+			}
+			catch
+			{
+			}
+			return result;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool ByteArrayToFile(string _FileName, byte[] _ByteArray)
+		{
+			try
+			{
+				// FileMode.Create overwrites a file that already exists at this path. It creates a
+				// new file otherwise.
+				FileStream fileStream = new FileStream(_FileName, FileMode.Create, FileAccess.Write);
+				fileStream.Write(_ByteArray, 0, _ByteArray.Length);
+				fileStream.Close();
+				return true;
+			}
+			catch (Exception ex)
+			{
+				// Errors are written to the console and reported to the caller only as false.
+				Console.WriteLine("{0}", ex.ToString());
+			}
+			return false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private string SanitizeName(string inputString)
+		{
+			// Removes the "(MBOX)" marker and then the ".mbox" extension, each matched
+			// case-sensitively and wherever it appears. "Inbox.mbox(MBOX)" becomes "Inbox". A null
+			// input throws.
+			inputString = inputString.Replace("(MBOX)", "");
+			return inputString.Replace(".mbox", string.Empty);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void HandleNoOp(object sender, EventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// Each format option stores its tag in statusText. Only the PST option enables
+		/// detailsPanel; every other format disables it.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void UnlockDetailsPanel(object sender, EventArgs e)
+		{
+			this.statusText = "PST";
+			this.detailsPanel.Enabled = true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void LockDetailsOnSelection(object sender, EventArgs e)
+		{
+			this.statusText = "EML";
+			this.detailsPanel.Enabled = false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void LockDetailsOnCancel(object sender, EventArgs e)
+		{
+			this.statusText = "MSG";
+			this.detailsPanel.Enabled = false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void LockDetailsOnError(object sender, EventArgs e)
+		{
+			// The same "TXT" tag is also set by LockDetailsOnStop, so two options map to one
+			// format.
+			this.statusText = "TXT";
+			this.detailsPanel.Enabled = false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void LockDetailsOnReset(object sender, EventArgs e)
+		{
+			this.statusText = "PDF";
+			this.detailsPanel.Enabled = false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void LockDetailsOnPause(object sender, EventArgs e)
+		{
+			this.statusText = "MBOX";
+			this.detailsPanel.Enabled = false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void LockDetailsOnFinish(object sender, EventArgs e)
+		{
+			this.statusText = "MSGFORMAT";
+			this.detailsPanel.Enabled = false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void LockDetailsOnClose(object sender, EventArgs e)
+		{
+			this.statusText = "CSVMAIL";
+			this.detailsPanel.Enabled = false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void LockDetailsOnStop(object sender, EventArgs e)
+		{
+			this.statusText = "TXT";
+			this.detailsPanel.Enabled = false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void OnSplitCheckedChanged(object sender, EventArgs e)
+		{
+			// The split size controls are usable only while splitting is checked. Both branches
+			// touch the same three controls, so a new split control must be added to both.
+			if (this.splitCheckBox.Checked)
+			{
+				this.splitSizeLabel.Enabled = true;
+				this.MfS9INDKRD.Enabled = true;
+				this.splitLabel.Enabled = true;
+				return;
+			}
+			this.splitSizeLabel.Enabled = false;
+			this.MfS9INDKRD.Enabled = false;
+			this.splitLabel.Enabled = false;
+		}
+
+		/// <summary>
+		/// Returns the controls changed by BeginExport to their idle state and shows the note that
+		/// stopping an export is slow.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void ResetExportUi()
+		{
+			this.exportProgress.Value = 0;
+			this.actionButton.Text = "Start Export";
+			this.startButton.Enabled = true;
+			this.loadingIndicator.Visible = false;
+			this.loadingIndicator.Active = false;
+			this.optionsLayout.Enabled = true;
+			this.statusLabel.Text = "NOTE :- To terminate export process it will take some time...Please wait";
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void CloseDialog()
+		{
+			base.Close();
+		}
+
+		/// <summary>
+		/// Per-run state shared by the progress callbacks below. Owner lets each callback reach the
+		/// form's controls, and textFileSize1 keeps the split size captured at start.
+		/// </summary>
+		private sealed class ExportContext
+		{
+			public int textFileSize1;
+
+			public SaveostpstOptions Owner;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void BeginExport()
+			{
+				// Puts the form into its exporting state. ResetExportUi restores each of these
+				// controls, so a control added here needs a matching line there.
+				this.Owner.exportProgress.Value = 0;
+				this.Owner.loadingIndicator.Visible = true;
+				this.Owner.loadingIndicator.Active = true;
+				this.Owner.actionButton.Text = "Exporting..";
+				this.Owner.startButton.Enabled = false;
+				// The split size is read once, when export begins, so later edits to MfS9INDKRD do
+				// not affect a running export. Text that is not a whole number within Int32 range
+				// makes Convert.ToInt32 throw.
+				this.textFileSize1 = Convert.ToInt32(this.Owner.MfS9INDKRD.Text);
+				this.Owner.optionsLayout.Enabled = false;
+			}
+		}
+
+		private sealed class FolderUpdate
+		{
+			public SaveostpstOptions.ExportContext Context;
+
+			public FolderInfo folderInfo;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void ShowFolder()
+			{
+				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
+				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
+				if (this.Context.Owner.wp73r7Ms2h != null)
+				{
+					this.Context.Owner.LaM9GrNKA7.AddObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+					// GetItemCount() - 1 is the last row, the one just added, so the list scrolls
+					// to follow the newest folder. This is only reached after AddObject, so the
+					// count is at least 1.
+					this.Context.Owner.LaM9GrNKA7.EnsureVisible(this.Context.Owner.LaM9GrNKA7.GetItemCount() - 1);
+				}
+			}
+		}
+
+		private sealed class MessageBatch
+		{
+			public SaveostpstOptions.FolderUpdate Parent;
+
+			public SaveostpstOptions.ExportContext Context;
+
+			public MessageInfoCollection messageInfoCollection;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void StartMessages()
+			{
+				// Maximum is one more than the message count, so setting Value to any index from 0
+				// to Count stays in range. A folder with 10 messages gives Maximum 11. An empty
+				// folder gives Maximum 1 and leaves the bar at 0.
+				this.Context.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
+				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
+				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.Parent.folderInfo.RetrieveFullPath() + "...";
+			}
+		}
+
+		/// <summary>
+		/// Index is the number of messages handled so far and counter is the total shown after
+		/// "completed out of". The status text reads as, for example, "3 completed out of 10".
+		/// </summary>
+		private sealed class MessageCounter2
+		{
+			public int Index;
+
+			public int counter;
+		}
+
+		private sealed class MessageUpdate
+		{
+			public SaveostpstOptions.MessageCounter2 Counters;
+
+			public SaveostpstOptions.MessageBatch Batch;
+
+			public SaveostpstOptions.FolderUpdate Folder;
+
+			public SaveostpstOptions.ExportContext Context;
+
+			public MapiMessage message;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void ReportMessage()
+			{
+				// Value must lie between the bar's Minimum and Maximum, or WinForms throws
+				// ArgumentOutOfRangeException. Index therefore has to stay within the Count + 1
+				// set when the batch started.
+				this.Context.Owner.exportProgress.Value = this.Counters.Index;
+				// Messages without a subject keep the previous status text. Here the list refresh
+				// also sits inside this check, so it is skipped for such messages. The sibling
+				// reporters refresh regardless of the subject.
+				if (this.message.Subject != null)
+				{
+					this.Context.Owner.statusLabel.Text = string.Concat(new object[]
+					{
+						"Extracting Data :: ",
+						this.Counters.Index,
+						" completed out of ",
+						this.Counters.counter,
+						" | Message Subject = ",
+						this.message.Subject.ToString(),
+						"..."
+					});
+					if (this.Context.Owner.wp73r7Ms2h != null)
+					{
+						this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+					}
+				}
+			}
+		}
+
+		private sealed class SubFolderUpdate
+		{
+			public SaveostpstOptions.ExportContext Context;
+
+			public FolderInfo folderInfo;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void ShowSubFolder()
+			{
+				this.Context.Owner.cSr97WRCna.Text = "Extracting Messages from Folders";
+				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
+			}
+		}
+
+		private sealed class SubFolderBatch
+		{
+			public SaveostpstOptions.SubFolderUpdate Folder;
+
+			public SaveostpstOptions.ExportContext Context;
+
+			public MessageInfoCollection messageInfoCollection;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void StartSubFolder()
+			{
+				// Same Count + 1 rule as StartMessages, so the bar range fits this subfolder's
+				// messages.
+				this.Context.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
+				this.Context.Owner.cSr97WRCna.Text = "Extracting Messages from Folders";
+				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.Folder.folderInfo.RetrieveFullPath() + "...";
+				if (this.Context.Owner.wp73r7Ms2h != null)
+				{
+					this.Context.Owner.LaM9GrNKA7.AddObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.LaM9GrNKA7.EnsureVisible(this.Context.Owner.LaM9GrNKA7.GetItemCount() - 1);
+				}
+			}
+		}
+
+		private sealed class SubMessageCounter
+		{
+			public int Index;
+
+			public int counter;
+		}
+
+		private sealed class SubMessageUpdate
+		{
+			public SaveostpstOptions.SubMessageCounter Counters;
+
+			public SaveostpstOptions.SubFolderBatch Batch;
+
+			public SaveostpstOptions.SubFolderUpdate Folder;
+
+			public SaveostpstOptions.ExportContext Context;
+
+			public MapiMessage message;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void ReportSubMessage()
+			{
+				this.Context.Owner.exportProgress.Value = this.Counters.Index;
+				if (this.message.Subject != null)
+				{
+					this.Context.Owner.statusLabel.Text = string.Concat(new object[]
+					{
+						"Extracting Data :: ",
+						this.Counters.Index,
+						" completed out of ",
+						this.Counters.counter,
+						" | Message Subject = ",
+						this.message.Subject.ToString(),
+						"..."
+					});
+				}
+				// The refresh runs whether or not the subject is null, unlike ReportMessage.
+				if (this.Context.Owner.wp73r7Ms2h != null)
+				{
+					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+				}
+			}
+		}
+
+		private sealed class NestedFolderUpdate
+		{
+			public SaveostpstOptions.ExportContext Context;
+
+			public FolderInfo folderInfo;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void ShowNestedFolder()
+			{
+				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
+				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
+			}
+		}
+
+		private sealed class NestedFolderBatch
+		{
+			public SaveostpstOptions.NestedFolderUpdate Folder;
+
+			public SaveostpstOptions.ExportContext Context;
+
+			public MessageInfoCollection messageInfoCollection;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void StartNestedFolder()
+			{
+				// Same Count + 1 rule; every folder level resets the bar's range before its
+				// messages are reported.
+				this.Context.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
+				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
+				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.Folder.folderInfo.RetrieveFullPath() + "...";
+				if (this.Context.Owner.wp73r7Ms2h != null)
+				{
+					this.Context.Owner.LaM9GrNKA7.AddObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.LaM9GrNKA7.EnsureVisible(this.Context.Owner.LaM9GrNKA7.GetItemCount() - 1);
+				}
+			}
+		}
+
+		private sealed class NestedMessageCounter
+		{
+			public int Index;
+
+			public int counter;
+		}
+
+		private sealed class NestedMessageUpdate
+		{
+			public SaveostpstOptions.NestedMessageCounter Counters;
+
+			public SaveostpstOptions.NestedFolderBatch Batch;
+
+			public SaveostpstOptions.NestedFolderUpdate Folder;
+
+			public SaveostpstOptions.ExportContext Context;
+
+			public MapiMessage message;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void ReportNestedMessage()
+			{
+				this.Context.Owner.exportProgress.Value = this.Counters.Index;
+				if (this.message.Subject != null)
+				{
+					this.Context.Owner.statusLabel.Text = string.Concat(new object[]
+					{
+						"Extracting Data :: ",
+						this.Counters.Index,
+						" completed out of ",
+						this.Counters.counter,
+						" | Message Subject = ",
+						this.message.Subject.ToString(),
+						"..."
+					});
+				}
+				if (this.Context.Owner.wp73r7Ms2h != null)
+				{
+					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+				}
+			}
+		}
+
+		private sealed class DeepFolderUpdate
+		{
+			public SaveostpstOptions.ExportContext Context;
+
+			public FolderInfo folderInfo;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void ShowDeepFolder()
+			{
+				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
+				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
+				if (this.Context.Owner.wp73r7Ms2h != null)
+				{
+					this.Context.Owner.LaM9GrNKA7.AddObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.LaM9GrNKA7.EnsureVisible(this.Context.Owner.LaM9GrNKA7.GetItemCount() - 1);
+				}
+			}
+		}
+
+		private sealed class DeepFolderBatch
+		{
+			public SaveostpstOptions.DeepFolderUpdate Folder;
+
+			public SaveostpstOptions.ExportContext Context;
+
+			public MessageInfoCollection messageInfoCollection;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void StartDeepFolder()
+			{
+				// Unlike the other batch starters, this one only resets the range and text and
+				// adds no list row.
+				this.Context.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
+				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
+				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.Folder.folderInfo.RetrieveFullPath() + "...";
+			}
+		}
+
+		private sealed class DeepMessageCounter
+		{
+			public int Index;
+
+			public int counter;
+		}
+
+		private sealed class DeepMessageUpdate
+		{
+			public SaveostpstOptions.DeepMessageCounter Counters;
+
+			public SaveostpstOptions.DeepFolderBatch Batch;
+
+			public SaveostpstOptions.DeepFolderUpdate Folder;
+
+			public SaveostpstOptions.ExportContext Context;
+
+			public MapiMessage message;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void ReportDeepMessage()
+			{
+				this.Context.Owner.exportProgress.Value = this.Counters.Index;
+				if (this.message.Subject != null)
+				{
+					this.Context.Owner.statusLabel.Text = string.Concat(new object[]
+					{
+						"Extracting Data :: ",
+						this.Counters.Index,
+						" completed out of ",
+						this.Counters.counter,
+						" | Message Subject = ",
+						this.message.Subject.ToString(),
+						"..."
+					});
+				}
+				if (this.Context.Owner.wp73r7Ms2h != null)
+				{
+					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+				}
+			}
+		}
+
+		private sealed class LeafFolderUpdate
+		{
+			public SaveostpstOptions.ExportContext Context;
+
+			public FolderInfo folderInfo;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void ShowLeafFolder()
+			{
+				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
+				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
+				if (this.Context.Owner.wp73r7Ms2h != null)
+				{
+					this.Context.Owner.LaM9GrNKA7.AddObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.LaM9GrNKA7.EnsureVisible(this.Context.Owner.LaM9GrNKA7.GetItemCount() - 1);
+				}
+			}
+		}
+
+		private sealed partial class FolderProgressUpdater
+		{
+			public SaveostpstOptions.LeafFolderUpdate Folder;
+
+			public SaveostpstOptions.ExportContext Context;
+
+			public MessageInfoCollection messageInfoCollection;
+		}
+	}
+}
