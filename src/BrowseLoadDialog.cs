@@ -69,7 +69,7 @@ namespace CymeFen
 					this.selectedEDBFilePath.Text = this.EDBFilePath;
 				}
 			}
-			else if (this.FileRecoveryType == "OST2010")
+			else if (this.FileRecoveryType == StringTable.LocalizedStrings.GetString(5388))
 			{
 				OpenFileDialog openFileDialog1 = new OpenFileDialog();
 				openFileDialog1.Filter = "OST files (*.ost)|*.ost";
@@ -201,7 +201,7 @@ namespace CymeFen
 			this.selectedEDBTempPath.Text = this.EDBTempPath;
 			// This overrides the "OST" set in the constructor, so every browse shows the OST
 			// picker unless a caller changes FileRecoveryType after the form loads.
-			this.FileRecoveryType = "OST2010";
+			this.FileRecoveryType = StringTable.LocalizedStrings.GetString(5388);
 			this.advanceRecovery = true;
 		}
 

@@ -31,11 +31,11 @@
             destinationTextBox.Text=header.szTO;
             ccTextBox.Text=header.szCC;
 
-            xytYWeDINM.Items.Clear();
+            attachmentListView.Items.Clear();
             string bodyPath="";
             try
             {
-              xytYWeDINM.Items.Clear();
+              attachmentListView.Items.Clear();
 
               // The attachment count is read once, before the loop starts.
               for(int count=message.Attachments.Count,attachmentIndex=0;attachmentIndex<count;attachmentIndex++)
@@ -62,7 +62,7 @@
                   // that does not exist.
                   try
                   {
-                    xytYWeDINM.Items.Add(fileName,iconManager.AddFileIcon(filePath));
+                    attachmentListView.Items.Add(fileName,iconManager.AddFileIcon(filePath));
                   }
                   catch(Exception)
                   {
@@ -127,21 +127,6 @@
         }
       }
 
-      private static string GetAttachmentFileName(string name)
-      {
-        // Keeps only the part after the last directory or volume separator, so the saved file
-        // lands directly in EDBTempPath. For example, "a\b/c.txt" gives "c.txt" and "C:x.doc"
-        // gives "x.doc". A name that is empty, blank or only dots (such as "..") becomes "_", so
-        // the path never ends at the folder itself.
-        int separator=name.LastIndexOfAny(new char[]{Path.DirectorySeparatorChar,Path.AltDirectorySeparatorChar,Path.VolumeSeparatorChar});
-        string fileName=separator>=0?name.Substring(separator+1):name;
-        if(fileName.Trim().Trim('.').Length==0)
-        {
-          fileName="_";
-        }
-        return fileName;
-      }
-
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       private static byte [] GetUnicodeBytes(string text)
       {
@@ -170,11 +155,11 @@
             destinationTextBox.Text=header.szTO;
             ccTextBox.Text=header.szCC;
 
-            xytYWeDINM.Items.Clear();
+            attachmentListView.Items.Clear();
             string bodyPath="";
             try
             {
-              xytYWeDINM.Items.Clear();
+              attachmentListView.Items.Clear();
 
               for(int count=message.Attachments.Length,attachmentIndex=0;attachmentIndex<count;attachmentIndex++)
               {
@@ -219,7 +204,7 @@
                   
                   try
                   {
-                    xytYWeDINM.Items.Add(fileName,iconManager.AddFileIcon(filePath));
+                    attachmentListView.Items.Add(fileName,iconManager.AddFileIcon(filePath));
                   }
                   catch(Exception)
                   {

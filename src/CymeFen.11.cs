@@ -64,7 +64,7 @@ namespace CymeFen
                         dateTextBox.Text = exMailHeaderClass.szDate;
                         destinationTextBox.Text = sendto;
                         ccTextBox.Text = cc;
-                        lvAttachment.Items.Clear();
+                        attachmentListView.Items.Clear();
                         if (m_currentItem.Attachments.Count > 0)
                         {
                             foreach (MapiAttachment item in m_currentItem.Attachments)
@@ -74,7 +74,7 @@ namespace CymeFen
                                     string currentVirtualPath = Path.GetTempPath() + Path.GetFileName(item.FileName);
                                     WriteBytesToFile(currentVirtualPath, item.BinaryData);
 
-                                    lvAttachment.Items.Add(item.FileName, iconManager.AddFileIcon(currentVirtualPath));
+                                    attachmentListView.Items.Add(item.FileName, iconManager.AddFileIcon(currentVirtualPath));
                                 }
                                 catch
                                 {

@@ -36,7 +36,7 @@ namespace CymeFen
                             // The encoding only affects string writes through BinaryWriter; the
                             // byte array at the next steps is written unchanged, so the charset
                             // has no effect on the bytes in the file.
-                            Encoding currentEncoding = GetCharsetEncoding(charset);
+                            Encoding currentEncoding = GetEncodingByName(charset);
                             writer = new System.IO.BinaryWriter(fs, currentEncoding);
                             if (writer != null)
                             {
@@ -205,7 +205,7 @@ namespace CymeFen
             // including the default band, uses the main folder tree.
             if (ActiveBandKey == StringTable.LocalizedStrings.GetString(39692))
             {
-                _SO.treeView = CCenkMBUsl;
+                _SO.treeView = ContactsTree;
                 _SO.FolderList = ContactsFolderList;
             }
             else if (ActiveBandKey == StringTable.LocalizedStrings.GetString(4330))
@@ -240,14 +240,14 @@ namespace CymeFen
             }
             // The handler is attached before ShowDialog so it is in place when the modal dialog
             // closes.
-            _SO.FormClosed += new FormClosedEventHandler(SaveostpstOptions_FormClosed);
+            _SO.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder1);
             _SO.ShowDialog();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RunSaveFromMenu(object _SENDER, EventArgs _EV)
         {
-            PartialSaveToMBSFile(null, null);
+            ShowBrowseDialog(null, null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -498,7 +498,7 @@ namespace CymeFen
             _WP.SetProduct(Product);
             _WP.SetLicense(License);
             _WP.SetSoftwareAs(LicenseStatus);
-            _WP.FormClosed += new FormClosedEventHandler(UserInfo_FormClosed);
+            _WP.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder2);
             _WP.ShowDialog();
         }
 
@@ -553,7 +553,7 @@ namespace CymeFen
             _RE.ProductInfo = Product;
             _RE.License = License;
             _RE.SoftwareAs = LicenseStatus;
-            _RE.FormClosed += new FormClosedEventHandler(ReviewForm_FormClosed);
+            _RE.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder3);
             _RE.ShowDialog();
         }
 
@@ -577,7 +577,7 @@ namespace CymeFen
             _WP.StartPosition = FormStartPosition.CenterParent;
             _WP.pd = Product;
             _WP.lc = License;
-            _WP.FormClosed += new FormClosedEventHandler(ActivateSoftware_FormClosed);
+            _WP.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder4);
             _WP.ShowDialog();
         }
 
@@ -630,7 +630,7 @@ namespace CymeFen
 
                 _SO.FolderList = folderList;
 
-                _SO.FormClosed += new FormClosedEventHandler(IMAPSAVE_FormClosed);
+                _SO.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder5);
                 _SO.ShowDialog();
             }
         }
@@ -687,7 +687,7 @@ namespace CymeFen
                 _SO.SERVER = StringTable.LocalizedStrings.GetString(3594);
                 _SO.FolderList = folderList;
 
-                _SO.FormClosed += new FormClosedEventHandler(IMAPSAVE_FormClosed11);
+                _SO.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder6);
                 _SO.ShowDialog();
             }
         }
@@ -739,7 +739,7 @@ namespace CymeFen
                 _SO.SERVER = StringTable.LocalizedStrings.GetString(3702);
                 _SO.FolderList = folderList;
 
-                _SO.FormClosed += new FormClosedEventHandler(Office365Export_FormClosed);
+                _SO.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder7);
                 _SO.ShowDialog();
             }
         }
@@ -869,12 +869,12 @@ namespace CymeFen
         {
             // Both branches set LicenseStatus, which other dialogs and export checks compare
             // against the registered and trial strings.
-            if (IsRegistered())
+            if (CheckLicense())
             {
                 try
                 {
                     // An empty product name from resources falls back to the product title.
-                    PdName = GetResourceString(Resources, StringTable.LocalizedStrings.GetString(25340));
+                    PdName = GetResourceString(resourceManager, StringTable.LocalizedStrings.GetString(25340));
                     if (string.IsNullOrEmpty(PdName))
                     {
                         PdName = Product.pd_title;
@@ -897,7 +897,7 @@ namespace CymeFen
                 try
                 {
                     LicenseStatus = StringTable.LocalizedStrings.GetString(3880);
-                    PdName = GetResourceString(Resources, StringTable.LocalizedStrings.GetString(25340));
+                    PdName = GetResourceString(resourceManager, StringTable.LocalizedStrings.GetString(25340));
                     if (string.IsNullOrEmpty(PdName))
                     {
                         PdName = Product.pd_title;

@@ -29,7 +29,7 @@ namespace CymeFen
             PdName = StringTable.LocalizedStrings.bFEC5UJbeO(25180);
             isConverting = false;
             // The list starts empty, never null.
-            ckDboysKAE = new List<ExMailBoxTableList>();
+            tableList = new List<ExMailBoxTableList>();
         }
 
         //====================================================================//
@@ -46,7 +46,7 @@ namespace CymeFen
             this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(4240), this.JournalTree);
             this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(27946), this.TrashTree);
             this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(4182), this.AboutTree);
-            this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(27960), this.CCenkMBUsl);
+            this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(27960), this.ContactsTree);
         }
         #endregion Tree Views
         //====================================================================//
@@ -210,7 +210,7 @@ namespace CymeFen
                 if (dialog != null && !dialog.CancelProcess)
                 {
                     form.mailboxName = dialog.EDBFilePath;
-                    form.ushbtYuZ7e = dialog.EDBSTMPath;
+                    form.mailboxId = dialog.EDBSTMPath;
                     form.EDBTempPath = dialog.EDBTempPath;
                     form.ExportMode = dialog.FileRecoveryType;
                     form.PrimaryOstPath = dialog.OSTFilePath;
@@ -233,7 +233,7 @@ namespace CymeFen
                     // All trees are cleared before RunWorkerAsync, so the worker never adds nodes
                     // to a tree that is still being emptied.
                     form.folderTree.Nodes.Clear();
-                    form.CCenkMBUsl.Nodes.Clear();
+                    form.ContactsTree.Nodes.Clear();
                     form.AboutTree.Nodes.Clear();
                     form.TrashTree.Nodes.Clear();
                     form.JournalTree.Nodes.Clear();

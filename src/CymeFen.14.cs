@@ -4,8 +4,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CymeFen;
 using Aspose.Email.Mapi;
-using Microsoft.Exchange.WebServices.Data;
-using Microsoft.Exchange.WebServices.Autodiscover;
 using Microsoft.Win32;
 using Welbelix;
 using System.Runtime.CompilerServices;
@@ -16,9 +14,40 @@ namespace CymeFen
 	public partial class CymeFen : Form
 	{
 		
+		private sealed class PstFolderContext
+		{
+			public CymeFen hm;
+		}
+
+		private sealed class PstFolderState
+		{
+		}
+
+		[DllImport("uxtheme.dll", CharSet = CharSet.Unicode, EntryPoint = "SetWindowTheme")]
+		private static extern int SetWindowTheme(IntPtr hWnd, string appName, string idList);
+
+		/// <summary>
+		/// Gives the trees and the message list the Explorer look; without the Windows theme
+		/// library the controls keep their plain look.
+		/// </summary>
+		private void SetWindowTheme()
+		{
+			try
+			{
+				foreach (Control control in new Control[] { folderTree, messageListView })
+					SetWindowTheme(control.Handle, "explorer", null);
+			}
+			catch (DllNotFoundException)
+			{
+			}
+			catch (EntryPointNotFoundException)
+			{
+			}
+		}
+
 		private sealed class MessageContext
 		{
-			public PstMessageCounter Progress;
+			public ProgressCounter Progress;
 
 			public PstFolderContext Controls;
 

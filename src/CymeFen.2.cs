@@ -1,5 +1,4 @@
 using Guifreaks.NavigationBar;
-using Microsoft.Exchange.WebServices.Data;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -173,7 +172,7 @@ namespace CymeFen
             this.toolsMenuItem.Name = "toolsMenuItem";
             this.toolsMenuItem.Size = new System.Drawing.Size(154, 22);
             this.toolsMenuItem.Text = "Add GalnoRo OST ...";
-            this.toolsMenuItem.Click += new System.EventHandler(this.OnAddFileClicked);
+            this.toolsMenuItem.Click += new System.EventHandler(this.ShowBrowseDialog);
             // 
             // fileOpenMenuItem
             // 
@@ -441,7 +440,7 @@ namespace CymeFen
             this.SentTree.SelectedImageIndex = 0;
             this.SentTree.Size = new System.Drawing.Size(257, 515);
             this.SentTree.TabIndex = 18;
-            this.SentTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.SentTreeAfterCheck);
+            this.SentTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnCheckTreeFiveAfterCheck);
             this.SentTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnPrimaryFolderSelected);
             // 
             // smallImageList
@@ -491,7 +490,7 @@ namespace CymeFen
             this.AboutTree.SelectedImageIndex = 0;
             this.AboutTree.Size = new System.Drawing.Size(257, 515);
             this.AboutTree.TabIndex = 18;
-            this.AboutTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.AboutTreeAfterCheck);
+            this.AboutTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnCheckTreeTwoAfterCheck);
             this.AboutTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnTertiaryFolderSelected);
             // 
             // DefaultBand.ClientArea
@@ -554,7 +553,7 @@ namespace CymeFen
             this.ContactsTree.SelectedImageIndex = 0;
             this.ContactsTree.Size = new System.Drawing.Size(257, 515);
             this.ContactsTree.TabIndex = 18;
-            this.ContactsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.ContactsTreeAfterCheck);
+            this.ContactsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnCheckTreeThreeAfterCheck);
             this.ContactsTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnQuaternaryFolderSelected);
             // 
             // JournalBand.ClientArea
@@ -584,8 +583,8 @@ namespace CymeFen
             this.JournalTree.SelectedImageIndex = 0;
             this.JournalTree.Size = new System.Drawing.Size(257, 515);
             this.JournalTree.TabIndex = 18;
-            this.JournalTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.JournalTreeAfterCheck);
-            this.JournalTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnJournalFolderSelected);
+            this.JournalTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnFolderSourceTreeAfterCheck);
+            this.JournalTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnFolderSelected2);
             // 
             // DraftsBand.ClientArea
             // 
@@ -615,7 +614,7 @@ namespace CymeFen
             this.DraftsTree.SelectedImageIndex = 0;
             this.DraftsTree.Size = new System.Drawing.Size(257, 515);
             this.DraftsTree.TabIndex = 18;
-            this.DraftsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.DraftsTreeAfterCheck);
+            this.DraftsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnCheckTreeOneAfterCheck);
             this.DraftsTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnSecondaryFolderSelected);
             // 
             // TrashBand.ClientArea
@@ -645,7 +644,7 @@ namespace CymeFen
             this.TrashTree.SelectedImageIndex = 0;
             this.TrashTree.Size = new System.Drawing.Size(257, 515);
             this.TrashTree.TabIndex = 18;
-            this.TrashTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TrashTreeAfterCheck);
+            this.TrashTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnCheckTreeFourAfterCheck);
             this.TrashTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnQuinaryFolderSelected);
             // 
             // listSplitContainer

@@ -11,8 +11,6 @@ using System.Text;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
 using Guifreaks.NavigationBar;
-using MailEncoding;
-using Microsoft.Exchange.WebServices.Data;
 using MRG.Controls.UI;
 using Welbelix;
 
@@ -37,7 +35,7 @@ namespace CymeFen
       this.currentFolderPath = "";
       this.pendingPath = "";
       this.exportLog = "";
-      this.FLjbusGl54 = "";
+      this.workingPath = "";
       this.activeRootPath = "";
       this.messages = new List<Mime>();
       this.messageHeaders = new List<clsMessageHeader>();
@@ -65,11 +63,11 @@ namespace CymeFen
       this.mailboxFolderTree = new List<ExMailBoxFolderTreeClass>();
       this.mailboxDetails = new List<ExMailBoxDetailsClass>();
       this.mailHeaders = new List<ExMailHeaderClass>();
-      this.qhabEnwqxP = new ImageList();
+      this.smallImageList2 = new ImageList();
       this.largeImageList = new ImageList();
       this.selectedTableName = "";
       this.tableColumns = new List<ExMailBoxTableColumnList>();
-      this.wnHbloR3U8 = new Hashtable();
+      this.columnTable = new Hashtable();
       this.InitializeComponent();
       // This runs after InitializeComponent and replaces the empty value set above with the temp
       // folder path.
@@ -175,7 +173,7 @@ namespace CymeFen
         try
         {
           this.LicenseStatus = StringTable.LocalizedStrings.bFEC5UJbeO(10940);
-          CymeFen.PdName = GetResourceString(this.Resources, StringTable.LocalizedStrings.bFEC5UJbeO(25340));
+          CymeFen.PdName = GetResourceString(this.resourceManager, StringTable.LocalizedStrings.bFEC5UJbeO(25340));
           if (string.IsNullOrEmpty(CymeFen.PdName))
             CymeFen.PdName = this.Product.pd_title;
           // Both outcomes build the title from the resource name, falling back to the product
@@ -194,7 +192,7 @@ namespace CymeFen
         try
         {
           this.LicenseStatus = StringTable.LocalizedStrings.bFEC5UJbeO(3880);
-          CymeFen.PdName = GetResourceString(this.Resources, StringTable.LocalizedStrings.bFEC5UJbeO(25340));
+          CymeFen.PdName = GetResourceString(this.resourceManager, StringTable.LocalizedStrings.bFEC5UJbeO(25340));
           if (string.IsNullOrEmpty(CymeFen.PdName))
             CymeFen.PdName = this.Product.pd_title;
           this.Text = CymeFen.PdName + StringTable.LocalizedStrings.bFEC5UJbeO(25406);

@@ -10,9 +10,7 @@ using System.Net.Sockets;
 using System.Xml;
 using System.Xml.Linq;
 using Microsoft.Win32;
-using Aspose.Email.Outlook;
-using Microsoft.Exchange.WebServices.Data;
-using Paravit;
+using Welbelix;
 using System.Data.SqlClient;
 using System.Management;
 using System.Security.Cryptography;
@@ -21,11 +19,11 @@ using Aspose.Email.Storage.Pst;
 using Aspose.Email.Mapi;
 
 namespace CymeFen {
-    struct Lisense
+    public class Lisense
     {
         public string signature,Product, Plan,email_id, machine_id,start_date,expire_date,serial_no,STATUS,main_url;
     }
-    struct Product {
+    public struct Product {
         public string pd_title, pd_version, pd_buyurl, pd_sales, pd_support, pd_helpurl, pd_support_url, pd_about_url,pd_contact_url,pd_demo_url,offermessage;
     }
     public partial class CymeFen : Form
@@ -34,11 +32,16 @@ namespace CymeFen {
 
         private bool CheckLicense(){
             string numSerie = "",compDefniedLic="";
+            // The serial is read but not used; where WMI is missing (Mono) the check goes on.
+            try
+            {
             ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_processor");
             foreach (ManagementObject wmi_HD in searcher.Get())
             {
                 numSerie = wmi_HD["serialnumber"].ToString();  
             }
+            }
+            catch { }
             string key = pstFilePath;
             RegistryKey rk = Registry.CurrentUser.OpenSubKey(key);
             	if (rk == null)
@@ -337,7 +340,7 @@ namespace CymeFen {
                 PopulateTree("folder-name-3", JournalTree);
                 PopulateTree("folder-name-4", TrashTree);
                 PopulateTree("folder-name-5", AboutTree);
-                PopulateTree("folder-name-6", CCenkMBUsl);
+                PopulateTree("folder-name-6", ContactsTree);
             }
             MessageBox.Show("pst file is loaded successfully", Product.pd_title);
 

@@ -1,4 +1,3 @@
-using Welbelix.Tools;
 using MRG.Controls.UI;
 using System;
 using System.Collections.Generic;
@@ -9,14 +8,11 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Management;
 using Aspose.Email.Mapi;
-using Aspose.Email.Exchange;
-using Microsoft.Exchange.WebServices.Data;
 using IOPath = System.IO.Path;
 using System.Security.Cryptography.X509Certificates;
 using Guifreaks.NavigationBar;
 using Aspose.Email;
 using Welbelix;
-using EntityStatus=Welbelix.EntityStatus;
 using NaviBar = Guifreaks.NavigationBar.NaviBar;
 
 
@@ -61,7 +57,7 @@ namespace CymeFen
                 string[] arr;
                 char delimeter = '\\';
 
-                if (FoldersType == "All")
+                if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(27960))
                 {
                     // "All" takes every folder whose container class contains none of the five
                     // class fragments handled by the other branches. The match is case-insensitive
@@ -95,7 +91,7 @@ namespace CymeFen
                                 // relies on them to reuse existing nodes.
                                 rootwithslass += StrChild + delimeter;
 
-                                int ImageNumber = MapContainerClassList(StrChild, itm.folderInfo.ContainerClass);
+                                int ImageNumber = GetFolderImageIndex(StrChild, itm.folderInfo.ContainerClass);
 
                                 // This searches the whole tree, not just the current parent, so a
                                 // folder whose ancestors were already added by an earlier item
@@ -146,7 +142,7 @@ namespace CymeFen
                     }
 
                 }
-                else if (FoldersType == "ipf.note")
+                else if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(4348))
                 {
                     string rootwithslass1 = "";
                     TreeNode node1 = null;
@@ -166,7 +162,7 @@ namespace CymeFen
                             {
                                 rootwithslass1 += StrChild + delimeter;
 
-                                int ImageNumber = MapContainerClassList(StrChild, itm.folderInfo.ContainerClass);
+                                int ImageNumber = GetFolderImageIndex(StrChild, itm.folderInfo.ContainerClass);
 
                                 TreeNode[] tn = tvPFList.Nodes.Find(rootwithslass1, true);
 
@@ -203,7 +199,7 @@ namespace CymeFen
 
 
                 }
-                else if (FoldersType == "IPM.Task")
+                else if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(4108))
                 {
                     string rootwithslass2 = "";
                     TreeNode node2 = null;
@@ -223,7 +219,7 @@ namespace CymeFen
                             {
                                 rootwithslass2 += StrChild + delimeter;
 
-                                int ImageNumber = MapContainerClassList(StrChild, itm.folderInfo.ContainerClass);
+                                int ImageNumber = GetFolderImageIndex(StrChild, itm.folderInfo.ContainerClass);
 
                                 TreeNode[] tn = tvPFList.Nodes.Find(rootwithslass2, true);
 
@@ -263,7 +259,7 @@ namespace CymeFen
 
 
                 }
-                else if (FoldersType == "IPM.Task.Recall")
+                else if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(27946))
                 {
                     string rootwithslass3 = "";
                     TreeNode node3 = null;
@@ -283,7 +279,7 @@ namespace CymeFen
                             {
                                 rootwithslass3 += StrChild + delimeter;
 
-                                int ImageNumber = MapContainerClassList(StrChild, itm.folderInfo.ContainerClass);
+                                int ImageNumber = GetFolderImageIndex(StrChild, itm.folderInfo.ContainerClass);
 
 
 
@@ -326,7 +322,7 @@ namespace CymeFen
 
 
                 }
-                else if (FoldersType == "calendar")
+                else if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(4240))
                 {
                     string rootwithslass4 = "";
                     TreeNode node4 = null;
@@ -346,7 +342,7 @@ namespace CymeFen
                             {
                                 rootwithslass4 += StrChild + delimeter;
 
-                                int ImageNumber = MapContainerClassList(StrChild, itm.folderInfo.ContainerClass);
+                                int ImageNumber = GetFolderImageIndex(StrChild, itm.folderInfo.ContainerClass);
 
                                 TreeNode[] tn = tvPFList.Nodes.Find(rootwithslass4, true);
 
@@ -385,7 +381,7 @@ namespace CymeFen
 
 
                 }
-                else if (FoldersType == "appointment")
+                else if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(4182))
                 {
                     string rootwithslass5 = "";
                     TreeNode node5 = null;
@@ -406,7 +402,7 @@ namespace CymeFen
                             {
                                 rootwithslass5 += StrChild + delimeter;
 
-                                int ImageNumber = MapContainerClassList(StrChild, itm.folderInfo.ContainerClass);
+                                int ImageNumber = GetFolderImageIndex(StrChild, itm.folderInfo.ContainerClass);
 
                                 TreeNode[] tn = tvPFList.Nodes.Find(rootwithslass5, true);
 
@@ -462,11 +458,11 @@ namespace CymeFen
         /// </summary>
         private void OnPrimaryFolderSelected(object sender, TreeViewEventArgs e)
         {
-            if (ExportMode == "PST" || ExportMode == "EDB")
+            if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
                 {
-                    if (ExportMode == "PST")
+                    if (ExportMode == StringTable.LocalizedStrings.GetString(5388))
                     {
                         // In "PST" mode the mailbox path is the prefix stripped from the selected
                         // node's path. In "EDB" mode alternateRootPath is used instead.
@@ -508,7 +504,7 @@ namespace CymeFen
                         // messages from the previously selected folder are not mixed into the new
                         // result.
                         messageListView.ClearObjects();
-                        FLjbusGl54 = selectedFolder.folderInfo.ContainerClass;
+                        workingPath = selectedFolder.folderInfo.ContainerClass;
                         tempMessageHeaderList = new List<ExMailHeaderClass>();
                         mapiMessages = new List<MapiMessage>();
                         selectedFolder.MessageHeaderList = null;
@@ -524,11 +520,11 @@ namespace CymeFen
                             // window's Canceled handler throws.
                             loadWorker2.WorkerSupportsCancellation = true;
 
-                            loadWorker2.DoWork += new DoWorkEventHandler(bg_DoWork);
+                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
                             loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
                             // The worker was created on the UI thread, so ProgressChanged and
                             // RunWorkerCompleted are raised back on that thread. Their handlers
-                            // can touch controls, while bg_DoWork cannot.
+                            // can touch controls, while background_DoWork cannot.
                             loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
                             if (!loadWorker2.IsBusy)
@@ -569,11 +565,11 @@ namespace CymeFen
         /// </summary>
         private void OnSecondaryFolderSelected(object sender, TreeViewEventArgs e)
         {
-            if (ExportMode == "PST" || ExportMode == "EDB")
+            if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
                 {
-                    if (ExportMode == "PST")
+                    if (ExportMode == StringTable.LocalizedStrings.GetString(5388))
                     {
                         activeRootPath = PrimaryOstPath;
                     }
@@ -602,7 +598,7 @@ namespace CymeFen
                     if (selectedFolder != null)
                     {
                         messageListView.ClearObjects();
-                        FLjbusGl54 = selectedFolder.folderInfo.ContainerClass;
+                        workingPath = selectedFolder.folderInfo.ContainerClass;
                         tempMessageHeaderList = new List<ExMailHeaderClass>();
                         mapiMessages = new List<MapiMessage>();
                         selectedFolder.MessageHeaderList = null;
@@ -613,7 +609,7 @@ namespace CymeFen
                             loadWorker2.WorkerReportsProgress = true;
                             loadWorker2.WorkerSupportsCancellation = true;
 
-                            loadWorker2.DoWork += new DoWorkEventHandler(bg_DoWork);
+                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
                             loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
                             loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
@@ -647,11 +643,11 @@ namespace CymeFen
         /// </summary>
         private void OnTertiaryFolderSelected(object sender, TreeViewEventArgs e)
         {
-            if (ExportMode == "PST" || ExportMode == "EDB")
+            if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
                 {
-                    if (ExportMode == "PST")
+                    if (ExportMode == StringTable.LocalizedStrings.GetString(5388))
                     {
                         activeRootPath = PrimaryOstPath;
                     }
@@ -680,7 +676,7 @@ namespace CymeFen
                     if (selectedFolder != null)
                     {
                         messageListView.ClearObjects();
-                        FLjbusGl54 = selectedFolder.folderInfo.ContainerClass;
+                        workingPath = selectedFolder.folderInfo.ContainerClass;
                         tempMessageHeaderList = new List<ExMailHeaderClass>();
                         mapiMessages = new List<MapiMessage>();
                         selectedFolder.MessageHeaderList = null;
@@ -691,7 +687,7 @@ namespace CymeFen
                             loadWorker2.WorkerReportsProgress = true;
                             loadWorker2.WorkerSupportsCancellation = true;
 
-                            loadWorker2.DoWork += new DoWorkEventHandler(bg_DoWork);
+                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
                             loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
                             loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
@@ -721,15 +717,15 @@ namespace CymeFen
             }
         }
         /// <summary>
-        /// This is the same selection flow for CCenkMBUsl.
+        /// This is the same selection flow for ContactsTree.
         /// </summary>
         private void OnQuaternaryFolderSelected(object sender, TreeViewEventArgs e)
         {
-            if (ExportMode == "PST" || ExportMode == "EDB")
+            if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
                 {
-                    if (ExportMode == "PST")
+                    if (ExportMode == StringTable.LocalizedStrings.GetString(5388))
                     {
                         activeRootPath = PrimaryOstPath;
                     }
@@ -738,7 +734,7 @@ namespace CymeFen
                         activeRootPath = alternateRootPath;
                     }
 
-                    TreeNode SelectedNode = CCenkMBUsl.SelectedNode;
+                    TreeNode SelectedNode = ContactsTree.SelectedNode;
 
                     string Selectedpath = "";
                     pendingPath = "";
@@ -758,7 +754,7 @@ namespace CymeFen
                     if (selectedFolder != null)
                     {
                         messageListView.ClearObjects();
-                        FLjbusGl54 = selectedFolder.folderInfo.ContainerClass;
+                        workingPath = selectedFolder.folderInfo.ContainerClass;
                         tempMessageHeaderList = new List<ExMailHeaderClass>();
                         mapiMessages = new List<MapiMessage>();
                         selectedFolder.MessageHeaderList = null;
@@ -769,7 +765,7 @@ namespace CymeFen
                             loadWorker2.WorkerReportsProgress = true;
                             loadWorker2.WorkerSupportsCancellation = true;
 
-                            loadWorker2.DoWork += new DoWorkEventHandler(bg_DoWork);
+                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
                             loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
                             loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
@@ -803,11 +799,11 @@ namespace CymeFen
         /// </summary>
         private void OnQuinaryFolderSelected(object sender, TreeViewEventArgs e)
         {
-            if (ExportMode == "PST" || ExportMode == "EDB")
+            if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
                 {
-                    if (ExportMode == "PST")
+                    if (ExportMode == StringTable.LocalizedStrings.GetString(5388))
                     {
                         activeRootPath = PrimaryOstPath;
                     }
@@ -836,7 +832,7 @@ namespace CymeFen
                     if (selectedFolder != null)
                     {
                         messageListView.ClearObjects();
-                        FLjbusGl54 = selectedFolder.folderInfo.ContainerClass;
+                        workingPath = selectedFolder.folderInfo.ContainerClass;
                         tempMessageHeaderList = new List<ExMailHeaderClass>();
                         mapiMessages = new List<MapiMessage>();
                         selectedFolder.MessageHeaderList = null;
@@ -847,7 +843,7 @@ namespace CymeFen
                             loadWorker2.WorkerReportsProgress = true;
                             loadWorker2.WorkerSupportsCancellation = true;
 
-                            loadWorker2.DoWork += new DoWorkEventHandler(bg_DoWork);
+                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
                             loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
                             loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 

@@ -9,16 +9,15 @@ namespace CymeFen
 {
     public partial class CymeFen : Form
     {
-        private System.Windows.Forms.ToolStripProgressBar progressBar;
 
         private void OnFolderSelected2(object sender, TreeViewEventArgs e)
         {
             // Only OST and NSF modes load messages on selection. Other modes ignore it.
-            if ((ExportMode == "OST") || (ExportMode == "NSF"))
+            if ((ExportMode == StringTable.LocalizedStrings.GetString(5388)) || (ExportMode == StringTable.LocalizedStrings.GetString(5536)))
             {
                 try
                 {
-                    if (ExportMode == "OST")
+                    if (ExportMode == StringTable.LocalizedStrings.GetString(5388))
                     {
                         activeRootPath = PrimaryOstPath;
                     }
@@ -52,7 +51,7 @@ namespace CymeFen
                     if (selectedFolder != null)
                     {
                         messageListView.ClearObjects();
-                        FLjbusGl54 = selectedFolder.folderInfo.ContainerClass;
+                        workingPath = selectedFolder.folderInfo.ContainerClass;
 
                         // Fresh lists for the new load, so messages from the previously selected
                         // folder are not mixed in.
@@ -68,7 +67,7 @@ namespace CymeFen
                             loadWorker2 = new BackgroundWorker();
                             loadWorker2.WorkerReportsProgress = true;
                             loadWorker2.WorkerSupportsCancellation = true;
-                            loadWorker2.DoWork += new DoWorkEventHandler(LoadMessagesInBackground);
+                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
                             loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
                             loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
@@ -155,7 +154,7 @@ namespace CymeFen
 
         private void OnCheckTreeThreeAfterCheck(object sender, TreeViewEventArgs e)
         {
-            CCenkMBUsl.BeginUpdate();
+            ContactsTree.BeginUpdate();
 
             if (e.Node.Checked)
             {
@@ -166,7 +165,7 @@ namespace CymeFen
                 SetChildrenChecked(e.Node, false);
             }
 
-            CCenkMBUsl.EndUpdate();
+            ContactsTree.EndUpdate();
         }
 
         private void OnCheckTreeFourAfterCheck(object sender, TreeViewEventArgs e)

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Linq;
 using System.Text;
 using System.IO;
-using Microsoft.Exchange.WebServices.Data;
 using System.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -933,7 +932,7 @@ namespace CymeFen
             {
                 // The flag is set before CancelAsync so the work loop can see the cancel request.
                 // The alert closes whether or not a worker exists.
-                this.Sfibc07em5 = true;
+                this.stopRequested = true;
                 this.loadWorker2.CancelAsync();
             }
             this.progressAlert.Close();
@@ -943,7 +942,7 @@ namespace CymeFen
         {
             // The cancel flag is reset on every selection so that an earlier cancel does not stop
             // the new load.
-            this.Sfibc07em5 = false;
+            this.stopRequested = false;
             bool flag = this.ExportMode == StringTable.LocalizedStrings.GetString(5388) || this.ExportMode == StringTable.LocalizedStrings.GetString(5536);
             bool flag2 = flag;
             if (flag2)
@@ -985,7 +984,7 @@ namespace CymeFen
                     if (flag8)
                     {
                         this.messageListView.ClearObjects();
-                        this.FLjbusGl54 = this.selectedFolder.folderInfo.ContainerClass;
+                        this.workingPath = this.selectedFolder.folderInfo.ContainerClass;
                         this.tempMessageHeaderList = new List<ExMailHeaderClass>();
                         this.mapiMessages = new List<MapiMessage>();
                         // The cached header list is cleared first, so the check below is always
@@ -1000,7 +999,7 @@ namespace CymeFen
                             this.loadWorker2 = new System.ComponentModel.BackgroundWorker();
                             this.loadWorker2.WorkerReportsProgress = true;
                             this.loadWorker2.WorkerSupportsCancellation = true;
-                            this.loadWorker2.DoWork += new System.ComponentModel.DoWorkEventHandler(this.LoadFolderMessagesWork);
+                            this.loadWorker2.DoWork += new System.ComponentModel.DoWorkEventHandler(this.background_DoWork);
                             this.loadWorker2.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.OnExportCompleted);
                             this.loadWorker2.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.ReportExportProgress);
                             bool flag11 = !this.loadWorker2.IsBusy;

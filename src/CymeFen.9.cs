@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Data;
-using Paravit;
+using Welbelix;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
@@ -17,6 +17,7 @@ using Aspose.Email.Mapi;
 using MRG.Controls.UI;
 using System.Linq;
 using System.Security;
+using CymeFen.Properties;
 
 namespace CymeFen
 {
@@ -355,7 +356,7 @@ namespace CymeFen
 
             if (folderTree.InvokeRequired)
             {
-                folderTree.Invoke(new MethodInvoker(EnableNavigation));
+                folderTree.Invoke(new MethodInvoker(EndBusyState));
 
             }
             else
@@ -374,7 +375,7 @@ namespace CymeFen
             {
                 // The stop flag is cleared at the start so an earlier stop does not end this load
                 // right away.
-                stopFlag = false;
+                stopRequested = false;
 
                 personalStorage = PersonalStorage.FromFile(activeRootPath);
                 // extract information about folder
@@ -412,7 +413,7 @@ namespace CymeFen
                             int counter = messageInfoCollection.Count;
                             foreach (MessageInfo messageInfo in messageInfoCollection)
                             {
-                                if (stopFlag)
+                                if (stopRequested)
                                     break;
                                 // Listing stops after 1000 messages. This branch writes
                                 // statusLabel directly even when running on the worker thread.
@@ -598,18 +599,18 @@ namespace CymeFen
 
         private void OnFormLoad(object sender, EventArgs e)
         {
-            SetGridReport(messageListView);
+            ResizeListColumns(messageListView);
 
-            smallImages.ColorDepth = ColorDepth.Depth32Bit;
+            smallImageList2.ColorDepth = ColorDepth.Depth32Bit;
             largeImageList.ColorDepth = ColorDepth.Depth32Bit;
-            smallImages.ImageSize = new Size(16, 16);
+            smallImageList2.ImageSize = new Size(16, 16);
             largeImageList.ImageSize = new Size(16, 16);
-            iconManager = new IconListManager(smallImages, largeImageList);
+            iconManager = new IconListManager(smallImageList2, largeImageList);
 
-            listView.SmallImageList = smallImages;
-            listView.LargeImageList = largeImageList;
+            attachmentListView.SmallImageList = smallImageList2;
+            attachmentListView.LargeImageList = largeImageList;
 
-            PrepareForm();
+            StartStartupChecks();
 
             activeForm = this;
 
@@ -686,10 +687,10 @@ namespace CymeFen
                 return;
             }
             // Only PST headers open a preview. MBOX rows are shown by DisplayMessageDetails.
-            if (ExportMode == ".pst" || ExportMode == ".PST")
+            if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 ExMailHeaderClass pstMsgHeader = (ExMailHeaderClass)objInfo;
-                ShowPSTMessageBody(pstMsgHeader);
+                ShowMessage(pstMsgHeader);
             }
         }
 
@@ -714,12 +715,12 @@ namespace CymeFen
                     dateTextBox.Text = documentInfo.szDate;
                     destinationTextBox.Text = documentInfo.szTO;
                     ccTextBox.Text = documentInfo.szCC;
-                    listView.Items.Clear();
+                    attachmentListView.Items.Clear();
                     String bodyFile = "";
 
                     try
                     {
-                        listView.Items.Clear();
+                        attachmentListView.Items.Clear();
                         for (int j = 0; j < document.Attachments.Length; j++)
                         {
                             // A name from Content-Disposition is tried first, then one from
@@ -766,7 +767,7 @@ namespace CymeFen
                                 }
                                 try
                                 {
-                                    listView.Items.Add(filename, iconManager.AddFileIcon(temPath));
+                                    attachmentListView.Items.Add(filename, iconManager.AddFileIcon(temPath));
                                 }
                                 catch (Exception)
                                 {

@@ -43,7 +43,7 @@ namespace CymeFen
 
         private OLVColumn folderColumn;
 
-        private ListView itemListView;
+        private ListView attachmentListView;
 
         private Label sourceFileLabel;
 
@@ -75,7 +75,7 @@ namespace CymeFen
 
         private ToolStripSeparator saveSeparator;
 
-        private ToolStripButton exportButton;
+        private ToolStripButton closeButton;
 
         private ToolStripMenuItem fileOpenMenuItem;
 
@@ -91,7 +91,7 @@ namespace CymeFen
 
         private ImageList largeImageList2;
 
-        private TabControl viewTabControl;
+        private TabControl previewTabControl;
 
         private TabPage messageTabPage;
 
@@ -239,7 +239,7 @@ namespace CymeFen
 
         private clsFolderList selectedFolder;
 
-        private ResourceManager Resources;
+        private ResourceManager resourceManager;
 
         private CymeFen activeForm;
 

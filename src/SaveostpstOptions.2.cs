@@ -11,7 +11,7 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Management;
-using Paravit;
+using Welbelix;
 namespace CymeFen
 {
 	public partial class SaveostpstOptions : Form
@@ -45,7 +45,7 @@ namespace CymeFen
 					actionButton.Text = StringTable.LocalizedStrings.bFEC5UJbeO(1124);
 					startButton.Enabled = false;
 					// Zero leaves the split check below switched off.
-					context.textFileSize1 = Convert.ToInt32(MfS9INDKRD.Text);
+					context.textFileSize1 = Convert.ToInt32(splitSizeComboBox.Text);
 					optionsLayout.Enabled = false;
 				}
 				pK03cERR5b = new List<savingLogProgress>();
@@ -105,11 +105,11 @@ namespace CymeFen
 									}
 									TEnuPKbVk2(folderUpdate.folderInfo.RetrieveFullPath().ToString(), folderUpdate.folderInfo.ContainerClass);
 									a4Wul13h8B(folderUpdate.folderInfo.RetrieveFullPath().ToString());
-									wp73r7Ms2h = new savingLogProgress();
-									wp73r7Ms2h.mailbox_name = DestinationStoreName;
-									wp73r7Ms2h.folder_path = folderUpdate.folderInfo.RetrieveFullPath().ToString();
-									wp73r7Ms2h.loaded_message_count = folderUpdate.folderInfo.ContentCount;
-									wp73r7Ms2h.saved_message_count = 0L;
+									currentItem = new savingLogProgress();
+									currentItem.mailbox_name = DestinationStoreName;
+									currentItem.folder_path = folderUpdate.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = folderUpdate.folderInfo.ContentCount;
+									currentItem.saved_message_count = 0L;
 									try
 									{
 										// The batch and update objects capture the current folder
@@ -127,11 +127,11 @@ namespace CymeFen
 											// A new progress row is added for each folder and
 											// scrolled into view. Only that row is refreshed
 											// afterwards.
-											if (wp73r7Ms2h != null)
+											if (currentItem != null)
 											{
-												LaM9GrNKA7.AddObject(wp73r7Ms2h);
-												LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
-												LaM9GrNKA7.EnsureVisible(LaM9GrNKA7.GetItemCount() - 1);
+												fileListView.AddObject(currentItem);
+												fileListView.RefreshObject(currentItem);
+												fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 											}
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
@@ -166,7 +166,7 @@ namespace CymeFen
 												// In this mode the saved count is set before the
 												// limit and cancel test. In the other modes it is
 												// set only after that test passes.
-												wp73r7Ms2h.saved_message_count = (long)counters.Index;
+												currentItem.saved_message_count = (long)counters.Index;
 												// Index is incremented before this test, so when the
 												// edition string does not match, the loop stops on
 												// the 31st message and at most 30 messages per
@@ -188,19 +188,19 @@ namespace CymeFen
 													// only skips that message.
 													update.message = toD9WStZN4.ExtractMessage(current2);
 													y7l9jjVAfh.AddMessage(update.message);
-													if (cSr97WRCna.InvokeRequired)
+													if (destinationLabel.InvokeRequired)
 													{
 														// The status text is only updated when the subject
 														// is not null. The row refresh on this path sits
 														// inside that same check.
-														cSr97WRCna.Invoke(new MethodInvoker(update.ReportMessage));
+														destinationLabel.Invoke(new MethodInvoker(update.ReportMessage));
 													}
 													else if (update.message.Subject != null)
 													{
 														statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + counters.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + counters.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + update.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
-														if (wp73r7Ms2h != null)
+														if (currentItem != null)
 														{
-															LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
+															fileListView.RefreshObject(currentItem);
 														}
 													}
 												}
@@ -241,11 +241,11 @@ namespace CymeFen
 									// directory already exists.
 									string text = fUU9RMGorP + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + SanitizeName(subFolder.folderInfo.RetrieveFullPath().ToString());
 									Directory.CreateDirectory(text);
-									wp73r7Ms2h = new savingLogProgress();
-									wp73r7Ms2h.mailbox_name = DestinationStoreName;
-									wp73r7Ms2h.folder_path = subFolder.folderInfo.RetrieveFullPath().ToString();
-									wp73r7Ms2h.loaded_message_count = subFolder.folderInfo.ContentCount;
-									wp73r7Ms2h.saved_message_count = 0L;
+									currentItem = new savingLogProgress();
+									currentItem.mailbox_name = DestinationStoreName;
+									currentItem.folder_path = subFolder.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = subFolder.folderInfo.ContentCount;
+									currentItem.saved_message_count = 0L;
 									try
 									{
 										SubFolderBatch subBatch = new SubFolderBatch();
@@ -257,7 +257,7 @@ namespace CymeFen
 										}
 										else
 										{
-											cSr97WRCna.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
+											destinationLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + subFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
 										}
 										subBatch.messageInfoCollection = subFolder.folderInfo.GetContents();
@@ -273,11 +273,11 @@ namespace CymeFen
 											exportProgress.Maximum = subBatch.messageInfoCollection.Count + 1;
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + subFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
-											if (wp73r7Ms2h != null)
+											if (currentItem != null)
 											{
-												LaM9GrNKA7.AddObject(wp73r7Ms2h);
-												LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
-												LaM9GrNKA7.EnsureVisible(LaM9GrNKA7.GetItemCount() - 1);
+												fileListView.AddObject(currentItem);
+												fileListView.RefreshObject(currentItem);
+												fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 											}
 										}
 										if (subBatch.messageInfoCollection.Count > 0)
@@ -292,7 +292,7 @@ namespace CymeFen
 												{
 													break;
 												}
-												wp73r7Ms2h.saved_message_count = (long)subCounters.Index;
+												currentItem.saved_message_count = (long)subCounters.Index;
 												try
 												{
 													SubMessageUpdate subUpdate = new SubMessageUpdate();
@@ -382,9 +382,9 @@ namespace CymeFen
 														{
 														}
 													}
-													if (cSr97WRCna.InvokeRequired)
+													if (destinationLabel.InvokeRequired)
 													{
-														cSr97WRCna.Invoke(new MethodInvoker(subUpdate.ReportSubMessage));
+														destinationLabel.Invoke(new MethodInvoker(subUpdate.ReportSubMessage));
 													}
 													else
 													{
@@ -392,9 +392,9 @@ namespace CymeFen
 														{
 															statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + subCounters.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + subCounters.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + subUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
 														}
-														if (wp73r7Ms2h != null)
+														if (currentItem != null)
 														{
-															LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
+															fileListView.RefreshObject(currentItem);
 														}
 													}
 												}
@@ -430,11 +430,11 @@ namespace CymeFen
 									nestedFolder.Context = context;
 									nestedFolder.folderInfo = toD9WStZN4.GetFolderById(current5.folderInfo.EntryId);
 									string folderpath = fUU9RMGorP + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + SanitizeName(nestedFolder.folderInfo.RetrieveFullPath().ToString());
-									wp73r7Ms2h = new savingLogProgress();
-									wp73r7Ms2h.mailbox_name = DestinationStoreName;
-									wp73r7Ms2h.folder_path = nestedFolder.folderInfo.RetrieveFullPath().ToString();
-									wp73r7Ms2h.loaded_message_count = nestedFolder.folderInfo.ContentCount;
-									wp73r7Ms2h.saved_message_count = 0L;
+									currentItem = new savingLogProgress();
+									currentItem.mailbox_name = DestinationStoreName;
+									currentItem.folder_path = nestedFolder.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = nestedFolder.folderInfo.ContentCount;
+									currentItem.saved_message_count = 0L;
 									Directory.CreateDirectory(folderpath);
 									try
 									{
@@ -460,11 +460,11 @@ namespace CymeFen
 											exportProgress.Maximum = nestedBatch.messageInfoCollection.Count + 1;
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + nestedFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
-											if (wp73r7Ms2h != null)
+											if (currentItem != null)
 											{
-												LaM9GrNKA7.AddObject(wp73r7Ms2h);
-												LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
-												LaM9GrNKA7.EnsureVisible(LaM9GrNKA7.GetItemCount() - 1);
+												fileListView.AddObject(currentItem);
+												fileListView.RefreshObject(currentItem);
+												fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 											}
 										}
 										if (nestedBatch.messageInfoCollection.Count > 0)
@@ -479,7 +479,7 @@ namespace CymeFen
 												{
 													break;
 												}
-												wp73r7Ms2h.saved_message_count = (long)nestedCounters.Index;
+												currentItem.saved_message_count = (long)nestedCounters.Index;
 												try
 												{
 													NestedMessageUpdate nestedUpdate = new NestedMessageUpdate();
@@ -518,9 +518,9 @@ namespace CymeFen
 														// options for that format.
 														nestedUpdate.message.Save(folderpath + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + subject + StringTable.LocalizedStrings.bFEC5UJbeO(4644), Aspose.Email.SaveOptions.DefaultEml);
 													}
-													if (cSr97WRCna.InvokeRequired)
+													if (destinationLabel.InvokeRequired)
 													{
-														cSr97WRCna.Invoke(new MethodInvoker(nestedUpdate.ReportNestedMessage));
+														destinationLabel.Invoke(new MethodInvoker(nestedUpdate.ReportNestedMessage));
 													}
 													else
 													{
@@ -528,9 +528,9 @@ namespace CymeFen
 														{
 															statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + nestedCounters.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + nestedCounters.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + nestedUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
 														}
-														if (wp73r7Ms2h != null)
+														if (currentItem != null)
 														{
-															LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
+															fileListView.RefreshObject(currentItem);
 														}
 													}
 												}
@@ -569,11 +569,11 @@ namespace CymeFen
 									// In this mode the folder path also has one more substring
 									// replaced, on top of the SanitizeName result.
 									folderPath = folderPath.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(3946), StringTable.LocalizedStrings.bFEC5UJbeO(1374));
-									wp73r7Ms2h = new savingLogProgress();
-									wp73r7Ms2h.mailbox_name = DestinationStoreName;
-									wp73r7Ms2h.folder_path = deepFolder.folderInfo.RetrieveFullPath().ToString();
-									wp73r7Ms2h.loaded_message_count = deepFolder.folderInfo.ContentCount;
-									wp73r7Ms2h.saved_message_count = 0L;
+									currentItem = new savingLogProgress();
+									currentItem.mailbox_name = DestinationStoreName;
+									currentItem.folder_path = deepFolder.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = deepFolder.folderInfo.ContentCount;
+									currentItem.saved_message_count = 0L;
 									Directory.CreateDirectory(folderPath);
 									// A folder whose container class matches one of the same five
 									// markers gets its directory, but no mailbox file is opened
@@ -600,11 +600,11 @@ namespace CymeFen
 											{
 												statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
 												statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + deepFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
-												if (wp73r7Ms2h != null)
+												if (currentItem != null)
 												{
-													LaM9GrNKA7.AddObject(wp73r7Ms2h);
-													LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
-													LaM9GrNKA7.EnsureVisible(LaM9GrNKA7.GetItemCount() - 1);
+													fileListView.AddObject(currentItem);
+													fileListView.RefreshObject(currentItem);
+													fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 												}
 											}
 											deepBatch.messageInfoCollection = deepFolder.folderInfo.GetContents();
@@ -630,7 +630,7 @@ namespace CymeFen
 													{
 														break;
 													}
-													wp73r7Ms2h.saved_message_count = (long)deepCounters.Index;
+													currentItem.saved_message_count = (long)deepCounters.Index;
 													try
 													{
 														DeepMessageUpdate deepUpdate = new DeepMessageUpdate();
@@ -693,9 +693,9 @@ namespace CymeFen
 															{
 															}
 														}
-														if (cSr97WRCna.InvokeRequired)
+														if (destinationLabel.InvokeRequired)
 														{
-															cSr97WRCna.Invoke(new MethodInvoker(deepUpdate.ReportDeepMessage));
+															destinationLabel.Invoke(new MethodInvoker(deepUpdate.ReportDeepMessage));
 														}
 														else
 														{
@@ -703,9 +703,9 @@ namespace CymeFen
 															{
 																statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + deepCounters.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + deepCounters.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + deepUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
 															}
-															if (wp73r7Ms2h != null)
+															if (currentItem != null)
 															{
-																LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
+																fileListView.RefreshObject(currentItem);
 															}
 														}
 													}
@@ -746,11 +746,11 @@ namespace CymeFen
 									leafFolder.folderInfo = toD9WStZN4.GetFolderById(current9.folderInfo.EntryId);
 									string text3 = fUU9RMGorP + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + SanitizeName(leafFolder.folderInfo.RetrieveFullPath().ToString());
 									Directory.CreateDirectory(text3);
-									wp73r7Ms2h = new savingLogProgress();
-									wp73r7Ms2h.mailbox_name = DestinationStoreName;
-									wp73r7Ms2h.folder_path = leafFolder.folderInfo.RetrieveFullPath().ToString();
-									wp73r7Ms2h.loaded_message_count = leafFolder.folderInfo.ContentCount;
-									wp73r7Ms2h.saved_message_count = 0L;
+									currentItem = new savingLogProgress();
+									currentItem.mailbox_name = DestinationStoreName;
+									currentItem.folder_path = leafFolder.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = leafFolder.folderInfo.ContentCount;
+									currentItem.saved_message_count = 0L;
 									try
 									{
 										FolderProgressUpdater progressUpdater = new FolderProgressUpdater();
@@ -764,11 +764,11 @@ namespace CymeFen
 										{
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + leafFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
-											if (wp73r7Ms2h != null)
+											if (currentItem != null)
 											{
-												LaM9GrNKA7.AddObject(wp73r7Ms2h);
-												LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
-												LaM9GrNKA7.EnsureVisible(LaM9GrNKA7.GetItemCount() - 1);
+												fileListView.AddObject(currentItem);
+												fileListView.RefreshObject(currentItem);
+												fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 											}
 										}
 										progressUpdater.messageInfoCollection = leafFolder.folderInfo.GetContents();
@@ -801,7 +801,7 @@ namespace CymeFen
 												{
 													break;
 												}
-												wp73r7Ms2h.saved_message_count = (long)messageCounter.Index;
+												currentItem.saved_message_count = (long)messageCounter.Index;
 												try
 												{
 													MessageProgressUpdater messageProgress = new MessageProgressUpdater();
@@ -836,9 +836,9 @@ namespace CymeFen
 														// its save options, using its own extension string.
 														messageProgress.message.Save(text3 + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text4 + StringTable.LocalizedStrings.bFEC5UJbeO(11504), Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
 													}
-													if (cSr97WRCna.InvokeRequired)
+													if (destinationLabel.InvokeRequired)
 													{
-														cSr97WRCna.Invoke(new MethodInvoker(messageProgress.UpdateMessageProgress));
+														destinationLabel.Invoke(new MethodInvoker(messageProgress.UpdateMessageProgress));
 													}
 													else
 													{
@@ -846,9 +846,9 @@ namespace CymeFen
 														{
 															statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + messageCounter.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + messageCounter.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + messageProgress.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
 														}
-														if (wp73r7Ms2h != null)
+														if (currentItem != null)
 														{
-															LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
+															fileListView.RefreshObject(currentItem);
 														}
 													}
 												}
@@ -885,11 +885,11 @@ namespace CymeFen
 									itemAdder.folderInfo = toD9WStZN4.GetFolderById(current11.folderInfo.EntryId);
 									string text5 = fUU9RMGorP + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + SanitizeName(itemAdder.folderInfo.RetrieveFullPath().ToString());
 									Directory.CreateDirectory(text5);
-									wp73r7Ms2h = new savingLogProgress();
-									wp73r7Ms2h.mailbox_name = DestinationStoreName;
-									wp73r7Ms2h.folder_path = itemAdder.folderInfo.RetrieveFullPath().ToString();
-									wp73r7Ms2h.loaded_message_count = itemAdder.folderInfo.ContentCount;
-									wp73r7Ms2h.saved_message_count = 0L;
+									currentItem = new savingLogProgress();
+									currentItem.mailbox_name = DestinationStoreName;
+									currentItem.folder_path = itemAdder.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = itemAdder.folderInfo.ContentCount;
+									currentItem.saved_message_count = 0L;
 									try
 									{
 										FolderStartUpdater startUpdater = new FolderStartUpdater();
@@ -901,13 +901,13 @@ namespace CymeFen
 										}
 										else
 										{
-											cSr97WRCna.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
+											destinationLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + itemAdder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
-											if (wp73r7Ms2h != null)
+											if (currentItem != null)
 											{
-												LaM9GrNKA7.AddObject(wp73r7Ms2h);
-												LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
-												LaM9GrNKA7.EnsureVisible(LaM9GrNKA7.GetItemCount() - 1);
+												fileListView.AddObject(currentItem);
+												fileListView.RefreshObject(currentItem);
+												fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 											}
 										}
 										startUpdater.messageInfoCollection = itemAdder.folderInfo.GetContents();
@@ -918,7 +918,7 @@ namespace CymeFen
 										else
 										{
 											exportProgress.Maximum = startUpdater.messageInfoCollection.Count + 1;
-											cSr97WRCna.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
+											destinationLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
 											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + itemAdder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
 										}
 										if (startUpdater.messageInfoCollection.Count > 0)
@@ -937,7 +937,7 @@ namespace CymeFen
 												{
 													break;
 												}
-												wp73r7Ms2h.saved_message_count = (long)folderCounter.Index;
+												currentItem.saved_message_count = (long)folderCounter.Index;
 												try
 												{
 													MessageEndUpdater endUpdater = new MessageEndUpdater();
@@ -972,9 +972,9 @@ namespace CymeFen
 														// format.
 														endUpdater.message.Save(text5 + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text6 + StringTable.LocalizedStrings.bFEC5UJbeO(11518), Aspose.Email.SaveOptions.DefaultHtml);
 													}
-													if (cSr97WRCna.InvokeRequired)
+													if (destinationLabel.InvokeRequired)
 													{
-														cSr97WRCna.Invoke(new MethodInvoker(endUpdater.UpdateEndProgress));
+														destinationLabel.Invoke(new MethodInvoker(endUpdater.UpdateEndProgress));
 													}
 													else
 													{
@@ -982,9 +982,9 @@ namespace CymeFen
 														{
 															statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + folderCounter.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + folderCounter.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + endUpdater.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
 														}
-														if (wp73r7Ms2h != null)
+														if (currentItem != null)
 														{
-															LaM9GrNKA7.RefreshObject(wp73r7Ms2h);
+															fileListView.RefreshObject(currentItem);
 														}
 													}
 												}
@@ -1044,7 +1044,7 @@ namespace CymeFen
 			}
 			else
 			{
-				MessageBox.Show(StringTable.LocalizedStrings.bFEC5UJbeO(11532), AppDetails.pd_title);
+				MessageBox.Show(StringTable.LocalizedStrings.bFEC5UJbeO(11532), pd.pd_title);
 			}
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -63,27 +64,140 @@ namespace CymeFen
 		}
 
 		/// <summary>
+		/// PST is chosen and splitting is off until the user changes them.
+		/// </summary>
+		private void SaveostpstForm_Load(object sender, EventArgs e)
+		{
+			this.unlimitedRadioButton.Checked = true;
+			this.UnlockDetailsPanel(sender, e);
+			this.splitSizeComboBox.SelectedIndex = 1;
+			this.splitCheckBox.Checked = false;
+			this.OnSplitCheckedChanged(sender, e);
+		}
+
+		private void button1_Click(object sender, EventArgs e)
+		{
+			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+			if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+			{
+				this.fUU9RMGorP = folderBrowserDialog.SelectedPath;
+				this.destinationTextBox.Text = this.fUU9RMGorP;
+			}
+		}
+
+		private void btnsave_Click(object sender, EventArgs e)
+		{
+			if (string.IsNullOrEmpty(this.fUU9RMGorP))
+			{
+				MessageBox.Show("Select the destination folder.", this.pd.pd_title);
+				return;
+			}
+			this.cyv3YxWVot = false;
+			this.exportWorker = new BackgroundWorker();
+			this.exportWorker.DoWork += new DoWorkEventHandler(this.ExportMailboxWork);
+			this.exportWorker.RunWorkerAsync();
+		}
+
+		/// <summary>
+		/// While an export runs, Cancel asks it to stop at its next check; otherwise it closes the
+		/// dialog.
+		/// </summary>
+		private void btncancel_Click(object sender, EventArgs e)
+		{
+			if (this.exportWorker != null && this.exportWorker.IsBusy)
+			{
+				this.cyv3YxWVot = true;
+				return;
+			}
+			base.Close();
+		}
+
+		/// <summary>
+		/// A new store file in the destination folder, named after the store and numbered from
+		/// the second file on.
+		/// </summary>
+		private string getPSTPath(string folder)
+		{
+			string path = Path.Combine(folder, this.DestinationStoreName + ".pst");
+			for (int n = 1; File.Exists(path); n++)
+			{
+				path = Path.Combine(folder, this.DestinationStoreName + "_" + n + ".pst");
+			}
+			return path;
+		}
+
+		/// <summary>
+		/// Closes the current destination store and starts a new one, whose top folder carries the
+		/// store name.
+		/// </summary>
+		private void FUtuOJxvTo(string pstPath, string storeName)
+		{
+			this.K3kuo1ZuEt();
+			this.destinationStore = PersonalStorage.Create(pstPath);
+			this.destinationTop = this.destinationStore.RootFolder.AddSubFolder(storeName, "IPF.Note");
+			this.k5n3CA12tj = pstPath;
+		}
+
+		/// <summary>
+		/// Creates the folder path under the top folder; each missing folder takes the container
+		/// class.
+		/// </summary>
+		private void TEnuPKbVk2(string folderFullPath, string containerClass)
+		{
+			FolderInfo folder = this.destinationTop;
+			foreach (string name in folderFullPath.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				folder = folder.GetSubFolder(name) ?? folder.AddSubFolder(name, containerClass);
+			}
+		}
+
+		/// <summary>
+		/// Makes the folder at the path the one that receives the messages.
+		/// </summary>
+		private void a4Wul13h8B(string folderFullPath)
+		{
+			FolderInfo folder = this.destinationTop;
+			foreach (string name in folderFullPath.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				folder = folder.GetSubFolder(name);
+			}
+			this.y7l9jjVAfh = folder;
+		}
+
+		/// <summary>
+		/// Writes and closes the destination store.
+		/// </summary>
+		private void K3kuo1ZuEt()
+		{
+			if (this.destinationStore != null)
+			{
+				this.destinationStore.Dispose();
+				this.destinationStore = null;
+			}
+		}
+
+		/// <summary>
 		/// Each format option stores its tag in statusText. Only the PST option enables
 		/// detailsPanel; every other format disables it.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UnlockDetailsPanel(object sender, EventArgs e)
 		{
-			this.statusText = "PST";
+			this.statusText = StringTable.LocalizedStrings.bFEC5UJbeO(10646);
 			this.detailsPanel.Enabled = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnSelection(object sender, EventArgs e)
 		{
-			this.statusText = "EML";
+			this.statusText = StringTable.LocalizedStrings.bFEC5UJbeO(11442);
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnCancel(object sender, EventArgs e)
 		{
-			this.statusText = "MSG";
+			this.statusText = StringTable.LocalizedStrings.bFEC5UJbeO(11208);
 			this.detailsPanel.Enabled = false;
 		}
 
@@ -106,7 +220,7 @@ namespace CymeFen
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnPause(object sender, EventArgs e)
 		{
-			this.statusText = "MBOX";
+			this.statusText = StringTable.LocalizedStrings.bFEC5UJbeO(11452);
 			this.detailsPanel.Enabled = false;
 		}
 
@@ -139,12 +253,12 @@ namespace CymeFen
 			if (this.splitCheckBox.Checked)
 			{
 				this.splitSizeLabel.Enabled = true;
-				this.MfS9INDKRD.Enabled = true;
+				this.splitSizeComboBox.Enabled = true;
 				this.splitLabel.Enabled = true;
 				return;
 			}
 			this.splitSizeLabel.Enabled = false;
-			this.MfS9INDKRD.Enabled = false;
+			this.splitSizeComboBox.Enabled = false;
 			this.splitLabel.Enabled = false;
 		}
 
@@ -190,10 +304,10 @@ namespace CymeFen
 				this.Owner.loadingIndicator.Active = true;
 				this.Owner.actionButton.Text = "Exporting..";
 				this.Owner.startButton.Enabled = false;
-				// The split size is read once, when export begins, so later edits to MfS9INDKRD do
+				// The split size is read once, when export begins, so later edits to splitSizeComboBox do
 				// not affect a running export. Text that is not a whole number within Int32 range
 				// makes Convert.ToInt32 throw.
-				this.textFileSize1 = Convert.ToInt32(this.Owner.MfS9INDKRD.Text);
+				this.textFileSize1 = Convert.ToInt32(this.Owner.splitSizeComboBox.Text);
 				this.Owner.optionsLayout.Enabled = false;
 			}
 		}
@@ -209,14 +323,14 @@ namespace CymeFen
 			{
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
-				if (this.Context.Owner.wp73r7Ms2h != null)
+				if (this.Context.Owner.currentItem != null)
 				{
-					this.Context.Owner.LaM9GrNKA7.AddObject(this.Context.Owner.wp73r7Ms2h);
-					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.fileListView.AddObject(this.Context.Owner.currentItem);
+					this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
 					// GetItemCount() - 1 is the last row, the one just added, so the list scrolls
 					// to follow the newest folder. This is only reached after AddObject, so the
 					// count is at least 1.
-					this.Context.Owner.LaM9GrNKA7.EnsureVisible(this.Context.Owner.LaM9GrNKA7.GetItemCount() - 1);
+					this.Context.Owner.fileListView.EnsureVisible(this.Context.Owner.fileListView.GetItemCount() - 1);
 				}
 			}
 		}
@@ -286,9 +400,9 @@ namespace CymeFen
 						this.message.Subject.ToString(),
 						"..."
 					});
-					if (this.Context.Owner.wp73r7Ms2h != null)
+					if (this.Context.Owner.currentItem != null)
 					{
-						this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+						this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
 					}
 				}
 			}
@@ -303,7 +417,7 @@ namespace CymeFen
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ShowSubFolder()
 			{
-				this.Context.Owner.cSr97WRCna.Text = "Extracting Messages from Folders";
+				this.Context.Owner.destinationLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
 			}
 		}
@@ -322,13 +436,13 @@ namespace CymeFen
 				// Same Count + 1 rule as StartMessages, so the bar range fits this subfolder's
 				// messages.
 				this.Context.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
-				this.Context.Owner.cSr97WRCna.Text = "Extracting Messages from Folders";
+				this.Context.Owner.destinationLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.Folder.folderInfo.RetrieveFullPath() + "...";
-				if (this.Context.Owner.wp73r7Ms2h != null)
+				if (this.Context.Owner.currentItem != null)
 				{
-					this.Context.Owner.LaM9GrNKA7.AddObject(this.Context.Owner.wp73r7Ms2h);
-					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
-					this.Context.Owner.LaM9GrNKA7.EnsureVisible(this.Context.Owner.LaM9GrNKA7.GetItemCount() - 1);
+					this.Context.Owner.fileListView.AddObject(this.Context.Owner.currentItem);
+					this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
+					this.Context.Owner.fileListView.EnsureVisible(this.Context.Owner.fileListView.GetItemCount() - 1);
 				}
 			}
 		}
@@ -370,9 +484,9 @@ namespace CymeFen
 					});
 				}
 				// The refresh runs whether or not the subject is null, unlike ReportMessage.
-				if (this.Context.Owner.wp73r7Ms2h != null)
+				if (this.Context.Owner.currentItem != null)
 				{
-					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
 				}
 			}
 		}
@@ -407,11 +521,11 @@ namespace CymeFen
 				this.Context.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.Folder.folderInfo.RetrieveFullPath() + "...";
-				if (this.Context.Owner.wp73r7Ms2h != null)
+				if (this.Context.Owner.currentItem != null)
 				{
-					this.Context.Owner.LaM9GrNKA7.AddObject(this.Context.Owner.wp73r7Ms2h);
-					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
-					this.Context.Owner.LaM9GrNKA7.EnsureVisible(this.Context.Owner.LaM9GrNKA7.GetItemCount() - 1);
+					this.Context.Owner.fileListView.AddObject(this.Context.Owner.currentItem);
+					this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
+					this.Context.Owner.fileListView.EnsureVisible(this.Context.Owner.fileListView.GetItemCount() - 1);
 				}
 			}
 		}
@@ -452,9 +566,9 @@ namespace CymeFen
 						"..."
 					});
 				}
-				if (this.Context.Owner.wp73r7Ms2h != null)
+				if (this.Context.Owner.currentItem != null)
 				{
-					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
 				}
 			}
 		}
@@ -470,11 +584,11 @@ namespace CymeFen
 			{
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
-				if (this.Context.Owner.wp73r7Ms2h != null)
+				if (this.Context.Owner.currentItem != null)
 				{
-					this.Context.Owner.LaM9GrNKA7.AddObject(this.Context.Owner.wp73r7Ms2h);
-					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
-					this.Context.Owner.LaM9GrNKA7.EnsureVisible(this.Context.Owner.LaM9GrNKA7.GetItemCount() - 1);
+					this.Context.Owner.fileListView.AddObject(this.Context.Owner.currentItem);
+					this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
+					this.Context.Owner.fileListView.EnsureVisible(this.Context.Owner.fileListView.GetItemCount() - 1);
 				}
 			}
 		}
@@ -534,9 +648,9 @@ namespace CymeFen
 						"..."
 					});
 				}
-				if (this.Context.Owner.wp73r7Ms2h != null)
+				if (this.Context.Owner.currentItem != null)
 				{
-					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
+					this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
 				}
 			}
 		}
@@ -552,11 +666,11 @@ namespace CymeFen
 			{
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
-				if (this.Context.Owner.wp73r7Ms2h != null)
+				if (this.Context.Owner.currentItem != null)
 				{
-					this.Context.Owner.LaM9GrNKA7.AddObject(this.Context.Owner.wp73r7Ms2h);
-					this.Context.Owner.LaM9GrNKA7.RefreshObject(this.Context.Owner.wp73r7Ms2h);
-					this.Context.Owner.LaM9GrNKA7.EnsureVisible(this.Context.Owner.LaM9GrNKA7.GetItemCount() - 1);
+					this.Context.Owner.fileListView.AddObject(this.Context.Owner.currentItem);
+					this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
+					this.Context.Owner.fileListView.EnsureVisible(this.Context.Owner.fileListView.GetItemCount() - 1);
 				}
 			}
 		}

@@ -52,7 +52,7 @@ namespace CymeFen
                 // Redraws the finished-folder row so its shown values follow the copy; skipped
                 // when no folder row exists yet.
                 if (this.ImportView.Owner.currentItem != null)
-                    this.ImportView.Owner.folderListView.RefreshObject(this.ImportView.Owner.currentItem);
+                    this.ImportView.Owner.fileListView.RefreshObject(this.ImportView.Owner.currentItem);
             }
         }
 
@@ -68,15 +68,15 @@ namespace CymeFen
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddFolderItem()
             {
-                this.ImportView.Owner.detailLabel.Text = "";
+                this.ImportView.Owner.destinationLabel.Text = "";
                 this.ImportView.Owner.statusLabel.Text = "Proceed 1 Time :" + this.folderInfo.RetrieveFullPath().ToString() + "\n";
                 if (this.ImportView.Owner.currentItem != null)
                 {
-                    this.ImportView.Owner.folderListView.AddObject(this.ImportView.Owner.currentItem);
-                    this.ImportView.Owner.folderListView.RefreshObject(this.ImportView.Owner.currentItem);
+                    this.ImportView.Owner.fileListView.AddObject(this.ImportView.Owner.currentItem);
+                    this.ImportView.Owner.fileListView.RefreshObject(this.ImportView.Owner.currentItem);
                     // The row just added is the last one, so the scroll target is item count minus
                     // one.
-                    this.ImportView.Owner.folderListView.EnsureVisible(this.ImportView.Owner.folderListView.GetItemCount() - 1);
+                    this.ImportView.Owner.fileListView.EnsureVisible(this.ImportView.Owner.fileListView.GetItemCount() - 1);
                 }
             }
         }
@@ -93,7 +93,7 @@ namespace CymeFen
                 // Same plus-one bound as the other folder update, for the same reason.
                 this.ImportView.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
                 this.ImportView.Owner.statusLabel.Text = "Proceed 1 Time :" + this.FolderItem.folderInfo.RetrieveFullPath().ToString() + "\n";
-                this.ImportView.Owner.detailLabel.Text = "";
+                this.ImportView.Owner.destinationLabel.Text = "";
             }
         }
 
@@ -120,7 +120,7 @@ namespace CymeFen
                 if (this.message.Subject != null)
                     this.ImportView.Owner.statusLabel.Text = "Record Number : " + this.Counters.Index.ToString() + " of " + this.Counters.counter.ToString() + " & Subject is: " + this.message.Subject.ToString() + "\n";
                 if (this.ImportView.Owner.currentItem != null)
-                    this.ImportView.Owner.folderListView.RefreshObject(this.ImportView.Owner.currentItem);
+                    this.ImportView.Owner.fileListView.RefreshObject(this.ImportView.Owner.currentItem);
             }
         }
     }

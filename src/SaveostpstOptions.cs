@@ -6,12 +6,74 @@ using System.IO;
 using System.Management;
 using System.Windows.Forms;
 using Aspose.Email.Storage.Pst;
-using Paravit;
+using Welbelix;
 
 namespace CymeFen
 {
 	public partial class SaveostpstOptions : Form
 	{
+		private TextBox destinationTextBox;
+		private Label destinationLabel;
+		private Label filtersLabel;
+		private FastObjectListView fileListView;
+		private OLVColumn fileNameColumn;
+		private OLVColumn statusColumn;
+		private OLVColumn sizeColumn;
+		private StatusStrip statusStrip;
+		private Button actionButton;
+		private Button startButton;
+		private Button browseButton;
+		private Label statusCaptionLabel;
+		private ProgressBar exportProgress;
+		private Label progressCaptionLabel;
+		private Label pstOptionsLabel;
+		private Label statusLabel;
+		private global::MRG.Controls.UI.LoadingCircle loadingIndicator;
+		private TableLayoutPanel optionsLayout;
+		private Panel detailsPanel;
+		private CheckBox splitCheckBox;
+		private Label splitLabel;
+		private ComboBox splitSizeComboBox;
+		private Label splitSizeLabel;
+		private RadioButton unlimitedRadioButton;
+		private RadioButton separateRadioButton;
+		private RadioButton multiFolderRadioButton;
+		private RadioButton splitBySizeRadioButton;
+		private RadioButton splitByDateRadioButton;
+		private RadioButton splitByFolderRadioButton;
+		private RadioButton splitByMonthRadioButton;
+		private RadioButton splitByItemsRadioButton;
+		private RadioButton splitByYearRadioButton;
+		private PictureBox headerPictureBox;
+		private Label taglineLabel;
+
+		public string SourceOSTPath;
+		public string DestinationStoreName;
+		public string SoftwareAs;
+		public List<clsFolderList> FolderList;
+		public string tempPath;
+		public TreeView treeView;
+		public Product pd;
+
+		private savingLogProgress currentItem;
+		private List<savingLogProgress> pK03cERR5b;
+		private PersonalStorage toD9WStZN4;
+		private PersonalStorage destinationStore;
+		private FolderInfo destinationTop;
+		private FolderInfo y7l9jjVAfh;
+		private string statusText;
+		private string fUU9RMGorP;
+		private string k5n3CA12tj;
+		private long pGj34rhWa4;
+		private volatile bool cyv3YxWVot;
+		private StreamWriter h8D3SPVVA3;
+		private BackgroundWorker exportWorker;
+
+		public SaveostpstOptions()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Builds every control; layout and list initialisation stay suspended until all properties
 		/// are set.
@@ -115,14 +177,14 @@ namespace CymeFen
 			this.fileListView.UseFiltering = true;
 			this.fileListView.View = View.Details;
 			this.fileListView.VirtualMode = true;
-			this.fileNameColumn.AspectName = "fileName";
+			this.fileNameColumn.AspectName = "folder_path";
 			this.fileNameColumn.FillsFreeSpace = true;
 			this.fileNameColumn.Text = "File Name";
 			this.fileNameColumn.Width = 181;
-			this.statusColumn.AspectName = "status";
+			this.statusColumn.AspectName = "saved_message_count";
 			this.statusColumn.Text = "Status";
 			this.statusColumn.Width = 120;
-			this.sizeColumn.AspectName = "size";
+			this.sizeColumn.AspectName = "loaded_message_count";
 			this.sizeColumn.Text = "File Size";
 			this.sizeColumn.Width = 120;
 			this.statusStrip.Location = new System.Drawing.Point(0, 619);
