@@ -338,7 +338,7 @@ namespace CymeFen
                         }
 
                         //for Calendar
-                        else if (m_currentItem.MessageClass.ToLower().Contains("calendar"))
+                        else if (m_currentItem.MessageClass.ToLower().Contains("appointment"))
                         {
                             string caleHtmlstr = "";
                             MapiCalendar mCalendar = new MapiCalendar();

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Welbelix;
 using Xunit;
 
 namespace CymeFen.Tests
@@ -59,6 +60,149 @@ namespace CymeFen.Tests
         public static System.Collections.Generic.IEnumerable<TreeNode> Folders(TreeNode node)
         {
             return node.Nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Folders(n)));
+        }
+
+        /// <summary>Selects a folder node and waits until its listing has ended (the progress window is closed).</summary>
+        public static ObjectListView Select(CymeFen form, TreeView tree, TreeNode node)
+        {
+            ObjectListView list = (ObjectListView)Ui.Get(form, "messageListView");
+            tree.SelectedNode = node;
+            Assert.True(Ui.Pump(() => Ui.Get(form, "progressAlert") is AlertForm alert && alert.IsDisposed));
+            return list;
+        }
+
+        public static TreeNode Node(TreeView tree, string name)
+        {
+            return tree.Nodes.Cast<TreeNode>().SelectMany(Folders).First(n => n.Text.StartsWith(name + "#") || n.Text == name);
+        }
+
+        private static string Row(ObjectListView list, int index)
+        {
+            return string.Join("|", list.Items[index].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).Where(t => t != ""));
+        }
+
+        [Fact]
+        public void SelectingAFolderInTheMainTreeOrABandTreeListsItsMessages()
+        {
+            using (Ui ui = new Ui())
+            {
+                CymeFen form = Open(ui, Sample);
+                TreeView tree = (TreeView)Ui.Get(form, "folderTree");
+                ObjectListView list = Select(form, tree, Node(tree, "Inbox"));
+                Assert.Equal(2, list.GetItemCount());
+                Assert.Equal("Maria Lopez(maria.lopez@example.com)|Quarterly report|" + new DateTime(2024, 3, 4, 9, 15, 0), Row(list, 0));
+                ((Guifreaks.NavigationBar.NaviBar)Ui.Get(form, "navigationBar")).ActiveBand = (Guifreaks.NavigationBar.NaviBand)Ui.Get(form, "DraftsBand");
+                TreeView band = (TreeView)Ui.Get(form, "DraftsTree");
+                list = Select(form, band, Node(band, "Sent Items"));
+                Assert.Equal(1, list.GetItemCount());
+                Assert.Contains("Re: Quarterly report", Row(list, 0));
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void CancelStopsTheListing()
+        {
+            string store = TestStore.Write("many.ost", ("Inbox", "IPF.Note", 900));
+            using (Ui ui = new Ui())
+            {
+                CymeFen form = Open(ui, store);
+                TreeView tree = (TreeView)Ui.Get(form, "folderTree");
+                ObjectListView list = (ObjectListView)Ui.Get(form, "messageListView");
+                AlertForm alert = null;
+                ((ToolStripStatusLabel)Ui.Get(form, "statusLabel")).TextChanged += (s, e) =>
+                {
+                    if (list.GetItemCount() == 6)
+                        Ui.Press(alert = (AlertForm)Ui.Get(form, "progressAlert"), "Cancel");
+                };
+                tree.SelectedNode = Node(tree, "Inbox");
+                Assert.True(Ui.Pump(() => alert != null && alert.IsDisposed && tree.Enabled));
+                int listed = list.GetItemCount();
+                Assert.InRange(listed, 6, 8);
+                Ui.Pump(() => false, 500);
+                Assert.Equal(listed, list.GetItemCount());
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SelectingAMessageFillsTheHeaderBodyAndAttachments()
+        {
+            using (Ui ui = new Ui())
+            {
+                CymeFen form = Open(ui, Sample);
+                TreeView tree = (TreeView)Ui.Get(form, "folderTree");
+                ObjectListView list = Select(form, tree, Node(tree, "Inbox"));
+                list.Items[0].Selected = true;
+                Assert.Equal("Maria Lopez(maria.lopez@example.com)", ((TextBox)Ui.Get(form, "fromTextBox")).Text);
+                Assert.Equal("Quarterly report", ((TextBox)Ui.Get(form, "searchTextBox")).Text);
+                Assert.Equal(new DateTime(2024, 3, 4, 9, 15, 0).ToString(), ((TextBox)Ui.Get(form, "dateTextBox")).Text);
+                Assert.Equal("Tom Baker[tom.baker@example.com];", ((TextBox)Ui.Get(form, "destinationTextBox")).Text);
+                Assert.Equal("report-notes.txt", ((ListView)Ui.Get(form, "attachmentListView")).Items[0].Text);
+                string body = Path.Combine(Path.GetTempPath(), "bodytemp.html");
+                Assert.Contains("the notes for the quarterly report are attached", File.ReadAllText(body));
+                list.Items[0].Selected = false;
+                list.Items[1].Selected = true;
+                Assert.Equal("Ken Sato[ken.sato@example.com];", ((TextBox)Ui.Get(form, "ccTextBox")).Text);
+                Assert.Empty(((ListView)Ui.Get(form, "attachmentListView")).Items);
+                Assert.Contains("lunch on Friday at 12:30", File.ReadAllText(body));
+                form.Dispose();
+            }
+        }
+
+        [Theory]
+        [InlineData("Contacts", "Anna Berg")]
+        [InlineData("Calendar", "Design review")]
+        [InlineData("Tasks", "<tr>")]
+        public void ContactsAppointmentsAndTasksShowTheirFields(string folder, string field)
+        {
+            using (Ui ui = new Ui())
+            {
+                CymeFen form = Open(ui, Sample);
+                TreeView tree = (TreeView)Ui.Get(form, "folderTree");
+                string fields = Path.GetTempPath() + "\\bodyhtmltemptemp.html";
+                File.Delete(fields);
+                Select(form, tree, Node(tree, folder)).Items[0].Selected = true;
+                Assert.Contains(field, File.ReadAllText(fields));
+                Assert.Contains(fields, File.ReadAllText(Path.GetTempPath() + "\\wrap.htm"));
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TickingAFolderTicksItsSubfoldersInEveryTree()
+        {
+            using (Ui ui = new Ui())
+            {
+                CymeFen form = Open(ui, Sample);
+                foreach (string name in new[] { "folderTree", "DraftsTree" })
+                {
+                    TreeView tree = (TreeView)Ui.Get(form, name);
+                    TreeNode inbox = Node(tree, "Inbox");
+                    inbox.Checked = false;
+                    Assert.False(inbox.Nodes[0].Checked);
+                    inbox.Checked = true;
+                    Assert.True(inbox.Nodes[0].Checked);
+                }
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SwitchingBandsRecordsTheActiveBand()
+        {
+            using (Ui ui = new Ui())
+            {
+                CymeFen form = new CymeFen();
+                form.Show();
+                Ui.Pump(() => ui.Saw("EvaluationsDlg"));
+                Guifreaks.NavigationBar.NaviBar bar = (Guifreaks.NavigationBar.NaviBar)Ui.Get(form, "navigationBar");
+                bar.ActiveBand = (Guifreaks.NavigationBar.NaviBand)Ui.Get(form, "ContactsBand");
+                Assert.Equal("#39692", Ui.Get(form, "ActiveBandKey"));
+                bar.ActiveBand = (Guifreaks.NavigationBar.NaviBand)Ui.Get(form, "DefaultBand");
+                Assert.Equal("#25254", Ui.Get(form, "ActiveBandKey"));
+                form.Dispose();
+            }
         }
 
         [Fact]
