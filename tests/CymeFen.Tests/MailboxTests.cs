@@ -153,7 +153,7 @@ namespace CymeFen.Tests
         [Theory]
         [InlineData("Contacts", "Anna Berg")]
         [InlineData("Calendar", "Design review")]
-        [InlineData("Tasks", "<tr>")]
+        [InlineData("Tasks", "Prepare pilot checklist")]
         public void ContactsAppointmentsAndTasksShowTheirFields(string folder, string field)
         {
             using (Ui ui = new Ui())
