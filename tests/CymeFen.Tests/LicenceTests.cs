@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace CymeFen.Tests
+{
+    [Collection("ui")]
+    public class LicenceTests
+    {
+        private static CymeFen Start(Ui ui)
+        {
+            CymeFen form = new CymeFen();
+            form.Show();
+            Assert.True(Ui.Pump(() => ui.Saw("EvaluationsDlg")));
+            return form;
+        }
+
+        [Fact]
+        public void HelpMenuShowsProductLicenceAndTrialStateAndHowToUseShowsTheReviewForm()
+        {
+            using (Ui ui = new Ui())
+            {
+                CymeFen form = Start(ui);
+                Ui.Call(form, "OpenLicenseDialog", null, EventArgs.Empty);
+                string licence = ui.Seen.Last();
+                Assert.StartsWith("LicenseForm:", licence);
+                Assert.Contains("|Galnoro Ost To Pst Converter|", licence);
+                Assert.Contains("|#3880|", licence);
+                Ui.Call(form, "OpenReviewForm", null, EventArgs.Empty);
+                Assert.StartsWith("ReviewForm:Galnoro Ost To Pst Converter|", ui.Seen.Last());
+                Assert.Contains("#3880", ui.Seen.Last());
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ActivationIsRefusedWithOrWithoutAKeyAndTheProgramStaysTrial()
+        {
+            string key = "";
+            Func<Form, bool> activate = f =>
+            {
+                Ui.Set(Ui.Get(f, "txtEmail"), "Text", "user@example.com");
+                Ui.Set(Ui.Get(f, "txtKey"), "Text", key);
+                Ui.Press(f, "Activate");
+                return Ui.Press(f, "Cancel");
+            };
+            bool fromTrialDialog = false;
+            using (Ui ui = new Ui(f => f is ActivateSoftware ? activate(f) : f is EvaluationsDlg && fromTrialDialog ? Ui.Press(f, "Activate") & Ui.Press(f, "Close") : Ui.Press(f, "OK", "Close")))
+            {
+                CymeFen form = Start(ui);
+                Ui.Call(form, "OpenActivateForm", null, EventArgs.Empty);
+                Assert.StartsWith("MessageBoxForm:Enter the license e-mail and the license key.", ui.Seen.Last());
+                key = "ABCD-1234-EFGH-5678";
+                Ui.Call(form, "OpenActivateForm", null, EventArgs.Empty);
+                Assert.StartsWith("MessageBoxForm:Activation failed: the license server could not be reached.", ui.Seen.Last());
+                fromTrialDialog = true;
+                Ui.Call(form, "OpenEvaluationsDialog");
+                Assert.Equal(new[] { "EvaluationsDlg", "ActivateSoftware", "MessageBoxForm" }, ui.Seen.Skip(ui.Seen.Count - 3).Select(s => s.Split(':')[0]));
+                Assert.StartsWith("MessageBoxForm:Activation failed", ui.Seen.Last());
+                Assert.Equal("#3880", Ui.Get(form, "LicenseStatus"));
+                using (RegistryKey stored = Registry.CurrentUser.OpenSubKey("#1244"))
+                    Assert.Equal(new[] { "pd" }, stored.GetValueNames());
+                form.Dispose();
+            }
+        }
+    }
+}
