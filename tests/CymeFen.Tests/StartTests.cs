@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -25,7 +26,7 @@ namespace CymeFen.Tests
         }
 
         [Fact]
-        public void ClosingAsksAndNoKeepsTheWindowOpen()
+        public void ClosingOrExitAsksAndNoKeepsTheWindowOpen()
         {
             string answer = "No";
             using (Ui ui = new Ui(f => f is EvaluationsDlg ? Ui.Press(f, "Close") : Ui.Press(f, answer)))
@@ -36,6 +37,11 @@ namespace CymeFen.Tests
                 form.Close();
                 Assert.StartsWith("MessageBoxForm:#39964", ui.Seen.Last());
                 Assert.False(form.IsDisposed);
+                Assert.True(form.Visible);
+                int seen = ui.Seen.Count;
+                Ui.Call(form, "ExitClicked", null, EventArgs.Empty);
+                Assert.Equal(seen + 1, ui.Seen.Count);
+                Assert.StartsWith("MessageBoxForm:#39964", ui.Seen.Last());
                 Assert.True(form.Visible);
                 answer = "Yes";
                 form.Close();
