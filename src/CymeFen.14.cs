@@ -40,9 +40,6 @@ namespace CymeFen
 			catch (DllNotFoundException)
 			{
 			}
-			catch (EntryPointNotFoundException)
-			{
-			}
 		}
 
 		private sealed class MessageContext
