@@ -150,6 +150,23 @@ namespace CymeFen.Tests
             }
         }
 
+        [Fact]
+        public void AMessageWithNoBodyStillShowsItsHeaderAndAnEmptyBody()
+        {
+            string store = TestStore.Write("nobody.ost", ("Inbox", "IPF.Note", 1));
+            File.WriteAllText(store, File.ReadAllText(store).Replace("<body>Body 1</body>", ""));
+            using (Ui ui = new Ui())
+            {
+                CymeFen form = Open(ui, store);
+                TreeView tree = (TreeView)Ui.Get(form, "folderTree");
+                Select(form, tree, Node(tree, "Inbox")).Items[0].Selected = true;
+                Assert.Equal("Inbox 1", ((TextBox)Ui.Get(form, "searchTextBox")).Text);
+                Assert.DoesNotContain("Body", File.ReadAllText(Path.Combine(Path.GetTempPath(), "bodytemp.html")));
+                Assert.DoesNotContain(ui.Seen, s => s.StartsWith("MessageBoxForm:") && !s.Contains("pst file is loaded"));
+                form.Dispose();
+            }
+        }
+
         [Theory]
         [InlineData("Contacts", "Anna Berg")]
         [InlineData("Calendar", "Design review")]
