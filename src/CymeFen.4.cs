@@ -342,7 +342,8 @@ namespace CymeFen {
                 PopulateTree("folder-name-5", AboutTree);
                 PopulateTree("folder-name-6", ContactsTree);
             }
-            MessageBox.Show("pst file is loaded successfully", Product.pd_title);
+            // Shown on the window's thread: under Mono a window made on the worker thread can crash the process.
+            folderTree.Invoke(new MethodInvoker(() => MessageBox.Show("pst file is loaded successfully", Product.pd_title)));
 
         }
     }

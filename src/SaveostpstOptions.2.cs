@@ -81,13 +81,13 @@ namespace CymeFen
 									{
 										if (context.textFileSize1 != 0)
 										{
-											// Multiplying by 1024L turns the whole product into
-											// long arithmetic, so a size of 2 becomes 2147483648
-											// bytes. With int arithmetic that value would
-											// overflow. Because the check runs once per folder, a
+											// The size is chosen in MB, as the dialog's label says;
+											// multiplying by 1024L keeps the product in long
+											// arithmetic, so a size of 2048 becomes 2147483648
+											// bytes. Because the check runs once per folder, a
 											// folder is never split across two stores, and a store
 											// can grow past the limit by up to one whole folder.
-											pGj34rhWa4 = context.textFileSize1 * 1024L * 1024L * 1024L;
+											pGj34rhWa4 = context.textFileSize1 * 1024L * 1024L;
 											if (pGj34rhWa4 > 0L)
 											{
 												FileInfo fileInfo = new FileInfo(k5n3CA12tj);
@@ -1029,7 +1029,7 @@ namespace CymeFen
 				}
 			}
 			// After a stop the dialog closes without the completion message. Otherwise the message
-			// box is shown from the worker thread.
+			// box is shown.
 			if (cyv3YxWVot)
 			{
 				if (exportProgress.InvokeRequired)
@@ -1044,7 +1044,9 @@ namespace CymeFen
 			}
 			else
 			{
-				MessageBox.Show(StringTable.LocalizedStrings.bFEC5UJbeO(11532), pd.pd_title);
+				// Shown on the dialog's thread: under Mono a window opened on the worker thread races
+				// the dialog's thread in the X11 driver and can crash the process.
+				Invoke(new MethodInvoker(() => MessageBox.Show(StringTable.LocalizedStrings.bFEC5UJbeO(11532), pd.pd_title)));
 			}
 		}
 	}

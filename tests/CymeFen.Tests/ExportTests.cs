@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Aspose.Email.Storage.Pst;
+using Xunit;
+
+namespace CymeFen.Tests
+{
+    [Collection("ui")]
+    public class ExportTests
+    {
+        /// <summary>
+        /// Opens the store, unticks Drafts, presses the toolbar's export button and, in the dialog, sets
+        /// the destination (as Browse does), checks the format's radio button and presses OK. Without
+        /// cancel it waits for the final message and closes the dialog; with cancel it presses Cancel
+        /// once the first folder row shows, and the engine closes the dialog. Returns the dialog; out
+        /// gives the destination folder.
+        /// </summary>
+        private static SaveostpstOptions Export(Ui ui, string store, string radio, bool cancel, out string destination)
+        {
+            string root = Path.Combine(Path.GetTempPath(), "cymefen-tests", "export-" + radio + (cancel ? "-cancel" : ""));
+            if (Directory.Exists(root))
+                Directory.Delete(root, true);
+            string target = destination = Directory.CreateDirectory(Path.Combine(root, "out")).FullName;
+            SaveostpstOptions dialog = null;
+            ui.Answer = f =>
+            {
+                if (!(f is SaveostpstOptions options))
+                    return Ui.Press(f, "OK", "Close");
+                if (dialog == null)
+                {
+                    dialog = options;
+                    Ui.Set(f, "fUU9RMGorP", target);
+                    ((RadioButton)Ui.Get(f, radio)).Checked = true;
+                    Ui.Press(f, "OK");
+                    if (!cancel)
+                        return false;
+                    ListView rows = (ListView)Ui.Get(f, "fileListView");
+                    Assert.True(Ui.Pump(() => rows.Items.Count > 0));
+                    return Ui.Press(f, "Cancel");
+                }
+                return Finished(ui) && !((System.ComponentModel.BackgroundWorker)Ui.Get(f, "exportWorker")).IsBusy && Ui.Press(f, "Start Export");
+            };
+            CymeFen form = MailboxTests.Open(ui, store);
+            TreeView tree = (TreeView)Ui.Get(form, "folderTree");
+            tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text.StartsWith("Drafts#")).Checked = false;
+            Ui.Call(form, "OpenSaveOptions", null, EventArgs.Empty);
+            Assert.False(dialog.Visible);
+            form.Dispose();
+            return dialog;
+        }
+
+        private static bool Finished(Ui ui)
+        {
+            lock (ui.Seen)
+                return ui.Seen.Any(s => s.StartsWith("MessageBoxForm:#11532"));
+        }
+
+        private static string[] Rows(SaveostpstOptions dialog)
+        {
+            return ((ListView)Ui.Get(dialog, "fileListView")).Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
+        }
+
+        /// <summary>Messages written per folder: in the PST's folder, or one file each (MBOX: one entry each in the folder's file).</summary>
+        private static int Count(string format, string destination, string folder)
+        {
+            if (format == "PST")
+            {
+                using (PersonalStorage pst = PersonalStorage.FromFile(Path.Combine(destination, "export.pst")))
+                {
+                    FolderInfo found = pst.RootFolder.GetSubFolder("export").GetSubFolder(folder);
+                    return found == null ? 0 : found.GetContents().Count;
+                }
+            }
+            // The engine joins with the hidden separator token #7040, so every file lands beside the
+            // destination folder, named after it.
+            string prefix = destination + "#7040\\" + folder + "#7040";
+            string[] files = Directory.GetFiles(Path.GetDirectoryName(destination)).Where(f => f.StartsWith(prefix)).ToArray();
+            if (format != "MBOX" || files.Length == 0)
+                return files.Length;
+            Assert.Equal(new[] { prefix + folder + "#11464" }, files);
+            return Regex.Matches(File.ReadAllText(files[0]), "#11478").Count;
+        }
+
+        [Theory]
+        [InlineData("PST", "unlimitedRadioButton", "<subject>Inbox 30</subject>")]
+        [InlineData("MSG", "separateRadioButton", "D0-CF-11-E0")]
+        [InlineData("EML", "splitBySizeRadioButton", "Subject: Inbox 1")]
+        [InlineData("MBOX", "splitByFolderRadioButton", "Subject: Inbox 30")]
+        public void ExportWritesTheTickedFoldersAndStopsAt30MessagesInTrial(string format, string radio, string content)
+        {
+            string store = TestStore.Write("export.ost", ("Inbox", "IPF.Note", 31), ("Sent", "IPF.Note", 2), ("Drafts", "IPF.Note", 3));
+            using (Ui ui = new Ui())
+            {
+                SaveostpstOptions dialog = Export(ui, store, radio, false, out string destination);
+                Assert.Equal(new[] { "\\Inbox|30|31", "\\Sent|2|2" }, Rows(dialog));
+                Assert.Equal(new[] { 30, 2, 0 }, new[] { "Inbox", "Sent", "Drafts" }.Select(f => Count(format, destination, f)));
+                string[] files = Directory.GetFiles(Path.GetDirectoryName(destination), "*", SearchOption.AllDirectories);
+                Assert.Contains(files, f => (format == "MSG" ? BitConverter.ToString(File.ReadAllBytes(f), 0, 4) : File.ReadAllText(f)).Contains(content));
+            }
+        }
+
+        [Fact]
+        public void CancelStopsARunningExportAndClosesTheDialog()
+        {
+            string store = TestStore.Write("export.ost", ("Inbox", "IPF.Note", 30), ("Sent", "IPF.Note", 30), ("Drafts", "IPF.Note", 30), ("Notes", "IPF.Note", 30));
+            using (Ui ui = new Ui())
+            {
+                SaveostpstOptions dialog = Export(ui, store, "separateRadioButton", true, out string destination);
+                Assert.False(Finished(ui));
+                Assert.InRange(Rows(dialog).Length, 1, 2);
+                Assert.Equal(0, Count("MSG", destination, "Notes"));
+            }
+        }
+
+        [Fact]
+        public void ExportDoesNotOpenWithoutAMailbox()
+        {
+            using (Ui ui = new Ui(f => Ui.Press(f, "Cancel", "Close")))
+            {
+                CymeFen form = new CymeFen();
+                form.Show();
+                Assert.True(Ui.Pump(() => ui.Saw("EvaluationsDlg")));
+                Ui.Call(form, "OpenSaveOptions", null, EventArgs.Empty);
+                Assert.False(ui.Saw("SaveostpstOptions"));
+                form.Dispose();
+            }
+        }
+    }
+}
