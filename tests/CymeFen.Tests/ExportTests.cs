@@ -18,7 +18,7 @@ namespace CymeFen.Tests
         /// once the first folder row shows, and the engine closes the dialog. Returns the dialog; out
         /// gives the destination folder.
         /// </summary>
-        private static SaveostpstOptions Export(Ui ui, string store, string radio, bool cancel, out string destination)
+        private static SaveostpstOptions Export(Ui ui, string store, string radio, bool cancel, out string destination, bool split = false)
         {
             string root = Path.Combine(Path.GetTempPath(), "cymefen-tests", "export-" + radio + (cancel ? "-cancel" : ""));
             if (Directory.Exists(root))
@@ -34,6 +34,7 @@ namespace CymeFen.Tests
                     dialog = options;
                     Ui.Set(f, "fUU9RMGorP", target);
                     ((RadioButton)Ui.Get(f, radio)).Checked = true;
+                    ((CheckBox)Ui.Get(f, "splitCheckBox")).Checked = split;
                     Ui.Press(f, "OK");
                     if (!cancel)
                         return false;
@@ -126,6 +127,18 @@ namespace CymeFen.Tests
                 Ui.Call(form, "OpenSaveOptions", null, EventArgs.Empty);
                 Assert.False(ui.Saw("SaveostpstOptions"));
                 form.Dispose();
+            }
+        }
+        [Fact]
+        public void APstIsSplitOnceItReachesTheChosenSize()
+        {
+            string store = TestStore.Write("split.ost", ("Big", "IPF.Note", 1), ("Sent", "IPF.Note", 1), ("Later", "IPF.Note", 1), ("Drafts", "IPF.Note", 1));
+            File.WriteAllText(store, new Regex("<body>Body 1</body>").Replace(File.ReadAllText(store), "<body>" + new string('x', 65 * 1024 * 1024) + "</body>", 1));
+            using (Ui ui = new Ui())
+            {
+                Export(ui, store, "unlimitedRadioButton", false, out string destination, true);
+                using (PersonalStorage second = PersonalStorage.FromFile(Path.Combine(destination, "split_1.pst")))
+                    Assert.Equal(new[] { "Later" }, second.RootFolder.GetSubFolder("split").GetSubFolders().Select(f => f.DisplayName));
             }
         }
     }
