@@ -65,5 +65,21 @@ namespace CymeFen.Tests
                 form.Dispose();
             }
         }
+        [Fact]
+        public void BuyViewAndDemoOpenTheProductsAddresses()
+        {
+            using (Ui ui = new Ui())
+            {
+                CymeFen form = Start(ui);
+                Product product = (Product)Ui.Get(form, "Product");
+                Assert.Equal("https://www.vendor.example/buy-now/galnoro-ost-pst-converter.php", product.pd_buyurl);
+                Assert.Equal("https://www.vendor.example/help/galnoro-ost-pst-converter/", product.pd_helpurl);
+                Assert.Equal("https://demo.vendor.example/", product.pd_demo_url);
+                // Mono has no handler for an address here, so Process.Start fails on the address itself.
+                foreach (string handler in new[] { "OpenBuyPage", "OpenHelpUrl", "OpenDemoUrl" })
+                    Assert.IsType<System.ComponentModel.Win32Exception>(Assert.Throws<System.Reflection.TargetInvocationException>(() => Ui.Call(form, handler, null, EventArgs.Empty)).InnerException);
+                form.Dispose();
+            }
+        }
     }
 }
