@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -262,19 +263,26 @@ namespace CymeFen
     }
 
     /// <summary>
-    /// The same upload with the server field filled from SERVER.
+    /// The same upload to the program's own server: the server field shows SERVER and cannot be
+    /// edited. The appSettings key Office365Server, when set, points it at another host (a local
+    /// test server).
     /// </summary>
     public class OSTExportToOffice365 : ExportToIMAPSERVER
     {
         public OSTExportToOffice365()
         {
             this.Text = "Export to Office 365";
+            this.hostTextBox.ReadOnly = true;
         }
 
         public string SERVER
         {
             get { return this.hostTextBox.Text; }
-            set { this.hostTextBox.Text = value; }
+            set
+            {
+                string setting = ConfigurationManager.AppSettings["Office365Server"];
+                this.hostTextBox.Text = string.IsNullOrEmpty(setting) ? value : setting;
+            }
         }
     }
 }
