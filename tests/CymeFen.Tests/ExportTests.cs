@@ -12,13 +12,14 @@ namespace CymeFen.Tests
     public class ExportTests
     {
         /// <summary>
-        /// Opens the store, unticks Drafts, presses the toolbar's export button and, in the dialog, sets
+        /// Opens the store, unticks Drafts, chooses the band (if any), clicks the export button or menu
+        /// item and, in the dialog, sets
         /// the destination (as Browse does), checks the format's radio button and presses OK. Without
-        /// cancel it waits for the final message and closes the dialog; with cancel it presses Cancel
+        /// cancel it waits for the final message and closes the dialog; with cancel it presses the action button
         /// once the first folder row shows, and the engine closes the dialog. Returns the dialog; out
         /// gives the destination folder.
         /// </summary>
-        private static SaveostpstOptions Export(Ui ui, string store, string radio, bool cancel, out string destination, bool split = false)
+        private static SaveostpstOptions Export(Ui ui, string store, string radio, bool cancel, out string destination, bool split = false, string item = "saveButton", string band = null)
         {
             string root = Path.Combine(Path.GetTempPath(), "cymefen-tests", "export-" + radio + (cancel ? "-cancel" : ""));
             if (Directory.Exists(root))
@@ -40,14 +41,17 @@ namespace CymeFen.Tests
                         return false;
                     ListView rows = (ListView)Ui.Get(f, "fileListView");
                     Assert.True(Ui.Pump(() => rows.Items.Count > 0));
-                    return Ui.Press(f, "Cancel");
+                    // During the export the action button reads "Exporting.."; pressing it stops the export.
+                    return Ui.Press(f, "Exporting..");
                 }
                 return Finished(ui) && !((System.ComponentModel.BackgroundWorker)Ui.Get(f, "exportWorker")).IsBusy && Ui.Press(f, "Start Export");
             };
             CymeFen form = MailboxTests.Open(ui, store);
             TreeView tree = (TreeView)Ui.Get(form, "folderTree");
             tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text.StartsWith("Drafts#")).Checked = false;
-            Ui.Call(form, "OpenSaveOptions", null, EventArgs.Empty);
+            if (band != null)
+                ((Guifreaks.NavigationBar.NaviBar)Ui.Get(form, "navigationBar")).ActiveBand = (Guifreaks.NavigationBar.NaviBand)Ui.Get(form, band);
+            Ui.Click(form, item);
             Assert.False(dialog.Visible);
             form.Dispose();
             return dialog;
@@ -86,16 +90,16 @@ namespace CymeFen.Tests
         }
 
         [Theory]
-        [InlineData("PST", "unlimitedRadioButton", "<subject>Inbox 30</subject>")]
-        [InlineData("MSG", "separateRadioButton", "D0-CF-11-E0")]
-        [InlineData("EML", "splitBySizeRadioButton", "Subject: Inbox 1")]
-        [InlineData("MBOX", "splitByFolderRadioButton", "Subject: Inbox 30")]
-        public void ExportWritesTheTickedFoldersAndStopsAt30MessagesInTrial(string format, string radio, string content)
+        [InlineData("PST", "unlimitedRadioButton", "<subject>Inbox 30</subject>", "saveButton")]
+        [InlineData("MSG", "separateRadioButton", "D0-CF-11-E0", "fileOpenMenuItem")]
+        [InlineData("EML", "splitBySizeRadioButton", "Subject: Inbox 1", "saveButton")]
+        [InlineData("MBOX", "splitByFolderRadioButton", "Subject: Inbox 30", "fileOpenMenuItem")]
+        public void ExportWritesTheTickedFoldersAndStopsAt30MessagesInTrial(string format, string radio, string content, string item)
         {
             string store = TestStore.Write("export.ost", ("Inbox", "IPF.Note", 31), ("Sent", "IPF.Note", 2), ("Drafts", "IPF.Note", 3));
             using (Ui ui = new Ui())
             {
-                SaveostpstOptions dialog = Export(ui, store, radio, false, out string destination);
+                SaveostpstOptions dialog = Export(ui, store, radio, false, out string destination, false, item);
                 Assert.Equal(new[] { "\\Inbox|30|31", "\\Sent|2|2" }, Rows(dialog));
                 Assert.Equal(new[] { 30, 2, 0 }, new[] { "Inbox", "Sent", "Drafts" }.Select(f => Count(format, destination, f)));
                 string[] files = Directory.GetFiles(Path.GetDirectoryName(destination), "*", SearchOption.AllDirectories);
@@ -124,7 +128,7 @@ namespace CymeFen.Tests
                 CymeFen form = new CymeFen();
                 form.Show();
                 Assert.True(Ui.Pump(() => ui.Saw("EvaluationsDlg")));
-                Ui.Call(form, "OpenSaveOptions", null, EventArgs.Empty);
+                Ui.Click(form, "saveButton");
                 Assert.False(ui.Saw("SaveostpstOptions"));
                 form.Dispose();
             }
@@ -139,6 +143,17 @@ namespace CymeFen.Tests
                 Export(ui, store, "unlimitedRadioButton", false, out string destination, true);
                 using (PersonalStorage second = PersonalStorage.FromFile(Path.Combine(destination, "split_1.pst")))
                     Assert.Equal(new[] { "Later" }, second.RootFolder.GetSubFolder("split").GetSubFolders().Select(f => f.DisplayName));
+            }
+        }
+
+        [Fact]
+        public void ExportFromABandTakesTheFoldersTickedInThatBandsTree()
+        {
+            string store = TestStore.Write("export.ost", ("Inbox", "IPF.Note", 2), ("People", "IPF.Contact", 1), ("Drafts", "IPF.Note", 1));
+            using (Ui ui = new Ui())
+            {
+                Export(ui, store, "unlimitedRadioButton", false, out string destination, band: "SentBand");
+                Assert.Equal(new[] { 0, 1 }, new[] { "Inbox", "People" }.Select(f => Count("PST", destination, f)));
             }
         }
     }

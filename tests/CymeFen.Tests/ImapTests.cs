@@ -12,11 +12,13 @@ namespace CymeFen.Tests
     {
         /// <summary>
         /// Opens the store, unticks one folder, runs the toolbar's Office 365 export against the local
-        /// dovecot and returns the dialog's status text once the upload is done.
+        /// dovecot (the test's App.config points the server there) and returns the dialog's status
+        /// text once the upload is done.
         /// </summary>
         public static string Export(string store, string untick, string password)
         {
             string status = null;
+            bool started = false;
             using (Ui ui = new Ui())
             {
                 CymeFen form = MailboxTests.Open(ui, store);
@@ -27,9 +29,11 @@ namespace CymeFen.Tests
                     if (!(f is OSTExportToOffice365))
                         return Ui.Press(f, "OK", "Close");
                     TextBox host = (TextBox)Ui.Get(f, "hostTextBox");
-                    if (host.Text == "#3594")
+                    if (!started)
                     {
-                        host.Text = "127.0.0.1";
+                        started = true;
+                        Assert.True(host.ReadOnly);
+                        Assert.Equal("127.0.0.1", host.Text);
                         ((NumericUpDown)Ui.Get(f, "portUpDown")).Value = 10143;
                         ((CheckBox)Ui.Get(f, "sslCheckBox")).Checked = false;
                         ((TextBox)Ui.Get(f, "userTextBox")).Text = "tester";
@@ -42,8 +46,8 @@ namespace CymeFen.Tests
                     status = ((Label)Ui.Get(f, "statusLabel")).Text;
                     return Ui.Press(f, "Cancel");
                 };
-                Ui.Call(form, "ExportToOffice365Primary", null, EventArgs.Empty);
-                Assert.Contains("|#3594|", ui.Seen.First(s => s.StartsWith("OSTExportToOffice365:")));
+                Ui.Click(form, "stopButton");
+                Assert.True(started);
                 form.Dispose();
             }
             return status;
@@ -99,7 +103,7 @@ namespace CymeFen.Tests
             using (Ui ui = new Ui())
             {
                 CymeFen form = MailboxTests.Open(ui, MailboxTests.Sample);
-                Ui.Call(form, "ExportToImapServer", null, EventArgs.Empty);
+                Ui.Click(form, "helpButton");
                 Assert.StartsWith("MessageBoxForm:#40044|", ui.Seen.Last());
                 Assert.False(ui.Saw("ExportToIMAPSERVER"));
                 form.Dispose();

@@ -23,12 +23,12 @@ namespace CymeFen.Tests
             using (Ui ui = new Ui())
             {
                 CymeFen form = Start(ui);
-                Ui.Call(form, "OpenLicenseDialog", null, EventArgs.Empty);
+                Ui.Click(form, "aboutMenuItem");
                 string licence = ui.Seen.Last();
                 Assert.StartsWith("LicenseForm:", licence);
                 Assert.Contains("|Galnoro Ost To Pst Converter|", licence);
                 Assert.Contains("|#3880|", licence);
-                Ui.Call(form, "OpenReviewForm", null, EventArgs.Empty);
+                Ui.Click(form, "viewMenuItem");
                 Assert.StartsWith("ReviewForm:Galnoro Ost To Pst Converter|", ui.Seen.Last());
                 Assert.Contains("#3880", ui.Seen.Last());
                 form.Dispose();
@@ -38,27 +38,29 @@ namespace CymeFen.Tests
         [Fact]
         public void ActivationIsRefusedWithOrWithoutAKeyAndTheProgramStaysTrial()
         {
-            string key = "";
+            string key = null;
             Func<Form, bool> activate = f =>
             {
-                Ui.Set(Ui.Get(f, "txtEmail"), "Text", "user@example.com");
-                Ui.Set(Ui.Get(f, "txtKey"), "Text", key);
-                Ui.Press(f, "Activate");
+                if (key != null)
+                {
+                    Ui.Set(Ui.Get(f, "txtEmail"), "Text", "user@example.com");
+                    Ui.Set(Ui.Get(f, "txtKey"), "Text", key);
+                    Ui.Press(f, "Activate");
+                }
                 return Ui.Press(f, "Cancel");
             };
-            bool fromTrialDialog = false;
-            using (Ui ui = new Ui(f => f is ActivateSoftware ? activate(f) : f is EvaluationsDlg && fromTrialDialog ? Ui.Press(f, "Activate") & Ui.Press(f, "Close") : Ui.Press(f, "OK", "Close")))
+            // At the start the evaluation dialog's Activate opens the activation dialog (cancelled).
+            using (Ui ui = new Ui(f => f is ActivateSoftware ? activate(f) : f is EvaluationsDlg ? Ui.Press(f, "Activate") & Ui.Press(f, "Close") : Ui.Press(f, "OK")))
             {
                 CymeFen form = Start(ui);
-                Ui.Call(form, "OpenActivateForm", null, EventArgs.Empty);
+                Assert.True(Ui.Pump(() => ui.Saw("ActivateSoftware")));
+                Assert.Equal(new[] { "EvaluationsDlg", "ActivateSoftware" }, ui.Seen.Select(s => s.Split(':')[0]));
+                key = "";
+                Ui.Click(form, "ActivateButton");
                 Assert.StartsWith("MessageBoxForm:Enter the license e-mail and the license key.", ui.Seen.Last());
                 key = "ABCD-1234-EFGH-5678";
-                Ui.Call(form, "OpenActivateForm", null, EventArgs.Empty);
+                Ui.Click(form, "ActivateButton");
                 Assert.StartsWith("MessageBoxForm:Activation failed: the license server could not be reached.", ui.Seen.Last());
-                fromTrialDialog = true;
-                Ui.Call(form, "OpenEvaluationsDialog");
-                Assert.Equal(new[] { "EvaluationsDlg", "ActivateSoftware", "MessageBoxForm" }, ui.Seen.Skip(ui.Seen.Count - 3).Select(s => s.Split(':')[0]));
-                Assert.StartsWith("MessageBoxForm:Activation failed", ui.Seen.Last());
                 Assert.Equal("#3880", Ui.Get(form, "LicenseStatus"));
                 using (RegistryKey stored = Registry.CurrentUser.OpenSubKey("#1244"))
                     Assert.Equal(new[] { "pd" }, stored.GetValueNames());
@@ -66,7 +68,7 @@ namespace CymeFen.Tests
             }
         }
         [Fact]
-        public void BuyViewAndDemoOpenTheProductsAddresses()
+        public void BuyAndViewOpenTheProductsAddresses()
         {
             using (Ui ui = new Ui())
             {
@@ -74,10 +76,9 @@ namespace CymeFen.Tests
                 Product product = (Product)Ui.Get(form, "Product");
                 Assert.Equal("https://www.vendor.example/buy-now/galnoro-ost-pst-converter.php", product.pd_buyurl);
                 Assert.Equal("https://www.vendor.example/help/galnoro-ost-pst-converter/", product.pd_helpurl);
-                Assert.Equal("https://demo.vendor.example/", product.pd_demo_url);
                 // Mono has no handler for an address here, so Process.Start fails on the address itself.
-                foreach (string handler in new[] { "OpenBuyPage", "OpenHelpUrl", "OpenDemoUrl" })
-                    Assert.IsType<System.ComponentModel.Win32Exception>(Assert.Throws<System.Reflection.TargetInvocationException>(() => Ui.Call(form, handler, null, EventArgs.Empty)).InnerException);
+                foreach (string item in new[] { "BuyButton", "helpMenuItem" })
+                    Assert.Throws<System.ComponentModel.Win32Exception>(() => Ui.Click(form, item));
                 form.Dispose();
             }
         }

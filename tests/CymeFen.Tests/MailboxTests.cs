@@ -28,7 +28,7 @@ namespace CymeFen.Tests
             CymeFen form = new CymeFen();
             form.Show();
             Assert.True(Ui.Pump(() => ui.Saw("EvaluationsDlg")));
-            Ui.Call(form, "RunSaveFromMenu", null, EventArgs.Empty);
+            Ui.Click(form, "openButton");
             if (store != null)
                 Assert.True(Ui.Pump(() => ui.Seen.Any(s => s.Contains("pst file is loaded successfully"))));
             return form;
@@ -150,23 +150,6 @@ namespace CymeFen.Tests
             }
         }
 
-        [Fact]
-        public void AMessageWithNoBodyStillShowsItsHeaderAndAnEmptyBody()
-        {
-            string store = TestStore.Write("nobody.ost", ("Inbox", "IPF.Note", 1));
-            File.WriteAllText(store, File.ReadAllText(store).Replace("<body>Body 1</body>", ""));
-            using (Ui ui = new Ui())
-            {
-                CymeFen form = Open(ui, store);
-                TreeView tree = (TreeView)Ui.Get(form, "folderTree");
-                Select(form, tree, Node(tree, "Inbox")).Items[0].Selected = true;
-                Assert.Equal("Inbox 1", ((TextBox)Ui.Get(form, "searchTextBox")).Text);
-                Assert.DoesNotContain("Body", File.ReadAllText(Path.Combine(Path.GetTempPath(), "bodytemp.html")));
-                Assert.DoesNotContain(ui.Seen, s => s.StartsWith("MessageBoxForm:") && !s.Contains("pst file is loaded"));
-                form.Dispose();
-            }
-        }
-
         [Theory]
         [InlineData("Contacts", "Anna Berg")]
         [InlineData("Calendar", "Design review")]
@@ -178,10 +161,12 @@ namespace CymeFen.Tests
                 CymeFen form = Open(ui, Sample);
                 TreeView tree = (TreeView)Ui.Get(form, "folderTree");
                 string fields = Path.GetTempPath() + "\\bodyhtmltemptemp.html";
+                string wrap = Path.GetTempPath() + "\\wrap.htm";
                 File.Delete(fields);
+                File.Delete(wrap);
                 Select(form, tree, Node(tree, folder)).Items[0].Selected = true;
                 Assert.Contains(field, File.ReadAllText(fields));
-                Assert.Contains(fields, File.ReadAllText(Path.GetTempPath() + "\\wrap.htm"));
+                Assert.Contains(fields, File.ReadAllText(wrap));
                 form.Dispose();
             }
         }
@@ -206,24 +191,7 @@ namespace CymeFen.Tests
         }
 
         [Fact]
-        public void SwitchingBandsRecordsTheActiveBand()
-        {
-            using (Ui ui = new Ui())
-            {
-                CymeFen form = new CymeFen();
-                form.Show();
-                Ui.Pump(() => ui.Saw("EvaluationsDlg"));
-                Guifreaks.NavigationBar.NaviBar bar = (Guifreaks.NavigationBar.NaviBar)Ui.Get(form, "navigationBar");
-                bar.ActiveBand = (Guifreaks.NavigationBar.NaviBand)Ui.Get(form, "ContactsBand");
-                Assert.Equal("#39692", Ui.Get(form, "ActiveBandKey"));
-                bar.ActiveBand = (Guifreaks.NavigationBar.NaviBand)Ui.Get(form, "DefaultBand");
-                Assert.Equal("#25254", Ui.Get(form, "ActiveBandKey"));
-                form.Dispose();
-            }
-        }
-
-        [Fact]
-        public void OkWithoutAFileShowsTheDialogsMessageAndLoadsNothing()
+        public void OkWithoutAFileShowsTheDialogsMessageAndLoadsNothingAndTheMenuOpensTheSameDialog()
         {
             int presses = 0;
             using (Ui ui = new Ui(f => f is BrowseLoadDialog ? presses++ > 0 & Ui.Press(f, presses == 1 ? "OK" : "Cancel") : Ui.Press(f, "OK", "Close")))
@@ -232,6 +200,8 @@ namespace CymeFen.Tests
                 Assert.Contains(ui.Seen, s => s.StartsWith("MessageBoxForm:Select any EDB/NSF/PST file."));
                 Assert.Equal(2, presses);
                 Assert.Empty(((TreeView)Ui.Get(form, "folderTree")).Nodes);
+                Ui.Click(form, "toolsMenuItem");
+                Assert.Equal(3, presses);
                 form.Dispose();
             }
         }

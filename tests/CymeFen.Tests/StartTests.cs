@@ -26,7 +26,7 @@ namespace CymeFen.Tests
         }
 
         [Fact]
-        public void ClosingOrExitAsksAndNoKeepsTheWindowOpen()
+        public void ClosingExitOrCloseAsksAndNoKeepsTheWindowOpen()
         {
             string answer = "No";
             using (Ui ui = new Ui(f => f is EvaluationsDlg ? Ui.Press(f, "Close") : Ui.Press(f, answer)))
@@ -38,11 +38,14 @@ namespace CymeFen.Tests
                 Assert.StartsWith("MessageBoxForm:#39964", ui.Seen.Last());
                 Assert.False(form.IsDisposed);
                 Assert.True(form.Visible);
-                int seen = ui.Seen.Count;
-                Ui.Call(form, "ExitClicked", null, EventArgs.Empty);
-                Assert.Equal(seen + 1, ui.Seen.Count);
-                Assert.StartsWith("MessageBoxForm:#39964", ui.Seen.Last());
-                Assert.True(form.Visible);
+                foreach (string item in new[] { "exitMenuItem", "closeButton" })
+                {
+                    int seen = ui.Seen.Count;
+                    Ui.Click(form, item);
+                    Assert.Equal(seen + 1, ui.Seen.Count);
+                    Assert.StartsWith("MessageBoxForm:#39964", ui.Seen.Last());
+                    Assert.True(form.Visible);
+                }
                 answer = "Yes";
                 form.Close();
                 Assert.True(Ui.Pump(() => form.IsDisposed || !form.Visible, 5000));
