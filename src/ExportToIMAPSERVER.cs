@@ -165,24 +165,11 @@ namespace CymeFen
             }
         }
 
-        private void ReportProgress(int percent, string status)
-        {
-            if (this.uploadWorker.IsBusy)
-            {
-                this.uploadWorker.ReportProgress(percent, status);
-            }
-            else
-            {
-                this.uploadProgress.Value = percent;
-                this.statusLabel.Text = status;
-            }
-        }
-
         /// <summary>
         /// Signs in, then appends the messages of every ticked folder (FolderList order) to the folder
         /// of the same path on the server, creating it when missing. Returns the number appended.
         /// </summary>
-        internal int Upload(string host, int port, bool ssl, string user, string password)
+        private int Upload(string host, int port, bool ssl, string user, string password)
         {
             int appended = 0;
             using (ImapClient client = new ImapClient())
@@ -206,7 +193,7 @@ namespace CymeFen
                         string path = folder.RetrieveFullPath();
                         IMailFolder target = OpenFolder(root, path);
                         MessageInfoCollection contents = folder.GetContents();
-                        this.ReportProgress(0, path);
+                        this.uploadWorker.ReportProgress(0, path);
                         int index = 0;
                         foreach (MessageInfo info in contents)
                         {
@@ -231,7 +218,7 @@ namespace CymeFen
                             }
                             target.Append(request);
                             appended++;
-                            this.ReportProgress(index * 100 / contents.Count, path + " " + index + "/" + contents.Count + " " + message.Subject);
+                            this.uploadWorker.ReportProgress(index * 100 / contents.Count, path + " " + index + "/" + contents.Count + " " + message.Subject);
                         }
                     }
                 }
