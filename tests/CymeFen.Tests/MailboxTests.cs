@@ -145,20 +145,23 @@ namespace CymeFen.Tests
                 list.Items[1].Selected = true;
                 Assert.Equal("Ken Sato[ken.sato@example.com];", ((TextBox)Ui.Get(form, "ccTextBox")).Text);
                 Assert.Empty(((ListView)Ui.Get(form, "attachmentListView")).Items);
-                Assert.Contains("lunch on Friday at 12:30", File.ReadAllText(body));
+                Assert.Contains("<b>lunch on Friday at 12:30</b>", File.ReadAllText(body));
                 form.Dispose();
             }
         }
 
         [Theory]
-        [InlineData("Contacts", "Anna Berg")]
-        [InlineData("Calendar", "Design review")]
+        [InlineData("Contacts", "Anna Berg &lt;anna.berg@example.com&gt;")]
+        [InlineData("Calendar", "Design review &lt;draft&gt;")]
         [InlineData("Tasks", "Prepare pilot checklist")]
-        public void ContactsAppointmentsAndTasksShowTheirFields(string folder, string field)
+        public void ContactsAppointmentsAndTasksShowTheirFieldsAsText(string folder, string field)
         {
+            string store = Path.Combine(Path.GetTempPath(), "cymefen-tests", "fields.ost");
+            Directory.CreateDirectory(Path.GetDirectoryName(store));
+            File.WriteAllText(store, File.ReadAllText(Sample).Replace("Email1.DisplayName\">Anna Berg<", "Email1.DisplayName\">Anna Berg &lt;anna.berg@example.com&gt;<").Replace(">Design review<", ">Design review &lt;draft&gt;<"));
             using (Ui ui = new Ui())
             {
-                CymeFen form = Open(ui, Sample);
+                CymeFen form = Open(ui, store);
                 TreeView tree = (TreeView)Ui.Get(form, "folderTree");
                 string fields = Path.GetTempPath() + "\\bodyhtmltemptemp.html";
                 string wrap = Path.GetTempPath() + "\\wrap.htm";
