@@ -458,6 +458,9 @@ namespace CymeFen
         /// </summary>
         private void OnPrimaryFolderSelected(object sender, TreeViewEventArgs e)
         {
+            // While a folder is still loading, another selection is ignored.
+            if (loadWorker2 != null && loadWorker2.IsBusy)
+                return;
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
@@ -529,10 +532,10 @@ namespace CymeFen
 
                             if (!loadWorker2.IsBusy)
                             {
-                                // A new progress window is opened for each load. The label always
-                                // shows PrimaryOstPath, even in "EDB" mode.
+                                // A new progress window is opened for each load. The label shows
+                                // the root being loaded, the alternate one in "EDB" mode.
                                 progressAlert = new AlertForm();
-                                progressAlert.prSourcePath = "Source File : " + PrimaryOstPath; ;
+                                progressAlert.prSourcePath = "Source File : " + activeRootPath; ;
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += OnAlertCanceled;
                                 progressAlert.Show();
@@ -565,6 +568,9 @@ namespace CymeFen
         /// </summary>
         private void OnSecondaryFolderSelected(object sender, TreeViewEventArgs e)
         {
+            // While a folder is still loading, another selection is ignored.
+            if (loadWorker2 != null && loadWorker2.IsBusy)
+                return;
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
@@ -616,7 +622,7 @@ namespace CymeFen
                             if (!loadWorker2.IsBusy)
                             {
                                 progressAlert = new AlertForm();
-                                progressAlert.prSourcePath = "Source File : " + PrimaryOstPath; ;
+                                progressAlert.prSourcePath = "Source File : " + activeRootPath; ;
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += OnAlertCanceled;
                                 progressAlert.Show();
@@ -643,6 +649,9 @@ namespace CymeFen
         /// </summary>
         private void OnTertiaryFolderSelected(object sender, TreeViewEventArgs e)
         {
+            // While a folder is still loading, another selection is ignored.
+            if (loadWorker2 != null && loadWorker2.IsBusy)
+                return;
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
@@ -694,7 +703,7 @@ namespace CymeFen
                             if (!loadWorker2.IsBusy)
                             {
                                 progressAlert = new AlertForm();
-                                progressAlert.prSourcePath = "Source File : " + PrimaryOstPath; ;
+                                progressAlert.prSourcePath = "Source File : " + activeRootPath; ;
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += OnAlertCanceled;
                                 progressAlert.Show();
@@ -721,6 +730,9 @@ namespace CymeFen
         /// </summary>
         private void OnQuaternaryFolderSelected(object sender, TreeViewEventArgs e)
         {
+            // While a folder is still loading, another selection is ignored.
+            if (loadWorker2 != null && loadWorker2.IsBusy)
+                return;
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
@@ -772,7 +784,7 @@ namespace CymeFen
                             if (!loadWorker2.IsBusy)
                             {
                                 progressAlert = new AlertForm();
-                                progressAlert.prSourcePath = "Source File : " + PrimaryOstPath; ;
+                                progressAlert.prSourcePath = "Source File : " + activeRootPath; ;
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += OnAlertCanceled;
                                 progressAlert.Show();
@@ -799,6 +811,9 @@ namespace CymeFen
         /// </summary>
         private void OnQuinaryFolderSelected(object sender, TreeViewEventArgs e)
         {
+            // While a folder is still loading, another selection is ignored.
+            if (loadWorker2 != null && loadWorker2.IsBusy)
+                return;
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
@@ -850,7 +865,7 @@ namespace CymeFen
                             if (!loadWorker2.IsBusy)
                             {
                                 progressAlert = new AlertForm();
-                                progressAlert.prSourcePath = "Source File : " + PrimaryOstPath; ;
+                                progressAlert.prSourcePath = "Source File : " + activeRootPath; ;
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += OnAlertCanceled;
                                 progressAlert.Show();

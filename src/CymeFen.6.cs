@@ -12,6 +12,9 @@ namespace CymeFen
 
         private void OnFolderSelected2(object sender, TreeViewEventArgs e)
         {
+            // While a folder is still loading, another selection is ignored.
+            if (loadWorker2 != null && loadWorker2.IsBusy)
+                return;
             // Only OST and NSF modes load messages on selection. Other modes ignore it.
             if ((ExportMode == StringTable.LocalizedStrings.GetString(5388)) || (ExportMode == StringTable.LocalizedStrings.GetString(5536)))
             {
@@ -77,7 +80,7 @@ namespace CymeFen
                                 // starts, so it can receive progress reports and trigger
                                 // cancellation through OnAlertCanceled.
                                 progressAlert = new AlertForm();
-                                progressAlert.prSourcePath = "Exporting OST File: " + PrimaryOstPath;
+                                progressAlert.prSourcePath = "Exporting OST File: " + activeRootPath;
 
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += new System.EventHandler<System.EventArgs>(OnAlertCanceled);

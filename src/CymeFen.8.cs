@@ -940,6 +940,9 @@ namespace CymeFen
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnFolderSelected(object sender, System.Windows.Forms.TreeViewEventArgs e)
         {
+            // While a folder is still loading, another selection is ignored.
+            if (this.loadWorker2 != null && this.loadWorker2.IsBusy)
+                return;
             // The cancel flag is reset on every selection so that an earlier cancel does not stop
             // the new load.
             this.stopRequested = false;
@@ -1009,7 +1012,7 @@ namespace CymeFen
                                 // The progress window is shown before RunWorkerAsync, so
                                 // cancelling it can reach the running worker.
                                 this.progressAlert = new AlertForm();
-                                this.progressAlert.prSourcePath = StringTable.LocalizedStrings.GetString(28056) + this.PrimaryOstPath;
+                                this.progressAlert.prSourcePath = StringTable.LocalizedStrings.GetString(28056) + this.activeRootPath;
                                 this.progressAlert.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
                                 this.progressAlert.Canceled += new EventHandler<EventArgs>(this.OnAlertCanceled);
                                 this.progressAlert.Show();

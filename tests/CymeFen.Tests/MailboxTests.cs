@@ -30,7 +30,7 @@ namespace CymeFen.Tests
             Assert.True(Ui.Pump(() => ui.Saw("EvaluationsDlg")));
             Ui.Click(form, "openButton");
             if (store != null)
-                Assert.True(Ui.Pump(() => ui.Seen.Any(s => s.Contains("pst file is loaded successfully"))));
+                Assert.True(Ui.Pump(() => ui.Seen.Any(s => s.Contains("pst file is loaded successfully")) && !((System.ComponentModel.BackgroundWorker)Ui.Get(form, "loadWorker2")).IsBusy));
             return form;
         }
 
@@ -96,6 +96,22 @@ namespace CymeFen.Tests
                 list = Select(form, band, Node(band, "Sent Items"));
                 Assert.Equal(1, list.GetItemCount());
                 Assert.Contains("Re: Quarterly report", Row(list, 0));
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SelectingAnotherFolderWhileOneIsLoadingKeepsTheRunningLoad()
+        {
+            string store = TestStore.Write("two.ost", ("First", "IPF.Note", 40), ("Second", "IPF.Note", 3));
+            using (Ui ui = new Ui())
+            {
+                CymeFen form = Open(ui, store);
+                TreeView tree = (TreeView)Ui.Get(form, "folderTree");
+                tree.SelectedNode = Node(tree, "First");
+                ObjectListView list = Select(form, tree, Node(tree, "Second"));
+                Assert.Equal(40, list.GetItemCount());
+                Assert.All(Enumerable.Range(0, 40), i => Assert.Contains("|First ", Row(list, i)));
                 form.Dispose();
             }
         }
