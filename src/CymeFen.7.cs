@@ -188,8 +188,8 @@ namespace CymeFen
                 }
                 else
                     selectContext.Node = this.folderTree.Nodes.Add(selectContext.filename);
-                // Errors opening or reading the file are swallowed, so a bad file leaves only the
-                // file node, or nothing, in the tree.
+                // An error opening or reading the file is shown on the window's thread, and a bad
+                // file leaves only the file node in the tree.
                 try
                 {
                     // The licence is applied before PersonalStorage.FromFile so the file is opened
@@ -273,8 +273,9 @@ namespace CymeFen
                         }
                     }
                 }
-                catch
+                catch (Exception error)
                 {
+                    this.folderTree.Invoke(new MethodInvoker(() => MessageBox.Show(error.Message)));
                 }
             }
             // This runs whether or not the file existed. With no node, SelectedNode is set to

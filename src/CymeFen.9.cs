@@ -69,10 +69,6 @@ namespace CymeFen
                                     {
                                         Mime messageMBOX = new Mime();
                                         messageMBOX = Mime.Parse(post.FullName);
-                                        // The parsed message is added before any header work, so a
-                                        // failure further down still leaves it in filteredMessages
-                                        // without a matching header.
-                                        filteredMessages.Add(messageMBOX);
                                         //get the header information
                                         clsMessageHeader tempheader = new clsMessageHeader();
 
@@ -199,6 +195,8 @@ namespace CymeFen
                                         tempheader.no = countj;
                                         tempheader.szDate = sReceiveDate.ToString();
                                         tempheader.szFrom = sFrom;
+                                        tempheader.szTO = sTo;
+                                        tempheader.szCC = sCC;
                                         tempheader.szSubject = sSubject;
                                         //add info
                                         if (messageListView.InvokeRequired)
@@ -217,6 +215,9 @@ namespace CymeFen
                                         }
 
                                         //add to class
+                                        // The message and its header are added together, so a
+                                        // failure in the header work above adds neither.
+                                        filteredMessages.Add(messageMBOX);
                                         filteredHeaders.Add(tempheader);
                                         countj = countj + 1;
 
@@ -415,11 +416,11 @@ namespace CymeFen
                             {
                                 if (stopRequested)
                                     break;
-                                // Listing stops after 1000 messages. This branch writes
-                                // statusLabel directly even when running on the worker thread.
+                                // Listing stops after 1000 messages; the notice is written on
+                                // the window's thread.
                                 if (i >= 1000)
                                 {
-                                    statusLabel.Text = Resources.Listdone;
+                                    folderTree.Invoke(new MethodInvoker(delegate { statusLabel.Text = Resources.Listdone; }));
                                     break;
                                 }
 
@@ -427,10 +428,6 @@ namespace CymeFen
                                 {
                                     //get message
                                     MapiMessage message = personalStorage.ExtractMessage(messageInfo);
-                                    // The message is kept before the header is built, so if
-                                    // building the header throws, mapiMessages and
-                                    // tempMessageHeaderList drift apart by one entry.
-                                    mapiMessages.Add(message);
 
                                     ExMailHeaderClass tempheader = new ExMailHeaderClass();
 
@@ -458,7 +455,9 @@ namespace CymeFen
                                         tempheader.szFrom = tempheader.szFrom + "(" + message.SenderEmailAddress + ")";
                                     }
                                     tempheader.szSubject = message.Subject;
-
+                                    // The message is kept once its header is built, so a failure
+                                    // while building it keeps neither and szNo stays its index.
+                                    mapiMessages.Add(message);
 
                                     //add info
                                     if (messageListView.InvokeRequired)
