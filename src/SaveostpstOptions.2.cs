@@ -27,8 +27,8 @@ namespace CymeFen
 			// below. A non-numeric entry there makes Convert.ToInt32 throw before the source store
 			// is opened.
 			context.textFileSize1 = 1;
-			// If the source file is missing, the export and the UI reset are both skipped. Control
-			// still reaches the cancel check and the final message at the end.
+			// If the source file is missing, the export, the UI reset and the completion message
+			// are all skipped.
 			if (File.Exists(SourceOSTPath))
 			{
 				if (exportProgress.InvokeRequired)
@@ -163,10 +163,6 @@ namespace CymeFen
 											foreach (Aspose.Email.Storage.Pst.MessageInfo current2 in batch.messageInfoCollection)
 											{
 												counters.Index++;
-												// In this mode the saved count is set before the
-												// limit and cancel test. In the other modes it is
-												// set only after that test passes.
-												currentItem.saved_message_count = (long)counters.Index;
 												// Index is incremented before this test, so when the
 												// edition string does not match, the loop stops on
 												// the 31st message and at most 30 messages per
@@ -188,6 +184,8 @@ namespace CymeFen
 													// only skips that message.
 													update.message = toD9WStZN4.ExtractMessage(current2);
 													y7l9jjVAfh.AddMessage(update.message);
+													// Only a message that was written is counted as saved.
+													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
 													{
 														// The status text is only updated when the subject
@@ -292,7 +290,6 @@ namespace CymeFen
 												{
 													break;
 												}
-												currentItem.saved_message_count = (long)subCounters.Index;
 												try
 												{
 													SubMessageUpdate subUpdate = new SubMessageUpdate();
@@ -330,14 +327,11 @@ namespace CymeFen
 													// "Report3" and "Report7".
 													text2 += subCounters.Index.ToString();
 													// If the full target path would be longer than 250
-													// characters, the name is cut to its first 25
-													// characters, which can drop the appended index.
-													// Substring throws when the name is shorter than 25
-													// characters, and the per-message catch then skips
-													// that message.
+													// characters, the subject is cut to its first 25
+													// characters and the index is kept after it.
 													if (MeasureLength(text + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text2) > 250)
 													{
-														text2 = text2.Substring(0, 25);
+														text2 = text2.Substring(0, Math.Min(25, text2.Length - subCounters.Index.ToString().Length)) + subCounters.Index;
 													}
 													if (statusText == StringTable.LocalizedStrings.bFEC5UJbeO(11380))
 													{
@@ -349,6 +343,7 @@ namespace CymeFen
 															// progress report below still runs.
 															mapiContact = (Aspose.Email.Mapi.MapiContact)subUpdate.message.ToMapiMessageItem();
 															mapiContact.Save(text + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text2 + StringTable.LocalizedStrings.bFEC5UJbeO(11406), Aspose.Email.Mapi.ContactSaveFormat.VCard);
+															currentItem.saved_message_count++;
 														}
 														catch
 														{
@@ -364,6 +359,7 @@ namespace CymeFen
 															// still counts toward the progress.
 															mapiCalendar = (Aspose.Email.Mapi.MapiCalendar)subUpdate.message.ToMapiMessageItem();
 															mapiCalendar.Save(text + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text2 + StringTable.LocalizedStrings.bFEC5UJbeO(11418), Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
+															currentItem.saved_message_count++;
 														}
 														catch
 														{
@@ -377,6 +373,7 @@ namespace CymeFen
 															// overload that takes only a path and no explicit
 															// options.
 															subUpdate.message.Save(text + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text2 + StringTable.LocalizedStrings.bFEC5UJbeO(11430));
+															currentItem.saved_message_count++;
 														}
 														catch
 														{
@@ -479,7 +476,6 @@ namespace CymeFen
 												{
 													break;
 												}
-												currentItem.saved_message_count = (long)nestedCounters.Index;
 												try
 												{
 													NestedMessageUpdate nestedUpdate = new NestedMessageUpdate();
@@ -512,12 +508,13 @@ namespace CymeFen
 														subject += nestedCounters.Index.ToString();
 														if (MeasureLength(folderpath + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + subject) > 250)
 														{
-															subject = subject.Substring(0, 25);
+															subject = subject.Substring(0, Math.Min(25, subject.Length - nestedCounters.Index.ToString().Length)) + nestedCounters.Index;
 														}
 														// This writes one file per message using the default
 														// options for that format.
 														nestedUpdate.message.Save(folderpath + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + subject + StringTable.LocalizedStrings.bFEC5UJbeO(4644), Aspose.Email.SaveOptions.DefaultEml);
 													}
+													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
 													{
 														destinationLabel.Invoke(new MethodInvoker(nestedUpdate.ReportNestedMessage));
@@ -630,7 +627,6 @@ namespace CymeFen
 													{
 														break;
 													}
-													currentItem.saved_message_count = (long)deepCounters.Index;
 													try
 													{
 														DeepMessageUpdate deepUpdate = new DeepMessageUpdate();
@@ -659,7 +655,7 @@ namespace CymeFen
 															subject += deepCounters.Index.ToString();
 															if (MeasureLength(folderPath + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + subject) > 250)
 															{
-																subject = subject.Substring(0, 25);
+																subject = subject.Substring(0, Math.Min(25, subject.Length - deepCounters.Index.ToString().Length)) + deepCounters.Index;
 															}
 															string emlPath = folderPath + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + subject + StringTable.LocalizedStrings.bFEC5UJbeO(4644);
 															// Each message is first written as a standalone
@@ -693,6 +689,7 @@ namespace CymeFen
 															{
 															}
 														}
+														currentItem.saved_message_count++;
 														if (destinationLabel.InvokeRequired)
 														{
 															destinationLabel.Invoke(new MethodInvoker(deepUpdate.ReportDeepMessage));
@@ -801,7 +798,6 @@ namespace CymeFen
 												{
 													break;
 												}
-												currentItem.saved_message_count = (long)messageCounter.Index;
 												try
 												{
 													MessageProgressUpdater messageProgress = new MessageProgressUpdater();
@@ -830,12 +826,13 @@ namespace CymeFen
 														text4 += messageCounter.Index.ToString();
 														if (MeasureLength(text3 + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text4) > 250)
 														{
-															text4 = text4.Substring(0, 25);
+															text4 = text4.Substring(0, Math.Min(25, text4.Length - messageCounter.Index.ToString().Length)) + messageCounter.Index;
 														}
 														// This writes each message in the format selected by
 														// its save options, using its own extension string.
 														messageProgress.message.Save(text3 + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text4 + StringTable.LocalizedStrings.bFEC5UJbeO(11504), Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
 													}
+													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
 													{
 														destinationLabel.Invoke(new MethodInvoker(messageProgress.UpdateMessageProgress));
@@ -937,7 +934,6 @@ namespace CymeFen
 												{
 													break;
 												}
-												currentItem.saved_message_count = (long)folderCounter.Index;
 												try
 												{
 													MessageEndUpdater endUpdater = new MessageEndUpdater();
@@ -966,12 +962,13 @@ namespace CymeFen
 														text6 += folderCounter.Index.ToString();
 														if (MeasureLength(text5 + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text6) > 250)
 														{
-															text6 = text6.Substring(0, 25);
+															text6 = text6.Substring(0, Math.Min(25, text6.Length - folderCounter.Index.ToString().Length)) + folderCounter.Index;
 														}
 														// This writes each message in the default HTML save
 														// format.
 														endUpdater.message.Save(text5 + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text6 + StringTable.LocalizedStrings.bFEC5UJbeO(11518), Aspose.Email.SaveOptions.DefaultHtml);
 													}
+													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
 													{
 														destinationLabel.Invoke(new MethodInvoker(endUpdater.UpdateEndProgress));
@@ -1029,7 +1026,7 @@ namespace CymeFen
 				}
 			}
 			// After a stop the dialog closes without the completion message. Otherwise the message
-			// box is shown.
+			// box is shown, once the source file was there to export.
 			if (cyv3YxWVot)
 			{
 				if (exportProgress.InvokeRequired)
@@ -1042,7 +1039,7 @@ namespace CymeFen
 				Close();
 				return;
 			}
-			else
+			else if (File.Exists(SourceOSTPath))
 			{
 				// Shown on the dialog's thread: under Mono a window opened on the worker thread races
 				// the dialog's thread in the X11 driver and can crash the process.

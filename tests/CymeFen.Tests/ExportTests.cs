@@ -108,6 +108,21 @@ namespace CymeFen.Tests
         }
 
         [Fact]
+        public void LongTargetPathsKeepEachMessagesIndexAndAFailedSaveIsNotCounted()
+        {
+            string folder = new string('L', 200);
+            string store = TestStore.Write("names.ost", ("Inbox", "IPF.Note", 2), (folder, "IPF.Note", 3), ("Drafts", "IPF.Note", 1));
+            File.WriteAllText(store, File.ReadAllText(store).Replace(">Inbox 1<", ">Q1/Q2 plan<").Replace(">" + folder + " 1<", ">Hi<")
+                .Replace(">" + folder + " 2<", ">Minutes of the quarterly planning meeting<").Replace(">" + folder + " 3<", ">Minutes of the quarterly planning call<"));
+            using (Ui ui = new Ui())
+            {
+                SaveostpstOptions dialog = Export(ui, store, "separateRadioButton", false, out string destination);
+                Assert.Equal(new[] { "\\Inbox|1|2", "\\" + folder + "|3|3" }, Rows(dialog));
+                Assert.Equal(3, Count("MSG", destination, folder));
+            }
+        }
+
+        [Fact]
         public void CancelStopsARunningExportAndClosesTheDialog()
         {
             string store = TestStore.Write("export.ost", ("Inbox", "IPF.Note", 30), ("Sent", "IPF.Note", 30), ("Drafts", "IPF.Note", 30), ("Notes", "IPF.Note", 30));
