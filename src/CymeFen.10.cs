@@ -293,9 +293,11 @@
         // RichTextBox parses the RTF and returns only its plain text. Malformed RTF makes the Rtf
         // setter throw ArgumentException to the caller.
         string text="";
-        RichTextBox richTextBox=new RichTextBox();
-        richTextBox.Rtf=rtf;
-        text=richTextBox.Text;
+        using (RichTextBox richTextBox=new RichTextBox())
+        {
+          richTextBox.Rtf=rtf;
+          text=richTextBox.Text;
+        }
         return text;
       }
     }

@@ -15,13 +15,12 @@ namespace CymeFen
         /// write at file
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void WriteBytesToFile(string _FILE, byte[] contents, string charset)
+        private bool WriteBytesToFile(string _FILE, byte[] contents, string charset)
         {
-            // Any failure, including a null contents array or an unopenable path, is swallowed, so
-            // the caller gets no signal that the file was not written.
+            // Any failure, including a null contents array or an unopenable path, is caught and
+            // returned as false, as is a null or empty path, which writes nothing.
             try
             {
-                // A null or empty path writes nothing and returns quietly.
                 if (!string.IsNullOrEmpty(_FILE))
                 {
                     FileStream fs = null;
@@ -48,6 +47,7 @@ namespace CymeFen
                             }
                             fs.Close();
                             fs.Dispose();
+                            return true;
                         }
                     }
                     catch
@@ -70,6 +70,7 @@ namespace CymeFen
             {
 
             }
+            return false;
         }
        
        
@@ -351,9 +352,9 @@ namespace CymeFen
                 }
             }
             // Text after the last encoded word, or the whole input when none was found, is
-            // appended here. An encoded word that never closes is left in its own builder and is
-            // not part of the result.
+            // appended here, followed by an encoded word that never closed, as it stands.
             workStringBuilder.Append(workEncodedStringBuilder.ToString());
+            workStringBuilder.Append(encodedStringBuilder.ToString());
             return workStringBuilder.ToString();
         }
 

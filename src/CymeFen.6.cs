@@ -317,8 +317,8 @@ namespace CymeFen
 
         /// <summary>
         /// Adds the root to folderList before its subfolders, so folderList ends up in pre-order:
-        /// each folder comes before everything beneath it. Any exception here is swallowed, leaving
-        /// a partly built tree with no message.
+        /// each folder comes before everything beneath it. Any exception here is shown, and the
+        /// tree keeps what was built.
         /// </summary>
         private void PopulateFolderNode(string directoryValue, TreeNode parentNode)
         {
@@ -344,8 +344,9 @@ namespace CymeFen
                 else
                     methodInvoker2();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -354,7 +355,7 @@ namespace CymeFen
             try
             {
                 // A directory that cannot be listed throws UnauthorizedAccessException. The outer
-                // catch handles it by adding a placeholder child node.
+                // catch handles it by adding a placeholder child node on the window's thread.
                 string[] directoryArray = Directory.GetDirectories(directoryValue);
                 clsFolderList item = null;
                 
@@ -407,14 +408,14 @@ namespace CymeFen
                         }
                         catch (UnauthorizedAccessException)
                         {
-                            parentNode.Nodes.Add("Unable to Access This Directory");
+                            folderTree.Invoke(new MethodInvoker(delegate { parentNode.Nodes.Add("Unable to Access This Directory"); }));
                         }
                     }
                 }
             }
             catch (UnauthorizedAccessException)
             {
-                parentNode.Nodes.Add("Unable to Access This Directory");
+                folderTree.Invoke(new MethodInvoker(delegate { parentNode.Nodes.Add("Unable to Access This Directory"); }));
             }
         }
 
@@ -513,8 +514,9 @@ namespace CymeFen
                 else
                     methodInvoker2();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -599,14 +601,14 @@ namespace CymeFen
                         }
                         catch (UnauthorizedAccessException)
                         {
-                            parentNode.Nodes.Add("Unable to Access This Directory");
+                            folderTree.Invoke(new MethodInvoker(delegate { parentNode.Nodes.Add("Unable to Access This Directory"); }));
                         }
                     }
                 }
             }
             catch (UnauthorizedAccessException)
             {
-                parentNode.Nodes.Add("Unable to Access This Directory");
+                folderTree.Invoke(new MethodInvoker(delegate { parentNode.Nodes.Add("Unable to Access This Directory"); }));
             }
         }
 

@@ -49,10 +49,9 @@ namespace CymeFen
                             bool flag2 = flag;
                             if (flag2)
                             {
-                                // Substring(0, 6) throws on lines shorter than 6 characters. The
-                                // outer catch then stops parsing and keeps whatever values were
-                                // already set.
-                                string prefix = currentLine.Substring(0, 6);
+                                // A line shorter than the prefix is compared whole, so parsing
+                                // goes on with the lines after it.
+                                string prefix = currentLine.Substring(0, Math.Min(6, currentLine.Length));
                                 // Only the first matching line fills each value; later duplicates
                                 // are ignored.
                                 bool flag3 = prefix == StringTable.LocalizedStrings.GetString(34562) && string.IsNullOrEmpty(firstValue);
@@ -67,7 +66,7 @@ namespace CymeFen
                             flag2 = flag;
                             if (flag2)
                             {
-                                string prefix = currentLine.Substring(0, 4);
+                                string prefix = currentLine.Substring(0, Math.Min(4, currentLine.Length));
                                 bool flag5 = prefix == StringTable.LocalizedStrings.GetString(34602) && string.IsNullOrEmpty(secondValue);
                                 bool flag6 = flag5;
                                 if (flag6)
@@ -80,7 +79,7 @@ namespace CymeFen
                             flag2 = flag;
                             if (flag2)
                             {
-                                string prefix = currentLine.Substring(0, 4);
+                                string prefix = currentLine.Substring(0, Math.Min(4, currentLine.Length));
                                 bool flag7 = prefix == StringTable.LocalizedStrings.GetString(34634) && string.IsNullOrEmpty(thirdValue);
                                 bool flag8 = flag7;
                                 if (flag8)
@@ -443,11 +442,11 @@ namespace CymeFen
                     bool flag4 = !flag3;
                     if (flag4)
                     {
-                        // FromFileTime converts to local time, and ToString uses the current
-                        // culture; the format argument is not applied.
+                        // FromFileTime converts to local time, which is then written in the
+                        // requested format.
                         dateTime = DateTime.FromFileTime(num);
                     }
-                    result = dateTime.ToString();
+                    result = dateTime.ToString(format);
                     return result;
                 }
                 result = "";
@@ -533,9 +532,9 @@ namespace CymeFen
             {
                 int offset = 0;
                 int length = source.Length;
-                // Each pass cuts the text at the marker and then advances offset from the start of
-                // the cut text. Offset is not reset, so it accumulates across passes and the loop
-                // ends when it reaches the original length.
+                // Each pass cuts the text at the marker, and the next pass cuts it again at offset,
+                // the position of the value just read in that cut text. The loop ends when no
+                // further marker or value is found.
                 while (offset < length)
                 {
                     source = source.Substring(offset);
@@ -586,7 +585,7 @@ namespace CymeFen
                     }
                     // When no terminator follows, valueIndex is still positive, so the loop still
                     // advances and cannot stall.
-                    offset += valueIndex;
+                    offset = valueIndex;
                 }
             }
             catch

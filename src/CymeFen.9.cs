@@ -666,10 +666,11 @@ namespace CymeFen
             try
             {
                 // FileMode.Create replaces any existing file. On failure the error goes only to
-                // the console and false is returned, with the stream left unclosed.
-                FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write);
-                fileStream.Write(fileBytes, 0, fileBytes.Length);
-                fileStream.Close();
+                // the console and false is returned; the stream is closed either way.
+                using (FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write))
+                {
+                    fileStream.Write(fileBytes, 0, fileBytes.Length);
+                }
                 return true;
             }
             catch (Exception duex)

@@ -34,10 +34,11 @@ namespace CymeFen
 			try
 			{
 				// FileMode.Create overwrites a file that already exists at this path. It creates a
-				// new file otherwise.
-				FileStream fileStream = new FileStream(_FileName, FileMode.Create, FileAccess.Write);
-				fileStream.Write(_ByteArray, 0, _ByteArray.Length);
-				fileStream.Close();
+				// new file otherwise. The stream is closed even when the write fails.
+				using (FileStream fileStream = new FileStream(_FileName, FileMode.Create, FileAccess.Write))
+				{
+					fileStream.Write(_ByteArray, 0, _ByteArray.Length);
+				}
 				return true;
 			}
 			catch (Exception ex)
