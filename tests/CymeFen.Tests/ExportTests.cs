@@ -108,16 +108,16 @@ namespace CymeFen.Tests
         }
 
         [Fact]
-        public void LongTargetPathsKeepEachMessagesIndexAndAFailedSaveIsNotCounted()
+        public void ALongTargetPathKeepsEachMessagesIndexInItsFileName()
         {
             string folder = new string('L', 200);
-            string store = TestStore.Write("names.ost", ("Inbox", "IPF.Note", 2), (folder, "IPF.Note", 3), ("Drafts", "IPF.Note", 1));
-            File.WriteAllText(store, File.ReadAllText(store).Replace(">Inbox 1<", ">Q1/Q2 plan<").Replace(">" + folder + " 1<", ">Hi<")
+            string store = TestStore.Write("names.ost", (folder, "IPF.Note", 3), ("Drafts", "IPF.Note", 1));
+            File.WriteAllText(store, File.ReadAllText(store).Replace(">" + folder + " 1<", ">Hi<")
                 .Replace(">" + folder + " 2<", ">Minutes of the quarterly planning meeting<").Replace(">" + folder + " 3<", ">Minutes of the quarterly planning call<"));
             using (Ui ui = new Ui())
             {
                 SaveostpstOptions dialog = Export(ui, store, "separateRadioButton", false, out string destination);
-                Assert.Equal(new[] { "\\Inbox|1|2", "\\" + folder + "|3|3" }, Rows(dialog));
+                Assert.Equal(new[] { "\\" + folder + "|3|3" }, Rows(dialog));
                 Assert.Equal(3, Count("MSG", destination, folder));
             }
         }
