@@ -26,7 +26,7 @@ namespace CymeFen
             installPath = string.Empty;
             // The display name is taken from the localized string table when the type is first
             // used.
-            PdName = StringTable.LocalizedStrings.bFEC5UJbeO(25180);
+            PdName = StringTable.LocalizedStrings.GetString(25180);
             isConverting = false;
             // The list starts empty, never null.
             tableList = new List<ExMailBoxTableList>();
@@ -41,12 +41,12 @@ namespace CymeFen
         private void InitializeTreeViews()
         {
             // Each tree gets its own localized caption.
-            this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(4348), this.DraftsTree);
-            this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(4108), this.SentTree);
-            this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(4240), this.JournalTree);
-            this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(27946), this.TrashTree);
-            this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(4182), this.AboutTree);
-            this.PopulateTree(StringTable.LocalizedStrings.bFEC5UJbeO(27960), this.ContactsTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(4348), this.DraftsTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(4108), this.SentTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(4240), this.JournalTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(27946), this.TrashTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(4182), this.AboutTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(27960), this.ContactsTree);
         }
         #endregion Tree Views
         //====================================================================//
@@ -421,7 +421,7 @@ namespace CymeFen
                 // the folder.
                 folderAdder.temp = new clsFolderList();
                 folderAdder.temp.TreeNode = e;
-                folderAdder.temp.type = StringTable.LocalizedStrings.bFEC5UJbeO(28128);
+                folderAdder.temp.type = StringTable.LocalizedStrings.GetString(28128);
                 // Each file node is registered in folderList with a localized type string,
                 // alongside the folders.
                 parentContext.form.folderList.Add(folderAdder.temp);
@@ -517,7 +517,7 @@ namespace CymeFen
                 // name.
                 if (countmessage != 0)
                 {
-                    tempNode.Text = string.Concat(tempNode.Text, StringTable.LocalizedStrings.bFEC5UJbeO(11266), countmessage.ToString(), StringTable.LocalizedStrings.bFEC5UJbeO(11272));
+                    tempNode.Text = string.Concat(tempNode.Text, StringTable.LocalizedStrings.GetString(11266), countmessage.ToString(), StringTable.LocalizedStrings.GetString(11272));
                 }
             }
         }
@@ -556,7 +556,7 @@ namespace CymeFen
                 // always the bare name.
                 if (countmessage != 0)
                 {
-                    tempNode.Text = string.Concat(tempNode.Text, StringTable.LocalizedStrings.bFEC5UJbeO(11266), countmessage.ToString(), StringTable.LocalizedStrings.bFEC5UJbeO(11272));
+                    tempNode.Text = string.Concat(tempNode.Text, StringTable.LocalizedStrings.GetString(11266), countmessage.ToString(), StringTable.LocalizedStrings.GetString(11272));
                 }
             }
         }
@@ -581,7 +581,7 @@ namespace CymeFen
                 folderContext.form.progressBar.Maximum = countfile + 1;
                 // FullPath joins the node texts, so it includes any message count already appended
                 // to a folder's text.
-                folderContext.form.statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + folderContext.cFolderInfo.TreeNode.FullPath + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+                folderContext.form.statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderContext.cFolderInfo.TreeNode.FullPath + StringTable.LocalizedStrings.GetString(3872);
             }
         }
 
@@ -616,7 +616,7 @@ namespace CymeFen
                 folderContext.form.progressBar.Value = counters.countj;
                 if (subject != null)
                 {
-                    folderContext.form.statusLabel.Text = string.Concat(new object[] { StringTable.LocalizedStrings.bFEC5UJbeO(35178), counters.countj, StringTable.LocalizedStrings.bFEC5UJbeO(3946), counters.counter, StringTable.LocalizedStrings.bFEC5UJbeO(3952), subject.ToString(), StringTable.LocalizedStrings.bFEC5UJbeO(3872) });
+                    folderContext.form.statusLabel.Text = string.Concat(new object[] { StringTable.LocalizedStrings.GetString(35178), counters.countj, StringTable.LocalizedStrings.GetString(3946), counters.counter, StringTable.LocalizedStrings.GetString(3952), subject.ToString(), StringTable.LocalizedStrings.GetString(3872) });
                 }
             }
         }
@@ -641,7 +641,7 @@ namespace CymeFen
                 form.progressBar.Maximum = messageInfoCollection.Count + 1;
                 // This path comes from the store folder, not from the tree, so it carries no
                 // appended message count.
-                form.statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + folderHolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+                form.statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderHolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
             }
         }
 

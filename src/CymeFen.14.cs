@@ -68,12 +68,12 @@ namespace CymeFen
 				Controls.hm.progressBar.Value = Progress.i;
 				if (message.Subject != null)
 				{
-					Controls.hm.statusLabel.Text = ((StringLookup.StringTable.bFEC5UJbeO(49196) + Progress.i) + StringLookup.StringTable.bFEC5UJbeO(3946)) + Progress.counter + StringLookup.StringTable.bFEC5UJbeO(3952) + message.Subject.ToString() + StringLookup.StringTable.bFEC5UJbeO(3872);
+					Controls.hm.statusLabel.Text = ((StringLookup.StringTable.GetString(49196) + Progress.i) + StringLookup.StringTable.GetString(3946)) + Progress.counter + StringLookup.StringTable.GetString(3952) + message.Subject.ToString() + StringLookup.StringTable.GetString(3872);
 					// Any failure updating the alert is ignored; the status label is already set.
 					try
 					{
 						Controls.hm.progressAlert.ProgressValue = Progress.i;
-						Controls.hm.progressAlert.prStatus = (((StringLookup.StringTable.bFEC5UJbeO(49196) + Progress.i) + StringLookup.StringTable.bFEC5UJbeO(3946)) + Progress.counter + StringLookup.StringTable.bFEC5UJbeO(3952) + message.Subject.ToString() + StringLookup.StringTable.bFEC5UJbeO(3872));
+						Controls.hm.progressAlert.prStatus = (((StringLookup.StringTable.GetString(49196) + Progress.i) + StringLookup.StringTable.GetString(3946)) + Progress.counter + StringLookup.StringTable.GetString(3952) + message.Subject.ToString() + StringLookup.StringTable.GetString(3872));
 					}
 					catch
 					{

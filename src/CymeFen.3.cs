@@ -31,7 +31,7 @@ namespace CymeFen
       this.searchText = "";
       this.selectedFolderName = "";
       this.userName = "";
-      this.ExportMode = StringTable.LocalizedStrings.bFEC5UJbeO(5240);
+      this.ExportMode = StringTable.LocalizedStrings.GetString(5240);
       this.currentFolderPath = "";
       this.pendingPath = "";
       this.exportLog = "";
@@ -54,12 +54,12 @@ namespace CymeFen
       this.tempMessageHeaderList = new List<ExMailHeaderClass>();
       // The form starts in the status that RunStartupChecks treats as unlicensed, until the check
       // changes it.
-      this.LicenseStatus = StringTable.LocalizedStrings.bFEC5UJbeO(3880);
-      this.ostFilePath = StringTable.LocalizedStrings.bFEC5UJbeO(1214);
-      this.pstFilePath = StringTable.LocalizedStrings.bFEC5UJbeO(1244);
+      this.LicenseStatus = StringTable.LocalizedStrings.GetString(3880);
+      this.ostFilePath = StringTable.LocalizedStrings.GetString(1214);
+      this.pstFilePath = StringTable.LocalizedStrings.GetString(1244);
       this.License = new Lisense();
       this.Product = new Product();
-      this.ActiveBandKey = StringTable.LocalizedStrings.bFEC5UJbeO(25254);
+      this.ActiveBandKey = StringTable.LocalizedStrings.GetString(25254);
       this.mailboxFolderTree = new List<ExMailBoxFolderTreeClass>();
       this.mailboxDetails = new List<ExMailBoxDetailsClass>();
       this.mailHeaders = new List<ExMailHeaderClass>();
@@ -78,8 +78,8 @@ namespace CymeFen
     {
       // The header keys match the keys the row getters return for an attachment and for the
       // default item icon.
-      this.subjectColumn.ImageKey = StringTable.LocalizedStrings.bFEC5UJbeO(24064);
-      this.fromColumn.ImageKey = StringTable.LocalizedStrings.bFEC5UJbeO(24264);
+      this.subjectColumn.ImageKey = StringTable.LocalizedStrings.GetString(24064);
+      this.fromColumn.ImageKey = StringTable.LocalizedStrings.GetString(24264);
       this.subjectColumn.ImageGetter = new ImageGetterDelegate(this.GetStatusImage);
       this.fromColumn.ImageGetter = new ImageGetterDelegate(this.GetTypeImage);
     }
@@ -92,20 +92,20 @@ namespace CymeFen
         {
           // The row type depends on ExportMode. If a row is cast to the wrong type, the catch
           // below turns the exception into -1.
-          if (this.ExportMode == StringTable.LocalizedStrings.bFEC5UJbeO(5680))
+          if (this.ExportMode == StringTable.LocalizedStrings.GetString(5680))
           {
             MailLinkList mailLinkList = (MailLinkList) rowObject;
             // Any attachment status other than this one value shows the attachment icon, including
             // null. The return is an image key, or -1 for no image.
-            return mailLinkList.szATTSTAT != StringTable.LocalizedStrings.bFEC5UJbeO(25270) ? (object) StringTable.LocalizedStrings.bFEC5UJbeO(24064) : (object) -1;
+            return mailLinkList.szATTSTAT != StringTable.LocalizedStrings.GetString(25270) ? (object) StringTable.LocalizedStrings.GetString(24064) : (object) -1;
           }
-          if (this.ExportMode == StringTable.LocalizedStrings.bFEC5UJbeO(5840) || this.ExportMode == StringTable.LocalizedStrings.bFEC5UJbeO(5852) || this.ExportMode == StringTable.LocalizedStrings.bFEC5UJbeO(5862))
+          if (this.ExportMode == StringTable.LocalizedStrings.GetString(5840) || this.ExportMode == StringTable.LocalizedStrings.GetString(5852) || this.ExportMode == StringTable.LocalizedStrings.GetString(5862))
           {
             clsMessageHeader clsMessageHeader = (clsMessageHeader) rowObject;
-            return clsMessageHeader.szATTSTAT != StringTable.LocalizedStrings.bFEC5UJbeO(25270) ? (object) StringTable.LocalizedStrings.bFEC5UJbeO(24064) : (object) -1;
+            return clsMessageHeader.szATTSTAT != StringTable.LocalizedStrings.GetString(25270) ? (object) StringTable.LocalizedStrings.GetString(24064) : (object) -1;
           }
           ExMailHeaderClass exMailHeaderClass = (ExMailHeaderClass) rowObject;
-          return exMailHeaderClass.szATTSTAT != StringTable.LocalizedStrings.bFEC5UJbeO(25270) ? (object) StringTable.LocalizedStrings.bFEC5UJbeO(24064) : (object) -1;
+          return exMailHeaderClass.szATTSTAT != StringTable.LocalizedStrings.GetString(25270) ? (object) StringTable.LocalizedStrings.GetString(24064) : (object) -1;
         }
         return (object) -1;
       }
@@ -122,27 +122,27 @@ namespace CymeFen
         // A null szTYPE throws inside the try and ends as -1, meaning no icon.
         if (rowObject != null)
         {
-          if (this.ExportMode == StringTable.LocalizedStrings.bFEC5UJbeO(5680))
+          if (this.ExportMode == StringTable.LocalizedStrings.GetString(5680))
           {
             MailLinkList mailLinkList = (MailLinkList) rowObject;
             // Checks run in order and the first Contains match wins, so reordering them changes
             // icons for types that match more than one test.
-            if (mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4392)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4498)))
-              return (object) StringTable.LocalizedStrings.bFEC5UJbeO(24264);
-            if (mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4366)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4518)))
-              return (object) StringTable.LocalizedStrings.bFEC5UJbeO(24286);
-            if (mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4128)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4544)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(24276)))
-              return (object) StringTable.LocalizedStrings.bFEC5UJbeO(24276);
-            return mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4252)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4578)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4240)) ? (object) StringTable.LocalizedStrings.bFEC5UJbeO(4240) : (object) StringTable.LocalizedStrings.bFEC5UJbeO(24248);
+            if (mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4392)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4498)))
+              return (object) StringTable.LocalizedStrings.GetString(24264);
+            if (mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4366)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4518)))
+              return (object) StringTable.LocalizedStrings.GetString(24286);
+            if (mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4128)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4544)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(24276)))
+              return (object) StringTable.LocalizedStrings.GetString(24276);
+            return mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4252)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4578)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4240)) ? (object) StringTable.LocalizedStrings.GetString(4240) : (object) StringTable.LocalizedStrings.GetString(24248);
           }
           // In these modes every row gets the same icon whatever its type.
-          if (this.ExportMode == StringTable.LocalizedStrings.bFEC5UJbeO(5840) || this.ExportMode == StringTable.LocalizedStrings.bFEC5UJbeO(5852) || this.ExportMode == StringTable.LocalizedStrings.bFEC5UJbeO(5862))
+          if (this.ExportMode == StringTable.LocalizedStrings.GetString(5840) || this.ExportMode == StringTable.LocalizedStrings.GetString(5852) || this.ExportMode == StringTable.LocalizedStrings.GetString(5862))
           {
             clsMessageHeader messageHeader = (clsMessageHeader) rowObject;
-            return (object) StringTable.LocalizedStrings.bFEC5UJbeO(24264);
+            return (object) StringTable.LocalizedStrings.GetString(24264);
           }
           ExMailHeaderClass exMailHeaderClass = (ExMailHeaderClass) rowObject;
-          return exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4128)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4544)) ? (object) StringTable.LocalizedStrings.bFEC5UJbeO(24276) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4366)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4518)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(25284)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(25312)) ? (object) StringTable.LocalizedStrings.bFEC5UJbeO(24286) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4252)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4578)) ? (object) StringTable.LocalizedStrings.bFEC5UJbeO(4240) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4298)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4598)) ? (object) StringTable.LocalizedStrings.bFEC5UJbeO(24306) : (!exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4392)) && !exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4498)) ? (object) StringTable.LocalizedStrings.bFEC5UJbeO(24248) : (object) StringTable.LocalizedStrings.bFEC5UJbeO(24264)))));
+          return exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4128)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4544)) ? (object) StringTable.LocalizedStrings.GetString(24276) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4366)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4518)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(25284)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(25312)) ? (object) StringTable.LocalizedStrings.GetString(24286) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4252)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4578)) ? (object) StringTable.LocalizedStrings.GetString(4240) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4298)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4598)) ? (object) StringTable.LocalizedStrings.GetString(24306) : (!exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4392)) && !exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4498)) ? (object) StringTable.LocalizedStrings.GetString(24248) : (object) StringTable.LocalizedStrings.GetString(24264)))));
         }
         return (object) -1;
       }
@@ -172,13 +172,13 @@ namespace CymeFen
       {
         try
         {
-          this.LicenseStatus = StringTable.LocalizedStrings.bFEC5UJbeO(10940);
-          CymeFen.PdName = GetResourceString(this.resourceManager, StringTable.LocalizedStrings.bFEC5UJbeO(25340));
+          this.LicenseStatus = StringTable.LocalizedStrings.GetString(10940);
+          CymeFen.PdName = GetResourceString(this.resourceManager, StringTable.LocalizedStrings.GetString(25340));
           if (string.IsNullOrEmpty(CymeFen.PdName))
             CymeFen.PdName = this.Product.pd_title;
           // Both outcomes build the title from the resource name, falling back to the product
           // title when that name is empty. Only the suffix and the button states differ.
-          this.Text = CymeFen.PdName + StringTable.LocalizedStrings.bFEC5UJbeO(25360);
+          this.Text = CymeFen.PdName + StringTable.LocalizedStrings.GetString(25360);
           this.ActivateButton.Enabled = false;
           this.BuyButton.Enabled = false;
         }
@@ -191,11 +191,11 @@ namespace CymeFen
       {
         try
         {
-          this.LicenseStatus = StringTable.LocalizedStrings.bFEC5UJbeO(3880);
-          CymeFen.PdName = GetResourceString(this.resourceManager, StringTable.LocalizedStrings.bFEC5UJbeO(25340));
+          this.LicenseStatus = StringTable.LocalizedStrings.GetString(3880);
+          CymeFen.PdName = GetResourceString(this.resourceManager, StringTable.LocalizedStrings.GetString(25340));
           if (string.IsNullOrEmpty(CymeFen.PdName))
             CymeFen.PdName = this.Product.pd_title;
-          this.Text = CymeFen.PdName + StringTable.LocalizedStrings.bFEC5UJbeO(25406);
+          this.Text = CymeFen.PdName + StringTable.LocalizedStrings.GetString(25406);
           this.ActivateButton.Enabled = true;
           this.BuyButton.Enabled = true;
         }
@@ -211,7 +211,7 @@ namespace CymeFen
         MethodInvoker methodInvoker2 = new MethodInvoker(OpenEvaluationsDialog);
         this.Invoke((Delegate) methodInvoker2);
       }
-      else if (this.LicenseStatus == StringTable.LocalizedStrings.bFEC5UJbeO(3880))
+      else if (this.LicenseStatus == StringTable.LocalizedStrings.GetString(3880))
       {
         EvaluationsDlg evaluationsDlg = new EvaluationsDlg();
         evaluationsDlg.Owner = (Form) this;
@@ -253,9 +253,9 @@ namespace CymeFen
 
     private static string DecryptBase64Aes(string encryptedText)
     {
-      string password = StringTable.LocalizedStrings.bFEC5UJbeO(1318);
+      string password = StringTable.LocalizedStrings.GetString(1318);
       // This substitution must come before Base64 decoding, or FromBase64String rejects the text.
-      encryptedText = encryptedText.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(1374), StringTable.LocalizedStrings.bFEC5UJbeO(1380));
+      encryptedText = encryptedText.Replace(StringTable.LocalizedStrings.GetString(1374), StringTable.LocalizedStrings.GetString(1380));
       byte[] buffer = Convert.FromBase64String(encryptedText);
       using (Aes aes = Aes.Create())
       {
@@ -287,45 +287,45 @@ namespace CymeFen
       string[] strArray = new string[1]{ "" };
       try
       {
-        if (mode == StringTable.LocalizedStrings.bFEC5UJbeO(25452) || mode == StringTable.LocalizedStrings.bFEC5UJbeO(25464))
+        if (mode == StringTable.LocalizedStrings.GetString(25452) || mode == StringTable.LocalizedStrings.GetString(25464))
           return new string[15]
           {
-            StringTable.LocalizedStrings.bFEC5UJbeO(25476),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25488),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25498),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25510),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25522),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25536),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25550),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25560),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25570),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25584),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25594),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25606),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25616),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25630),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25642)
+            StringTable.LocalizedStrings.GetString(25476),
+            StringTable.LocalizedStrings.GetString(25488),
+            StringTable.LocalizedStrings.GetString(25498),
+            StringTable.LocalizedStrings.GetString(25510),
+            StringTable.LocalizedStrings.GetString(25522),
+            StringTable.LocalizedStrings.GetString(25536),
+            StringTable.LocalizedStrings.GetString(25550),
+            StringTable.LocalizedStrings.GetString(25560),
+            StringTable.LocalizedStrings.GetString(25570),
+            StringTable.LocalizedStrings.GetString(25584),
+            StringTable.LocalizedStrings.GetString(25594),
+            StringTable.LocalizedStrings.GetString(25606),
+            StringTable.LocalizedStrings.GetString(25616),
+            StringTable.LocalizedStrings.GetString(25630),
+            StringTable.LocalizedStrings.GetString(25642)
           };
         // This mode also has 15 names: two extra columns are inserted at indexes 5 and 9, and the
         // last name of the list above is dropped.
-        if (mode == StringTable.LocalizedStrings.bFEC5UJbeO(25656))
+        if (mode == StringTable.LocalizedStrings.GetString(25656))
           return new string[15]
           {
-            StringTable.LocalizedStrings.bFEC5UJbeO(25476),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25488),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25498),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25510),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25522),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25668),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25536),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25550),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25560),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25682),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25584),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25594),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25606),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25616),
-            StringTable.LocalizedStrings.bFEC5UJbeO(25630)
+            StringTable.LocalizedStrings.GetString(25476),
+            StringTable.LocalizedStrings.GetString(25488),
+            StringTable.LocalizedStrings.GetString(25498),
+            StringTable.LocalizedStrings.GetString(25510),
+            StringTable.LocalizedStrings.GetString(25522),
+            StringTable.LocalizedStrings.GetString(25668),
+            StringTable.LocalizedStrings.GetString(25536),
+            StringTable.LocalizedStrings.GetString(25550),
+            StringTable.LocalizedStrings.GetString(25560),
+            StringTable.LocalizedStrings.GetString(25682),
+            StringTable.LocalizedStrings.GetString(25584),
+            StringTable.LocalizedStrings.GetString(25594),
+            StringTable.LocalizedStrings.GetString(25606),
+            StringTable.LocalizedStrings.GetString(25616),
+            StringTable.LocalizedStrings.GetString(25630)
           };
       }
       catch

@@ -57,7 +57,7 @@ namespace CymeFen
                 string[] arr;
                 char delimeter = '\\';
 
-                if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(27960))
+                if (FoldersType == StringTable.LocalizedStrings.GetString(27960))
                 {
                     // "All" takes every folder whose container class contains none of the five
                     // class fragments handled by the other branches. The match is case-insensitive
@@ -142,7 +142,7 @@ namespace CymeFen
                     }
 
                 }
-                else if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(4348))
+                else if (FoldersType == StringTable.LocalizedStrings.GetString(4348))
                 {
                     string rootwithslass1 = "";
                     TreeNode node1 = null;
@@ -199,7 +199,7 @@ namespace CymeFen
 
 
                 }
-                else if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(4108))
+                else if (FoldersType == StringTable.LocalizedStrings.GetString(4108))
                 {
                     string rootwithslass2 = "";
                     TreeNode node2 = null;
@@ -259,7 +259,7 @@ namespace CymeFen
 
 
                 }
-                else if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(27946))
+                else if (FoldersType == StringTable.LocalizedStrings.GetString(27946))
                 {
                     string rootwithslass3 = "";
                     TreeNode node3 = null;
@@ -322,7 +322,7 @@ namespace CymeFen
 
 
                 }
-                else if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(4240))
+                else if (FoldersType == StringTable.LocalizedStrings.GetString(4240))
                 {
                     string rootwithslass4 = "";
                     TreeNode node4 = null;
@@ -381,7 +381,7 @@ namespace CymeFen
 
 
                 }
-                else if (FoldersType == StringTable.LocalizedStrings.bFEC5UJbeO(4182))
+                else if (FoldersType == StringTable.LocalizedStrings.GetString(4182))
                 {
                     string rootwithslass5 = "";
                     TreeNode node5 = null;

@@ -32,90 +32,90 @@ namespace CymeFen
                 header_by_email.Clear();
                 string[] strArray = new string[84]
                 {
-          StringTable.LocalizedStrings.bFEC5UJbeO(28414),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28422),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28432),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28440),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28448),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28456),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28464),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28472),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28480),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28488),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28456),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28496),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28504),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28512),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28520),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28528),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28464),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28536),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28544),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28550),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28556),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28564),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28574),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28582),
-          StringTable.LocalizedStrings.bFEC5UJbeO(2124),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28590),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28598),
-          StringTable.LocalizedStrings.bFEC5UJbeO(11308),
-          StringTable.LocalizedStrings.bFEC5UJbeO(11248),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28606),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28612),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28618),
-          StringTable.LocalizedStrings.bFEC5UJbeO(17392),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28624),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28630),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28636),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28642),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28650),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28656),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28664),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28672),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28680),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28574),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28686),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28694),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28704),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28712),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28718),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28724),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28730),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28736),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28742),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28750),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28756),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28762),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28768),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28774),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28780),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28788),
-          StringTable.LocalizedStrings.bFEC5UJbeO(11152),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28794),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28800),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28808),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28814),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28794),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28820),
-          StringTable.LocalizedStrings.bFEC5UJbeO(11338),
-          StringTable.LocalizedStrings.bFEC5UJbeO(11332),
-          StringTable.LocalizedStrings.bFEC5UJbeO(11230),
-          StringTable.LocalizedStrings.bFEC5UJbeO(11146),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28432),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28440),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28828),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28836),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28844),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28724),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28850),
-          StringTable.LocalizedStrings.bFEC5UJbeO(11284),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28858),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28866),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28872),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28880),
-          StringTable.LocalizedStrings.bFEC5UJbeO(28866),
-          StringTable.LocalizedStrings.bFEC5UJbeO(9388)
+          StringTable.LocalizedStrings.GetString(28414),
+          StringTable.LocalizedStrings.GetString(28422),
+          StringTable.LocalizedStrings.GetString(28432),
+          StringTable.LocalizedStrings.GetString(28440),
+          StringTable.LocalizedStrings.GetString(28448),
+          StringTable.LocalizedStrings.GetString(28456),
+          StringTable.LocalizedStrings.GetString(28464),
+          StringTable.LocalizedStrings.GetString(28472),
+          StringTable.LocalizedStrings.GetString(28480),
+          StringTable.LocalizedStrings.GetString(28488),
+          StringTable.LocalizedStrings.GetString(28456),
+          StringTable.LocalizedStrings.GetString(28496),
+          StringTable.LocalizedStrings.GetString(28504),
+          StringTable.LocalizedStrings.GetString(28512),
+          StringTable.LocalizedStrings.GetString(28520),
+          StringTable.LocalizedStrings.GetString(28528),
+          StringTable.LocalizedStrings.GetString(28464),
+          StringTable.LocalizedStrings.GetString(28536),
+          StringTable.LocalizedStrings.GetString(28544),
+          StringTable.LocalizedStrings.GetString(28550),
+          StringTable.LocalizedStrings.GetString(28556),
+          StringTable.LocalizedStrings.GetString(28564),
+          StringTable.LocalizedStrings.GetString(28574),
+          StringTable.LocalizedStrings.GetString(28582),
+          StringTable.LocalizedStrings.GetString(2124),
+          StringTable.LocalizedStrings.GetString(28590),
+          StringTable.LocalizedStrings.GetString(28598),
+          StringTable.LocalizedStrings.GetString(11308),
+          StringTable.LocalizedStrings.GetString(11248),
+          StringTable.LocalizedStrings.GetString(28606),
+          StringTable.LocalizedStrings.GetString(28612),
+          StringTable.LocalizedStrings.GetString(28618),
+          StringTable.LocalizedStrings.GetString(17392),
+          StringTable.LocalizedStrings.GetString(28624),
+          StringTable.LocalizedStrings.GetString(28630),
+          StringTable.LocalizedStrings.GetString(28636),
+          StringTable.LocalizedStrings.GetString(28642),
+          StringTable.LocalizedStrings.GetString(28650),
+          StringTable.LocalizedStrings.GetString(28656),
+          StringTable.LocalizedStrings.GetString(28664),
+          StringTable.LocalizedStrings.GetString(28672),
+          StringTable.LocalizedStrings.GetString(28680),
+          StringTable.LocalizedStrings.GetString(28574),
+          StringTable.LocalizedStrings.GetString(28686),
+          StringTable.LocalizedStrings.GetString(28694),
+          StringTable.LocalizedStrings.GetString(28704),
+          StringTable.LocalizedStrings.GetString(28712),
+          StringTable.LocalizedStrings.GetString(28718),
+          StringTable.LocalizedStrings.GetString(28724),
+          StringTable.LocalizedStrings.GetString(28730),
+          StringTable.LocalizedStrings.GetString(28736),
+          StringTable.LocalizedStrings.GetString(28742),
+          StringTable.LocalizedStrings.GetString(28750),
+          StringTable.LocalizedStrings.GetString(28756),
+          StringTable.LocalizedStrings.GetString(28762),
+          StringTable.LocalizedStrings.GetString(28768),
+          StringTable.LocalizedStrings.GetString(28774),
+          StringTable.LocalizedStrings.GetString(28780),
+          StringTable.LocalizedStrings.GetString(28788),
+          StringTable.LocalizedStrings.GetString(11152),
+          StringTable.LocalizedStrings.GetString(28794),
+          StringTable.LocalizedStrings.GetString(28800),
+          StringTable.LocalizedStrings.GetString(28808),
+          StringTable.LocalizedStrings.GetString(28814),
+          StringTable.LocalizedStrings.GetString(28794),
+          StringTable.LocalizedStrings.GetString(28820),
+          StringTable.LocalizedStrings.GetString(11338),
+          StringTable.LocalizedStrings.GetString(11332),
+          StringTable.LocalizedStrings.GetString(11230),
+          StringTable.LocalizedStrings.GetString(11146),
+          StringTable.LocalizedStrings.GetString(28432),
+          StringTable.LocalizedStrings.GetString(28440),
+          StringTable.LocalizedStrings.GetString(28828),
+          StringTable.LocalizedStrings.GetString(28836),
+          StringTable.LocalizedStrings.GetString(28844),
+          StringTable.LocalizedStrings.GetString(28724),
+          StringTable.LocalizedStrings.GetString(28850),
+          StringTable.LocalizedStrings.GetString(11284),
+          StringTable.LocalizedStrings.GetString(28858),
+          StringTable.LocalizedStrings.GetString(28866),
+          StringTable.LocalizedStrings.GetString(28872),
+          StringTable.LocalizedStrings.GetString(28880),
+          StringTable.LocalizedStrings.GetString(28866),
+          StringTable.LocalizedStrings.GetString(9388)
                 };
                 foreach (string str in strArray)
                     header_by_email.Add(str);
@@ -134,13 +134,13 @@ namespace CymeFen
             {
                 try
                 {
-                    string license = StringTable.LocalizedStrings.bFEC5UJbeO(28888);
-                    FileInfo fileInfo = new FileInfo(Application.StartupPath + StringTable.LocalizedStrings.bFEC5UJbeO(34268));
+                    string license = StringTable.LocalizedStrings.GetString(28888);
+                    FileInfo fileInfo = new FileInfo(Application.StartupPath + StringTable.LocalizedStrings.GetString(34268));
                     string str = fileInfo.LastWriteTimeUtc.Year.ToString() + fileInfo.LastWriteTimeUtc.Month.ToString() + fileInfo.LastWriteTimeUtc.Day.ToString() + fileInfo.LastWriteTimeUtc.Hour.ToString() + fileInfo.LastWriteTimeUtc.Minute.ToString() + fileInfo.LastWriteTimeUtc.Second.ToString();
 
-                    str = str.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-                    str = str.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(1374), "");
-                    str = str.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(19702), "");
+                    str = str.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+                    str = str.Replace(StringTable.LocalizedStrings.GetString(1374), "");
+                    str = str.Replace(StringTable.LocalizedStrings.GetString(19702), "");
 
                     Aspose.Email.License objLic = new Aspose.Email.License();
                     // Decrypt runs before decompress, which undoes compress-then-encrypt. Swapping
@@ -250,7 +250,7 @@ namespace CymeFen
                                             // a closing string.
                                             if (nodeAdder.countmessage != 0)
                                             {
-                                                nodeAdder.tempNode.Text = nodeAdder.tempNode.Text + StringTable.LocalizedStrings.bFEC5UJbeO(11266) + nodeAdder.countmessage.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(11272);
+                                                nodeAdder.tempNode.Text = nodeAdder.tempNode.Text + StringTable.LocalizedStrings.GetString(11266) + nodeAdder.countmessage.ToString() + StringTable.LocalizedStrings.GetString(11272);
                                             }
                                         }
                                         var clsFolderList = new clsFolderList();
@@ -310,37 +310,37 @@ namespace CymeFen
             int num = 0;
             // Order matters: a name test in an earlier branch takes priority over a
             // container-class test in a later one. Index 3 can be reached from two branches.
-            if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(28172) || name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(34306))
+            if (name_folder == StringTable.LocalizedStrings.GetString(28172) || name_folder == StringTable.LocalizedStrings.GetString(34306))
                 num = 5;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(28186) || name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(10692))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(28186) || name_folder == StringTable.LocalizedStrings.GetString(10692))
                 num = 12;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(28198))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(28198))
                 num = 3;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(28242))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(28242))
                 num = 8;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(4412))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(4412))
                 num = 2;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(28262))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(28262))
                 num = 10;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(10716))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(10716))
                 num = 6;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(4426) || ContainerClass.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4366)) || ContainerClass.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4518)))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(4426) || ContainerClass.Contains(StringTable.LocalizedStrings.GetString(4366)) || ContainerClass.Contains(StringTable.LocalizedStrings.GetString(4518)))
                 num = 4;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(4446) || ContainerClass.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4128)) || ContainerClass.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4544)))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(4446) || ContainerClass.Contains(StringTable.LocalizedStrings.GetString(4128)) || ContainerClass.Contains(StringTable.LocalizedStrings.GetString(4544)))
                 num = 3;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(4272) || ContainerClass.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4298)) || ContainerClass.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4598)))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(4272) || ContainerClass.Contains(StringTable.LocalizedStrings.GetString(4298)) || ContainerClass.Contains(StringTable.LocalizedStrings.GetString(4598)))
                 num = 9;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(4466) || ContainerClass.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(28362)) || ContainerClass.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(28388)))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(4466) || ContainerClass.Contains(StringTable.LocalizedStrings.GetString(28362)) || ContainerClass.Contains(StringTable.LocalizedStrings.GetString(28388)))
                 num = 7;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(27960))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(27960))
                 num = 0;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(28300) || name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(28284) || name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(4228) || ContainerClass.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4252)) || ContainerClass.Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4578)))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(28300) || name_folder == StringTable.LocalizedStrings.GetString(28284) || name_folder == StringTable.LocalizedStrings.GetString(4228) || ContainerClass.Contains(StringTable.LocalizedStrings.GetString(4252)) || ContainerClass.Contains(StringTable.LocalizedStrings.GetString(4578)))
                 num = 13;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(28318))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(28318))
                 num = 0;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(28338))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(28338))
                 num = 0;
-            else if (name_folder == StringTable.LocalizedStrings.bFEC5UJbeO(3964))
+            else if (name_folder == StringTable.LocalizedStrings.GetString(3964))
                 num = 0;
             else
                 num = 0;
@@ -398,7 +398,7 @@ namespace CymeFen
                                 nodeAdder.tempNode.Checked = true;
                                 if (nodeAdder.countmessage != 0)
                                 {
-                                    nodeAdder.tempNode.Text = nodeAdder.tempNode.Text + StringTable.LocalizedStrings.bFEC5UJbeO(11266) + nodeAdder.countmessage.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(11272);
+                                    nodeAdder.tempNode.Text = nodeAdder.tempNode.Text + StringTable.LocalizedStrings.GetString(11266) + nodeAdder.countmessage.ToString() + StringTable.LocalizedStrings.GetString(11272);
                                 }
                             }
 
@@ -435,7 +435,7 @@ namespace CymeFen
             for (int index = 0; index < values.Length; ++index)
             {
                 byte num = values[index];
-                stringBuilder.AppendFormat(StringTable.LocalizedStrings.bFEC5UJbeO(10772), (object)num);
+                stringBuilder.AppendFormat(StringTable.LocalizedStrings.GetString(10772), (object)num);
             }
             return stringBuilder.ToString();
         }
@@ -451,7 +451,7 @@ namespace CymeFen
                 return (string)null;
             try
             {
-                return StringTable.LocalizedStrings.bFEC5UJbeO(10788) + BitConverter.ToInt64(values, 0).ToString();
+                return StringTable.LocalizedStrings.GetString(10788) + BitConverter.ToInt64(values, 0).ToString();
             }
             catch
             {
@@ -504,7 +504,7 @@ namespace CymeFen
                 byte[] bytes = BitConverter.GetBytes(int32);
                 string str = "";
                 foreach (byte num in bytes)
-                    str = str + num.ToString(StringTable.LocalizedStrings.bFEC5UJbeO(34336));
+                    str = str + num.ToString(StringTable.LocalizedStrings.GetString(34336));
                 return str;
             }
             catch
@@ -536,7 +536,7 @@ namespace CymeFen
         {
             if (!string.IsNullOrEmpty(inputEmail))
             {
-                string input = StringTable.LocalizedStrings.bFEC5UJbeO(34344);
+                string input = StringTable.LocalizedStrings.GetString(34344);
                 if (new Regex(input, RegexOptions.IgnoreCase).IsMatch(inputEmail))
                     return true;
             }
@@ -600,10 +600,10 @@ namespace CymeFen
             string empty = "";
             try
             {
-                MatchCollection matchCollection = Regex.Matches(val, StringTable.LocalizedStrings.bFEC5UJbeO(34384));
+                MatchCollection matchCollection = Regex.Matches(val, StringTable.LocalizedStrings.GetString(34384));
                 // The second pattern is tried only when the first one finds nothing.
                 if (matchCollection.Count == 0)
-                    matchCollection = Regex.Matches(val, StringTable.LocalizedStrings.bFEC5UJbeO(34466));
+                    matchCollection = Regex.Matches(val, StringTable.LocalizedStrings.GetString(34466));
                 if (matchCollection.Count >= 1)
                 {
                     // Only the first match is used: group 1 is the attachment file name and group

@@ -199,7 +199,7 @@ namespace CymeFen
                         {
                             index++;
                             // The export engine's trial limit: at most 30 messages per folder.
-                            if (this.cancelRequested || (this.SoftwareAs != StringTable.LocalizedStrings.bFEC5UJbeO(10940) && index > 30))
+                            if (this.cancelRequested || (this.SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && index > 30))
                             {
                                 break;
                             }

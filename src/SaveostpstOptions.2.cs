@@ -42,7 +42,7 @@ namespace CymeFen
 					exportProgress.Value = 0;
 					loadingIndicator.Visible = true;
 					loadingIndicator.Active = true;
-					actionButton.Text = StringTable.LocalizedStrings.bFEC5UJbeO(1124);
+					actionButton.Text = StringTable.LocalizedStrings.GetString(1124);
 					startButton.Enabled = false;
 					// Zero leaves the split check below switched off.
 					context.textFileSize1 = Convert.ToInt32(splitSizeComboBox.Text);
@@ -53,7 +53,7 @@ namespace CymeFen
 				// per-folder and per-message failure is already swallowed inside it.
 				using (toD9WStZN4 = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(SourceOSTPath))
 				{
-					if (statusText == StringTable.LocalizedStrings.bFEC5UJbeO(10646))
+					if (statusText == StringTable.LocalizedStrings.GetString(10646))
 					{
 						// The destination store is created once, before any folder is visited.
 						// Only the split check inside the loop replaces it.
@@ -133,8 +133,8 @@ namespace CymeFen
 												fileListView.RefreshObject(currentItem);
 												fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 											}
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 										}
 										// GetContents loads the whole list of message entries for
 										// the folder before the loop starts, and Count is then
@@ -150,8 +150,8 @@ namespace CymeFen
 											// gives a maximum of 1, which is above the minimum of
 											// 0.
 											exportProgress.Maximum = batch.messageInfoCollection.Count + 1;
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 										}
 										// Empty folders keep a saved count of 0 and skip the
 										// message loop entirely.
@@ -168,7 +168,7 @@ namespace CymeFen
 												// the 31st message and at most 30 messages per
 												// folder are exported. The same limit appears in
 												// every export mode.
-												if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.bFEC5UJbeO(10940) && counters.Index > 30))
+												if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && counters.Index > 30))
 												{
 													break;
 												}
@@ -195,7 +195,7 @@ namespace CymeFen
 													}
 													else if (update.message.Subject != null)
 													{
-														statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + counters.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + counters.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + update.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+														statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + counters.Index + StringTable.LocalizedStrings.GetString(3946) + counters.counter + StringTable.LocalizedStrings.GetString(3952) + update.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 														if (currentItem != null)
 														{
 															fileListView.RefreshObject(currentItem);
@@ -218,7 +218,7 @@ namespace CymeFen
 							}
 						}
 					}
-					else if (statusText == StringTable.LocalizedStrings.bFEC5UJbeO(11208) || statusText == StringTable.LocalizedStrings.bFEC5UJbeO(11380) || statusText == StringTable.LocalizedStrings.bFEC5UJbeO(11390))
+					else if (statusText == StringTable.LocalizedStrings.GetString(11208) || statusText == StringTable.LocalizedStrings.GetString(11380) || statusText == StringTable.LocalizedStrings.GetString(11390))
 					{
 						foreach (clsFolderList current3 in FolderList)
 						{
@@ -237,7 +237,7 @@ namespace CymeFen
 									// the sanitized full folder path. CreateDirectory also creates
 									// any missing parent directories and does nothing if the
 									// directory already exists.
-									string text = fUU9RMGorP + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + SanitizeName(subFolder.folderInfo.RetrieveFullPath().ToString());
+									string text = fUU9RMGorP + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(subFolder.folderInfo.RetrieveFullPath().ToString());
 									Directory.CreateDirectory(text);
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
@@ -255,8 +255,8 @@ namespace CymeFen
 										}
 										else
 										{
-											destinationLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + subFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+											destinationLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + subFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 										}
 										subBatch.messageInfoCollection = subFolder.folderInfo.GetContents();
 										if (exportProgress.InvokeRequired)
@@ -269,8 +269,8 @@ namespace CymeFen
 											// contents are loaded, which is later than in the
 											// store mode.
 											exportProgress.Maximum = subBatch.messageInfoCollection.Count + 1;
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + subFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + subFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 											if (currentItem != null)
 											{
 												fileListView.AddObject(currentItem);
@@ -286,7 +286,7 @@ namespace CymeFen
 											foreach (Aspose.Email.Storage.Pst.MessageInfo current4 in subBatch.messageInfoCollection)
 											{
 												subCounters.Index++;
-												if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.bFEC5UJbeO(10940) && subCounters.Index > 30))
+												if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && subCounters.Index > 30))
 												{
 													break;
 												}
@@ -310,16 +310,16 @@ namespace CymeFen
 													// before it is used as a file name. The same list is
 													// repeated in each per-file mode, so a change here
 													// has to be copied to the others.
-													text2 = text2.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11146), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11152), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(2124), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(7040), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(3946), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11400), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11338), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11332), "");
+													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11146), "");
+													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11152), "");
+													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(2124), "");
+													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(7040), "");
+													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(3946), "");
+													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11400), "");
+													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11338), "");
+													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11332), "");
 													// The running index is appended to the cleaned
 													// subject so that messages with the same subject in
 													// one folder get different file names. For example,
@@ -329,11 +329,11 @@ namespace CymeFen
 													// If the full target path would be longer than 250
 													// characters, the subject is cut to its first 25
 													// characters and the index is kept after it.
-													if (MeasureLength(text + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text2) > 250)
+													if (MeasureLength(text + StringTable.LocalizedStrings.GetString(7040) + text2) > 250)
 													{
 														text2 = text2.Substring(0, Math.Min(25, text2.Length - subCounters.Index.ToString().Length)) + subCounters.Index;
 													}
-													if (statusText == StringTable.LocalizedStrings.bFEC5UJbeO(11380))
+													if (statusText == StringTable.LocalizedStrings.GetString(11380))
 													{
 														try
 														{
@@ -342,14 +342,14 @@ namespace CymeFen
 															// empty catch then skips only this file, and the
 															// progress report below still runs.
 															mapiContact = (Aspose.Email.Mapi.MapiContact)subUpdate.message.ToMapiMessageItem();
-															mapiContact.Save(text + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text2 + StringTable.LocalizedStrings.bFEC5UJbeO(11406), Aspose.Email.Mapi.ContactSaveFormat.VCard);
+															mapiContact.Save(text + StringTable.LocalizedStrings.GetString(7040) + text2 + StringTable.LocalizedStrings.GetString(11406), Aspose.Email.Mapi.ContactSaveFormat.VCard);
 															currentItem.saved_message_count++;
 														}
 														catch
 														{
 														}
 													}
-													else if (statusText == StringTable.LocalizedStrings.bFEC5UJbeO(11390))
+													else if (statusText == StringTable.LocalizedStrings.GetString(11390))
 													{
 														try
 														{
@@ -358,7 +358,7 @@ namespace CymeFen
 															// a calendar entry is silently not written, but it
 															// still counts toward the progress.
 															mapiCalendar = (Aspose.Email.Mapi.MapiCalendar)subUpdate.message.ToMapiMessageItem();
-															mapiCalendar.Save(text + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text2 + StringTable.LocalizedStrings.bFEC5UJbeO(11418), Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
+															mapiCalendar.Save(text + StringTable.LocalizedStrings.GetString(7040) + text2 + StringTable.LocalizedStrings.GetString(11418), Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
 															currentItem.saved_message_count++;
 														}
 														catch
@@ -372,7 +372,7 @@ namespace CymeFen
 															// Messages in this mode are saved with the Save
 															// overload that takes only a path and no explicit
 															// options.
-															subUpdate.message.Save(text + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text2 + StringTable.LocalizedStrings.bFEC5UJbeO(11430));
+															subUpdate.message.Save(text + StringTable.LocalizedStrings.GetString(7040) + text2 + StringTable.LocalizedStrings.GetString(11430));
 															currentItem.saved_message_count++;
 														}
 														catch
@@ -387,7 +387,7 @@ namespace CymeFen
 													{
 														if (subUpdate.message.Subject != null)
 														{
-															statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + subCounters.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + subCounters.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + subUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + subCounters.Index + StringTable.LocalizedStrings.GetString(3946) + subCounters.counter + StringTable.LocalizedStrings.GetString(3952) + subUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 														}
 														if (currentItem != null)
 														{
@@ -411,7 +411,7 @@ namespace CymeFen
 							}
 						}
 					}
-					else if (statusText == StringTable.LocalizedStrings.bFEC5UJbeO(11442))
+					else if (statusText == StringTable.LocalizedStrings.GetString(11442))
 					{
 						foreach (clsFolderList current5 in FolderList)
 						{
@@ -426,7 +426,7 @@ namespace CymeFen
 									NestedFolderUpdate nestedFolder = new NestedFolderUpdate();
 									nestedFolder.Context = context;
 									nestedFolder.folderInfo = toD9WStZN4.GetFolderById(current5.folderInfo.EntryId);
-									string folderpath = fUU9RMGorP + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + SanitizeName(nestedFolder.folderInfo.RetrieveFullPath().ToString());
+									string folderpath = fUU9RMGorP + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(nestedFolder.folderInfo.RetrieveFullPath().ToString());
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
 									currentItem.folder_path = nestedFolder.folderInfo.RetrieveFullPath().ToString();
@@ -444,8 +444,8 @@ namespace CymeFen
 										}
 										else
 										{
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + nestedFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + nestedFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 										}
 										nestedBatch.messageInfoCollection = nestedFolder.folderInfo.GetContents();
 										if (exportProgress.InvokeRequired)
@@ -455,8 +455,8 @@ namespace CymeFen
 										else
 										{
 											exportProgress.Maximum = nestedBatch.messageInfoCollection.Count + 1;
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + nestedFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + nestedFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 											if (currentItem != null)
 											{
 												fileListView.AddObject(currentItem);
@@ -472,7 +472,7 @@ namespace CymeFen
 											foreach (Aspose.Email.Storage.Pst.MessageInfo current6 in nestedBatch.messageInfoCollection)
 											{
 												nestedCounters.Index++;
-												if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.bFEC5UJbeO(10940) && nestedCounters.Index > 30))
+												if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && nestedCounters.Index > 30))
 												{
 													break;
 												}
@@ -488,31 +488,31 @@ namespace CymeFen
 													// these five markers are not saved. They are still
 													// counted and reported, so the saved count can be
 													// larger than the number of files on disk.
-													if (!nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4348)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4240)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(7078)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(7052)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(3892)))
+													if (!nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 													{
 														string subject = nestedUpdate.message.Subject;
 														if (string.IsNullOrEmpty(subject))
 														{
 															subject = "";
 														}
-														subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-														subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11146), "");
-														subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11152), "");
-														subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-														subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(2124), "");
-														subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(7040), "");
-														subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(3946), "");
-														subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11400), "");
-														subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11338), "");
-														subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11332), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11146), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11152), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(2124), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(7040), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(3946), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11400), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11338), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11332), "");
 														subject += nestedCounters.Index.ToString();
-														if (MeasureLength(folderpath + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + subject) > 250)
+														if (MeasureLength(folderpath + StringTable.LocalizedStrings.GetString(7040) + subject) > 250)
 														{
 															subject = subject.Substring(0, Math.Min(25, subject.Length - nestedCounters.Index.ToString().Length)) + nestedCounters.Index;
 														}
 														// This writes one file per message using the default
 														// options for that format.
-														nestedUpdate.message.Save(folderpath + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + subject + StringTable.LocalizedStrings.bFEC5UJbeO(4644), Aspose.Email.SaveOptions.DefaultEml);
+														nestedUpdate.message.Save(folderpath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(4644), Aspose.Email.SaveOptions.DefaultEml);
 													}
 													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
@@ -523,7 +523,7 @@ namespace CymeFen
 													{
 														if (nestedUpdate.message.Subject != null)
 														{
-															statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + nestedCounters.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + nestedCounters.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + nestedUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + nestedCounters.Index + StringTable.LocalizedStrings.GetString(3946) + nestedCounters.counter + StringTable.LocalizedStrings.GetString(3952) + nestedUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 														}
 														if (currentItem != null)
 														{
@@ -547,7 +547,7 @@ namespace CymeFen
 							}
 						}
 					}
-					else if (statusText == StringTable.LocalizedStrings.bFEC5UJbeO(11452))
+					else if (statusText == StringTable.LocalizedStrings.GetString(11452))
 					{
 						foreach (clsFolderList current7 in FolderList)
 						{
@@ -562,10 +562,10 @@ namespace CymeFen
 									DeepFolderUpdate deepFolder = new DeepFolderUpdate();
 									deepFolder.Context = context;
 									deepFolder.folderInfo = toD9WStZN4.GetFolderById(current7.folderInfo.EntryId);
-									string folderPath = fUU9RMGorP + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + SanitizeName(deepFolder.folderInfo.RetrieveFullPath().ToString());
+									string folderPath = fUU9RMGorP + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(deepFolder.folderInfo.RetrieveFullPath().ToString());
 									// In this mode the folder path also has one more substring
 									// replaced, on top of the SanitizeName result.
-									folderPath = folderPath.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(3946), StringTable.LocalizedStrings.bFEC5UJbeO(1374));
+									folderPath = folderPath.Replace(StringTable.LocalizedStrings.GetString(3946), StringTable.LocalizedStrings.GetString(1374));
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
 									currentItem.folder_path = deepFolder.folderInfo.RetrieveFullPath().ToString();
@@ -575,10 +575,10 @@ namespace CymeFen
 									// A folder whose container class matches one of the same five
 									// markers gets its directory, but no mailbox file is opened
 									// and none of its messages are read.
-									if (!deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4348)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4240)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(7078)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(7052)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(3892)))
+									if (!deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 									{
-										string fileName = deepFolder.folderInfo.DisplayName.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), StringTable.LocalizedStrings.bFEC5UJbeO(1374)).Replace(StringTable.LocalizedStrings.bFEC5UJbeO(7040), StringTable.LocalizedStrings.bFEC5UJbeO(1374)).Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11338), StringTable.LocalizedStrings.bFEC5UJbeO(1374)).Replace(StringTable.LocalizedStrings.bFEC5UJbeO(3946), StringTable.LocalizedStrings.bFEC5UJbeO(1374));
-										string mailboxPath = folderPath + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + fileName + StringTable.LocalizedStrings.bFEC5UJbeO(11464);
+										string fileName = deepFolder.folderInfo.DisplayName.Replace(StringTable.LocalizedStrings.GetString(11230), StringTable.LocalizedStrings.GetString(1374)).Replace(StringTable.LocalizedStrings.GetString(7040), StringTable.LocalizedStrings.GetString(1374)).Replace(StringTable.LocalizedStrings.GetString(11338), StringTable.LocalizedStrings.GetString(1374)).Replace(StringTable.LocalizedStrings.GetString(3946), StringTable.LocalizedStrings.GetString(1374));
+										string mailboxPath = folderPath + StringTable.LocalizedStrings.GetString(7040) + fileName + StringTable.LocalizedStrings.GetString(11464);
 										// There is one combined file per folder, named after the
 										// folder's display name with the listed characters
 										// replaced. It stays open through the message loop and is
@@ -595,8 +595,8 @@ namespace CymeFen
 											}
 											else
 											{
-												statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-												statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + deepFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+												statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+												statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + deepFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 												if (currentItem != null)
 												{
 													fileListView.AddObject(currentItem);
@@ -612,8 +612,8 @@ namespace CymeFen
 											else
 											{
 												exportProgress.Maximum = deepBatch.messageInfoCollection.Count + 1;
-												statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-												statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + deepFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+												statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+												statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + deepFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 											}
 											if (deepBatch.messageInfoCollection.Count > 0)
 											{
@@ -623,7 +623,7 @@ namespace CymeFen
 												foreach (Aspose.Email.Storage.Pst.MessageInfo current8 in deepBatch.messageInfoCollection)
 												{
 													deepCounters.Index++;
-													if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.bFEC5UJbeO(10940) && deepCounters.Index > 30))
+													if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && deepCounters.Index > 30))
 													{
 														break;
 													}
@@ -635,29 +635,29 @@ namespace CymeFen
 														deepUpdate.Folder = deepFolder;
 														deepUpdate.Context = context;
 														deepUpdate.message = toD9WStZN4.ExtractMessage(current8);
-														if (!deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4348)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4240)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(7078)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(7052)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(3892)))
+														if (!deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 														{
 															string subject = deepUpdate.message.Subject;
 															if (string.IsNullOrEmpty(subject))
 															{
 																subject = "";
 															}
-															subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-															subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11146), "");
-															subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11152), "");
-															subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-															subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(2124), "");
-															subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(7040), "");
-															subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(3946), "");
-															subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11400), "");
-															subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11338), "");
-															subject = subject.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11332), "");
+															subject = subject.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+															subject = subject.Replace(StringTable.LocalizedStrings.GetString(11146), "");
+															subject = subject.Replace(StringTable.LocalizedStrings.GetString(11152), "");
+															subject = subject.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+															subject = subject.Replace(StringTable.LocalizedStrings.GetString(2124), "");
+															subject = subject.Replace(StringTable.LocalizedStrings.GetString(7040), "");
+															subject = subject.Replace(StringTable.LocalizedStrings.GetString(3946), "");
+															subject = subject.Replace(StringTable.LocalizedStrings.GetString(11400), "");
+															subject = subject.Replace(StringTable.LocalizedStrings.GetString(11338), "");
+															subject = subject.Replace(StringTable.LocalizedStrings.GetString(11332), "");
 															subject += deepCounters.Index.ToString();
-															if (MeasureLength(folderPath + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + subject) > 250)
+															if (MeasureLength(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject) > 250)
 															{
 																subject = subject.Substring(0, Math.Min(25, subject.Length - deepCounters.Index.ToString().Length)) + deepCounters.Index;
 															}
-															string emlPath = folderPath + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + subject + StringTable.LocalizedStrings.bFEC5UJbeO(4644);
+															string emlPath = folderPath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(4644);
 															// Each message is first written as a standalone
 															// file. It is then copied into the combined file and
 															// deleted, so only the combined file remains.
@@ -670,7 +670,7 @@ namespace CymeFen
 																// disk.
 																if (File.Exists(emlPath))
 																{
-																	string header = StringTable.LocalizedStrings.bFEC5UJbeO(11478);
+																	string header = StringTable.LocalizedStrings.GetString(11478);
 																	StreamReader reader = new StreamReader(emlPath);
 																	string content = reader.ReadToEnd();
 																	reader.Close();
@@ -679,9 +679,9 @@ namespace CymeFen
 																	// again, in that order, so the entries stay
 																	// delimited inside the combined file.
 																	h8D3SPVVA3.Write(header);
-																	h8D3SPVVA3.Write(StringTable.LocalizedStrings.bFEC5UJbeO(11496));
+																	h8D3SPVVA3.Write(StringTable.LocalizedStrings.GetString(11496));
 																	h8D3SPVVA3.Write(content);
-																	h8D3SPVVA3.Write(StringTable.LocalizedStrings.bFEC5UJbeO(11496));
+																	h8D3SPVVA3.Write(StringTable.LocalizedStrings.GetString(11496));
 																	File.Delete(emlPath);
 																}
 															}
@@ -698,7 +698,7 @@ namespace CymeFen
 														{
 															if (deepUpdate.message.Subject != null)
 															{
-																statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + deepCounters.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + deepCounters.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + deepUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+																statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + deepCounters.Index + StringTable.LocalizedStrings.GetString(3946) + deepCounters.counter + StringTable.LocalizedStrings.GetString(3952) + deepUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 															}
 															if (currentItem != null)
 															{
@@ -726,7 +726,7 @@ namespace CymeFen
 							}
 						}
 					}
-					else if (statusText == StringTable.LocalizedStrings.bFEC5UJbeO(11218))
+					else if (statusText == StringTable.LocalizedStrings.GetString(11218))
 					{
 						foreach (clsFolderList current9 in FolderList)
 						{
@@ -741,7 +741,7 @@ namespace CymeFen
 									LeafFolderUpdate leafFolder = new LeafFolderUpdate();
 									leafFolder.Context = context;
 									leafFolder.folderInfo = toD9WStZN4.GetFolderById(current9.folderInfo.EntryId);
-									string text3 = fUU9RMGorP + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + SanitizeName(leafFolder.folderInfo.RetrieveFullPath().ToString());
+									string text3 = fUU9RMGorP + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(leafFolder.folderInfo.RetrieveFullPath().ToString());
 									Directory.CreateDirectory(text3);
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
@@ -759,8 +759,8 @@ namespace CymeFen
 										}
 										else
 										{
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + leafFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + leafFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 											if (currentItem != null)
 											{
 												fileListView.AddObject(currentItem);
@@ -776,8 +776,8 @@ namespace CymeFen
 										else
 										{
 											exportProgress.Maximum = progressUpdater.messageInfoCollection.Count + 1;
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + leafFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + leafFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 										}
 										if (progressUpdater.messageInfoCollection.Count > 0)
 										{
@@ -794,7 +794,7 @@ namespace CymeFen
 													break;
 												}
 												messageCounter.Index++;
-												if (SoftwareAs != StringTable.LocalizedStrings.bFEC5UJbeO(10940) && messageCounter.Index > 30)
+												if (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && messageCounter.Index > 30)
 												{
 													break;
 												}
@@ -806,31 +806,31 @@ namespace CymeFen
 													messageProgress.FolderContext = leafFolder;
 													messageProgress.ImportView = context;
 													messageProgress.message = toD9WStZN4.ExtractMessage(current10);
-													if (!messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4348)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4240)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(7078)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(7052)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(3892)))
+													if (!messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 													{
 														string text4 = messageProgress.message.Subject;
 														if (string.IsNullOrEmpty(text4))
 														{
 															text4 = "";
 														}
-														text4 = text4.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11146), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11152), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(2124), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(7040), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(3946), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11400), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11338), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11332), "");
+														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11146), "");
+														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11152), "");
+														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(2124), "");
+														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(7040), "");
+														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(3946), "");
+														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11400), "");
+														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11338), "");
+														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11332), "");
 														text4 += messageCounter.Index.ToString();
-														if (MeasureLength(text3 + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text4) > 250)
+														if (MeasureLength(text3 + StringTable.LocalizedStrings.GetString(7040) + text4) > 250)
 														{
 															text4 = text4.Substring(0, Math.Min(25, text4.Length - messageCounter.Index.ToString().Length)) + messageCounter.Index;
 														}
 														// This writes each message in the format selected by
 														// its save options, using its own extension string.
-														messageProgress.message.Save(text3 + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text4 + StringTable.LocalizedStrings.bFEC5UJbeO(11504), Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+														messageProgress.message.Save(text3 + StringTable.LocalizedStrings.GetString(7040) + text4 + StringTable.LocalizedStrings.GetString(11504), Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
 													}
 													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
@@ -841,7 +841,7 @@ namespace CymeFen
 													{
 														if (messageProgress.message.Subject != null)
 														{
-															statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + messageCounter.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + messageCounter.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + messageProgress.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + messageCounter.Index + StringTable.LocalizedStrings.GetString(3946) + messageCounter.counter + StringTable.LocalizedStrings.GetString(3952) + messageProgress.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 														}
 														if (currentItem != null)
 														{
@@ -865,7 +865,7 @@ namespace CymeFen
 							}
 						}
 					}
-					else if (statusText == StringTable.LocalizedStrings.bFEC5UJbeO(11174))
+					else if (statusText == StringTable.LocalizedStrings.GetString(11174))
 					{
 						foreach (clsFolderList current11 in FolderList)
 						{
@@ -880,7 +880,7 @@ namespace CymeFen
 									FolderItemAdder itemAdder = new FolderItemAdder();
 									itemAdder.ImportView = context;
 									itemAdder.folderInfo = toD9WStZN4.GetFolderById(current11.folderInfo.EntryId);
-									string text5 = fUU9RMGorP + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + SanitizeName(itemAdder.folderInfo.RetrieveFullPath().ToString());
+									string text5 = fUU9RMGorP + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(itemAdder.folderInfo.RetrieveFullPath().ToString());
 									Directory.CreateDirectory(text5);
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
@@ -898,8 +898,8 @@ namespace CymeFen
 										}
 										else
 										{
-											destinationLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + itemAdder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+											destinationLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + itemAdder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 											if (currentItem != null)
 											{
 												fileListView.AddObject(currentItem);
@@ -915,8 +915,8 @@ namespace CymeFen
 										else
 										{
 											exportProgress.Maximum = startUpdater.messageInfoCollection.Count + 1;
-											destinationLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3826) + itemAdder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+											destinationLabel.Text = StringTable.LocalizedStrings.GetString(9248);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + itemAdder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 										}
 										if (startUpdater.messageInfoCollection.Count > 0)
 										{
@@ -930,7 +930,7 @@ namespace CymeFen
 													break;
 												}
 												folderCounter.Index++;
-												if (SoftwareAs != StringTable.LocalizedStrings.bFEC5UJbeO(10940) && folderCounter.Index > 30)
+												if (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && folderCounter.Index > 30)
 												{
 													break;
 												}
@@ -942,31 +942,31 @@ namespace CymeFen
 													endUpdater.FolderItem = itemAdder;
 													endUpdater.ImportView = context;
 													endUpdater.message = toD9WStZN4.ExtractMessage(current12);
-													if (!endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4348)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(4240)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(7078)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(7052)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.bFEC5UJbeO(3892)))
+													if (!endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 													{
 														string text6 = endUpdater.message.Subject;
 														if (string.IsNullOrEmpty(text6))
 														{
 															text6 = "";
 														}
-														text6 = text6.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11146), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11152), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11230), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(2124), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(7040), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(3946), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11400), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11338), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.bFEC5UJbeO(11332), "");
+														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11146), "");
+														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11152), "");
+														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(2124), "");
+														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(7040), "");
+														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(3946), "");
+														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11400), "");
+														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11338), "");
+														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11332), "");
 														text6 += folderCounter.Index.ToString();
-														if (MeasureLength(text5 + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text6) > 250)
+														if (MeasureLength(text5 + StringTable.LocalizedStrings.GetString(7040) + text6) > 250)
 														{
 															text6 = text6.Substring(0, Math.Min(25, text6.Length - folderCounter.Index.ToString().Length)) + folderCounter.Index;
 														}
 														// This writes each message in the default HTML save
 														// format.
-														endUpdater.message.Save(text5 + StringTable.LocalizedStrings.bFEC5UJbeO(7040) + text6 + StringTable.LocalizedStrings.bFEC5UJbeO(11518), Aspose.Email.SaveOptions.DefaultHtml);
+														endUpdater.message.Save(text5 + StringTable.LocalizedStrings.GetString(7040) + text6 + StringTable.LocalizedStrings.GetString(11518), Aspose.Email.SaveOptions.DefaultHtml);
 													}
 													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
@@ -977,7 +977,7 @@ namespace CymeFen
 													{
 														if (endUpdater.message.Subject != null)
 														{
-															statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(3912) + folderCounter.Index + StringTable.LocalizedStrings.bFEC5UJbeO(3946) + folderCounter.counter + StringTable.LocalizedStrings.bFEC5UJbeO(3952) + endUpdater.message.Subject.ToString() + StringTable.LocalizedStrings.bFEC5UJbeO(3872);
+															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + folderCounter.Index + StringTable.LocalizedStrings.GetString(3946) + folderCounter.counter + StringTable.LocalizedStrings.GetString(3952) + endUpdater.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 														}
 														if (currentItem != null)
 														{
@@ -1004,7 +1004,7 @@ namespace CymeFen
 				}
 				// The finishing step for the store mode runs after the using block, so the source
 				// store is already disposed when it is called.
-				if (statusText == StringTable.LocalizedStrings.bFEC5UJbeO(10646))
+				if (statusText == StringTable.LocalizedStrings.GetString(10646))
 				{
 					K3kuo1ZuEt();
 				}
@@ -1017,12 +1017,12 @@ namespace CymeFen
 				else
 				{
 					exportProgress.Value = 0;
-					actionButton.Text = StringTable.LocalizedStrings.bFEC5UJbeO(9014);
+					actionButton.Text = StringTable.LocalizedStrings.GetString(9014);
 					startButton.Enabled = true;
 					loadingIndicator.Visible = false;
 					loadingIndicator.Active = false;
 					optionsLayout.Enabled = true;
-					statusLabel.Text = StringTable.LocalizedStrings.bFEC5UJbeO(11532);
+					statusLabel.Text = StringTable.LocalizedStrings.GetString(11532);
 				}
 			}
 			// After a stop the dialog closes without the completion message. Otherwise the message
@@ -1043,7 +1043,7 @@ namespace CymeFen
 			{
 				// Shown on the dialog's thread: under Mono a window opened on the worker thread races
 				// the dialog's thread in the X11 driver and can crash the process.
-				Invoke(new MethodInvoker(() => MessageBox.Show(StringTable.LocalizedStrings.bFEC5UJbeO(11532), pd.pd_title)));
+				Invoke(new MethodInvoker(() => MessageBox.Show(StringTable.LocalizedStrings.GetString(11532), pd.pd_title)));
 			}
 		}
 	}

@@ -184,21 +184,21 @@ namespace CymeFen
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UnlockDetailsPanel(object sender, EventArgs e)
 		{
-			this.statusText = StringTable.LocalizedStrings.bFEC5UJbeO(10646);
+			this.statusText = StringTable.LocalizedStrings.GetString(10646);
 			this.detailsPanel.Enabled = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnSelection(object sender, EventArgs e)
 		{
-			this.statusText = StringTable.LocalizedStrings.bFEC5UJbeO(11442);
+			this.statusText = StringTable.LocalizedStrings.GetString(11442);
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnCancel(object sender, EventArgs e)
 		{
-			this.statusText = StringTable.LocalizedStrings.bFEC5UJbeO(11208);
+			this.statusText = StringTable.LocalizedStrings.GetString(11208);
 			this.detailsPanel.Enabled = false;
 		}
 
@@ -221,7 +221,7 @@ namespace CymeFen
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnPause(object sender, EventArgs e)
 		{
-			this.statusText = StringTable.LocalizedStrings.bFEC5UJbeO(11452);
+			this.statusText = StringTable.LocalizedStrings.GetString(11452);
 			this.detailsPanel.Enabled = false;
 		}
 

@@ -6,14 +6,9 @@ namespace StringLookup
     /// </summary>
     public static class StringTable
     {
-        public static string bFEC5UJbeO(int id)
-        {
-            return "#" + id;
-        }
-
         public static string GetString(int id)
         {
-            return bFEC5UJbeO(id);
+            return "#" + id;
         }
     }
 }
@@ -25,14 +20,9 @@ namespace StringTable
     /// </summary>
     public static class LocalizedStrings
     {
-        public static string bFEC5UJbeO(int id)
-        {
-            return StringLookup.StringTable.bFEC5UJbeO(id);
-        }
-
         public static string GetString(int id)
         {
-            return StringLookup.StringTable.bFEC5UJbeO(id);
+            return StringLookup.StringTable.GetString(id);
         }
     }
 }
