@@ -26,7 +26,7 @@ namespace CymeFen
 			// The split size defaults to 1 and is read from the text box only on the direct branch
 			// below. A non-numeric entry there makes Convert.ToInt32 throw before the source store
 			// is opened.
-			context.textFileSize1 = 1;
+			context.splitSize = 1;
 			// If the source file is missing, the export, the UI reset and the completion message
 			// are all skipped.
 			if (File.Exists(SourceOSTPath))
@@ -45,24 +45,24 @@ namespace CymeFen
 					actionButton.Text = StringTable.LocalizedStrings.GetString(1124);
 					startButton.Enabled = false;
 					// Zero leaves the split check below switched off.
-					context.textFileSize1 = Convert.ToInt32(splitSizeComboBox.Text);
+					context.splitSize = Convert.ToInt32(splitSizeComboBox.Text);
 					optionsLayout.Enabled = false;
 				}
-				pK03cERR5b = new List<savingLogProgress>();
+				savingLog = new List<savingLogProgress>();
 				// The using block disposes the source store even when an exception escapes. Every
 				// per-folder and per-message failure is already swallowed inside it.
-				using (toD9WStZN4 = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(SourceOSTPath))
+				using (sourceStore = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(SourceOSTPath))
 				{
-					if (statusText == StringTable.LocalizedStrings.GetString(10646))
+					if (exportFormat == StringTable.LocalizedStrings.GetString(10646))
 					{
 						// The destination store is created once, before any folder is visited.
 						// Only the split check inside the loop replaces it.
-						FUtuOJxvTo(getPSTPath(fUU9RMGorP), DestinationStoreName);
+						StartDestinationStore(getPSTPath(destinationPath), DestinationStoreName);
 						foreach (clsFolderList current in FolderList)
 						{
-							// cyv3YxWVot is checked between folders and between messages. A stop
+							// stopRequested is checked between folders and between messages. A stop
 							// takes effect at the next check, never in the middle of a message.
-							if (cyv3YxWVot)
+							if (stopRequested)
 							{
 								break;
 							}
@@ -76,10 +76,10 @@ namespace CymeFen
 									folderUpdate.Context = context;
 									// The folder is looked up again by EntryId in the store that
 									// is open now, rather than reusing the listed folder object.
-									folderUpdate.folderInfo = toD9WStZN4.GetFolderById(current.folderInfo.EntryId);
+									folderUpdate.folderInfo = sourceStore.GetFolderById(current.folderInfo.EntryId);
 									if (splitCheckBox.Checked)
 									{
-										if (context.textFileSize1 != 0)
+										if (context.splitSize != 0)
 										{
 											// The size is chosen in MB, as the dialog's label says;
 											// multiplying by 1024L keeps the product in long
@@ -87,24 +87,24 @@ namespace CymeFen
 											// bytes. Because the check runs once per folder, a
 											// folder is never split across two stores, and a store
 											// can grow past the limit by up to one whole folder.
-											pGj34rhWa4 = context.textFileSize1 * 1024L * 1024L;
-											if (pGj34rhWa4 > 0L)
+											splitSizeBytes = context.splitSize * 1024L * 1024L;
+											if (splitSizeBytes > 0L)
 											{
-												FileInfo fileInfo = new FileInfo(k5n3CA12tj);
+												FileInfo fileInfo = new FileInfo(destinationStorePath);
 												long length = fileInfo.Length;
-												if (length >= pGj34rhWa4)
+												if (length >= splitSizeBytes)
 												{
 													// This starts a fresh destination store once the
-													// current output file k5n3CA12tj has reached the
+													// current output file destinationStorePath has reached the
 													// configured size. Later folders are then written
 													// into that new store.
-													FUtuOJxvTo(getPSTPath(fUU9RMGorP), DestinationStoreName);
+													StartDestinationStore(getPSTPath(destinationPath), DestinationStoreName);
 												}
 											}
 										}
 									}
-									TEnuPKbVk2(folderUpdate.folderInfo.RetrieveFullPath().ToString(), folderUpdate.folderInfo.ContainerClass);
-									a4Wul13h8B(folderUpdate.folderInfo.RetrieveFullPath().ToString());
+									CreateDestinationFolder(folderUpdate.folderInfo.RetrieveFullPath().ToString(), folderUpdate.folderInfo.ContainerClass);
+									SelectDestinationFolder(folderUpdate.folderInfo.RetrieveFullPath().ToString());
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
 									currentItem.folder_path = folderUpdate.folderInfo.RetrieveFullPath().ToString();
@@ -168,7 +168,7 @@ namespace CymeFen
 												// the 31st message and at most 30 messages per
 												// folder are exported. The same limit appears in
 												// every export mode.
-												if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && counters.Index > 30))
+												if (stopRequested || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && counters.Index > 30))
 												{
 													break;
 												}
@@ -182,8 +182,8 @@ namespace CymeFen
 													// Each message is read in full from the source
 													// store. Its failure, or a failure while adding it,
 													// only skips that message.
-													update.message = toD9WStZN4.ExtractMessage(current2);
-													y7l9jjVAfh.AddMessage(update.message);
+													update.message = sourceStore.ExtractMessage(current2);
+													destinationFolder.AddMessage(update.message);
 													// Only a message that was written is counted as saved.
 													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
@@ -218,11 +218,11 @@ namespace CymeFen
 							}
 						}
 					}
-					else if (statusText == StringTable.LocalizedStrings.GetString(11208) || statusText == StringTable.LocalizedStrings.GetString(11380) || statusText == StringTable.LocalizedStrings.GetString(11390))
+					else if (exportFormat == StringTable.LocalizedStrings.GetString(11208) || exportFormat == StringTable.LocalizedStrings.GetString(11380) || exportFormat == StringTable.LocalizedStrings.GetString(11390))
 					{
 						foreach (clsFolderList current3 in FolderList)
 						{
-							if (cyv3YxWVot)
+							if (stopRequested)
 							{
 								break;
 							}
@@ -232,12 +232,12 @@ namespace CymeFen
 								{
 									SubFolderUpdate subFolder = new SubFolderUpdate();
 									subFolder.Context = context;
-									subFolder.folderInfo = toD9WStZN4.GetFolderById(current3.folderInfo.EntryId);
+									subFolder.folderInfo = sourceStore.GetFolderById(current3.folderInfo.EntryId);
 									// The output directory is built from the destination root and
 									// the sanitized full folder path. CreateDirectory also creates
 									// any missing parent directories and does nothing if the
 									// directory already exists.
-									string text = fUU9RMGorP + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(subFolder.folderInfo.RetrieveFullPath().ToString());
+									string text = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(subFolder.folderInfo.RetrieveFullPath().ToString());
 									Directory.CreateDirectory(text);
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
@@ -286,7 +286,7 @@ namespace CymeFen
 											foreach (Aspose.Email.Storage.Pst.MessageInfo current4 in subBatch.messageInfoCollection)
 											{
 												subCounters.Index++;
-												if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && subCounters.Index > 30))
+												if (stopRequested || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && subCounters.Index > 30))
 												{
 													break;
 												}
@@ -297,7 +297,7 @@ namespace CymeFen
 													subUpdate.Batch = subBatch;
 													subUpdate.Folder = subFolder;
 													subUpdate.Context = context;
-													subUpdate.message = toD9WStZN4.ExtractMessage(current4);
+													subUpdate.message = sourceStore.ExtractMessage(current4);
 													string text2 = subUpdate.message.Subject;
 													// A null or empty subject becomes an empty string so
 													// the Replace chain below never runs on null. Such a
@@ -333,7 +333,7 @@ namespace CymeFen
 													{
 														text2 = text2.Substring(0, Math.Min(25, text2.Length - subCounters.Index.ToString().Length)) + subCounters.Index;
 													}
-													if (statusText == StringTable.LocalizedStrings.GetString(11380))
+													if (exportFormat == StringTable.LocalizedStrings.GetString(11380))
 													{
 														try
 														{
@@ -349,7 +349,7 @@ namespace CymeFen
 														{
 														}
 													}
-													else if (statusText == StringTable.LocalizedStrings.GetString(11390))
+													else if (exportFormat == StringTable.LocalizedStrings.GetString(11390))
 													{
 														try
 														{
@@ -411,11 +411,11 @@ namespace CymeFen
 							}
 						}
 					}
-					else if (statusText == StringTable.LocalizedStrings.GetString(11442))
+					else if (exportFormat == StringTable.LocalizedStrings.GetString(11442))
 					{
 						foreach (clsFolderList current5 in FolderList)
 						{
-							if (cyv3YxWVot)
+							if (stopRequested)
 							{
 								break;
 							}
@@ -425,8 +425,8 @@ namespace CymeFen
 								{
 									NestedFolderUpdate nestedFolder = new NestedFolderUpdate();
 									nestedFolder.Context = context;
-									nestedFolder.folderInfo = toD9WStZN4.GetFolderById(current5.folderInfo.EntryId);
-									string folderpath = fUU9RMGorP + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(nestedFolder.folderInfo.RetrieveFullPath().ToString());
+									nestedFolder.folderInfo = sourceStore.GetFolderById(current5.folderInfo.EntryId);
+									string folderpath = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(nestedFolder.folderInfo.RetrieveFullPath().ToString());
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
 									currentItem.folder_path = nestedFolder.folderInfo.RetrieveFullPath().ToString();
@@ -472,7 +472,7 @@ namespace CymeFen
 											foreach (Aspose.Email.Storage.Pst.MessageInfo current6 in nestedBatch.messageInfoCollection)
 											{
 												nestedCounters.Index++;
-												if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && nestedCounters.Index > 30))
+												if (stopRequested || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && nestedCounters.Index > 30))
 												{
 													break;
 												}
@@ -483,7 +483,7 @@ namespace CymeFen
 													nestedUpdate.Batch = nestedBatch;
 													nestedUpdate.Folder = nestedFolder;
 													nestedUpdate.Context = context;
-													nestedUpdate.message = toD9WStZN4.ExtractMessage(current6);
+													nestedUpdate.message = sourceStore.ExtractMessage(current6);
 													// Messages whose lowercased class contains any of
 													// these five markers are not saved. They are still
 													// counted and reported, so the saved count can be
@@ -547,11 +547,11 @@ namespace CymeFen
 							}
 						}
 					}
-					else if (statusText == StringTable.LocalizedStrings.GetString(11452))
+					else if (exportFormat == StringTable.LocalizedStrings.GetString(11452))
 					{
 						foreach (clsFolderList current7 in FolderList)
 						{
-							if (cyv3YxWVot)
+							if (stopRequested)
 							{
 								break;
 							}
@@ -561,8 +561,8 @@ namespace CymeFen
 								{
 									DeepFolderUpdate deepFolder = new DeepFolderUpdate();
 									deepFolder.Context = context;
-									deepFolder.folderInfo = toD9WStZN4.GetFolderById(current7.folderInfo.EntryId);
-									string folderPath = fUU9RMGorP + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(deepFolder.folderInfo.RetrieveFullPath().ToString());
+									deepFolder.folderInfo = sourceStore.GetFolderById(current7.folderInfo.EntryId);
+									string folderPath = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(deepFolder.folderInfo.RetrieveFullPath().ToString());
 									// In this mode the folder path also has one more substring
 									// replaced, on top of the SanitizeName result.
 									folderPath = folderPath.Replace(StringTable.LocalizedStrings.GetString(3946), StringTable.LocalizedStrings.GetString(1374));
@@ -583,7 +583,7 @@ namespace CymeFen
 										// folder's display name with the listed characters
 										// replaced. It stays open through the message loop and is
 										// closed after it.
-										h8D3SPVVA3 = new StreamWriter(mailboxPath);
+										mboxWriter = new StreamWriter(mailboxPath);
 										try
 										{
 											DeepFolderBatch deepBatch = new DeepFolderBatch();
@@ -623,7 +623,7 @@ namespace CymeFen
 												foreach (Aspose.Email.Storage.Pst.MessageInfo current8 in deepBatch.messageInfoCollection)
 												{
 													deepCounters.Index++;
-													if (cyv3YxWVot || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && deepCounters.Index > 30))
+													if (stopRequested || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && deepCounters.Index > 30))
 													{
 														break;
 													}
@@ -634,7 +634,7 @@ namespace CymeFen
 														deepUpdate.Batch = deepBatch;
 														deepUpdate.Folder = deepFolder;
 														deepUpdate.Context = context;
-														deepUpdate.message = toD9WStZN4.ExtractMessage(current8);
+														deepUpdate.message = sourceStore.ExtractMessage(current8);
 														if (!deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 														{
 															string subject = deepUpdate.message.Subject;
@@ -678,10 +678,10 @@ namespace CymeFen
 																	// the saved message text, and then the separator
 																	// again, in that order, so the entries stay
 																	// delimited inside the combined file.
-																	h8D3SPVVA3.Write(header);
-																	h8D3SPVVA3.Write(StringTable.LocalizedStrings.GetString(11496));
-																	h8D3SPVVA3.Write(content);
-																	h8D3SPVVA3.Write(StringTable.LocalizedStrings.GetString(11496));
+																	mboxWriter.Write(header);
+																	mboxWriter.Write(StringTable.LocalizedStrings.GetString(11496));
+																	mboxWriter.Write(content);
+																	mboxWriter.Write(StringTable.LocalizedStrings.GetString(11496));
 																	File.Delete(emlPath);
 																}
 															}
@@ -717,7 +717,7 @@ namespace CymeFen
 										}
 										// The writer is closed after the batch try/catch, so
 										// errors inside the message loop do not prevent the close.
-										h8D3SPVVA3.Close();
+										mboxWriter.Close();
 									}
 								}
 								catch
@@ -726,11 +726,11 @@ namespace CymeFen
 							}
 						}
 					}
-					else if (statusText == StringTable.LocalizedStrings.GetString(11218))
+					else if (exportFormat == StringTable.LocalizedStrings.GetString(11218))
 					{
 						foreach (clsFolderList current9 in FolderList)
 						{
-							if (cyv3YxWVot)
+							if (stopRequested)
 							{
 								break;
 							}
@@ -740,8 +740,8 @@ namespace CymeFen
 								{
 									LeafFolderUpdate leafFolder = new LeafFolderUpdate();
 									leafFolder.Context = context;
-									leafFolder.folderInfo = toD9WStZN4.GetFolderById(current9.folderInfo.EntryId);
-									string text3 = fUU9RMGorP + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(leafFolder.folderInfo.RetrieveFullPath().ToString());
+									leafFolder.folderInfo = sourceStore.GetFolderById(current9.folderInfo.EntryId);
+									string text3 = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(leafFolder.folderInfo.RetrieveFullPath().ToString());
 									Directory.CreateDirectory(text3);
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
@@ -789,7 +789,7 @@ namespace CymeFen
 												// In this mode cancellation is checked before Index
 												// is incremented. The edition limit is checked
 												// separately, right after the increment.
-												if (cyv3YxWVot)
+												if (stopRequested)
 												{
 													break;
 												}
@@ -805,7 +805,7 @@ namespace CymeFen
 													messageProgress.Progress = progressUpdater;
 													messageProgress.FolderContext = leafFolder;
 													messageProgress.ImportView = context;
-													messageProgress.message = toD9WStZN4.ExtractMessage(current10);
+													messageProgress.message = sourceStore.ExtractMessage(current10);
 													if (!messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 													{
 														string text4 = messageProgress.message.Subject;
@@ -865,11 +865,11 @@ namespace CymeFen
 							}
 						}
 					}
-					else if (statusText == StringTable.LocalizedStrings.GetString(11174))
+					else if (exportFormat == StringTable.LocalizedStrings.GetString(11174))
 					{
 						foreach (clsFolderList current11 in FolderList)
 						{
-							if (cyv3YxWVot)
+							if (stopRequested)
 							{
 								break;
 							}
@@ -879,8 +879,8 @@ namespace CymeFen
 								{
 									FolderItemAdder itemAdder = new FolderItemAdder();
 									itemAdder.ImportView = context;
-									itemAdder.folderInfo = toD9WStZN4.GetFolderById(current11.folderInfo.EntryId);
-									string text5 = fUU9RMGorP + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(itemAdder.folderInfo.RetrieveFullPath().ToString());
+									itemAdder.folderInfo = sourceStore.GetFolderById(current11.folderInfo.EntryId);
+									string text5 = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(itemAdder.folderInfo.RetrieveFullPath().ToString());
 									Directory.CreateDirectory(text5);
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
@@ -925,7 +925,7 @@ namespace CymeFen
 											folderCounter.counter = startUpdater.messageInfoCollection.Count;
 											foreach (Aspose.Email.Storage.Pst.MessageInfo current12 in startUpdater.messageInfoCollection)
 											{
-												if (cyv3YxWVot)
+												if (stopRequested)
 												{
 													break;
 												}
@@ -941,7 +941,7 @@ namespace CymeFen
 													endUpdater.FolderStart = startUpdater;
 													endUpdater.FolderItem = itemAdder;
 													endUpdater.ImportView = context;
-													endUpdater.message = toD9WStZN4.ExtractMessage(current12);
+													endUpdater.message = sourceStore.ExtractMessage(current12);
 													if (!endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 													{
 														string text6 = endUpdater.message.Subject;
@@ -1004,9 +1004,9 @@ namespace CymeFen
 				}
 				// The finishing step for the store mode runs after the using block, so the source
 				// store is already disposed when it is called.
-				if (statusText == StringTable.LocalizedStrings.GetString(10646))
+				if (exportFormat == StringTable.LocalizedStrings.GetString(10646))
 				{
-					K3kuo1ZuEt();
+					CloseDestinationStore();
 				}
 				// The controls are restored on the UI thread whether the export finished or was
 				// stopped.
@@ -1027,7 +1027,7 @@ namespace CymeFen
 			}
 			// After a stop the dialog closes without the completion message. Otherwise the message
 			// box is shown, once the source file was there to export.
-			if (cyv3YxWVot)
+			if (stopRequested)
 			{
 				if (exportProgress.InvokeRequired)
 				{

@@ -81,19 +81,19 @@ namespace CymeFen
 			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
 			if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
 			{
-				this.fUU9RMGorP = folderBrowserDialog.SelectedPath;
-				this.destinationTextBox.Text = this.fUU9RMGorP;
+				this.destinationPath = folderBrowserDialog.SelectedPath;
+				this.destinationTextBox.Text = this.destinationPath;
 			}
 		}
 
 		private void btnsave_Click(object sender, EventArgs e)
 		{
-			if (string.IsNullOrEmpty(this.fUU9RMGorP))
+			if (string.IsNullOrEmpty(this.destinationPath))
 			{
 				MessageBox.Show("Select the destination folder.", this.pd.pd_title);
 				return;
 			}
-			this.cyv3YxWVot = false;
+			this.stopRequested = false;
 			this.exportWorker = new BackgroundWorker();
 			this.exportWorker.DoWork += new DoWorkEventHandler(this.ExportMailboxWork);
 			this.exportWorker.RunWorkerAsync();
@@ -107,7 +107,7 @@ namespace CymeFen
 		{
 			if (this.exportWorker != null && this.exportWorker.IsBusy)
 			{
-				this.cyv3YxWVot = true;
+				this.stopRequested = true;
 				return;
 			}
 			base.Close();
@@ -131,19 +131,19 @@ namespace CymeFen
 		/// Closes the current destination store and starts a new one, whose top folder carries the
 		/// store name.
 		/// </summary>
-		private void FUtuOJxvTo(string pstPath, string storeName)
+		private void StartDestinationStore(string pstPath, string storeName)
 		{
-			this.K3kuo1ZuEt();
+			this.CloseDestinationStore();
 			this.destinationStore = PersonalStorage.Create(pstPath);
 			this.destinationTop = this.destinationStore.RootFolder.AddSubFolder(storeName, "IPF.Note");
-			this.k5n3CA12tj = pstPath;
+			this.destinationStorePath = pstPath;
 		}
 
 		/// <summary>
 		/// Creates the folder path under the top folder; each missing folder takes the container
 		/// class.
 		/// </summary>
-		private void TEnuPKbVk2(string folderFullPath, string containerClass)
+		private void CreateDestinationFolder(string folderFullPath, string containerClass)
 		{
 			FolderInfo folder = this.destinationTop;
 			foreach (string name in folderFullPath.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
@@ -155,20 +155,20 @@ namespace CymeFen
 		/// <summary>
 		/// Makes the folder at the path the one that receives the messages.
 		/// </summary>
-		private void a4Wul13h8B(string folderFullPath)
+		private void SelectDestinationFolder(string folderFullPath)
 		{
 			FolderInfo folder = this.destinationTop;
 			foreach (string name in folderFullPath.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				folder = folder.GetSubFolder(name);
 			}
-			this.y7l9jjVAfh = folder;
+			this.destinationFolder = folder;
 		}
 
 		/// <summary>
 		/// Writes and closes the destination store.
 		/// </summary>
-		private void K3kuo1ZuEt()
+		private void CloseDestinationStore()
 		{
 			if (this.destinationStore != null)
 			{
@@ -178,27 +178,27 @@ namespace CymeFen
 		}
 
 		/// <summary>
-		/// Each format option stores its tag in statusText. Only the PST option enables
+		/// Each format option stores its tag in exportFormat. Only the PST option enables
 		/// detailsPanel; every other format disables it.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UnlockDetailsPanel(object sender, EventArgs e)
 		{
-			this.statusText = StringTable.LocalizedStrings.GetString(10646);
+			this.exportFormat = StringTable.LocalizedStrings.GetString(10646);
 			this.detailsPanel.Enabled = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnSelection(object sender, EventArgs e)
 		{
-			this.statusText = StringTable.LocalizedStrings.GetString(11442);
+			this.exportFormat = StringTable.LocalizedStrings.GetString(11442);
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnCancel(object sender, EventArgs e)
 		{
-			this.statusText = StringTable.LocalizedStrings.GetString(11208);
+			this.exportFormat = StringTable.LocalizedStrings.GetString(11208);
 			this.detailsPanel.Enabled = false;
 		}
 
@@ -207,42 +207,42 @@ namespace CymeFen
 		{
 			// The same "TXT" tag is also set by LockDetailsOnStop, so two options map to one
 			// format.
-			this.statusText = "TXT";
+			this.exportFormat = "TXT";
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnReset(object sender, EventArgs e)
 		{
-			this.statusText = "PDF";
+			this.exportFormat = "PDF";
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnPause(object sender, EventArgs e)
 		{
-			this.statusText = StringTable.LocalizedStrings.GetString(11452);
+			this.exportFormat = StringTable.LocalizedStrings.GetString(11452);
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnFinish(object sender, EventArgs e)
 		{
-			this.statusText = "MSGFORMAT";
+			this.exportFormat = "MSGFORMAT";
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnClose(object sender, EventArgs e)
 		{
-			this.statusText = "CSVMAIL";
+			this.exportFormat = "CSVMAIL";
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LockDetailsOnStop(object sender, EventArgs e)
 		{
-			this.statusText = "TXT";
+			this.exportFormat = "TXT";
 			this.detailsPanel.Enabled = false;
 		}
 
@@ -287,11 +287,11 @@ namespace CymeFen
 
 		/// <summary>
 		/// Per-run state shared by the progress callbacks below. Owner lets each callback reach the
-		/// form's controls, and textFileSize1 keeps the split size captured at start.
+		/// form's controls, and splitSize keeps the split size captured at start.
 		/// </summary>
 		private sealed class ExportContext
 		{
-			public int textFileSize1;
+			public int splitSize;
 
 			public SaveostpstOptions Owner;
 
@@ -308,7 +308,7 @@ namespace CymeFen
 				// The split size is read once, when export begins, so later edits to splitSizeComboBox do
 				// not affect a running export. Text that is not a whole number within Int32 range
 				// makes Convert.ToInt32 throw.
-				this.textFileSize1 = Convert.ToInt32(this.Owner.splitSizeComboBox.Text);
+				this.splitSize = Convert.ToInt32(this.Owner.splitSizeComboBox.Text);
 				this.Owner.optionsLayout.Enabled = false;
 			}
 		}

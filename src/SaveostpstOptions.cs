@@ -56,17 +56,17 @@ namespace CymeFen
 		public Product pd;
 
 		private savingLogProgress currentItem;
-		private List<savingLogProgress> pK03cERR5b;
-		private PersonalStorage toD9WStZN4;
+		private List<savingLogProgress> savingLog;
+		private PersonalStorage sourceStore;
 		private PersonalStorage destinationStore;
 		private FolderInfo destinationTop;
-		private FolderInfo y7l9jjVAfh;
-		private string statusText;
-		private string fUU9RMGorP;
-		private string k5n3CA12tj;
-		private long pGj34rhWa4;
-		private volatile bool cyv3YxWVot;
-		private StreamWriter h8D3SPVVA3;
+		private FolderInfo destinationFolder;
+		private string exportFormat;
+		private string destinationPath;
+		private string destinationStorePath;
+		private long splitSizeBytes;
+		private volatile bool stopRequested;
+		private StreamWriter mboxWriter;
 		private BackgroundWorker exportWorker;
 
 		public SaveostpstOptions()

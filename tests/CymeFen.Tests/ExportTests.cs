@@ -33,7 +33,7 @@ namespace CymeFen.Tests
                 if (dialog == null)
                 {
                     dialog = options;
-                    Ui.Set(f, "fUU9RMGorP", target);
+                    Ui.Set(f, "destinationPath", target);
                     ((RadioButton)Ui.Get(f, radio)).Checked = true;
                     ((CheckBox)Ui.Get(f, "splitCheckBox")).Checked = split;
                     Ui.Press(f, "OK");
