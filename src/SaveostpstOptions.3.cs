@@ -70,13 +70,13 @@ namespace CymeFen
 		private void SaveostpstForm_Load(object sender, EventArgs e)
 		{
 			this.unlimitedRadioButton.Checked = true;
-			this.UnlockDetailsPanel(sender, e);
+			this.unlimitedRadioButton_CheckedChanged(sender, e);
 			this.splitSizeComboBox.SelectedIndex = 1;
 			this.splitCheckBox.Checked = false;
 			this.OnSplitCheckedChanged(sender, e);
 		}
 
-		private void button1_Click(object sender, EventArgs e)
+		private void browseButton_Click(object sender, EventArgs e)
 		{
 			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
 			if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
@@ -86,7 +86,7 @@ namespace CymeFen
 			}
 		}
 
-		private void btnsave_Click(object sender, EventArgs e)
+		private void startButton_Click(object sender, EventArgs e)
 		{
 			if (string.IsNullOrEmpty(this.destinationPath))
 			{
@@ -103,7 +103,7 @@ namespace CymeFen
 		/// While an export runs, Cancel asks it to stop at its next check; otherwise it closes the
 		/// dialog.
 		/// </summary>
-		private void btncancel_Click(object sender, EventArgs e)
+		private void actionButton_Click(object sender, EventArgs e)
 		{
 			if (this.exportWorker != null && this.exportWorker.IsBusy)
 			{
@@ -182,65 +182,65 @@ namespace CymeFen
 		/// detailsPanel; every other format disables it.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void UnlockDetailsPanel(object sender, EventArgs e)
+		private void unlimitedRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = StringTable.LocalizedStrings.GetString(10646);
 			this.detailsPanel.Enabled = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void LockDetailsOnSelection(object sender, EventArgs e)
+		private void splitBySizeRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = StringTable.LocalizedStrings.GetString(11442);
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void LockDetailsOnCancel(object sender, EventArgs e)
+		private void separateRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = StringTable.LocalizedStrings.GetString(11208);
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void LockDetailsOnError(object sender, EventArgs e)
+		private void multiFolderRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
-			// The same "TXT" tag is also set by LockDetailsOnStop, so two options map to one
-			// format.
+			// The same "TXT" tag is also set by splitByYearRadioButton_CheckedChanged, so two
+			// options map to one format.
 			this.exportFormat = "TXT";
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void LockDetailsOnReset(object sender, EventArgs e)
+		private void splitByDateRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = "PDF";
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void LockDetailsOnPause(object sender, EventArgs e)
+		private void splitByFolderRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = StringTable.LocalizedStrings.GetString(11452);
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void LockDetailsOnFinish(object sender, EventArgs e)
+		private void splitByMonthRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = "MSGFORMAT";
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void LockDetailsOnClose(object sender, EventArgs e)
+		private void splitByItemsRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = "CSVMAIL";
 			this.detailsPanel.Enabled = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void LockDetailsOnStop(object sender, EventArgs e)
+		private void splitByYearRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = "TXT";
 			this.detailsPanel.Enabled = false;

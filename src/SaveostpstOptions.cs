@@ -203,7 +203,7 @@ namespace CymeFen
 			this.actionButton.Text = "Cancel";
 			this.actionButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.actionButton.UseVisualStyleBackColor = false;
-			this.actionButton.Click += new EventHandler(this.btncancel_Click);
+			this.actionButton.Click += new EventHandler(this.actionButton_Click);
 			this.startButton.BackColor = Color.FromArgb(75, 181, 73);
 			this.startButton.FlatStyle = FlatStyle.Flat;
 			this.startButton.ForeColor = Color.White;
@@ -215,7 +215,7 @@ namespace CymeFen
 			this.startButton.Text = "          OK";
 			this.startButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.startButton.UseVisualStyleBackColor = false;
-			this.startButton.Click += new EventHandler(this.btnsave_Click);
+			this.startButton.Click += new EventHandler(this.startButton_Click);
 			this.browseButton.BackColor = Color.FromArgb(107, 92, 115);
 			this.browseButton.FlatStyle = FlatStyle.Flat;
 			this.browseButton.ForeColor = Color.White;
@@ -227,7 +227,7 @@ namespace CymeFen
 			this.browseButton.Text = "Browse";
 			this.browseButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.browseButton.UseVisualStyleBackColor = false;
-			this.browseButton.Click += new EventHandler(this.button1_Click);
+			this.browseButton.Click += new EventHandler(this.browseButton_Click);
 			this.statusCaptionLabel.AutoSize = true;
 			this.statusCaptionLabel.BackColor = Color.Transparent;
 			this.statusCaptionLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
@@ -361,7 +361,7 @@ namespace CymeFen
 			this.unlimitedRadioButton.Text = "Unlimited PST";
 			this.unlimitedRadioButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.unlimitedRadioButton.UseVisualStyleBackColor = true;
-			this.unlimitedRadioButton.CheckedChanged += new EventHandler(this.UnlockDetailsPanel);
+			this.unlimitedRadioButton.CheckedChanged += new EventHandler(this.unlimitedRadioButton_CheckedChanged);
 			this.separateRadioButton.AutoSize = true;
 			this.separateRadioButton.Location = new System.Drawing.Point(5, 34);
 			this.separateRadioButton.Name = "K9k9p14PTr";
@@ -370,7 +370,7 @@ namespace CymeFen
 			this.separateRadioButton.Text = "Separate PST";
 			this.separateRadioButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.separateRadioButton.UseVisualStyleBackColor = true;
-			this.separateRadioButton.CheckedChanged += new EventHandler(this.LockDetailsOnCancel);
+			this.separateRadioButton.CheckedChanged += new EventHandler(this.separateRadioButton_CheckedChanged);
 			this.multiFolderRadioButton.AutoSize = true;
 			this.multiFolderRadioButton.Location = new System.Drawing.Point(5, 60);
 			this.multiFolderRadioButton.Name = "jTF9sjOfgt";
@@ -379,7 +379,7 @@ namespace CymeFen
 			this.multiFolderRadioButton.Text = "Multi-Folder";
 			this.multiFolderRadioButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.multiFolderRadioButton.UseVisualStyleBackColor = true;
-			this.multiFolderRadioButton.CheckedChanged += new EventHandler(this.LockDetailsOnError);
+			this.multiFolderRadioButton.CheckedChanged += new EventHandler(this.multiFolderRadioButton_CheckedChanged);
 			this.splitBySizeRadioButton.AutoSize = true;
 			this.splitBySizeRadioButton.Location = new System.Drawing.Point(207, 34);
 			this.splitBySizeRadioButton.Name = "fgK9dRhQYg";
@@ -388,7 +388,7 @@ namespace CymeFen
 			this.splitBySizeRadioButton.Text = "Split by Size";
 			this.splitBySizeRadioButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.splitBySizeRadioButton.UseVisualStyleBackColor = true;
-			this.splitBySizeRadioButton.CheckedChanged += new EventHandler(this.LockDetailsOnSelection);
+			this.splitBySizeRadioButton.CheckedChanged += new EventHandler(this.splitBySizeRadioButton_CheckedChanged);
 			this.splitByDateRadioButton.AutoSize = true;
 			this.splitByDateRadioButton.Location = new System.Drawing.Point(207, 60);
 			this.splitByDateRadioButton.Name = "gIk9EGR2tB";
@@ -397,7 +397,7 @@ namespace CymeFen
 			this.splitByDateRadioButton.Text = "Split by Date";
 			this.splitByDateRadioButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.splitByDateRadioButton.UseVisualStyleBackColor = true;
-			this.splitByDateRadioButton.CheckedChanged += new EventHandler(this.LockDetailsOnReset);
+			this.splitByDateRadioButton.CheckedChanged += new EventHandler(this.splitByDateRadioButton_CheckedChanged);
 			this.splitByFolderRadioButton.AutoSize = true;
 			this.splitByFolderRadioButton.Location = new System.Drawing.Point(5, 85);
 			this.splitByFolderRadioButton.Name = "CRN9AfKET8";
@@ -406,7 +406,7 @@ namespace CymeFen
 			this.splitByFolderRadioButton.Text = "Split by Folder";
 			this.splitByFolderRadioButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.splitByFolderRadioButton.UseVisualStyleBackColor = true;
-			this.splitByFolderRadioButton.CheckedChanged += new EventHandler(this.LockDetailsOnPause);
+			this.splitByFolderRadioButton.CheckedChanged += new EventHandler(this.splitByFolderRadioButton_CheckedChanged);
 			this.splitByMonthRadioButton.AutoSize = true;
 			this.splitByMonthRadioButton.Location = new System.Drawing.Point(207, 85);
 			this.splitByMonthRadioButton.Name = "rc79Hkp2Yj";
@@ -415,7 +415,7 @@ namespace CymeFen
 			this.splitByMonthRadioButton.Text = "Split by Month";
 			this.splitByMonthRadioButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.splitByMonthRadioButton.UseVisualStyleBackColor = true;
-			this.splitByMonthRadioButton.CheckedChanged += new EventHandler(this.LockDetailsOnFinish);
+			this.splitByMonthRadioButton.CheckedChanged += new EventHandler(this.splitByMonthRadioButton_CheckedChanged);
 			this.splitByItemsRadioButton.AutoSize = true;
 			this.splitByItemsRadioButton.Location = new System.Drawing.Point(5, 110);
 			this.splitByItemsRadioButton.Name = "NRD9OicdqZ";
@@ -424,7 +424,7 @@ namespace CymeFen
 			this.splitByItemsRadioButton.Text = "Split by Items";
 			this.splitByItemsRadioButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.splitByItemsRadioButton.UseVisualStyleBackColor = true;
-			this.splitByItemsRadioButton.CheckedChanged += new EventHandler(this.LockDetailsOnClose);
+			this.splitByItemsRadioButton.CheckedChanged += new EventHandler(this.splitByItemsRadioButton_CheckedChanged);
 			this.splitByYearRadioButton.AutoSize = true;
 			this.splitByYearRadioButton.Location = new System.Drawing.Point(207, 110);
 			this.splitByYearRadioButton.Name = "HLe9oyxuOK";
@@ -433,7 +433,7 @@ namespace CymeFen
 			this.splitByYearRadioButton.Text = "Split by Year";
 			this.splitByYearRadioButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.splitByYearRadioButton.UseVisualStyleBackColor = true;
-			this.splitByYearRadioButton.CheckedChanged += new EventHandler(this.LockDetailsOnStop);
+			this.splitByYearRadioButton.CheckedChanged += new EventHandler(this.splitByYearRadioButton_CheckedChanged);
 			this.headerPictureBox.BackColor = Color.Transparent;
 			this.headerPictureBox.Image = (Image)resources.GetObject("QZm9aAQPUZ.Image");
 			this.headerPictureBox.Location = new System.Drawing.Point(0, -2);
