@@ -58,7 +58,7 @@ namespace CymeFen
 						// The destination store is created once, before any folder is visited.
 						// Only the split check inside the loop replaces it.
 						StartDestinationStore(getPSTPath(destinationPath), DestinationStoreName);
-						foreach (clsFolderList current in FolderList)
+						foreach (clsFolderList listedFolder in FolderList)
 						{
 							// stopRequested is checked between folders and between messages. A stop
 							// takes effect at the next check, never in the middle of a message.
@@ -68,15 +68,15 @@ namespace CymeFen
 							}
 							// Only folders whose tree node is checked are exported, in FolderList
 							// order.
-							if (current.TreeNode.Checked)
+							if (listedFolder.TreeNode.Checked)
 							{
 								try
 								{
-									FolderUpdate folderUpdate = new FolderUpdate();
+									PstFolderUpdate folderUpdate = new PstFolderUpdate();
 									folderUpdate.Context = context;
 									// The folder is looked up again by EntryId in the store that
 									// is open now, rather than reusing the listed folder object.
-									folderUpdate.folderInfo = sourceStore.GetFolderById(current.folderInfo.EntryId);
+									folderUpdate.folderInfo = sourceStore.GetFolderById(listedFolder.folderInfo.EntryId);
 									if (splitCheckBox.Checked)
 									{
 										if (context.splitSize != 0)
@@ -115,8 +115,8 @@ namespace CymeFen
 										// The batch and update objects capture the current folder
 										// and message, so each marshalled delegate has its own
 										// data and does not read the shared fields.
-										MessageBatch batch = new MessageBatch();
-										batch.Parent = folderUpdate;
+										PstMessageBatch batch = new PstMessageBatch();
+										batch.Folder = folderUpdate;
 										batch.Context = context;
 										if (exportProgress.InvokeRequired)
 										{
@@ -157,10 +157,10 @@ namespace CymeFen
 										// message loop entirely.
 										if (batch.messageInfoCollection.Count > 0)
 										{
-											MessageCounter2 counters = new MessageCounter2();
+											PstMessageCounter counters = new PstMessageCounter();
 											counters.Index = 0;
 											counters.counter = batch.messageInfoCollection.Count;
-											foreach (Aspose.Email.Storage.Pst.MessageInfo current2 in batch.messageInfoCollection)
+											foreach (Aspose.Email.Storage.Pst.MessageInfo messageInfo in batch.messageInfoCollection)
 											{
 												counters.Index++;
 												// Index is incremented before this test, so when the
@@ -174,7 +174,7 @@ namespace CymeFen
 												}
 												try
 												{
-													MessageUpdate update = new MessageUpdate();
+													PstMessageUpdate update = new PstMessageUpdate();
 													update.Counters = counters;
 													update.Batch = batch;
 													update.Folder = folderUpdate;
@@ -182,7 +182,7 @@ namespace CymeFen
 													// Each message is read in full from the source
 													// store. Its failure, or a failure while adding it,
 													// only skips that message.
-													update.message = sourceStore.ExtractMessage(current2);
+													update.message = sourceStore.ExtractMessage(messageInfo);
 													destinationFolder.AddMessage(update.message);
 													// Only a message that was written is counted as saved.
 													currentItem.saved_message_count++;
@@ -220,57 +220,57 @@ namespace CymeFen
 					}
 					else if (exportFormat == StringTable.LocalizedStrings.GetString(11208) || exportFormat == StringTable.LocalizedStrings.GetString(11380) || exportFormat == StringTable.LocalizedStrings.GetString(11390))
 					{
-						foreach (clsFolderList current3 in FolderList)
+						foreach (clsFolderList listedFolder in FolderList)
 						{
 							if (stopRequested)
 							{
 								break;
 							}
-							if (current3.TreeNode.Checked)
+							if (listedFolder.TreeNode.Checked)
 							{
 								try
 								{
-									SubFolderUpdate subFolder = new SubFolderUpdate();
-									subFolder.Context = context;
-									subFolder.folderInfo = sourceStore.GetFolderById(current3.folderInfo.EntryId);
+									MsgFolderUpdate folderUpdate = new MsgFolderUpdate();
+									folderUpdate.Context = context;
+									folderUpdate.folderInfo = sourceStore.GetFolderById(listedFolder.folderInfo.EntryId);
 									// The output directory is built from the destination root and
 									// the sanitized full folder path. CreateDirectory also creates
 									// any missing parent directories and does nothing if the
 									// directory already exists.
-									string text = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(subFolder.folderInfo.RetrieveFullPath().ToString());
-									Directory.CreateDirectory(text);
+									string folderPath = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(folderUpdate.folderInfo.RetrieveFullPath().ToString());
+									Directory.CreateDirectory(folderPath);
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
-									currentItem.folder_path = subFolder.folderInfo.RetrieveFullPath().ToString();
-									currentItem.loaded_message_count = subFolder.folderInfo.ContentCount;
+									currentItem.folder_path = folderUpdate.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = folderUpdate.folderInfo.ContentCount;
 									currentItem.saved_message_count = 0L;
 									try
 									{
-										SubFolderBatch subBatch = new SubFolderBatch();
-										subBatch.Folder = subFolder;
-										subBatch.Context = context;
+										MsgMessageBatch batch = new MsgMessageBatch();
+										batch.Folder = folderUpdate;
+										batch.Context = context;
 										if (exportProgress.InvokeRequired)
 										{
-											exportProgress.Invoke(new MethodInvoker(subFolder.ShowSubFolder));
+											exportProgress.Invoke(new MethodInvoker(folderUpdate.ShowFolder));
 										}
 										else
 										{
 											destinationLabel.Text = StringTable.LocalizedStrings.GetString(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + subFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 										}
-										subBatch.messageInfoCollection = subFolder.folderInfo.GetContents();
+										batch.messageInfoCollection = folderUpdate.folderInfo.GetContents();
 										if (exportProgress.InvokeRequired)
 										{
-											exportProgress.Invoke(new MethodInvoker(subBatch.StartSubFolder));
+											exportProgress.Invoke(new MethodInvoker(batch.StartMessages));
 										}
 										else
 										{
 											// In these modes the progress row is added after the
 											// contents are loaded, which is later than in the
 											// store mode.
-											exportProgress.Maximum = subBatch.messageInfoCollection.Count + 1;
+											exportProgress.Maximum = batch.messageInfoCollection.Count + 1;
 											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + subFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 											if (currentItem != null)
 											{
 												fileListView.AddObject(currentItem);
@@ -278,60 +278,60 @@ namespace CymeFen
 												fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 											}
 										}
-										if (subBatch.messageInfoCollection.Count > 0)
+										if (batch.messageInfoCollection.Count > 0)
 										{
-											SubMessageCounter subCounters = new SubMessageCounter();
-											subCounters.Index = 0;
-											subCounters.counter = subBatch.messageInfoCollection.Count;
-											foreach (Aspose.Email.Storage.Pst.MessageInfo current4 in subBatch.messageInfoCollection)
+											MsgMessageCounter counters = new MsgMessageCounter();
+											counters.Index = 0;
+											counters.counter = batch.messageInfoCollection.Count;
+											foreach (Aspose.Email.Storage.Pst.MessageInfo messageInfo in batch.messageInfoCollection)
 											{
-												subCounters.Index++;
-												if (stopRequested || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && subCounters.Index > 30))
+												counters.Index++;
+												if (stopRequested || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && counters.Index > 30))
 												{
 													break;
 												}
 												try
 												{
-													SubMessageUpdate subUpdate = new SubMessageUpdate();
-													subUpdate.Counters = subCounters;
-													subUpdate.Batch = subBatch;
-													subUpdate.Folder = subFolder;
-													subUpdate.Context = context;
-													subUpdate.message = sourceStore.ExtractMessage(current4);
-													string text2 = subUpdate.message.Subject;
+													MsgMessageUpdate update = new MsgMessageUpdate();
+													update.Counters = counters;
+													update.Batch = batch;
+													update.Folder = folderUpdate;
+													update.Context = context;
+													update.message = sourceStore.ExtractMessage(messageInfo);
+													string subject = update.message.Subject;
 													// A null or empty subject becomes an empty string so
 													// the Replace chain below never runs on null. Such a
 													// message is then named by its index alone.
-													if (string.IsNullOrEmpty(text2))
+													if (string.IsNullOrEmpty(subject))
 													{
-														text2 = "";
+														subject = "";
 													}
 													// Each listed substring is removed from the subject
 													// before it is used as a file name. The same list is
 													// repeated in each per-file mode, so a change here
 													// has to be copied to the others.
-													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11230), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11146), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11152), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11230), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(2124), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(7040), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(3946), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11400), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11338), "");
-													text2 = text2.Replace(StringTable.LocalizedStrings.GetString(11332), "");
+													subject = subject.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+													subject = subject.Replace(StringTable.LocalizedStrings.GetString(11146), "");
+													subject = subject.Replace(StringTable.LocalizedStrings.GetString(11152), "");
+													subject = subject.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+													subject = subject.Replace(StringTable.LocalizedStrings.GetString(2124), "");
+													subject = subject.Replace(StringTable.LocalizedStrings.GetString(7040), "");
+													subject = subject.Replace(StringTable.LocalizedStrings.GetString(3946), "");
+													subject = subject.Replace(StringTable.LocalizedStrings.GetString(11400), "");
+													subject = subject.Replace(StringTable.LocalizedStrings.GetString(11338), "");
+													subject = subject.Replace(StringTable.LocalizedStrings.GetString(11332), "");
 													// The running index is appended to the cleaned
 													// subject so that messages with the same subject in
 													// one folder get different file names. For example,
 													// "Report" at index 3 and at index 7 become
 													// "Report3" and "Report7".
-													text2 += subCounters.Index.ToString();
+													subject += counters.Index.ToString();
 													// If the full target path would be longer than 250
 													// characters, the subject is cut to its first 25
 													// characters and the index is kept after it.
-													if (MeasureLength(text + StringTable.LocalizedStrings.GetString(7040) + text2) > 250)
+													if (MeasureLength(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject) > 250)
 													{
-														text2 = text2.Substring(0, Math.Min(25, text2.Length - subCounters.Index.ToString().Length)) + subCounters.Index;
+														subject = subject.Substring(0, Math.Min(25, subject.Length - counters.Index.ToString().Length)) + counters.Index;
 													}
 													if (exportFormat == StringTable.LocalizedStrings.GetString(11380))
 													{
@@ -341,8 +341,8 @@ namespace CymeFen
 															// The cast throws if the item is not a contact. The
 															// empty catch then skips only this file, and the
 															// progress report below still runs.
-															mapiContact = (Aspose.Email.Mapi.MapiContact)subUpdate.message.ToMapiMessageItem();
-															mapiContact.Save(text + StringTable.LocalizedStrings.GetString(7040) + text2 + StringTable.LocalizedStrings.GetString(11406), Aspose.Email.Mapi.ContactSaveFormat.VCard);
+															mapiContact = (Aspose.Email.Mapi.MapiContact)update.message.ToMapiMessageItem();
+															mapiContact.Save(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(11406), Aspose.Email.Mapi.ContactSaveFormat.VCard);
 															currentItem.saved_message_count++;
 														}
 														catch
@@ -357,8 +357,8 @@ namespace CymeFen
 															// As with contacts, an item that does not convert to
 															// a calendar entry is silently not written, but it
 															// still counts toward the progress.
-															mapiCalendar = (Aspose.Email.Mapi.MapiCalendar)subUpdate.message.ToMapiMessageItem();
-															mapiCalendar.Save(text + StringTable.LocalizedStrings.GetString(7040) + text2 + StringTable.LocalizedStrings.GetString(11418), Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
+															mapiCalendar = (Aspose.Email.Mapi.MapiCalendar)update.message.ToMapiMessageItem();
+															mapiCalendar.Save(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(11418), Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
 															currentItem.saved_message_count++;
 														}
 														catch
@@ -372,7 +372,7 @@ namespace CymeFen
 															// Messages in this mode are saved with the Save
 															// overload that takes only a path and no explicit
 															// options.
-															subUpdate.message.Save(text + StringTable.LocalizedStrings.GetString(7040) + text2 + StringTable.LocalizedStrings.GetString(11430));
+															update.message.Save(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(11430));
 															currentItem.saved_message_count++;
 														}
 														catch
@@ -381,13 +381,13 @@ namespace CymeFen
 													}
 													if (destinationLabel.InvokeRequired)
 													{
-														destinationLabel.Invoke(new MethodInvoker(subUpdate.ReportSubMessage));
+														destinationLabel.Invoke(new MethodInvoker(update.ReportMessage));
 													}
 													else
 													{
-														if (subUpdate.message.Subject != null)
+														if (update.message.Subject != null)
 														{
-															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + subCounters.Index + StringTable.LocalizedStrings.GetString(3946) + subCounters.counter + StringTable.LocalizedStrings.GetString(3952) + subUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
+															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + counters.Index + StringTable.LocalizedStrings.GetString(3946) + counters.counter + StringTable.LocalizedStrings.GetString(3952) + update.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 														}
 														if (currentItem != null)
 														{
@@ -413,50 +413,50 @@ namespace CymeFen
 					}
 					else if (exportFormat == StringTable.LocalizedStrings.GetString(11442))
 					{
-						foreach (clsFolderList current5 in FolderList)
+						foreach (clsFolderList listedFolder in FolderList)
 						{
 							if (stopRequested)
 							{
 								break;
 							}
-							if (current5.TreeNode.Checked)
+							if (listedFolder.TreeNode.Checked)
 							{
 								try
 								{
-									NestedFolderUpdate nestedFolder = new NestedFolderUpdate();
-									nestedFolder.Context = context;
-									nestedFolder.folderInfo = sourceStore.GetFolderById(current5.folderInfo.EntryId);
-									string folderpath = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(nestedFolder.folderInfo.RetrieveFullPath().ToString());
+									EmlFolderUpdate folderUpdate = new EmlFolderUpdate();
+									folderUpdate.Context = context;
+									folderUpdate.folderInfo = sourceStore.GetFolderById(listedFolder.folderInfo.EntryId);
+									string folderPath = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(folderUpdate.folderInfo.RetrieveFullPath().ToString());
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
-									currentItem.folder_path = nestedFolder.folderInfo.RetrieveFullPath().ToString();
-									currentItem.loaded_message_count = nestedFolder.folderInfo.ContentCount;
+									currentItem.folder_path = folderUpdate.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = folderUpdate.folderInfo.ContentCount;
 									currentItem.saved_message_count = 0L;
-									Directory.CreateDirectory(folderpath);
+									Directory.CreateDirectory(folderPath);
 									try
 									{
-										NestedFolderBatch nestedBatch = new NestedFolderBatch();
-										nestedBatch.Folder = nestedFolder;
-										nestedBatch.Context = context;
+										EmlMessageBatch batch = new EmlMessageBatch();
+										batch.Folder = folderUpdate;
+										batch.Context = context;
 										if (exportProgress.InvokeRequired)
 										{
-											exportProgress.Invoke(new MethodInvoker(nestedFolder.ShowNestedFolder));
+											exportProgress.Invoke(new MethodInvoker(folderUpdate.ShowFolder));
 										}
 										else
 										{
 											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + nestedFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 										}
-										nestedBatch.messageInfoCollection = nestedFolder.folderInfo.GetContents();
+										batch.messageInfoCollection = folderUpdate.folderInfo.GetContents();
 										if (exportProgress.InvokeRequired)
 										{
-											exportProgress.Invoke(new MethodInvoker(nestedBatch.StartNestedFolder));
+											exportProgress.Invoke(new MethodInvoker(batch.StartMessages));
 										}
 										else
 										{
-											exportProgress.Maximum = nestedBatch.messageInfoCollection.Count + 1;
+											exportProgress.Maximum = batch.messageInfoCollection.Count + 1;
 											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + nestedFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 											if (currentItem != null)
 											{
 												fileListView.AddObject(currentItem);
@@ -464,33 +464,33 @@ namespace CymeFen
 												fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 											}
 										}
-										if (nestedBatch.messageInfoCollection.Count > 0)
+										if (batch.messageInfoCollection.Count > 0)
 										{
-											NestedMessageCounter nestedCounters = new NestedMessageCounter();
-											nestedCounters.Index = 0;
-											nestedCounters.counter = nestedBatch.messageInfoCollection.Count;
-											foreach (Aspose.Email.Storage.Pst.MessageInfo current6 in nestedBatch.messageInfoCollection)
+											EmlMessageCounter counters = new EmlMessageCounter();
+											counters.Index = 0;
+											counters.counter = batch.messageInfoCollection.Count;
+											foreach (Aspose.Email.Storage.Pst.MessageInfo messageInfo in batch.messageInfoCollection)
 											{
-												nestedCounters.Index++;
-												if (stopRequested || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && nestedCounters.Index > 30))
+												counters.Index++;
+												if (stopRequested || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && counters.Index > 30))
 												{
 													break;
 												}
 												try
 												{
-													NestedMessageUpdate nestedUpdate = new NestedMessageUpdate();
-													nestedUpdate.Counters = nestedCounters;
-													nestedUpdate.Batch = nestedBatch;
-													nestedUpdate.Folder = nestedFolder;
-													nestedUpdate.Context = context;
-													nestedUpdate.message = sourceStore.ExtractMessage(current6);
+													EmlMessageUpdate update = new EmlMessageUpdate();
+													update.Counters = counters;
+													update.Batch = batch;
+													update.Folder = folderUpdate;
+													update.Context = context;
+													update.message = sourceStore.ExtractMessage(messageInfo);
 													// Messages whose lowercased class contains any of
 													// these five markers are not saved. They are still
 													// counted and reported, so the saved count can be
 													// larger than the number of files on disk.
-													if (!nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !nestedUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
+													if (!update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 													{
-														string subject = nestedUpdate.message.Subject;
+														string subject = update.message.Subject;
 														if (string.IsNullOrEmpty(subject))
 														{
 															subject = "";
@@ -505,25 +505,25 @@ namespace CymeFen
 														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11400), "");
 														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11338), "");
 														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11332), "");
-														subject += nestedCounters.Index.ToString();
-														if (MeasureLength(folderpath + StringTable.LocalizedStrings.GetString(7040) + subject) > 250)
+														subject += counters.Index.ToString();
+														if (MeasureLength(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject) > 250)
 														{
-															subject = subject.Substring(0, Math.Min(25, subject.Length - nestedCounters.Index.ToString().Length)) + nestedCounters.Index;
+															subject = subject.Substring(0, Math.Min(25, subject.Length - counters.Index.ToString().Length)) + counters.Index;
 														}
 														// This writes one file per message using the default
 														// options for that format.
-														nestedUpdate.message.Save(folderpath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(4644), Aspose.Email.SaveOptions.DefaultEml);
+														update.message.Save(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(4644), Aspose.Email.SaveOptions.DefaultEml);
 													}
 													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
 													{
-														destinationLabel.Invoke(new MethodInvoker(nestedUpdate.ReportNestedMessage));
+														destinationLabel.Invoke(new MethodInvoker(update.ReportMessage));
 													}
 													else
 													{
-														if (nestedUpdate.message.Subject != null)
+														if (update.message.Subject != null)
 														{
-															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + nestedCounters.Index + StringTable.LocalizedStrings.GetString(3946) + nestedCounters.counter + StringTable.LocalizedStrings.GetString(3952) + nestedUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
+															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + counters.Index + StringTable.LocalizedStrings.GetString(3946) + counters.counter + StringTable.LocalizedStrings.GetString(3952) + update.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 														}
 														if (currentItem != null)
 														{
@@ -549,35 +549,35 @@ namespace CymeFen
 					}
 					else if (exportFormat == StringTable.LocalizedStrings.GetString(11452))
 					{
-						foreach (clsFolderList current7 in FolderList)
+						foreach (clsFolderList listedFolder in FolderList)
 						{
 							if (stopRequested)
 							{
 								break;
 							}
-							if (current7.TreeNode.Checked)
+							if (listedFolder.TreeNode.Checked)
 							{
 								try
 								{
-									DeepFolderUpdate deepFolder = new DeepFolderUpdate();
-									deepFolder.Context = context;
-									deepFolder.folderInfo = sourceStore.GetFolderById(current7.folderInfo.EntryId);
-									string folderPath = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(deepFolder.folderInfo.RetrieveFullPath().ToString());
+									MboxFolderUpdate folderUpdate = new MboxFolderUpdate();
+									folderUpdate.Context = context;
+									folderUpdate.folderInfo = sourceStore.GetFolderById(listedFolder.folderInfo.EntryId);
+									string folderPath = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(folderUpdate.folderInfo.RetrieveFullPath().ToString());
 									// In this mode the folder path also has one more substring
 									// replaced, on top of the SanitizeName result.
 									folderPath = folderPath.Replace(StringTable.LocalizedStrings.GetString(3946), StringTable.LocalizedStrings.GetString(1374));
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
-									currentItem.folder_path = deepFolder.folderInfo.RetrieveFullPath().ToString();
-									currentItem.loaded_message_count = deepFolder.folderInfo.ContentCount;
+									currentItem.folder_path = folderUpdate.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = folderUpdate.folderInfo.ContentCount;
 									currentItem.saved_message_count = 0L;
 									Directory.CreateDirectory(folderPath);
 									// A folder whose container class matches one of the same five
 									// markers gets its directory, but no mailbox file is opened
 									// and none of its messages are read.
-									if (!deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !deepFolder.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
+									if (!folderUpdate.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !folderUpdate.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !folderUpdate.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !folderUpdate.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !folderUpdate.folderInfo.ContainerClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 									{
-										string fileName = deepFolder.folderInfo.DisplayName.Replace(StringTable.LocalizedStrings.GetString(11230), StringTable.LocalizedStrings.GetString(1374)).Replace(StringTable.LocalizedStrings.GetString(7040), StringTable.LocalizedStrings.GetString(1374)).Replace(StringTable.LocalizedStrings.GetString(11338), StringTable.LocalizedStrings.GetString(1374)).Replace(StringTable.LocalizedStrings.GetString(3946), StringTable.LocalizedStrings.GetString(1374));
+										string fileName = folderUpdate.folderInfo.DisplayName.Replace(StringTable.LocalizedStrings.GetString(11230), StringTable.LocalizedStrings.GetString(1374)).Replace(StringTable.LocalizedStrings.GetString(7040), StringTable.LocalizedStrings.GetString(1374)).Replace(StringTable.LocalizedStrings.GetString(11338), StringTable.LocalizedStrings.GetString(1374)).Replace(StringTable.LocalizedStrings.GetString(3946), StringTable.LocalizedStrings.GetString(1374));
 										string mailboxPath = folderPath + StringTable.LocalizedStrings.GetString(7040) + fileName + StringTable.LocalizedStrings.GetString(11464);
 										// There is one combined file per folder, named after the
 										// folder's display name with the listed characters
@@ -586,17 +586,17 @@ namespace CymeFen
 										mboxWriter = new StreamWriter(mailboxPath);
 										try
 										{
-											DeepFolderBatch deepBatch = new DeepFolderBatch();
-											deepBatch.Folder = deepFolder;
-											deepBatch.Context = context;
+											MboxMessageBatch batch = new MboxMessageBatch();
+											batch.Folder = folderUpdate;
+											batch.Context = context;
 											if (exportProgress.InvokeRequired)
 											{
-												exportProgress.Invoke(new MethodInvoker(deepFolder.ShowDeepFolder));
+												exportProgress.Invoke(new MethodInvoker(folderUpdate.ShowFolder));
 											}
 											else
 											{
 												statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
-												statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + deepFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
+												statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 												if (currentItem != null)
 												{
 													fileListView.AddObject(currentItem);
@@ -604,40 +604,40 @@ namespace CymeFen
 													fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 												}
 											}
-											deepBatch.messageInfoCollection = deepFolder.folderInfo.GetContents();
+											batch.messageInfoCollection = folderUpdate.folderInfo.GetContents();
 											if (exportProgress.InvokeRequired)
 											{
-												exportProgress.Invoke(new MethodInvoker(deepBatch.StartDeepFolder));
+												exportProgress.Invoke(new MethodInvoker(batch.StartMessages));
 											}
 											else
 											{
-												exportProgress.Maximum = deepBatch.messageInfoCollection.Count + 1;
+												exportProgress.Maximum = batch.messageInfoCollection.Count + 1;
 												statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
-												statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + deepFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
+												statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 											}
-											if (deepBatch.messageInfoCollection.Count > 0)
+											if (batch.messageInfoCollection.Count > 0)
 											{
-												DeepMessageCounter deepCounters = new DeepMessageCounter();
-												deepCounters.Index = 0;
-												deepCounters.counter = deepBatch.messageInfoCollection.Count;
-												foreach (Aspose.Email.Storage.Pst.MessageInfo current8 in deepBatch.messageInfoCollection)
+												MboxMessageCounter counters = new MboxMessageCounter();
+												counters.Index = 0;
+												counters.counter = batch.messageInfoCollection.Count;
+												foreach (Aspose.Email.Storage.Pst.MessageInfo messageInfo in batch.messageInfoCollection)
 												{
-													deepCounters.Index++;
-													if (stopRequested || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && deepCounters.Index > 30))
+													counters.Index++;
+													if (stopRequested || (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && counters.Index > 30))
 													{
 														break;
 													}
 													try
 													{
-														DeepMessageUpdate deepUpdate = new DeepMessageUpdate();
-														deepUpdate.Counters = deepCounters;
-														deepUpdate.Batch = deepBatch;
-														deepUpdate.Folder = deepFolder;
-														deepUpdate.Context = context;
-														deepUpdate.message = sourceStore.ExtractMessage(current8);
-														if (!deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !deepUpdate.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
+														MboxMessageUpdate update = new MboxMessageUpdate();
+														update.Counters = counters;
+														update.Batch = batch;
+														update.Folder = folderUpdate;
+														update.Context = context;
+														update.message = sourceStore.ExtractMessage(messageInfo);
+														if (!update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 														{
-															string subject = deepUpdate.message.Subject;
+															string subject = update.message.Subject;
 															if (string.IsNullOrEmpty(subject))
 															{
 																subject = "";
@@ -652,16 +652,16 @@ namespace CymeFen
 															subject = subject.Replace(StringTable.LocalizedStrings.GetString(11400), "");
 															subject = subject.Replace(StringTable.LocalizedStrings.GetString(11338), "");
 															subject = subject.Replace(StringTable.LocalizedStrings.GetString(11332), "");
-															subject += deepCounters.Index.ToString();
+															subject += counters.Index.ToString();
 															if (MeasureLength(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject) > 250)
 															{
-																subject = subject.Substring(0, Math.Min(25, subject.Length - deepCounters.Index.ToString().Length)) + deepCounters.Index;
+																subject = subject.Substring(0, Math.Min(25, subject.Length - counters.Index.ToString().Length)) + counters.Index;
 															}
 															string emlPath = folderPath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(4644);
 															// Each message is first written as a standalone
 															// file. It is then copied into the combined file and
 															// deleted, so only the combined file remains.
-															deepUpdate.message.Save(emlPath, Aspose.Email.SaveOptions.DefaultEml);
+															update.message.Save(emlPath, Aspose.Email.SaveOptions.DefaultEml);
 															try
 															{
 																// The append only happens if the save really
@@ -692,13 +692,13 @@ namespace CymeFen
 														currentItem.saved_message_count++;
 														if (destinationLabel.InvokeRequired)
 														{
-															destinationLabel.Invoke(new MethodInvoker(deepUpdate.ReportDeepMessage));
+															destinationLabel.Invoke(new MethodInvoker(update.ReportMessage));
 														}
 														else
 														{
-															if (deepUpdate.message.Subject != null)
+															if (update.message.Subject != null)
 															{
-																statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + deepCounters.Index + StringTable.LocalizedStrings.GetString(3946) + deepCounters.counter + StringTable.LocalizedStrings.GetString(3952) + deepUpdate.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
+																statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + counters.Index + StringTable.LocalizedStrings.GetString(3946) + counters.counter + StringTable.LocalizedStrings.GetString(3952) + update.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 															}
 															if (currentItem != null)
 															{
@@ -728,39 +728,39 @@ namespace CymeFen
 					}
 					else if (exportFormat == StringTable.LocalizedStrings.GetString(11218))
 					{
-						foreach (clsFolderList current9 in FolderList)
+						foreach (clsFolderList listedFolder in FolderList)
 						{
 							if (stopRequested)
 							{
 								break;
 							}
-							if (current9.TreeNode.Checked)
+							if (listedFolder.TreeNode.Checked)
 							{
 								try
 								{
-									LeafFolderUpdate leafFolder = new LeafFolderUpdate();
-									leafFolder.Context = context;
-									leafFolder.folderInfo = sourceStore.GetFolderById(current9.folderInfo.EntryId);
-									string text3 = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(leafFolder.folderInfo.RetrieveFullPath().ToString());
-									Directory.CreateDirectory(text3);
+									EmlxFolderUpdate folderUpdate = new EmlxFolderUpdate();
+									folderUpdate.Context = context;
+									folderUpdate.folderInfo = sourceStore.GetFolderById(listedFolder.folderInfo.EntryId);
+									string folderPath = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(folderUpdate.folderInfo.RetrieveFullPath().ToString());
+									Directory.CreateDirectory(folderPath);
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
-									currentItem.folder_path = leafFolder.folderInfo.RetrieveFullPath().ToString();
-									currentItem.loaded_message_count = leafFolder.folderInfo.ContentCount;
+									currentItem.folder_path = folderUpdate.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = folderUpdate.folderInfo.ContentCount;
 									currentItem.saved_message_count = 0L;
 									try
 									{
-										FolderProgressUpdater progressUpdater = new FolderProgressUpdater();
-										progressUpdater.Folder = leafFolder;
-										progressUpdater.Context = context;
+										EmlxMessageBatch batch = new EmlxMessageBatch();
+										batch.Folder = folderUpdate;
+										batch.Context = context;
 										if (exportProgress.InvokeRequired)
 										{
-											exportProgress.Invoke(new MethodInvoker(leafFolder.ShowLeafFolder));
+											exportProgress.Invoke(new MethodInvoker(folderUpdate.ShowFolder));
 										}
 										else
 										{
 											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + leafFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 											if (currentItem != null)
 											{
 												fileListView.AddObject(currentItem);
@@ -768,23 +768,23 @@ namespace CymeFen
 												fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 											}
 										}
-										progressUpdater.messageInfoCollection = leafFolder.folderInfo.GetContents();
+										batch.messageInfoCollection = folderUpdate.folderInfo.GetContents();
 										if (exportProgress.InvokeRequired)
 										{
-											exportProgress.Invoke(new MethodInvoker(progressUpdater.UpdateProgress));
+											exportProgress.Invoke(new MethodInvoker(batch.StartMessages));
 										}
 										else
 										{
-											exportProgress.Maximum = progressUpdater.messageInfoCollection.Count + 1;
+											exportProgress.Maximum = batch.messageInfoCollection.Count + 1;
 											statusLabel.Text = StringTable.LocalizedStrings.GetString(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + leafFolder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 										}
-										if (progressUpdater.messageInfoCollection.Count > 0)
+										if (batch.messageInfoCollection.Count > 0)
 										{
-											MessageCounter messageCounter = new MessageCounter();
-											messageCounter.Index = 0;
-											messageCounter.counter = progressUpdater.messageInfoCollection.Count;
-											foreach (Aspose.Email.Storage.Pst.MessageInfo current10 in progressUpdater.messageInfoCollection)
+											EmlxMessageCounter counters = new EmlxMessageCounter();
+											counters.Index = 0;
+											counters.counter = batch.messageInfoCollection.Count;
+											foreach (Aspose.Email.Storage.Pst.MessageInfo messageInfo in batch.messageInfoCollection)
 											{
 												// In this mode cancellation is checked before Index
 												// is incremented. The edition limit is checked
@@ -793,55 +793,55 @@ namespace CymeFen
 												{
 													break;
 												}
-												messageCounter.Index++;
-												if (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && messageCounter.Index > 30)
+												counters.Index++;
+												if (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && counters.Index > 30)
 												{
 													break;
 												}
 												try
 												{
-													MessageProgressUpdater messageProgress = new MessageProgressUpdater();
-													messageProgress.Counters = messageCounter;
-													messageProgress.Progress = progressUpdater;
-													messageProgress.FolderContext = leafFolder;
-													messageProgress.ImportView = context;
-													messageProgress.message = sourceStore.ExtractMessage(current10);
-													if (!messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !messageProgress.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
+													EmlxMessageUpdate update = new EmlxMessageUpdate();
+													update.Counters = counters;
+													update.Batch = batch;
+													update.Folder = folderUpdate;
+													update.Context = context;
+													update.message = sourceStore.ExtractMessage(messageInfo);
+													if (!update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 													{
-														string text4 = messageProgress.message.Subject;
-														if (string.IsNullOrEmpty(text4))
+														string subject = update.message.Subject;
+														if (string.IsNullOrEmpty(subject))
 														{
-															text4 = "";
+															subject = "";
 														}
-														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11230), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11146), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11152), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11230), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(2124), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(7040), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(3946), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11400), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11338), "");
-														text4 = text4.Replace(StringTable.LocalizedStrings.GetString(11332), "");
-														text4 += messageCounter.Index.ToString();
-														if (MeasureLength(text3 + StringTable.LocalizedStrings.GetString(7040) + text4) > 250)
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11146), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11152), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(2124), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(7040), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(3946), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11400), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11338), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11332), "");
+														subject += counters.Index.ToString();
+														if (MeasureLength(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject) > 250)
 														{
-															text4 = text4.Substring(0, Math.Min(25, text4.Length - messageCounter.Index.ToString().Length)) + messageCounter.Index;
+															subject = subject.Substring(0, Math.Min(25, subject.Length - counters.Index.ToString().Length)) + counters.Index;
 														}
 														// This writes each message in the format selected by
 														// its save options, using its own extension string.
-														messageProgress.message.Save(text3 + StringTable.LocalizedStrings.GetString(7040) + text4 + StringTable.LocalizedStrings.GetString(11504), Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+														update.message.Save(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(11504), Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
 													}
 													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
 													{
-														destinationLabel.Invoke(new MethodInvoker(messageProgress.UpdateMessageProgress));
+														destinationLabel.Invoke(new MethodInvoker(update.ReportMessage));
 													}
 													else
 													{
-														if (messageProgress.message.Subject != null)
+														if (update.message.Subject != null)
 														{
-															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + messageCounter.Index + StringTable.LocalizedStrings.GetString(3946) + messageCounter.counter + StringTable.LocalizedStrings.GetString(3952) + messageProgress.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
+															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + counters.Index + StringTable.LocalizedStrings.GetString(3946) + counters.counter + StringTable.LocalizedStrings.GetString(3952) + update.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 														}
 														if (currentItem != null)
 														{
@@ -867,39 +867,39 @@ namespace CymeFen
 					}
 					else if (exportFormat == StringTable.LocalizedStrings.GetString(11174))
 					{
-						foreach (clsFolderList current11 in FolderList)
+						foreach (clsFolderList listedFolder in FolderList)
 						{
 							if (stopRequested)
 							{
 								break;
 							}
-							if (current11.TreeNode.Checked)
+							if (listedFolder.TreeNode.Checked)
 							{
 								try
 								{
-									FolderItemAdder itemAdder = new FolderItemAdder();
-									itemAdder.ImportView = context;
-									itemAdder.folderInfo = sourceStore.GetFolderById(current11.folderInfo.EntryId);
-									string text5 = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(itemAdder.folderInfo.RetrieveFullPath().ToString());
-									Directory.CreateDirectory(text5);
+									HtmlFolderUpdate folderUpdate = new HtmlFolderUpdate();
+									folderUpdate.Context = context;
+									folderUpdate.folderInfo = sourceStore.GetFolderById(listedFolder.folderInfo.EntryId);
+									string folderPath = destinationPath + StringTable.LocalizedStrings.GetString(7040) + SanitizeName(folderUpdate.folderInfo.RetrieveFullPath().ToString());
+									Directory.CreateDirectory(folderPath);
 									currentItem = new savingLogProgress();
 									currentItem.mailbox_name = DestinationStoreName;
-									currentItem.folder_path = itemAdder.folderInfo.RetrieveFullPath().ToString();
-									currentItem.loaded_message_count = itemAdder.folderInfo.ContentCount;
+									currentItem.folder_path = folderUpdate.folderInfo.RetrieveFullPath().ToString();
+									currentItem.loaded_message_count = folderUpdate.folderInfo.ContentCount;
 									currentItem.saved_message_count = 0L;
 									try
 									{
-										FolderStartUpdater startUpdater = new FolderStartUpdater();
-										startUpdater.FolderItem = itemAdder;
-										startUpdater.ImportView = context;
+										HtmlMessageBatch batch = new HtmlMessageBatch();
+										batch.Folder = folderUpdate;
+										batch.Context = context;
 										if (exportProgress.InvokeRequired)
 										{
-											exportProgress.Invoke(new MethodInvoker(itemAdder.AddFolderItem));
+											exportProgress.Invoke(new MethodInvoker(folderUpdate.ShowFolder));
 										}
 										else
 										{
 											destinationLabel.Text = StringTable.LocalizedStrings.GetString(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + itemAdder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 											if (currentItem != null)
 											{
 												fileListView.AddObject(currentItem);
@@ -907,77 +907,77 @@ namespace CymeFen
 												fileListView.EnsureVisible(fileListView.GetItemCount() - 1);
 											}
 										}
-										startUpdater.messageInfoCollection = itemAdder.folderInfo.GetContents();
+										batch.messageInfoCollection = folderUpdate.folderInfo.GetContents();
 										if (exportProgress.InvokeRequired)
 										{
-											exportProgress.Invoke(new MethodInvoker(startUpdater.StartFolder));
+											exportProgress.Invoke(new MethodInvoker(batch.StartMessages));
 										}
 										else
 										{
-											exportProgress.Maximum = startUpdater.messageInfoCollection.Count + 1;
+											exportProgress.Maximum = batch.messageInfoCollection.Count + 1;
 											destinationLabel.Text = StringTable.LocalizedStrings.GetString(9248);
-											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + itemAdder.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
+											statusLabel.Text = StringTable.LocalizedStrings.GetString(3826) + folderUpdate.folderInfo.RetrieveFullPath().ToString() + StringTable.LocalizedStrings.GetString(3872);
 										}
-										if (startUpdater.messageInfoCollection.Count > 0)
+										if (batch.messageInfoCollection.Count > 0)
 										{
-											FolderMessageCounter folderCounter = new FolderMessageCounter();
-											folderCounter.Index = 0;
-											folderCounter.counter = startUpdater.messageInfoCollection.Count;
-											foreach (Aspose.Email.Storage.Pst.MessageInfo current12 in startUpdater.messageInfoCollection)
+											HtmlMessageCounter counters = new HtmlMessageCounter();
+											counters.Index = 0;
+											counters.counter = batch.messageInfoCollection.Count;
+											foreach (Aspose.Email.Storage.Pst.MessageInfo messageInfo in batch.messageInfoCollection)
 											{
 												if (stopRequested)
 												{
 													break;
 												}
-												folderCounter.Index++;
-												if (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && folderCounter.Index > 30)
+												counters.Index++;
+												if (SoftwareAs != StringTable.LocalizedStrings.GetString(10940) && counters.Index > 30)
 												{
 													break;
 												}
 												try
 												{
-													MessageEndUpdater endUpdater = new MessageEndUpdater();
-													endUpdater.Counters = folderCounter;
-													endUpdater.FolderStart = startUpdater;
-													endUpdater.FolderItem = itemAdder;
-													endUpdater.ImportView = context;
-													endUpdater.message = sourceStore.ExtractMessage(current12);
-													if (!endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !endUpdater.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
+													HtmlMessageUpdate update = new HtmlMessageUpdate();
+													update.Counters = counters;
+													update.Batch = batch;
+													update.Folder = folderUpdate;
+													update.Context = context;
+													update.message = sourceStore.ExtractMessage(messageInfo);
+													if (!update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4348)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(4240)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7078)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(7052)) && !update.message.MessageClass.ToLower().Contains(StringTable.LocalizedStrings.GetString(3892)))
 													{
-														string text6 = endUpdater.message.Subject;
-														if (string.IsNullOrEmpty(text6))
+														string subject = update.message.Subject;
+														if (string.IsNullOrEmpty(subject))
 														{
-															text6 = "";
+															subject = "";
 														}
-														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11230), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11146), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11152), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11230), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(2124), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(7040), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(3946), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11400), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11338), "");
-														text6 = text6.Replace(StringTable.LocalizedStrings.GetString(11332), "");
-														text6 += folderCounter.Index.ToString();
-														if (MeasureLength(text5 + StringTable.LocalizedStrings.GetString(7040) + text6) > 250)
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11146), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11152), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11230), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(2124), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(7040), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(3946), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11400), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11338), "");
+														subject = subject.Replace(StringTable.LocalizedStrings.GetString(11332), "");
+														subject += counters.Index.ToString();
+														if (MeasureLength(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject) > 250)
 														{
-															text6 = text6.Substring(0, Math.Min(25, text6.Length - folderCounter.Index.ToString().Length)) + folderCounter.Index;
+															subject = subject.Substring(0, Math.Min(25, subject.Length - counters.Index.ToString().Length)) + counters.Index;
 														}
 														// This writes each message in the default HTML save
 														// format.
-														endUpdater.message.Save(text5 + StringTable.LocalizedStrings.GetString(7040) + text6 + StringTable.LocalizedStrings.GetString(11518), Aspose.Email.SaveOptions.DefaultHtml);
+														update.message.Save(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(11518), Aspose.Email.SaveOptions.DefaultHtml);
 													}
 													currentItem.saved_message_count++;
 													if (destinationLabel.InvokeRequired)
 													{
-														destinationLabel.Invoke(new MethodInvoker(endUpdater.UpdateEndProgress));
+														destinationLabel.Invoke(new MethodInvoker(update.ReportMessage));
 													}
 													else
 													{
-														if (endUpdater.message.Subject != null)
+														if (update.message.Subject != null)
 														{
-															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + folderCounter.Index + StringTable.LocalizedStrings.GetString(3946) + folderCounter.counter + StringTable.LocalizedStrings.GetString(3952) + endUpdater.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
+															statusLabel.Text = StringTable.LocalizedStrings.GetString(3912) + counters.Index + StringTable.LocalizedStrings.GetString(3946) + counters.counter + StringTable.LocalizedStrings.GetString(3952) + update.message.Subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
 														}
 														if (currentItem != null)
 														{

@@ -313,7 +313,7 @@ namespace CymeFen
 			}
 		}
 
-		private sealed class FolderUpdate
+		private sealed class PstFolderUpdate
 		{
 			public SaveostpstOptions.ExportContext Context;
 
@@ -336,9 +336,9 @@ namespace CymeFen
 			}
 		}
 
-		private sealed class MessageBatch
+		private sealed class PstMessageBatch
 		{
-			public SaveostpstOptions.FolderUpdate Parent;
+			public SaveostpstOptions.PstFolderUpdate Folder;
 
 			public SaveostpstOptions.ExportContext Context;
 
@@ -352,7 +352,7 @@ namespace CymeFen
 				// folder gives Maximum 1 and leaves the bar at 0.
 				this.Context.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
-				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.Parent.folderInfo.RetrieveFullPath() + "...";
+				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.Folder.folderInfo.RetrieveFullPath() + "...";
 			}
 		}
 
@@ -360,20 +360,20 @@ namespace CymeFen
 		/// Index is the number of messages handled so far and counter is the total shown after
 		/// "completed out of". The status text reads as, for example, "3 completed out of 10".
 		/// </summary>
-		private sealed class MessageCounter2
+		private sealed class PstMessageCounter
 		{
 			public int Index;
 
 			public int counter;
 		}
 
-		private sealed class MessageUpdate
+		private sealed class PstMessageUpdate
 		{
-			public SaveostpstOptions.MessageCounter2 Counters;
+			public SaveostpstOptions.PstMessageCounter Counters;
 
-			public SaveostpstOptions.MessageBatch Batch;
+			public SaveostpstOptions.PstMessageBatch Batch;
 
-			public SaveostpstOptions.FolderUpdate Folder;
+			public SaveostpstOptions.PstFolderUpdate Folder;
 
 			public SaveostpstOptions.ExportContext Context;
 
@@ -409,33 +409,33 @@ namespace CymeFen
 			}
 		}
 
-		private sealed class SubFolderUpdate
+		private sealed class MsgFolderUpdate
 		{
 			public SaveostpstOptions.ExportContext Context;
 
 			public FolderInfo folderInfo;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void ShowSubFolder()
+			public void ShowFolder()
 			{
 				this.Context.Owner.destinationLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
 			}
 		}
 
-		private sealed class SubFolderBatch
+		private sealed class MsgMessageBatch
 		{
-			public SaveostpstOptions.SubFolderUpdate Folder;
+			public SaveostpstOptions.MsgFolderUpdate Folder;
 
 			public SaveostpstOptions.ExportContext Context;
 
 			public MessageInfoCollection messageInfoCollection;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void StartSubFolder()
+			public void StartMessages()
 			{
-				// Same Count + 1 rule as StartMessages, so the bar range fits this subfolder's
-				// messages.
+				// Same Count + 1 rule as PstMessageBatch.StartMessages, so the bar range fits this
+				// folder's messages.
 				this.Context.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
 				this.Context.Owner.destinationLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.Folder.folderInfo.RetrieveFullPath() + "...";
@@ -448,27 +448,27 @@ namespace CymeFen
 			}
 		}
 
-		private sealed class SubMessageCounter
+		private sealed class MsgMessageCounter
 		{
 			public int Index;
 
 			public int counter;
 		}
 
-		private sealed class SubMessageUpdate
+		private sealed class MsgMessageUpdate
 		{
-			public SaveostpstOptions.SubMessageCounter Counters;
+			public SaveostpstOptions.MsgMessageCounter Counters;
 
-			public SaveostpstOptions.SubFolderBatch Batch;
+			public SaveostpstOptions.MsgMessageBatch Batch;
 
-			public SaveostpstOptions.SubFolderUpdate Folder;
+			public SaveostpstOptions.MsgFolderUpdate Folder;
 
 			public SaveostpstOptions.ExportContext Context;
 
 			public MapiMessage message;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void ReportSubMessage()
+			public void ReportMessage()
 			{
 				this.Context.Owner.exportProgress.Value = this.Counters.Index;
 				if (this.message.Subject != null)
@@ -484,7 +484,8 @@ namespace CymeFen
 						"..."
 					});
 				}
-				// The refresh runs whether or not the subject is null, unlike ReportMessage.
+				// The refresh runs whether or not the subject is null, unlike
+				// PstMessageUpdate.ReportMessage.
 				if (this.Context.Owner.currentItem != null)
 				{
 					this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
@@ -492,32 +493,32 @@ namespace CymeFen
 			}
 		}
 
-		private sealed class NestedFolderUpdate
+		private sealed class EmlFolderUpdate
 		{
 			public SaveostpstOptions.ExportContext Context;
 
 			public FolderInfo folderInfo;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void ShowNestedFolder()
+			public void ShowFolder()
 			{
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
 			}
 		}
 
-		private sealed class NestedFolderBatch
+		private sealed class EmlMessageBatch
 		{
-			public SaveostpstOptions.NestedFolderUpdate Folder;
+			public SaveostpstOptions.EmlFolderUpdate Folder;
 
 			public SaveostpstOptions.ExportContext Context;
 
 			public MessageInfoCollection messageInfoCollection;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void StartNestedFolder()
+			public void StartMessages()
 			{
-				// Same Count + 1 rule; every folder level resets the bar's range before its
+				// Same Count + 1 rule; every folder resets the bar's range before its
 				// messages are reported.
 				this.Context.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
@@ -531,27 +532,27 @@ namespace CymeFen
 			}
 		}
 
-		private sealed class NestedMessageCounter
+		private sealed class EmlMessageCounter
 		{
 			public int Index;
 
 			public int counter;
 		}
 
-		private sealed class NestedMessageUpdate
+		private sealed class EmlMessageUpdate
 		{
-			public SaveostpstOptions.NestedMessageCounter Counters;
+			public SaveostpstOptions.EmlMessageCounter Counters;
 
-			public SaveostpstOptions.NestedFolderBatch Batch;
+			public SaveostpstOptions.EmlMessageBatch Batch;
 
-			public SaveostpstOptions.NestedFolderUpdate Folder;
+			public SaveostpstOptions.EmlFolderUpdate Folder;
 
 			public SaveostpstOptions.ExportContext Context;
 
 			public MapiMessage message;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void ReportNestedMessage()
+			public void ReportMessage()
 			{
 				this.Context.Owner.exportProgress.Value = this.Counters.Index;
 				if (this.message.Subject != null)
@@ -574,14 +575,14 @@ namespace CymeFen
 			}
 		}
 
-		private sealed class DeepFolderUpdate
+		private sealed class MboxFolderUpdate
 		{
 			public SaveostpstOptions.ExportContext Context;
 
 			public FolderInfo folderInfo;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void ShowDeepFolder()
+			public void ShowFolder()
 			{
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
@@ -594,16 +595,16 @@ namespace CymeFen
 			}
 		}
 
-		private sealed class DeepFolderBatch
+		private sealed class MboxMessageBatch
 		{
-			public SaveostpstOptions.DeepFolderUpdate Folder;
+			public SaveostpstOptions.MboxFolderUpdate Folder;
 
 			public SaveostpstOptions.ExportContext Context;
 
 			public MessageInfoCollection messageInfoCollection;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void StartDeepFolder()
+			public void StartMessages()
 			{
 				// Unlike the other batch starters, this one only resets the range and text and
 				// adds no list row.
@@ -613,27 +614,27 @@ namespace CymeFen
 			}
 		}
 
-		private sealed class DeepMessageCounter
+		private sealed class MboxMessageCounter
 		{
 			public int Index;
 
 			public int counter;
 		}
 
-		private sealed class DeepMessageUpdate
+		private sealed class MboxMessageUpdate
 		{
-			public SaveostpstOptions.DeepMessageCounter Counters;
+			public SaveostpstOptions.MboxMessageCounter Counters;
 
-			public SaveostpstOptions.DeepFolderBatch Batch;
+			public SaveostpstOptions.MboxMessageBatch Batch;
 
-			public SaveostpstOptions.DeepFolderUpdate Folder;
+			public SaveostpstOptions.MboxFolderUpdate Folder;
 
 			public SaveostpstOptions.ExportContext Context;
 
 			public MapiMessage message;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void ReportDeepMessage()
+			public void ReportMessage()
 			{
 				this.Context.Owner.exportProgress.Value = this.Counters.Index;
 				if (this.message.Subject != null)
@@ -656,14 +657,14 @@ namespace CymeFen
 			}
 		}
 
-		private sealed class LeafFolderUpdate
+		private sealed class EmlxFolderUpdate
 		{
 			public SaveostpstOptions.ExportContext Context;
 
 			public FolderInfo folderInfo;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void ShowLeafFolder()
+			public void ShowFolder()
 			{
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
 				this.Context.Owner.statusLabel.Text = "Folder Path :: " + this.folderInfo.RetrieveFullPath() + "...";
@@ -676,9 +677,9 @@ namespace CymeFen
 			}
 		}
 
-		private sealed partial class FolderProgressUpdater
+		private sealed partial class EmlxMessageBatch
 		{
-			public SaveostpstOptions.LeafFolderUpdate Folder;
+			public SaveostpstOptions.EmlxFolderUpdate Folder;
 
 			public SaveostpstOptions.ExportContext Context;
 

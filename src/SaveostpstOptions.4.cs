@@ -9,10 +9,10 @@ namespace CymeFen
 {
     public partial class SaveostpstOptions : Form
     {
-        private sealed partial class FolderProgressUpdater
+        private sealed partial class EmlxMessageBatch
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void UpdateProgress()
+            public void StartMessages()
             {
                 // The extra step keeps Value within range: Value is set to a message index, and an
                 // index equal to Count would throw if Maximum were only Count. For an empty folder
@@ -25,34 +25,34 @@ namespace CymeFen
             }
         }
 
-        private sealed class MessageCounter
+        private sealed class EmlxMessageCounter
         {
             public int Index;
             public int counter;
         }
 
-        private sealed class MessageProgressUpdater
+        private sealed class EmlxMessageUpdate
         {
             public MapiMessage message;
-            public SaveostpstOptions.MessageCounter Counters;
-            public SaveostpstOptions.FolderProgressUpdater Progress;
-            public SaveostpstOptions.LeafFolderUpdate FolderContext;
-            public SaveostpstOptions.ExportContext ImportView;
+            public SaveostpstOptions.EmlxMessageCounter Counters;
+            public SaveostpstOptions.EmlxMessageBatch Batch;
+            public SaveostpstOptions.EmlxFolderUpdate Folder;
+            public SaveostpstOptions.ExportContext Context;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void UpdateMessageProgress()
+            public void ReportMessage()
             {
                 // Index must lie between the bar's Minimum and Maximum, otherwise setting Value
                 // throws ArgumentOutOfRangeException.
-                this.ImportView.Owner.exportProgress.Value = this.Counters.Index;
+                this.Context.Owner.exportProgress.Value = this.Counters.Index;
                 // A message with no subject leaves the previous status text in place, so no null
                 // subject reaches the label.
                 if (this.message.Subject != null)
-                    this.ImportView.Owner.statusLabel.Text = "Record Number : " + this.Counters.Index.ToString() + " of " + this.Counters.counter.ToString() + " & Subject is: " + this.message.Subject.ToString() + "\n";
+                    this.Context.Owner.statusLabel.Text = "Record Number : " + this.Counters.Index.ToString() + " of " + this.Counters.counter.ToString() + " & Subject is: " + this.message.Subject.ToString() + "\n";
                 // Redraws the finished-folder row so its shown values follow the copy; skipped
                 // when no folder row exists yet.
-                if (this.ImportView.Owner.currentItem != null)
-                    this.ImportView.Owner.fileListView.RefreshObject(this.ImportView.Owner.currentItem);
+                if (this.Context.Owner.currentItem != null)
+                    this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
             }
         }
 
@@ -60,67 +60,67 @@ namespace CymeFen
         /// Adds the folder row to the list and scrolls it into view, so the newest folder stays
         /// visible.
         /// </summary>
-        private sealed class FolderItemAdder
+        private sealed class HtmlFolderUpdate
         {
-            public SaveostpstOptions.ExportContext ImportView;
+            public SaveostpstOptions.ExportContext Context;
             public FolderInfo folderInfo;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void AddFolderItem()
+            public void ShowFolder()
             {
-                this.ImportView.Owner.destinationLabel.Text = "";
-                this.ImportView.Owner.statusLabel.Text = "Proceed 1 Time :" + this.folderInfo.RetrieveFullPath().ToString() + "\n";
-                if (this.ImportView.Owner.currentItem != null)
+                this.Context.Owner.destinationLabel.Text = "";
+                this.Context.Owner.statusLabel.Text = "Proceed 1 Time :" + this.folderInfo.RetrieveFullPath().ToString() + "\n";
+                if (this.Context.Owner.currentItem != null)
                 {
-                    this.ImportView.Owner.fileListView.AddObject(this.ImportView.Owner.currentItem);
-                    this.ImportView.Owner.fileListView.RefreshObject(this.ImportView.Owner.currentItem);
+                    this.Context.Owner.fileListView.AddObject(this.Context.Owner.currentItem);
+                    this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
                     // The row just added is the last one, so the scroll target is item count minus
                     // one.
-                    this.ImportView.Owner.fileListView.EnsureVisible(this.ImportView.Owner.fileListView.GetItemCount() - 1);
+                    this.Context.Owner.fileListView.EnsureVisible(this.Context.Owner.fileListView.GetItemCount() - 1);
                 }
             }
         }
 
-        private sealed class FolderStartUpdater
+        private sealed class HtmlMessageBatch
         {
-            public SaveostpstOptions.ExportContext ImportView;
-            public SaveostpstOptions.FolderItemAdder FolderItem;
+            public SaveostpstOptions.ExportContext Context;
+            public SaveostpstOptions.HtmlFolderUpdate Folder;
             public MessageInfoCollection messageInfoCollection;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void StartFolder()
+            public void StartMessages()
             {
                 // Same plus-one bound as the other folder update, for the same reason.
-                this.ImportView.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
-                this.ImportView.Owner.statusLabel.Text = "Proceed 1 Time :" + this.FolderItem.folderInfo.RetrieveFullPath().ToString() + "\n";
-                this.ImportView.Owner.destinationLabel.Text = "";
+                this.Context.Owner.exportProgress.Maximum = this.messageInfoCollection.Count + 1;
+                this.Context.Owner.statusLabel.Text = "Proceed 1 Time :" + this.Folder.folderInfo.RetrieveFullPath().ToString() + "\n";
+                this.Context.Owner.destinationLabel.Text = "";
             }
         }
 
-        private sealed class FolderMessageCounter
+        private sealed class HtmlMessageCounter
         {
             public int Index;
             public int counter;
         }
 
-        private sealed class MessageEndUpdater
+        private sealed class HtmlMessageUpdate
         {
             public MapiMessage message;
-            public SaveostpstOptions.FolderMessageCounter Counters;
-            public SaveostpstOptions.FolderStartUpdater FolderStart;
-            public SaveostpstOptions.FolderItemAdder FolderItem;
-            public SaveostpstOptions.ExportContext ImportView;
+            public SaveostpstOptions.HtmlMessageCounter Counters;
+            public SaveostpstOptions.HtmlMessageBatch Batch;
+            public SaveostpstOptions.HtmlFolderUpdate Folder;
+            public SaveostpstOptions.ExportContext Context;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void UpdateEndProgress()
+            public void ReportMessage()
             {
                 // Same range rule as the other message update; the Maximum set for this folder has
                 // to allow this index.
-                this.ImportView.Owner.exportProgress.Value = this.Counters.Index;
+                this.Context.Owner.exportProgress.Value = this.Counters.Index;
                 if (this.message.Subject != null)
-                    this.ImportView.Owner.statusLabel.Text = "Record Number : " + this.Counters.Index.ToString() + " of " + this.Counters.counter.ToString() + " & Subject is: " + this.message.Subject.ToString() + "\n";
-                if (this.ImportView.Owner.currentItem != null)
-                    this.ImportView.Owner.fileListView.RefreshObject(this.ImportView.Owner.currentItem);
+                    this.Context.Owner.statusLabel.Text = "Record Number : " + this.Counters.Index.ToString() + " of " + this.Counters.counter.ToString() + " & Subject is: " + this.message.Subject.ToString() + "\n";
+                if (this.Context.Owner.currentItem != null)
+                    this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
             }
         }
     }
