@@ -45,44 +45,32 @@ namespace CymeFen
                             }
                             // The line is matched case-insensitively, but the prefix compare below
                             // is case-sensitive, so both must agree for a value to be taken.
-                            bool flag = currentLine.ToLower().Contains(StringTable.LocalizedStrings.GetString(34548));
-                            bool flag2 = flag;
-                            if (flag2)
+                            if (currentLine.ToLower().Contains(StringTable.LocalizedStrings.GetString(34548)))
                             {
                                 // A line shorter than the prefix is compared whole, so parsing
                                 // goes on with the lines after it.
                                 string prefix = currentLine.Substring(0, Math.Min(6, currentLine.Length));
                                 // Only the first matching line fills each value; later duplicates
                                 // are ignored.
-                                bool flag3 = prefix == StringTable.LocalizedStrings.GetString(34562) && string.IsNullOrEmpty(firstValue);
-                                bool flag4 = flag3;
-                                if (flag4)
+                                if (prefix == StringTable.LocalizedStrings.GetString(34562) && string.IsNullOrEmpty(firstValue))
                                 {
                                     firstValue = currentLine.Replace(StringTable.LocalizedStrings.GetString(34578), "").Trim();
                                 }
                                 continue;
                             }
-                            flag = currentLine.ToLower().Contains(StringTable.LocalizedStrings.GetString(34592));
-                            flag2 = flag;
-                            if (flag2)
+                            if (currentLine.ToLower().Contains(StringTable.LocalizedStrings.GetString(34592)))
                             {
                                 string prefix = currentLine.Substring(0, Math.Min(4, currentLine.Length));
-                                bool flag5 = prefix == StringTable.LocalizedStrings.GetString(34602) && string.IsNullOrEmpty(secondValue);
-                                bool flag6 = flag5;
-                                if (flag6)
+                                if (prefix == StringTable.LocalizedStrings.GetString(34602) && string.IsNullOrEmpty(secondValue))
                                 {
                                     secondValue = currentLine.Replace(StringTable.LocalizedStrings.GetString(34614), "").Trim();
                                 }
                                 continue;
                             }
-                            flag = currentLine.ToLower().Contains(StringTable.LocalizedStrings.GetString(34624));
-                            flag2 = flag;
-                            if (flag2)
+                            if (currentLine.ToLower().Contains(StringTable.LocalizedStrings.GetString(34624)))
                             {
                                 string prefix = currentLine.Substring(0, Math.Min(4, currentLine.Length));
-                                bool flag7 = prefix == StringTable.LocalizedStrings.GetString(34634) && string.IsNullOrEmpty(thirdValue);
-                                bool flag8 = flag7;
-                                if (flag8)
+                                if (prefix == StringTable.LocalizedStrings.GetString(34634) && string.IsNullOrEmpty(thirdValue))
                                 {
                                     thirdValue = currentLine.Replace(StringTable.LocalizedStrings.GetString(34646), "").Trim();
                                 }
@@ -105,7 +93,7 @@ namespace CymeFen
         {
             string charset = string.Empty;
             string token = StringTable.LocalizedStrings.GetString(34656);
-            bool flag = false;
+            bool tokenFound = false;
             // isFound starts true and is cleared on every fallback path. A charset that is found
             // but trims down to empty falls back while isFound stays true.
             isFound = true;
@@ -115,42 +103,32 @@ namespace CymeFen
                 if (!string.IsNullOrEmpty(text))
                 {
                     int num = text.ToLower().IndexOf(StringTable.LocalizedStrings.GetString(34656));
-                    bool flag2 = num < 0;
-                    bool flag3 = flag2;
-                    if (flag3)
+                    if (num < 0)
                     {
                         num = text.ToLower().IndexOf(StringTable.LocalizedStrings.GetString(34676));
-                        bool flag4 = num < 0;
-                        bool flag5 = flag4;
-                        if (flag5)
+                        if (num < 0)
                         {
                             num = text.ToLower().IndexOf(StringTable.LocalizedStrings.GetString(34700));
-                            bool flag6 = num >= 0;
-                            bool flag7 = flag6;
-                            if (flag7)
+                            if (num >= 0)
                             {
                                 token = StringTable.LocalizedStrings.GetString(34700);
-                                flag = true;
+                                tokenFound = true;
                             }
                         }
                         else
                         {
                             token = StringTable.LocalizedStrings.GetString(34676);
-                            flag = true;
+                            tokenFound = true;
                         }
                     }
                     else
                     {
                         token = StringTable.LocalizedStrings.GetString(34656);
-                        flag = true;
+                        tokenFound = true;
                     }
-                    bool flag8 = !string.IsNullOrEmpty(token);
-                    bool flag9 = flag8;
-                    if (flag9)
+                    if (!string.IsNullOrEmpty(token))
                     {
-                        bool flag10 = flag;
-                        bool flag11 = flag10;
-                        if (flag11)
+                        if (tokenFound)
                         {
                             // The value is taken as starting 3 characters after the matched token.
                             // An offset past the end of the text throws here, and the outer catch
@@ -219,8 +197,7 @@ namespace CymeFen
                             }
                         }
                     }
-                    bool flag28 = !string.IsNullOrEmpty(charset);
-                    if (flag28)
+                    if (!string.IsNullOrEmpty(charset))
                     {
                         // The value is lowercased before the token is removed, so the returned
                         // charset name is always lowercase.
@@ -236,9 +213,7 @@ namespace CymeFen
                             '='
                         });
                         charset = charset.Trim();
-                        bool flag29 = string.IsNullOrEmpty(charset);
-                        bool flag30 = flag29;
-                        if (flag30)
+                        if (string.IsNullOrEmpty(charset))
                         {
                             charset = CymeFen.appDataPath;
                         }
@@ -280,42 +255,30 @@ namespace CymeFen
         {
             try
             {
-                bool flag = indexMap.ContainsKey(key);
-                bool flag2 = flag;
                 string result;
-                if (flag2)
+                if (indexMap.ContainsKey(key))
                 {
                     string indexText = indexMap[key].ToString();
-                    bool flag3 = !string.IsNullOrEmpty(indexText);
-                    bool flag4 = flag3;
-                    if (flag4)
+                    if (!string.IsNullOrEmpty(indexText))
                     {
                         // Convert.ToInt32 throws on text that is not numeric, which makes the
                         // method return an empty string. A negative index makes values[index]
                         // throw, with the same result.
                         int index = Convert.ToInt32(indexText);
-                        bool flag5 = values.Count > index;
-                        bool flag6 = flag5;
-                        if (flag6)
+                        if (values.Count > index)
                         {
-                            bool flag7 = !string.IsNullOrEmpty(values[index]);
-                            bool flag8 = flag7;
-                            if (flag8)
+                            if (!string.IsNullOrEmpty(values[index]))
                             {
-                                bool flag9 = !headers.ContainsKey(headerName);
-                                bool flag10 = flag9;
-                                if (flag10)
+                                if (!headers.ContainsKey(headerName))
                                 {
                                     headers.Add(headerName, values[index]);
                                 }
                                 else
                                 {
-                                    bool flag11 = append;
                                     // When append is set, a value already present as a substring
                                     // is skipped, which prevents duplicates. A value that happens
                                     // to be contained in a longer existing entry is also skipped.
-                                    bool flag12 = flag11 && !headers[headerName].ToString().Contains(values[index]);
-                                    if (flag12)
+                                    if (append && !headers[headerName].ToString().Contains(values[index]))
                                     {
                                         headers[headerName] = headers[headerName].ToString() + StringTable.LocalizedStrings.GetString(11140) + values[index];
                                     }
@@ -361,9 +324,7 @@ namespace CymeFen
         private static string TrimTrailingChar(StringBuilder builder, char character)
         {
             // Throws on an empty builder. At most one trailing character is removed.
-            bool flag = builder[builder.Length - 1] == character;
-            bool flag2 = flag;
-            if (flag2)
+            if (builder[builder.Length - 1] == character)
             {
                 builder.Length--;
             }
@@ -372,10 +333,8 @@ namespace CymeFen
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string TrimLeadingChar(StringBuilder builder, char character)
         {
-            bool flag = builder[0] == character;
-            bool flag2 = flag;
             string result;
-            if (flag2)
+            if (builder[0] == character)
             {
                 // Only one leading occurrence is dropped, and the builder itself is not modified.
                 result = builder.ToString(1, builder.Length - 1);
@@ -394,9 +353,7 @@ namespace CymeFen
             int num2 = builder.Length - 1;
             for (int num3 = 0; num3 < builder.Length; num3++)
             {
-                bool flag = builder[num3] != character;
-                bool flag2 = flag;
-                if (flag2)
+                if (builder[num3] != character)
                 {
                     num = num3;
                     break;
@@ -404,9 +361,7 @@ namespace CymeFen
             }
             for (int num4 = builder.Length - 1; num4 >= 0; num4--)
             {
-                bool flag3 = builder[num4] != character;
-                bool flag4 = flag3;
-                if (flag4)
+                if (builder[num4] != character)
                 {
                     num2 = num4;
                     break;
@@ -429,18 +384,14 @@ namespace CymeFen
             string result;
             try
             {
-                bool flag = fileTimeText.Length > 3;
-                bool flag2 = flag;
-                if (flag2)
+                if (fileTimeText.Length > 3)
                 {
                     // Values of 3 characters or fewer give an empty string. long.MaxValue is
                     // treated as "no date" and prints DateTime.MaxValue, because FromFileTime
                     // would throw on it.
                     long num = Convert.ToInt64(fileTimeText);
                     DateTime dateTime = DateTime.MaxValue;
-                    bool flag3 = num.Equals(long.MaxValue);
-                    bool flag4 = !flag3;
-                    if (flag4)
+                    if (!num.Equals(long.MaxValue))
                     {
                         // FromFileTime converts to local time, which is then written in the
                         // requested format.
@@ -465,57 +416,41 @@ namespace CymeFen
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string CleanTextBody(string body, string replacement)
         {
-            bool flag = string.IsNullOrEmpty(body);
-            bool flag2 = flag;
             string result;
-            if (flag2)
+            if (string.IsNullOrEmpty(body))
             {
                 result = "";
                 return result;
             }
-            bool flag3 = false;
-            bool flag4 = false;
+            bool firstKindMarked = false;
+            bool secondKindMarked = false;
             // Marker detection looks only at the first 20 characters, except the second marker,
             // which is searched in the whole body. Bodies shorter than 20 characters skip both
             // checks.
-            bool flag5 = body.Length >= 20;
-            bool flag6 = flag5;
-            if (flag6)
+            if (body.Length >= 20)
             {
                 string text = body.ToLower().Substring(0, 20);
-                bool flag7 = text.Contains(StringTable.LocalizedStrings.GetString(34766).ToLower());
-                bool flag8 = flag7 || body.ToLower().Contains(StringTable.LocalizedStrings.GetString(34788).ToLower());
-                bool flag9 = flag8;
-                if (flag9)
+                if (text.Contains(StringTable.LocalizedStrings.GetString(34766).ToLower()) || body.ToLower().Contains(StringTable.LocalizedStrings.GetString(34788).ToLower()))
                 {
-                    flag3 = true;
+                    firstKindMarked = true;
                 }
             }
-            bool flag10 = body.Length >= 20;
-            bool flag11 = flag10;
-            if (flag11)
+            if (body.Length >= 20)
             {
                 string text = body.ToLower().Substring(0, 20);
-                bool flag7 = text.Contains(StringTable.LocalizedStrings.GetString(34818).ToLower());
-                bool flag8 = flag7 || text.Contains(StringTable.LocalizedStrings.GetString(34832).ToLower());
-                bool flag9 = flag8;
-                if (flag9)
+                if (text.Contains(StringTable.LocalizedStrings.GetString(34818).ToLower()) || text.Contains(StringTable.LocalizedStrings.GetString(34832).ToLower()))
                 {
-                    flag4 = true;
+                    secondKindMarked = true;
                 }
             }
             // Line breaks are replaced only when no marker of either kind is present. Marked
             // bodies of the first kind are returned unchanged.
-            bool flag12 = !flag3 && !body.ToLower().Contains(StringTable.LocalizedStrings.GetString(34844)) && !body.ToLower().Contains(StringTable.LocalizedStrings.GetString(34856)) && !flag4;
-            bool flag13 = flag12;
-            if (flag13)
+            if (!firstKindMarked && !body.ToLower().Contains(StringTable.LocalizedStrings.GetString(34844)) && !body.ToLower().Contains(StringTable.LocalizedStrings.GetString(34856)) && !secondKindMarked)
             {
                 result = body.Replace(StringTable.LocalizedStrings.GetString(11496), replacement).Replace(StringTable.LocalizedStrings.GetString(17340), replacement).Replace(StringTable.LocalizedStrings.GetString(28624), replacement);
                 return result;
             }
-            bool flag14 = flag4;
-            bool flag15 = flag14;
-            if (flag15)
+            if (secondKindMarked)
             {
                 // For bodies of the second kind, the markup piece and the line breaks are removed
                 // outright instead of being replaced.
@@ -541,43 +476,33 @@ namespace CymeFen
                     int markerIndex = source.ToLower().IndexOf(StringTable.LocalizedStrings.GetString(34878).ToLower());
                     // A marker at index 0 does not count as found, the same as not found at all;
                     // the same applies to the value marker below.
-                    bool flag = markerIndex > 0;
-                    bool flag2 = flag;
-                    if (flag2)
+                    if (markerIndex > 0)
                     {
                         source = source.Substring(markerIndex + StringTable.LocalizedStrings.GetString(34878).Length);
                     }
                     else
                     {
                         markerIndex = source.ToLower().IndexOf(StringTable.LocalizedStrings.GetString(34944).ToLower());
-                        bool flag3 = markerIndex <= 0;
-                        bool flag4 = flag3;
-                        if (flag4)
+                        if (markerIndex <= 0)
                         {
                             break;
                         }
                         source = source.Substring(markerIndex + StringTable.LocalizedStrings.GetString(34944).Length);
                     }
                     int valueIndex = source.ToLower().IndexOf(StringTable.LocalizedStrings.GetString(34974));
-                    bool flag5 = valueIndex <= 0;
-                    bool flag6 = flag5;
-                    if (flag6)
+                    if (valueIndex <= 0)
                     {
                         break;
                     }
                     string value = source.Substring(valueIndex + StringTable.LocalizedStrings.GetString(34974).Length);
                     int endIndex = value.ToLower().IndexOf(StringTable.LocalizedStrings.GetString(2124));
-                    bool flag7 = endIndex > 0;
-                    bool flag8 = flag7;
-                    if (flag8)
+                    if (endIndex > 0)
                     {
                         value = value.Substring(0, endIndex);
                         valueIndex = valueIndex + StringTable.LocalizedStrings.GetString(34974).Length + endIndex;
                         // The duplicate check compares case-insensitively against "value plus
                         // separator", so a value is added once even if it appears many times.
-                        bool flag9 = !string.IsNullOrEmpty(value) && !values.ToString().ToLower().Contains(value.ToLower() + StringTable.LocalizedStrings.GetString(11140));
-                        bool flag10 = flag9;
-                        if (flag10)
+                        if (!string.IsNullOrEmpty(value) && !values.ToString().ToLower().Contains(value.ToLower() + StringTable.LocalizedStrings.GetString(11140)))
                         {
                             values.Append(value);
                             values.Append(StringTable.LocalizedStrings.GetString(11140));
@@ -597,9 +522,7 @@ namespace CymeFen
         {
             try
             {
-                bool flag = source != null;
-                bool flag2 = flag;
-                if (flag2)
+                if (source != null)
                 {
                     int num = source.Length;
                     // The destination must have room for source.Length bytes from offset.
@@ -649,49 +572,37 @@ namespace CymeFen
             // The default extension is set first, so any content type that matches no group keeps
             // it. Groups are checked in order and the first match wins.
             string text = StringTable.LocalizedStrings.GetString(34990);
-            bool flag = contentType.Contains(StringTable.LocalizedStrings.GetString(4128)) || contentType.Contains(StringTable.LocalizedStrings.GetString(4544));
-            bool flag2 = flag;
-            if (flag2)
+            if (contentType.Contains(StringTable.LocalizedStrings.GetString(4128)) || contentType.Contains(StringTable.LocalizedStrings.GetString(4544)))
             {
                 text = StringTable.LocalizedStrings.GetString(4108);
             }
             else
             {
-                flag = (contentType.Contains(StringTable.LocalizedStrings.GetString(28362)) || contentType.Contains(StringTable.LocalizedStrings.GetString(28388)));
-                flag2 = flag;
-                if (flag2)
+                if (contentType.Contains(StringTable.LocalizedStrings.GetString(28362)) || contentType.Contains(StringTable.LocalizedStrings.GetString(28388)))
                 {
                     text = StringTable.LocalizedStrings.GetString(4182);
                 }
                 else
                 {
-                    flag = (contentType.Contains(StringTable.LocalizedStrings.GetString(4366)) || contentType.Contains(StringTable.LocalizedStrings.GetString(4518)));
-                    flag2 = flag;
-                    if (flag2)
+                    if (contentType.Contains(StringTable.LocalizedStrings.GetString(4366)) || contentType.Contains(StringTable.LocalizedStrings.GetString(4518)))
                     {
                         text = StringTable.LocalizedStrings.GetString(35002);
                     }
                     else
                     {
-                        flag = (contentType.Contains(StringTable.LocalizedStrings.GetString(25284)) || contentType.Contains(StringTable.LocalizedStrings.GetString(25312)));
-                        flag2 = flag;
-                        if (flag2)
+                        if (contentType.Contains(StringTable.LocalizedStrings.GetString(25284)) || contentType.Contains(StringTable.LocalizedStrings.GetString(25312)))
                         {
                             text = StringTable.LocalizedStrings.GetString(7102);
                         }
                         else
                         {
-                            flag = (contentType.Contains(StringTable.LocalizedStrings.GetString(4252)) || contentType.Contains(StringTable.LocalizedStrings.GetString(4578)) || contentType.Contains(StringTable.LocalizedStrings.GetString(35022)) || contentType.Contains(StringTable.LocalizedStrings.GetString(35056)));
-                            flag2 = flag;
-                            if (flag2)
+                            if (contentType.Contains(StringTable.LocalizedStrings.GetString(4252)) || contentType.Contains(StringTable.LocalizedStrings.GetString(4578)) || contentType.Contains(StringTable.LocalizedStrings.GetString(35022)) || contentType.Contains(StringTable.LocalizedStrings.GetString(35056)))
                             {
                                 text = StringTable.LocalizedStrings.GetString(35090);
                             }
                             else
                             {
-                                flag = (contentType.Contains(StringTable.LocalizedStrings.GetString(4298)) || contentType.Contains(StringTable.LocalizedStrings.GetString(4598)));
-                                flag2 = flag;
-                                if (flag2)
+                                if (contentType.Contains(StringTable.LocalizedStrings.GetString(4298)) || contentType.Contains(StringTable.LocalizedStrings.GetString(4598)))
                                 {
                                     text = StringTable.LocalizedStrings.GetString(4286);
                                 }
@@ -725,17 +636,13 @@ namespace CymeFen
         private static string DecodeMimeWord(string encodedWord)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            bool flag = !encodedWord.StartsWith(StringTable.LocalizedStrings.GetString(35104));
-            bool flag2 = flag;
             string result;
-            if (flag2)
+            if (!encodedWord.StartsWith(StringTable.LocalizedStrings.GetString(35104)))
             {
                 result = encodedWord;
                 return result;
             }
-            flag = !encodedWord.EndsWith(StringTable.LocalizedStrings.GetString(35112));
-            flag2 = flag;
-            if (flag2)
+            if (!encodedWord.EndsWith(StringTable.LocalizedStrings.GetString(35112)))
             {
                 result = encodedWord;
                 return result;
@@ -745,9 +652,7 @@ namespace CymeFen
             // Substring throw, which this method does not catch.
             string text = encodedWord.Substring(2, encodedWord.IndexOf(StringTable.LocalizedStrings.GetString(11338), 2) - 2);
             Encoding encoding = Encoding.ASCII;
-            bool flag3 = !string.IsNullOrEmpty(text);
-            bool flag4 = flag3;
-            if (flag4)
+            if (!string.IsNullOrEmpty(text))
             {
                 encoding = Encoding.GetEncoding(text);
             }
@@ -790,23 +695,17 @@ namespace CymeFen
                 // Both checks look at the original first character, so at most one leading
                 // character is removed by them. The next check then looks at the already trimmed
                 // text.
-                bool flag = stringBuilder[0] == ' ';
-                bool flag2 = flag;
-                if (flag2)
+                if (stringBuilder[0] == ' ')
                 {
                     normalized = normalized.Remove(0, 1);
                 }
-                flag = (stringBuilder[0] == '\0');
-                flag2 = flag;
-                if (flag2)
+                if (stringBuilder[0] == '\0')
                 {
                     normalized = normalized.Remove(0, 1);
                 }
                 // Substring throws when the trimmed text is empty. The catch then returns an empty
                 // string, still with true.
-                bool flag3 = normalized.Substring(0, 1) == StringTable.LocalizedStrings.GetString(28612);
-                bool flag4 = flag3;
-                if (flag4)
+                if (normalized.Substring(0, 1) == StringTable.LocalizedStrings.GetString(28612))
                 {
                     normalized = normalized.Remove(0, 1);
                 }
@@ -814,14 +713,10 @@ namespace CymeFen
                 string a = string.Empty;
                 // Values of at least 6 characters whose tail matches the marker get a terminator
                 // appended.
-                bool flag5 = normalized.Length >= 6;
-                bool flag6 = flag5;
-                if (flag6)
+                if (normalized.Length >= 6)
                 {
                     a = normalized.Substring(normalized.Length - 6);
-                    bool flag7 = a.ToLower() == StringTable.LocalizedStrings.GetString(35120);
-                    bool flag8 = flag7;
-                    if (flag8)
+                    if (a.ToLower() == StringTable.LocalizedStrings.GetString(35120))
                     {
                         normalized = normalized + StringTable.LocalizedStrings.GetString(11152);
                     }
@@ -841,9 +736,7 @@ namespace CymeFen
         {
             try
             {
-                bool flag = !string.IsNullOrEmpty(path) && File.Exists(path);
-                bool flag2 = flag;
-                if (flag2)
+                if (!string.IsNullOrEmpty(path) && File.Exists(path))
                 {
                     File.Delete(path);
                 }
@@ -857,26 +750,18 @@ namespace CymeFen
         {
             try
             {
-                bool flag = !string.IsNullOrEmpty(sourcePath);
-                bool flag2 = flag;
-                if (flag2)
+                if (!string.IsNullOrEmpty(sourcePath))
                 {
-                    flag = !string.IsNullOrEmpty(targetPath);
-                    flag2 = flag;
-                    if (flag2)
+                    if (!string.IsNullOrEmpty(targetPath))
                     {
-                        flag = File.Exists(targetPath);
-                        flag2 = flag;
-                        if (flag2)
+                        if (File.Exists(targetPath))
                         {
                             // The target is removed before the move because File.Move throws if
                             // the target exists. A failed delete is swallowed, so Move then throws
                             // and the method returns false.
                             CymeFen.DeleteIfExists(targetPath);
                         }
-                        flag = File.Exists(sourcePath);
-                        flag2 = flag;
-                        if (flag2)
+                        if (File.Exists(sourcePath))
                         {
                             File.Move(sourcePath, targetPath);
                         }
@@ -907,10 +792,7 @@ namespace CymeFen
             {
                 // Stripping runs only when a rich-text marker appears. Any failure gives an empty
                 // string.
-                bool flag = text.ToLower().Contains(StringTable.LocalizedStrings.GetString(35136));
-                bool flag2 = flag || text.ToLower().Contains(StringTable.LocalizedStrings.GetString(35152));
-                bool flag3 = flag2;
-                if (flag3)
+                if (text.ToLower().Contains(StringTable.LocalizedStrings.GetString(35136)) || text.ToLower().Contains(StringTable.LocalizedStrings.GetString(35152)))
                 {
                     return RichTextStripper.StripRichTextFormat(text);
                 }
@@ -925,9 +807,7 @@ namespace CymeFen
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnAlertCanceled(object sender, EventArgs e)
         {
-            bool flag = this.loadWorker2 != null && this.loadWorker2.WorkerSupportsCancellation;
-            bool flag2 = flag;
-            if (flag2)
+            if (this.loadWorker2 != null && this.loadWorker2.WorkerSupportsCancellation)
             {
                 // The flag is set before CancelAsync so the work loop can see the cancel request.
                 // The alert closes whether or not a worker exists.
@@ -945,15 +825,11 @@ namespace CymeFen
             // The cancel flag is reset on every selection so that an earlier cancel does not stop
             // the new load.
             this.stopRequested = false;
-            bool flag = this.ExportMode == StringTable.LocalizedStrings.GetString(5388) || this.ExportMode == StringTable.LocalizedStrings.GetString(5536);
-            bool flag2 = flag;
-            if (flag2)
+            if (this.ExportMode == StringTable.LocalizedStrings.GetString(5388) || this.ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
                 try
                 {
-                    bool flag3 = this.ExportMode == StringTable.LocalizedStrings.GetString(5388);
-                    bool flag4 = flag3;
-                    if (flag4)
+                    if (this.ExportMode == StringTable.LocalizedStrings.GetString(5388))
                     {
                         this.activeRootPath = this.PrimaryOstPath;
                     }
@@ -973,17 +849,13 @@ namespace CymeFen
                     {
                         // Folders are matched by their exact full path, with the first match
                         // winning. If none matches, nothing loads.
-                        bool flag5 = current.FullPath == selectedNode.FullPath;
-                        bool flag6 = flag5;
-                        if (flag6)
+                        if (current.FullPath == selectedNode.FullPath)
                         {
                             this.selectedFolder = current;
                             break;
                         }
                     }
-                    bool flag7 = this.selectedFolder != null;
-                    bool flag8 = flag7;
-                    if (flag8)
+                    if (this.selectedFolder != null)
                     {
                         this.messageListView.ClearObjects();
                         this.workingPath = this.selectedFolder.folderInfo.ContainerClass;
@@ -992,9 +864,7 @@ namespace CymeFen
                         // The cached header list is cleared first, so the check below is always
                         // true and each selection reloads. The cached branch is never reached.
                         this.selectedFolder.MessageHeaderList = null;
-                        bool flag9 = this.selectedFolder.MessageHeaderList == null;
-                        bool flag10 = flag9;
-                        if (flag10)
+                        if (this.selectedFolder.MessageHeaderList == null)
                         {
                             // A new worker is created on every selection. An older worker's events
                             // remain attached to its own instance.
@@ -1004,9 +874,7 @@ namespace CymeFen
                             this.loadWorker2.DoWork += new System.ComponentModel.DoWorkEventHandler(this.background_DoWork);
                             this.loadWorker2.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.OnExportCompleted);
                             this.loadWorker2.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.ReportExportProgress);
-                            bool flag11 = !this.loadWorker2.IsBusy;
-                            bool flag12 = flag11;
-                            if (flag12)
+                            if (!this.loadWorker2.IsBusy)
                             {
                                 // The progress window is shown before RunWorkerAsync, so
                                 // cancelling it can reach the running worker.
@@ -1039,8 +907,7 @@ namespace CymeFen
             // This runs on the worker thread, so controls are changed through Invoke. The direct
             // path is used only when called on the UI thread.
             bool invokeRequired = this.folderTree.InvokeRequired;
-            bool flag = invokeRequired;
-            if (flag)
+            if (invokeRequired)
             {
                 this.folderTree.Invoke(new System.Windows.Forms.MethodInvoker(this.DisableNavigation));
             }
@@ -1052,8 +919,7 @@ namespace CymeFen
             // the import throws, the re-enable step does not run.
             this.ImportFolderMessages(this.selectedFolder);
             bool invokeRequired2 = this.folderTree.InvokeRequired;
-            bool flag2 = invokeRequired2;
-            if (flag2)
+            if (invokeRequired2)
             {
                 this.folderTree.Invoke(new System.Windows.Forms.MethodInvoker(this.EnableFolderTree));
             }
