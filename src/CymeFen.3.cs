@@ -97,22 +97,22 @@ namespace CymeFen
             MailLinkList mailLinkList = (MailLinkList) rowObject;
             // Any attachment status other than this one value shows the attachment icon, including
             // null. The return is an image key, or -1 for no image.
-            return mailLinkList.szATTSTAT != StringTable.LocalizedStrings.GetString(25270) ? (object) StringTable.LocalizedStrings.GetString(24064) : (object) -1;
+            return mailLinkList.szATTSTAT != StringTable.LocalizedStrings.GetString(25270) ? StringTable.LocalizedStrings.GetString(24064) : -1;
           }
           if (this.ExportMode == StringTable.LocalizedStrings.GetString(5840) || this.ExportMode == StringTable.LocalizedStrings.GetString(5852) || this.ExportMode == StringTable.LocalizedStrings.GetString(5862))
           {
             clsMessageHeader clsMessageHeader = (clsMessageHeader) rowObject;
-            return clsMessageHeader.szATTSTAT != StringTable.LocalizedStrings.GetString(25270) ? (object) StringTable.LocalizedStrings.GetString(24064) : (object) -1;
+            return clsMessageHeader.szATTSTAT != StringTable.LocalizedStrings.GetString(25270) ? StringTable.LocalizedStrings.GetString(24064) : -1;
           }
           ExMailHeaderClass exMailHeaderClass = (ExMailHeaderClass) rowObject;
-          return exMailHeaderClass.szATTSTAT != StringTable.LocalizedStrings.GetString(25270) ? (object) StringTable.LocalizedStrings.GetString(24064) : (object) -1;
+          return exMailHeaderClass.szATTSTAT != StringTable.LocalizedStrings.GetString(25270) ? StringTable.LocalizedStrings.GetString(24064) : -1;
         }
-        return (object) -1;
+        return -1;
       }
       catch
       {
       }
-      return (object) -1;
+      return -1;
     }
 
     private object GetTypeImage(object rowObject)
@@ -128,28 +128,28 @@ namespace CymeFen
             // Checks run in order and the first Contains match wins, so reordering them changes
             // icons for types that match more than one test.
             if (mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4392)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4498)))
-              return (object) StringTable.LocalizedStrings.GetString(24264);
+              return StringTable.LocalizedStrings.GetString(24264);
             if (mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4366)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4518)))
-              return (object) StringTable.LocalizedStrings.GetString(24286);
+              return StringTable.LocalizedStrings.GetString(24286);
             if (mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4128)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4544)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(24276)))
-              return (object) StringTable.LocalizedStrings.GetString(24276);
-            return mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4252)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4578)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4240)) ? (object) StringTable.LocalizedStrings.GetString(4240) : (object) StringTable.LocalizedStrings.GetString(24248);
+              return StringTable.LocalizedStrings.GetString(24276);
+            return mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4252)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4578)) || mailLinkList.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4240)) ? StringTable.LocalizedStrings.GetString(4240) : StringTable.LocalizedStrings.GetString(24248);
           }
           // In these modes every row gets the same icon whatever its type.
           if (this.ExportMode == StringTable.LocalizedStrings.GetString(5840) || this.ExportMode == StringTable.LocalizedStrings.GetString(5852) || this.ExportMode == StringTable.LocalizedStrings.GetString(5862))
           {
             clsMessageHeader messageHeader = (clsMessageHeader) rowObject;
-            return (object) StringTable.LocalizedStrings.GetString(24264);
+            return StringTable.LocalizedStrings.GetString(24264);
           }
           ExMailHeaderClass exMailHeaderClass = (ExMailHeaderClass) rowObject;
-          return exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4128)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4544)) ? (object) StringTable.LocalizedStrings.GetString(24276) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4366)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4518)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(25284)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(25312)) ? (object) StringTable.LocalizedStrings.GetString(24286) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4252)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4578)) ? (object) StringTable.LocalizedStrings.GetString(4240) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4298)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4598)) ? (object) StringTable.LocalizedStrings.GetString(24306) : (!exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4392)) && !exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4498)) ? (object) StringTable.LocalizedStrings.GetString(24248) : (object) StringTable.LocalizedStrings.GetString(24264)))));
+          return exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4128)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4544)) ? StringTable.LocalizedStrings.GetString(24276) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4366)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4518)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(25284)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(25312)) ? StringTable.LocalizedStrings.GetString(24286) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4252)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4578)) ? StringTable.LocalizedStrings.GetString(4240) : (exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4298)) || exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4598)) ? StringTable.LocalizedStrings.GetString(24306) : (!exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4392)) && !exMailHeaderClass.szTYPE.Contains(StringTable.LocalizedStrings.GetString(4498)) ? StringTable.LocalizedStrings.GetString(24248) : StringTable.LocalizedStrings.GetString(24264)))));
         }
-        return (object) -1;
+        return -1;
       }
       catch
       {
       }
-      return (object) -1;
+      return -1;
     }
 
     private void StartStartupChecks()

@@ -171,7 +171,6 @@ namespace CymeFen
             // still runs.
             if (File.Exists(selectContext.filename))
             {
-                var ex = (MethodInvoker)null;
                 var nodeCreator = new FileNodeCreator();
                 nodeCreator.context = selectContext;
                 nodeCreator.imageIndex = 0;
@@ -180,11 +179,7 @@ namespace CymeFen
                 // done.
                 if (this.folderTree.InvokeRequired)
                 {
-                    var treeView = folderTree;
-                    if (ex == null)
-                        ex = new MethodInvoker(nodeCreator.AddNamedNode);
-                    var invoce = (Delegate)ex;
-                    treeView.Invoke(invoce);
+                    folderTree.Invoke(new MethodInvoker(nodeCreator.AddNamedNode));
                 }
                 else
                     selectContext.Node = this.folderTree.Nodes.Add(selectContext.filename);
@@ -215,7 +210,6 @@ namespace CymeFen
                                 try
                                 {
                                     {
-                                        var ex1 = (MethodInvoker)null;
                                         var nodeAdder = new FolderNodeAdder();
                                         nodeAdder.folderHolder = folderHolder;
                                         nodeAdder.imageContext = nodeCreator;
@@ -227,11 +221,7 @@ namespace CymeFen
                                         nodeAdder.countmessage = folderHolder.folderInfo.ContentCount;
                                         if (this.folderTree.InvokeRequired)
                                         {
-                                            TreeView treeView = folderTree;
-                                            if (ex1 == null)
-                                                ex1 = new MethodInvoker(nodeAdder.AddFolderNodeWithCount);
-                                            var invoce1 = (Delegate)ex1;
-                                            treeView.Invoke(invoce1);
+                                            folderTree.Invoke(new MethodInvoker(nodeAdder.AddFolderNodeWithCount));
                                         }
                                         else
                                         {
@@ -282,12 +272,7 @@ namespace CymeFen
             // null.
             if (this.folderTree.InvokeRequired)
             {
-                var mi = (MethodInvoker)null;
-                TreeView treeView = folderTree;
-                if (mi == null)
-                    mi = new MethodInvoker(selectContext.SelectAndExpandFolder);
-                var invoce1 = (Delegate)mi;
-                treeView.Invoke(invoce1);
+                folderTree.Invoke(new MethodInvoker(selectContext.SelectAndExpandFolder));
             }
             else
             {
@@ -375,8 +360,6 @@ namespace CymeFen
                         folderContainer.folderInfo = enumerator.Current;
                         try
                         {
-
-                            var ex1 = (MethodInvoker)null;
                             var nodeAdder = new FolderNodeWithCountAdder();
                             nodeAdder.folderContainer = folderContainer;
                             nodeAdder.imageHolder = iconHolder;
@@ -385,11 +368,7 @@ namespace CymeFen
                             nodeAdder.countmessage = folderContainer.folderInfo.ContentCount;
                             if (this.folderTree.InvokeRequired)
                             {
-                                TreeView treeView = folderTree;
-                                if (ex1 == null)
-                                    ex1 = new MethodInvoker(nodeAdder.AddFolderNodeWithMessageCount);
-                                var invoce1 = (Delegate)ex1;
-                                treeView.Invoke(invoce1);
+                                folderTree.Invoke(new MethodInvoker(nodeAdder.AddFolderNodeWithMessageCount));
                             }
                             else
                             {
