@@ -26,9 +26,9 @@
             clsMessageHeader header=searchResultHeaders[index];
             MapiMessage message=selectedFolder.MessageList[index];
             fromTextBox.Text=header.szFrom;
-            searchTextBox.Text=header.szSubject;
+            subjectTextBox.Text=header.szSubject;
             dateTextBox.Text=header.szDate;
-            destinationTextBox.Text=header.szTO;
+            toTextBox.Text=header.szTO;
             ccTextBox.Text=header.szCC;
 
             attachmentListView.Items.Clear();
@@ -150,9 +150,9 @@
             clsMessageHeader header=messageHeaders[index];
             Mime message=selectedFolder.MBOXMessageList[index];
             fromTextBox.Text=header.szFrom;
-            searchTextBox.Text=header.szSubject;
+            subjectTextBox.Text=header.szSubject;
             dateTextBox.Text=header.szDate;
-            destinationTextBox.Text=header.szTO;
+            toTextBox.Text=header.szTO;
             ccTextBox.Text=header.szCC;
 
             attachmentListView.Items.Clear();

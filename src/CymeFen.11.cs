@@ -60,10 +60,10 @@ namespace CymeFen
                         }
 
                         fromTextBox.Text = exMailHeaderClass.szFrom ;
-                        searchTextBox.Text = exMailHeaderClass.szSubject;
+                        subjectTextBox.Text = exMailHeaderClass.szSubject;
 
                         dateTextBox.Text = exMailHeaderClass.szDate;
-                        destinationTextBox.Text = sendto;
+                        toTextBox.Text = sendto;
                         ccTextBox.Text = cc;
                         attachmentListView.Items.Clear();
                         if (m_currentItem.Attachments.Count > 0)

@@ -246,7 +246,7 @@ namespace CymeFen
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void RunSaveFromMenu(object _SENDER, EventArgs _EV)
+        private void OpenMailboxFromButton(object _SENDER, EventArgs _EV)
         {
             ShowBrowseDialog(null, null);
         }
@@ -507,7 +507,7 @@ namespace CymeFen
         /// Action save
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void RunSaveFromButton(Object _SENDER, EventArgs _EVEN)
+        private void ExportFromMenu(Object _SENDER, EventArgs _EVEN)
         {
             OpenSaveOptions(null, null);
         }

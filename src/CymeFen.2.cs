@@ -36,25 +36,25 @@ namespace CymeFen
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CymeFen));
             this.menuStrip = new System.Windows.Forms.MenuStrip();
             this.fileMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.fileOpenMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.openMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.exportMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.viewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.languageMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.howToUseMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.demoMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStrip = new System.Windows.Forms.ToolStrip();
             this.openButton = new System.Windows.Forms.ToolStripButton();
             this.openSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.saveButton = new System.Windows.Forms.ToolStripButton();
             this.saveSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.stopButton = new System.Windows.Forms.ToolStripButton();
-            this.stopSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.office365Button = new System.Windows.Forms.ToolStripButton();
+            this.office365Separator = new System.Windows.Forms.ToolStripSeparator();
             this.BuyButton = new System.Windows.Forms.ToolStripButton();
-            this.refreshSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.buySeparator = new System.Windows.Forms.ToolStripSeparator();
             this.ActivateButton = new System.Windows.Forms.ToolStripButton();
-            this.cancelSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.closeButton = new System.Windows.Forms.ToolStripButton();
+            this.activateSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.exitButton = new System.Windows.Forms.ToolStripButton();
             this.statusStrip = new System.Windows.Forms.StatusStrip();
             this.progressBar = new System.Windows.Forms.ToolStripProgressBar();
             this.statusLabel = new System.Windows.Forms.ToolStripStatusLabel();
@@ -77,12 +77,12 @@ namespace CymeFen
             this.TrashTree = new System.Windows.Forms.TreeView();
             this.listSplitContainer = new System.Windows.Forms.SplitContainer();
             this.messageListView = new Welbelix.FastObjectListView();
-            this.folderColumn = new Welbelix.OLVColumn();
-            this.subjectColumn = new Welbelix.OLVColumn();
-            this.fromColumn = new Welbelix.OLVColumn();
-            this.dateColumn = new Welbelix.OLVColumn();
-            this.sizeColumn = new Welbelix.OLVColumn();
+            this.checkColumn = new Welbelix.OLVColumn();
             this.attachmentColumn = new Welbelix.OLVColumn();
+            this.typeColumn = new Welbelix.OLVColumn();
+            this.fromColumn = new Welbelix.OLVColumn();
+            this.subjectColumn = new Welbelix.OLVColumn();
+            this.dateColumn = new Welbelix.OLVColumn();
             this.largeImageList2 = new System.Windows.Forms.ImageList(this.components);
             this.previewTabControl = new System.Windows.Forms.TabControl();
             this.messageTabPage = new System.Windows.Forms.TabPage();
@@ -92,17 +92,17 @@ namespace CymeFen
             this.folderTreePanel = new System.Windows.Forms.Panel();
             this.dateTextBox = new System.Windows.Forms.TextBox();
             this.ccTextBox = new System.Windows.Forms.TextBox();
-            this.destinationTextBox = new System.Windows.Forms.TextBox();
-            this.searchTextBox = new System.Windows.Forms.TextBox();
+            this.toTextBox = new System.Windows.Forms.TextBox();
+            this.subjectTextBox = new System.Windows.Forms.TextBox();
             this.fromTextBox = new System.Windows.Forms.TextBox();
             this.sourceFileLabel = new System.Windows.Forms.Label();
             this.destinationLabel = new System.Windows.Forms.Label();
-            this.progressLabel2 = new System.Windows.Forms.Label();
-            this.progressLabel = new System.Windows.Forms.Label();
-            this.countLabel = new System.Windows.Forms.Label();
+            this.toLabel = new System.Windows.Forms.Label();
+            this.subjectLabel = new System.Windows.Forms.Label();
+            this.fromLabel = new System.Windows.Forms.Label();
             this.logoPictureBox = new System.Windows.Forms.PictureBox();
-            this.helpButton = new System.Windows.Forms.ToolStripButton();
-            this.helpSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.imapButton = new System.Windows.Forms.ToolStripButton();
+            this.imapSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.menuStrip.SuspendLayout();
             this.toolStrip.SuspendLayout();
             this.statusStrip.SuspendLayout();
@@ -143,8 +143,8 @@ namespace CymeFen
             this.fileMenuItem,
             this.helpMenuItem,
             this.aboutMenuItem,
-            this.viewMenuItem,
-            this.languageMenuItem});
+            this.howToUseMenuItem,
+            this.demoMenuItem});
             this.menuStrip.Location = new System.Drawing.Point(0, 0);
             this.menuStrip.Name = "menuStrip1";
             this.menuStrip.Size = new System.Drawing.Size(997, 27);
@@ -157,8 +157,8 @@ namespace CymeFen
             this.fileMenuItem.CheckOnClick = true;
             this.fileMenuItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.fileMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolsMenuItem,
-            this.fileOpenMenuItem,
+            this.openMenuItem,
+            this.exportMenuItem,
             this.exitMenuItem});
             this.fileMenuItem.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
             this.fileMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("isGYXOGL7j.Image")));
@@ -166,21 +166,21 @@ namespace CymeFen
             this.fileMenuItem.Size = new System.Drawing.Size(46, 23);
             this.fileMenuItem.Text = "FILE";
             // 
-            // toolsMenuItem
+            // openMenuItem
             // 
-            this.toolsMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("wBfYl8RID8.Image")));
-            this.toolsMenuItem.Name = "toolsMenuItem";
-            this.toolsMenuItem.Size = new System.Drawing.Size(154, 22);
-            this.toolsMenuItem.Text = "Add GalnoRo OST ...";
-            this.toolsMenuItem.Click += new System.EventHandler(this.ShowBrowseDialog);
+            this.openMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("wBfYl8RID8.Image")));
+            this.openMenuItem.Name = "openMenuItem";
+            this.openMenuItem.Size = new System.Drawing.Size(154, 22);
+            this.openMenuItem.Text = "Add GalnoRo OST ...";
+            this.openMenuItem.Click += new System.EventHandler(this.ShowBrowseDialog);
             // 
-            // fileOpenMenuItem
+            // exportMenuItem
             // 
-            this.fileOpenMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("EA1nrFs62R.Image")));
-            this.fileOpenMenuItem.Name = "fileOpenMenuItem";
-            this.fileOpenMenuItem.Size = new System.Drawing.Size(154, 22);
-            this.fileOpenMenuItem.Text = "Add Folder DIR";
-            this.fileOpenMenuItem.Click += new System.EventHandler(this.RunSaveFromButton);
+            this.exportMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("EA1nrFs62R.Image")));
+            this.exportMenuItem.Name = "exportMenuItem";
+            this.exportMenuItem.Size = new System.Drawing.Size(154, 22);
+            this.exportMenuItem.Text = "Add Folder DIR";
+            this.exportMenuItem.Click += new System.EventHandler(this.ExportFromMenu);
             // 
             // exitMenuItem
             // 
@@ -208,26 +208,26 @@ namespace CymeFen
             this.aboutMenuItem.Text = "HELP";
             this.aboutMenuItem.Click += new System.EventHandler(this.OpenLicenseDialog);
             // 
-            // viewMenuItem
+            // howToUseMenuItem
             // 
-            this.viewMenuItem.BackColor = System.Drawing.Color.Transparent;
-            this.viewMenuItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.viewMenuItem.ForeColor = System.Drawing.Color.Black;
-            this.viewMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("mgdnds988W.Image")));
-            this.viewMenuItem.Name = "viewMenuItem";
-            this.viewMenuItem.Size = new System.Drawing.Size(97, 23);
-            this.viewMenuItem.Text = "วิธีใช้โปรแกรม";
-            this.viewMenuItem.Click += new System.EventHandler(this.OpenReviewForm);
+            this.howToUseMenuItem.BackColor = System.Drawing.Color.Transparent;
+            this.howToUseMenuItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.howToUseMenuItem.ForeColor = System.Drawing.Color.Black;
+            this.howToUseMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("mgdnds988W.Image")));
+            this.howToUseMenuItem.Name = "howToUseMenuItem";
+            this.howToUseMenuItem.Size = new System.Drawing.Size(97, 23);
+            this.howToUseMenuItem.Text = "วิธีใช้โปรแกรม";
+            this.howToUseMenuItem.Click += new System.EventHandler(this.OpenReviewForm);
             // 
-            // languageMenuItem
+            // demoMenuItem
             // 
-            this.languageMenuItem.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(107)))), ((int)(((byte)(92)))), ((int)(((byte)(115)))));
-            this.languageMenuItem.ForeColor = System.Drawing.Color.White;
-            this.languageMenuItem.Name = "languageMenuItem";
-            this.languageMenuItem.Size = new System.Drawing.Size(195, 23);
-            this.languageMenuItem.Text = "ห้ามแก้ไขอ่อบเจ็ค GalnoRo";
-            this.languageMenuItem.Visible = false;
-            this.languageMenuItem.Click += new System.EventHandler(this.OpenDemoUrl);
+            this.demoMenuItem.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(107)))), ((int)(((byte)(92)))), ((int)(((byte)(115)))));
+            this.demoMenuItem.ForeColor = System.Drawing.Color.White;
+            this.demoMenuItem.Name = "demoMenuItem";
+            this.demoMenuItem.Size = new System.Drawing.Size(195, 23);
+            this.demoMenuItem.Text = "ห้ามแก้ไขอ่อบเจ็ค GalnoRo";
+            this.demoMenuItem.Visible = false;
+            this.demoMenuItem.Click += new System.EventHandler(this.OpenDemoUrl);
             // 
             // toolStrip
             // 
@@ -238,15 +238,15 @@ namespace CymeFen
             this.openSeparator,
             this.saveButton,
             this.saveSeparator,
-            this.stopButton,
-            this.stopSeparator,
-            this.helpButton,
-            this.helpSeparator,
+            this.office365Button,
+            this.office365Separator,
+            this.imapButton,
+            this.imapSeparator,
             this.BuyButton,
-            this.refreshSeparator,
+            this.buySeparator,
             this.ActivateButton,
-            this.cancelSeparator,
-            this.closeButton});
+            this.activateSeparator,
+            this.exitButton});
             this.toolStrip.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.HorizontalStackWithOverflow;
             this.toolStrip.Location = new System.Drawing.Point(0, 27);
             this.toolStrip.Name = "toolStrip1";
@@ -264,7 +264,7 @@ namespace CymeFen
             this.openButton.Size = new System.Drawing.Size(108, 51);
             this.openButton.Text = "เพิ่ม GalnoRo OST";
             this.openButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.openButton.Click += new System.EventHandler(this.RunSaveFromMenu);
+            this.openButton.Click += new System.EventHandler(this.OpenMailboxFromButton);
             // 
             // openSeparator
             //
@@ -287,21 +287,21 @@ namespace CymeFen
             this.saveSeparator.Name = "saveSeparator";
             this.saveSeparator.Size = new System.Drawing.Size(6, 54);
             // 
-            // stopButton
+            // office365Button
             // 
-            this.stopButton.Image = ((System.Drawing.Image)(resources.GetObject("nTDn7w3KXn.Image")));
-            this.stopButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.stopButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.stopButton.Name = "stopButton";
-            this.stopButton.Size = new System.Drawing.Size(118, 51);
-            this.stopButton.Text = "ค้นหา  /  กรอง";
-            this.stopButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.stopButton.Click += new System.EventHandler(this.ExportToOffice365Primary);
+            this.office365Button.Image = ((System.Drawing.Image)(resources.GetObject("nTDn7w3KXn.Image")));
+            this.office365Button.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.office365Button.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.office365Button.Name = "office365Button";
+            this.office365Button.Size = new System.Drawing.Size(118, 51);
+            this.office365Button.Text = "ค้นหา  /  กรอง";
+            this.office365Button.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.office365Button.Click += new System.EventHandler(this.ExportToOffice365Primary);
             // 
-            // stopSeparator
+            // office365Separator
             // 
-            this.stopSeparator.Name = "stopSeparator";
-            this.stopSeparator.Size = new System.Drawing.Size(6, 54);
+            this.office365Separator.Name = "office365Separator";
+            this.office365Separator.Size = new System.Drawing.Size(6, 54);
             // 
             // BuyButton
             // 
@@ -314,10 +314,10 @@ namespace CymeFen
             this.BuyButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             this.BuyButton.Click += new System.EventHandler(this.OpenBuyPage);
             // 
-            // refreshSeparator
+            // buySeparator
             // 
-            this.refreshSeparator.Name = "refreshSeparator";
-            this.refreshSeparator.Size = new System.Drawing.Size(6, 54);
+            this.buySeparator.Name = "buySeparator";
+            this.buySeparator.Size = new System.Drawing.Size(6, 54);
             // 
             // ActivateButton
             // 
@@ -330,21 +330,21 @@ namespace CymeFen
             this.ActivateButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             this.ActivateButton.Click += new System.EventHandler(this.OpenActivateForm);
             // 
-            // cancelSeparator
+            // activateSeparator
             // 
-            this.cancelSeparator.Name = "cancelSeparator";
-            this.cancelSeparator.Size = new System.Drawing.Size(6, 54);
+            this.activateSeparator.Name = "activateSeparator";
+            this.activateSeparator.Size = new System.Drawing.Size(6, 54);
             // 
-            // closeButton
+            // exitButton
             // 
-            this.closeButton.Image = ((System.Drawing.Image)(resources.GetObject("lUanc75lNG.Image")));
-            this.closeButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.closeButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.closeButton.Name = "closeButton";
-            this.closeButton.Size = new System.Drawing.Size(84, 51);
-            this.closeButton.Text = "ตัวเลือก";
-            this.closeButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.closeButton.Click += new System.EventHandler(this.CloseClicked);
+            this.exitButton.Image = ((System.Drawing.Image)(resources.GetObject("lUanc75lNG.Image")));
+            this.exitButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.exitButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.exitButton.Name = "exitButton";
+            this.exitButton.Size = new System.Drawing.Size(84, 51);
+            this.exitButton.Text = "ตัวเลือก";
+            this.exitButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.exitButton.Click += new System.EventHandler(this.CloseClicked);
             // 
             // statusStrip
             // 
@@ -667,26 +667,26 @@ namespace CymeFen
             this.listSplitContainer.Panel2.Controls.Add(this.folderTreePanel);
             this.listSplitContainer.Panel2.Controls.Add(this.dateTextBox);
             this.listSplitContainer.Panel2.Controls.Add(this.ccTextBox);
-            this.listSplitContainer.Panel2.Controls.Add(this.destinationTextBox);
-            this.listSplitContainer.Panel2.Controls.Add(this.searchTextBox);
+            this.listSplitContainer.Panel2.Controls.Add(this.toTextBox);
+            this.listSplitContainer.Panel2.Controls.Add(this.subjectTextBox);
             this.listSplitContainer.Panel2.Controls.Add(this.fromTextBox);
             this.listSplitContainer.Panel2.Controls.Add(this.sourceFileLabel);
             this.listSplitContainer.Panel2.Controls.Add(this.destinationLabel);
-            this.listSplitContainer.Panel2.Controls.Add(this.progressLabel2);
-            this.listSplitContainer.Panel2.Controls.Add(this.progressLabel);
-            this.listSplitContainer.Panel2.Controls.Add(this.countLabel);
+            this.listSplitContainer.Panel2.Controls.Add(this.toLabel);
+            this.listSplitContainer.Panel2.Controls.Add(this.subjectLabel);
+            this.listSplitContainer.Panel2.Controls.Add(this.fromLabel);
             this.listSplitContainer.Size = new System.Drawing.Size(722, 590);
             this.listSplitContainer.SplitterDistance = 253;
             this.listSplitContainer.TabIndex = 0;
             // 
             // messageListView
             // 
-            this.messageListView.AllColumns.Add(this.folderColumn);
-            this.messageListView.AllColumns.Add(this.subjectColumn);
-            this.messageListView.AllColumns.Add(this.fromColumn);
-            this.messageListView.AllColumns.Add(this.dateColumn);
-            this.messageListView.AllColumns.Add(this.sizeColumn);
+            this.messageListView.AllColumns.Add(this.checkColumn);
             this.messageListView.AllColumns.Add(this.attachmentColumn);
+            this.messageListView.AllColumns.Add(this.typeColumn);
+            this.messageListView.AllColumns.Add(this.fromColumn);
+            this.messageListView.AllColumns.Add(this.subjectColumn);
+            this.messageListView.AllColumns.Add(this.dateColumn);
             this.messageListView.AllowColumnReorder = true;
             this.messageListView.AllowDrop = true;
             this.messageListView.AlternateRowBackColor = System.Drawing.Color.MintCream;
@@ -695,12 +695,12 @@ namespace CymeFen
             this.messageListView.CellEditTabChangesRows = true;
             this.messageListView.CellEditUseWholeCell = false;
             this.messageListView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-            this.folderColumn,
-            this.subjectColumn,
+            this.checkColumn,
+            this.attachmentColumn,
+            this.typeColumn,
             this.fromColumn,
-            this.dateColumn,
-            this.sizeColumn,
-            this.attachmentColumn});
+            this.subjectColumn,
+            this.dateColumn});
             this.messageListView.Cursor = System.Windows.Forms.Cursors.Default;
             this.messageListView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.messageListView.FullRowSelect = true;
@@ -729,53 +729,53 @@ namespace CymeFen
             this.messageListView.VirtualMode = true;
             this.messageListView.SelectedIndexChanged += new System.EventHandler(this.OnMessageSelected);
             // 
-            // folderColumn
+            // checkColumn
             // 
-            this.folderColumn.AspectName = "";
-            this.folderColumn.HeaderCheckBox = true;
-            this.folderColumn.HeaderCheckBoxUpdatesRowCheckBoxes = false;
-            this.folderColumn.MaximumWidth = 1;
-            this.folderColumn.Text = "Checked";
-            this.folderColumn.Width = 1;
-            // 
-            // subjectColumn
-            // 
-            this.subjectColumn.AspectName = "";
-            this.subjectColumn.ButtonMaxWidth = 80;
-            this.subjectColumn.HeaderImageKey = "mail_attach.png";
-            this.subjectColumn.ImageAspectName = "";
-            this.subjectColumn.MaximumWidth = 80;
-            this.subjectColumn.Text = "";
-            this.subjectColumn.ToolTipText = "mail_attach.png";
-            this.subjectColumn.Width = 80;
-            // 
-            // fromColumn
-            // 
-            this.fromColumn.AspectName = "";
-            this.fromColumn.ButtonMaxWidth = 90;
-            this.fromColumn.HeaderImageKey = "flag_red.png";
-            this.fromColumn.MaximumWidth = 90;
-            this.fromColumn.Text = "";
-            this.fromColumn.Width = 90;
-            // 
-            // dateColumn
-            // 
-            this.dateColumn.AspectName = "From";
-            this.dateColumn.Text = "From";
-            this.dateColumn.Width = 209;
-            // 
-            // sizeColumn
-            // 
-            this.sizeColumn.AspectName = "Subject";
-            this.sizeColumn.FillsFreeSpace = true;
-            this.sizeColumn.Text = "Subject";
-            this.sizeColumn.Width = 277;
+            this.checkColumn.AspectName = "";
+            this.checkColumn.HeaderCheckBox = true;
+            this.checkColumn.HeaderCheckBoxUpdatesRowCheckBoxes = false;
+            this.checkColumn.MaximumWidth = 1;
+            this.checkColumn.Text = "Checked";
+            this.checkColumn.Width = 1;
             // 
             // attachmentColumn
             // 
-            this.attachmentColumn.AspectName = "Date";
-            this.attachmentColumn.Text = "Date";
-            this.attachmentColumn.Width = 200;
+            this.attachmentColumn.AspectName = "";
+            this.attachmentColumn.ButtonMaxWidth = 80;
+            this.attachmentColumn.HeaderImageKey = "mail_attach.png";
+            this.attachmentColumn.ImageAspectName = "";
+            this.attachmentColumn.MaximumWidth = 80;
+            this.attachmentColumn.Text = "";
+            this.attachmentColumn.ToolTipText = "mail_attach.png";
+            this.attachmentColumn.Width = 80;
+            // 
+            // typeColumn
+            // 
+            this.typeColumn.AspectName = "";
+            this.typeColumn.ButtonMaxWidth = 90;
+            this.typeColumn.HeaderImageKey = "flag_red.png";
+            this.typeColumn.MaximumWidth = 90;
+            this.typeColumn.Text = "";
+            this.typeColumn.Width = 90;
+            // 
+            // fromColumn
+            // 
+            this.fromColumn.AspectName = "From";
+            this.fromColumn.Text = "From";
+            this.fromColumn.Width = 209;
+            // 
+            // subjectColumn
+            // 
+            this.subjectColumn.AspectName = "Subject";
+            this.subjectColumn.FillsFreeSpace = true;
+            this.subjectColumn.Text = "Subject";
+            this.subjectColumn.Width = 277;
+            // 
+            // dateColumn
+            // 
+            this.dateColumn.AspectName = "Date";
+            this.dateColumn.Text = "Date";
+            this.dateColumn.Width = 200;
             // 
             // largeImageList2
             // 
@@ -880,31 +880,31 @@ namespace CymeFen
             this.ccTextBox.TabIndex = 13;
             this.ccTextBox.Text = "ObjFileName";
             // 
-            // destinationTextBox
+            // toTextBox
             // 
-            this.destinationTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            this.toTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.destinationTextBox.BackColor = System.Drawing.SystemColors.ButtonFace;
-            this.destinationTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.destinationTextBox.Enabled = false;
-            this.destinationTextBox.Location = new System.Drawing.Point(56, 52);
-            this.destinationTextBox.Name = "destinationTextBox";
-            this.destinationTextBox.Size = new System.Drawing.Size(285, 13);
-            this.destinationTextBox.TabIndex = 12;
-            this.destinationTextBox.Text = "ObjFileName";
+            this.toTextBox.BackColor = System.Drawing.SystemColors.ButtonFace;
+            this.toTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.toTextBox.Enabled = false;
+            this.toTextBox.Location = new System.Drawing.Point(56, 52);
+            this.toTextBox.Name = "toTextBox";
+            this.toTextBox.Size = new System.Drawing.Size(285, 13);
+            this.toTextBox.TabIndex = 12;
+            this.toTextBox.Text = "ObjFileName";
             // 
-            // searchTextBox
+            // subjectTextBox
             // 
-            this.searchTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            this.subjectTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.searchTextBox.BackColor = System.Drawing.SystemColors.ButtonFace;
-            this.searchTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.searchTextBox.Enabled = false;
-            this.searchTextBox.Location = new System.Drawing.Point(56, 26);
-            this.searchTextBox.Name = "searchTextBox";
-            this.searchTextBox.Size = new System.Drawing.Size(263, 13);
-            this.searchTextBox.TabIndex = 11;
-            this.searchTextBox.Text = "ObjFileName";
+            this.subjectTextBox.BackColor = System.Drawing.SystemColors.ButtonFace;
+            this.subjectTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.subjectTextBox.Enabled = false;
+            this.subjectTextBox.Location = new System.Drawing.Point(56, 26);
+            this.subjectTextBox.Name = "subjectTextBox";
+            this.subjectTextBox.Size = new System.Drawing.Size(263, 13);
+            this.subjectTextBox.TabIndex = 11;
+            this.subjectTextBox.Text = "ObjFileName";
             // 
             // fromTextBox
             // 
@@ -939,32 +939,32 @@ namespace CymeFen
             this.destinationLabel.TabIndex = 7;
             this.destinationLabel.Text = "VMB : ";
             // 
-            // progressLabel2
+            // toLabel
             // 
-            this.progressLabel2.AutoSize = true;
-            this.progressLabel2.Location = new System.Drawing.Point(5, 52);
-            this.progressLabel2.Name = "progressLabel2";
-            this.progressLabel2.Size = new System.Drawing.Size(29, 13);
-            this.progressLabel2.TabIndex = 6;
-            this.progressLabel2.Text = "To : ";
+            this.toLabel.AutoSize = true;
+            this.toLabel.Location = new System.Drawing.Point(5, 52);
+            this.toLabel.Name = "toLabel";
+            this.toLabel.Size = new System.Drawing.Size(29, 13);
+            this.toLabel.TabIndex = 6;
+            this.toLabel.Text = "To : ";
             // 
-            // progressLabel
+            // subjectLabel
             // 
-            this.progressLabel.AutoSize = true;
-            this.progressLabel.Location = new System.Drawing.Point(4, 26);
-            this.progressLabel.Name = "progressLabel";
-            this.progressLabel.Size = new System.Drawing.Size(52, 13);
-            this.progressLabel.TabIndex = 5;
-            this.progressLabel.Text = "Subject : ";
+            this.subjectLabel.AutoSize = true;
+            this.subjectLabel.Location = new System.Drawing.Point(4, 26);
+            this.subjectLabel.Name = "subjectLabel";
+            this.subjectLabel.Size = new System.Drawing.Size(52, 13);
+            this.subjectLabel.TabIndex = 5;
+            this.subjectLabel.Text = "Subject : ";
             // 
-            // countLabel
+            // fromLabel
             // 
-            this.countLabel.AutoSize = true;
-            this.countLabel.Location = new System.Drawing.Point(5, 4);
-            this.countLabel.Name = "countLabel";
-            this.countLabel.Size = new System.Drawing.Size(39, 13);
-            this.countLabel.TabIndex = 4;
-            this.countLabel.Text = "From : ";
+            this.fromLabel.AutoSize = true;
+            this.fromLabel.Location = new System.Drawing.Point(5, 4);
+            this.fromLabel.Name = "fromLabel";
+            this.fromLabel.Size = new System.Drawing.Size(39, 13);
+            this.fromLabel.TabIndex = 4;
+            this.fromLabel.Text = "From : ";
             // 
             // logoPictureBox
             // 
@@ -978,21 +978,21 @@ namespace CymeFen
             this.logoPictureBox.TabIndex = 4;
             this.logoPictureBox.TabStop = false;
             // 
-            // helpButton
+            // imapButton
             // 
-            this.helpButton.Image = ((System.Drawing.Image)(resources.GetObject("T5NnXTjtDJ.Image")));
-            this.helpButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.helpButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.helpButton.Name = "helpButton";
-            this.helpButton.Size = new System.Drawing.Size(114, 51);
-            this.helpButton.Text = "ค่าตัวเลือก";
-            this.helpButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.helpButton.Click += new System.EventHandler(this.ExportToImapServer);
+            this.imapButton.Image = ((System.Drawing.Image)(resources.GetObject("T5NnXTjtDJ.Image")));
+            this.imapButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.imapButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.imapButton.Name = "imapButton";
+            this.imapButton.Size = new System.Drawing.Size(114, 51);
+            this.imapButton.Text = "ค่าตัวเลือก";
+            this.imapButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.imapButton.Click += new System.EventHandler(this.ExportToImapServer);
             // 
-            // helpSeparator
+            // imapSeparator
             // 
-            this.helpSeparator.Name = "helpSeparator";
-            this.helpSeparator.Size = new System.Drawing.Size(6, 54);
+            this.imapSeparator.Name = "imapSeparator";
+            this.imapSeparator.Size = new System.Drawing.Size(6, 54);
             // 
             // CymeFen
             // 

@@ -78,10 +78,10 @@ namespace CymeFen
     {
       // The header keys match the keys the row getters return for an attachment and for the
       // default item icon.
-      this.subjectColumn.ImageKey = StringTable.LocalizedStrings.GetString(24064);
-      this.fromColumn.ImageKey = StringTable.LocalizedStrings.GetString(24264);
-      this.subjectColumn.ImageGetter = new ImageGetterDelegate(this.GetStatusImage);
-      this.fromColumn.ImageGetter = new ImageGetterDelegate(this.GetTypeImage);
+      this.attachmentColumn.ImageKey = StringTable.LocalizedStrings.GetString(24064);
+      this.typeColumn.ImageKey = StringTable.LocalizedStrings.GetString(24264);
+      this.attachmentColumn.ImageGetter = new ImageGetterDelegate(this.GetStatusImage);
+      this.typeColumn.ImageGetter = new ImageGetterDelegate(this.GetTypeImage);
     }
 
     private object GetStatusImage(object rowObject)

@@ -39,9 +39,9 @@ namespace CymeFen
 
                     if (countfile > 0)
                     {
-                        if (progressLabel.InvokeRequired)
+                        if (subjectLabel.InvokeRequired)
                         {
-                            progressLabel.Invoke(new MethodInvoker(delegate
+                            subjectLabel.Invoke(new MethodInvoker(delegate
                             {
                                 statusLabel.Text = Resources.ProcessingMsg + cFolderInfo.TreeNode.FullPath + "...";
                             }));
@@ -221,9 +221,9 @@ namespace CymeFen
                                         filteredHeaders.Add(tempheader);
                                         countj = countj + 1;
 
-                                        if (progressLabel.InvokeRequired)
+                                        if (subjectLabel.InvokeRequired)
                                         {
-                                            progressLabel.Invoke(new MethodInvoker(delegate
+                                            subjectLabel.Invoke(new MethodInvoker(delegate
                                             {
                                                 // countj has already been advanced, so the status
                                                 // counts from 1; with 3 files it shows 1/3, 2/3,
@@ -528,9 +528,9 @@ namespace CymeFen
             }
 
             // The reset runs even after a failure, because the exception is caught above.
-            if (progressLabel.InvokeRequired)
+            if (subjectLabel.InvokeRequired)
             {
-                progressLabel.Invoke(new MethodInvoker(ResetProgress));
+                subjectLabel.Invoke(new MethodInvoker(ResetProgress));
             }
             else
             {
@@ -711,9 +711,9 @@ namespace CymeFen
                     Mime document = this.selectedFolder.MBOXMessageList[docIndex];
 
                     fromTextBox.Text = documentInfo.szFrom;
-                    searchTextBox.Text = documentInfo.szSubject;
+                    subjectTextBox.Text = documentInfo.szSubject;
                     dateTextBox.Text = documentInfo.szDate;
-                    destinationTextBox.Text = documentInfo.szTO;
+                    toTextBox.Text = documentInfo.szTO;
                     ccTextBox.Text = documentInfo.szCC;
                     attachmentListView.Items.Clear();
                     String bodyFile = "";

@@ -25,23 +25,23 @@ namespace CymeFen
 
         private ToolStripMenuItem fileMenuItem;
 
-        private ToolStripMenuItem toolsMenuItem;
+        private ToolStripMenuItem openMenuItem;
 
         private FastObjectListView messageListView;
 
-        private OLVColumn subjectColumn;
+        private OLVColumn attachmentColumn;
+
+        private OLVColumn typeColumn;
 
         private OLVColumn fromColumn;
 
+        private OLVColumn subjectColumn;
+
         private OLVColumn dateColumn;
-
-        private OLVColumn sizeColumn;
-
-        private OLVColumn attachmentColumn;
 
         private WebBrowser OfferBrowser;
 
-        private OLVColumn folderColumn;
+        private OLVColumn checkColumn;
 
         private ListView attachmentListView;
 
@@ -49,17 +49,17 @@ namespace CymeFen
 
         private Label destinationLabel;
 
-        private Label progressLabel2;
+        private Label toLabel;
 
-        private Label progressLabel;
+        private Label subjectLabel;
 
-        private Label countLabel;
+        private Label fromLabel;
 
         private TextBox ccTextBox;
 
-        private TextBox destinationTextBox;
+        private TextBox toTextBox;
 
-        private TextBox searchTextBox;
+        private TextBox subjectTextBox;
 
         private TextBox fromTextBox;
 
@@ -75,9 +75,9 @@ namespace CymeFen
 
         private ToolStripSeparator saveSeparator;
 
-        private ToolStripButton closeButton;
+        private ToolStripButton exitButton;
 
-        private ToolStripMenuItem fileOpenMenuItem;
+        private ToolStripMenuItem exportMenuItem;
 
         private ToolStripMenuItem exitMenuItem;
 
@@ -97,9 +97,9 @@ namespace CymeFen
 
         private TabPage folderTabPage;
 
-        private ToolStripButton stopButton;
+        private ToolStripButton office365Button;
 
-        private ToolStripSeparator stopSeparator;
+        private ToolStripSeparator office365Separator;
 
         private ToolStripProgressBar progressBar;
 
@@ -135,21 +135,21 @@ namespace CymeFen
 
         private PictureBox logoPictureBox;
 
-        private ToolStripMenuItem viewMenuItem;
+        private ToolStripMenuItem howToUseMenuItem;
 
         private ToolStripButton BuyButton;
 
-        private ToolStripSeparator refreshSeparator;
+        private ToolStripSeparator buySeparator;
 
         private ToolStripButton ActivateButton;
 
-        private ToolStripSeparator cancelSeparator;
+        private ToolStripSeparator activateSeparator;
 
-        private ToolStripMenuItem languageMenuItem;
+        private ToolStripMenuItem demoMenuItem;
 
-        private ToolStripButton helpButton;
+        private ToolStripButton imapButton;
 
-        private ToolStripSeparator helpSeparator;
+        private ToolStripSeparator imapSeparator;
 
         /// <summary>
         /// Because this is static, the flag is shared across all instances of the form, as is

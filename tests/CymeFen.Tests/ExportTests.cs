@@ -91,9 +91,9 @@ namespace CymeFen.Tests
 
         [Theory]
         [InlineData("PST", "unlimitedRadioButton", "<subject>Inbox 30</subject>", "saveButton")]
-        [InlineData("MSG", "separateRadioButton", "D0-CF-11-E0", "fileOpenMenuItem")]
+        [InlineData("MSG", "separateRadioButton", "D0-CF-11-E0", "exportMenuItem")]
         [InlineData("EML", "splitBySizeRadioButton", "Subject: Inbox 1", "saveButton")]
-        [InlineData("MBOX", "splitByFolderRadioButton", "Subject: Inbox 30", "fileOpenMenuItem")]
+        [InlineData("MBOX", "splitByFolderRadioButton", "Subject: Inbox 30", "exportMenuItem")]
         public void ExportWritesTheTickedFoldersAndStopsAt30MessagesInTrial(string format, string radio, string content, string item)
         {
             string store = TestStore.Write("export.ost", ("Inbox", "IPF.Note", 31), ("Sent", "IPF.Note", 2), ("Drafts", "IPF.Note", 3));

@@ -46,7 +46,7 @@ namespace CymeFen.Tests
                     status = ((Label)Ui.Get(f, "statusLabel")).Text;
                     return Ui.Press(f, "Cancel");
                 };
-                Ui.Click(form, "stopButton");
+                Ui.Click(form, "office365Button");
                 Assert.True(started);
                 form.Dispose();
             }
@@ -103,7 +103,7 @@ namespace CymeFen.Tests
             using (Ui ui = new Ui())
             {
                 CymeFen form = MailboxTests.Open(ui, MailboxTests.Sample);
-                Ui.Click(form, "helpButton");
+                Ui.Click(form, "imapButton");
                 Assert.StartsWith("MessageBoxForm:#40044|", ui.Seen.Last());
                 Assert.False(ui.Saw("ExportToIMAPSERVER"));
                 form.Dispose();

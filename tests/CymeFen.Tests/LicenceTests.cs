@@ -28,7 +28,7 @@ namespace CymeFen.Tests
                 Assert.StartsWith("LicenseForm:", licence);
                 Assert.Contains("|Galnoro Ost To Pst Converter|", licence);
                 Assert.Contains("|#3880|", licence);
-                Ui.Click(form, "viewMenuItem");
+                Ui.Click(form, "howToUseMenuItem");
                 Assert.StartsWith("ReviewForm:Galnoro Ost To Pst Converter|", ui.Seen.Last());
                 Assert.Contains("#3880", ui.Seen.Last());
                 form.Dispose();

@@ -151,9 +151,9 @@ namespace CymeFen.Tests
                 ObjectListView list = Select(form, tree, Node(tree, "Inbox"));
                 list.Items[0].Selected = true;
                 Assert.Equal("Maria Lopez(maria.lopez@example.com)", ((TextBox)Ui.Get(form, "fromTextBox")).Text);
-                Assert.Equal("Quarterly report", ((TextBox)Ui.Get(form, "searchTextBox")).Text);
+                Assert.Equal("Quarterly report", ((TextBox)Ui.Get(form, "subjectTextBox")).Text);
                 Assert.Equal(new DateTime(2024, 3, 4, 9, 15, 0).ToString(), ((TextBox)Ui.Get(form, "dateTextBox")).Text);
-                Assert.Equal("Tom Baker[tom.baker@example.com];", ((TextBox)Ui.Get(form, "destinationTextBox")).Text);
+                Assert.Equal("Tom Baker[tom.baker@example.com];", ((TextBox)Ui.Get(form, "toTextBox")).Text);
                 Assert.Equal("report-notes.txt", ((ListView)Ui.Get(form, "attachmentListView")).Items[0].Text);
                 string body = Path.Combine(Path.GetTempPath(), "bodytemp.html");
                 Assert.Contains("the notes for the quarterly report are attached", File.ReadAllText(body));
@@ -219,7 +219,7 @@ namespace CymeFen.Tests
                 Assert.Contains(ui.Seen, s => s.StartsWith("MessageBoxForm:Select any EDB/NSF/PST file."));
                 Assert.Equal(2, presses);
                 Assert.Empty(((TreeView)Ui.Get(form, "folderTree")).Nodes);
-                Ui.Click(form, "toolsMenuItem");
+                Ui.Click(form, "openMenuItem");
                 Assert.Equal(3, presses);
                 form.Dispose();
             }

@@ -38,7 +38,7 @@ namespace CymeFen.Tests
                 Assert.StartsWith("MessageBoxForm:#39964", ui.Seen.Last());
                 Assert.False(form.IsDisposed);
                 Assert.True(form.Visible);
-                foreach (string item in new[] { "exitMenuItem", "closeButton" })
+                foreach (string item in new[] { "exitMenuItem", "exitButton" })
                 {
                     int seen = ui.Seen.Count;
                     Ui.Click(form, item);
