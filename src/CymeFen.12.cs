@@ -206,33 +206,33 @@ namespace CymeFen
             // including the default band, uses the main folder tree.
             if (ActiveBandKey == StringTable.LocalizedStrings.GetString(39692))
             {
-                _SO.treeView = ContactsTree;
-                _SO.FolderList = ContactsFolderList;
+                _SO.treeView = OtherTree;
+                _SO.FolderList = OtherFolderList;
             }
             else if (ActiveBandKey == StringTable.LocalizedStrings.GetString(4330))
             {
-                _SO.treeView = DraftsTree;
-                _SO.FolderList = DraftsFolderList;
+                _SO.treeView = MailTree;
+                _SO.FolderList = MailFolderList;
             }
             else if (ActiveBandKey == StringTable.LocalizedStrings.GetString(4446))
             {
-                _SO.treeView = SentTree;
-                _SO.FolderList = SentFolderList;
+                _SO.treeView = ContactsTree;
+                _SO.FolderList = ContactsFolderList;
             }
             else if (ActiveBandKey == StringTable.LocalizedStrings.GetString(4228))
             {
-                _SO.treeView = JournalTree;
-                _SO.FolderList = JournalFolderList;
+                _SO.treeView = CalendarTree;
+                _SO.FolderList = CalendarFolderList;
             }
             else if (ActiveBandKey == StringTable.LocalizedStrings.GetString(4272))
             {
-                _SO.treeView = TrashTree;
-                _SO.FolderList = TrashFolderList;
+                _SO.treeView = TasksTree;
+                _SO.FolderList = TasksFolderList;
             }
             else if (ActiveBandKey == StringTable.LocalizedStrings.GetString(4466))
             {
-                _SO.treeView = AboutTree;
-                _SO.FolderList = AboutFolderList;
+                _SO.treeView = AppointmentsTree;
+                _SO.FolderList = AppointmentsFolderList;
             }
             else
             {
@@ -803,14 +803,14 @@ namespace CymeFen
 
             else
 
-                if (_EVEN.NewActiveBand == ContactsBand)
+                if (_EVEN.NewActiveBand == OtherBand)
                 {
                     ActiveBandKey = StringTable.LocalizedStrings.GetString(39692);
                 }
 
                 else
 
-                    if (_EVEN.NewActiveBand == DraftsBand)
+                    if (_EVEN.NewActiveBand == MailBand)
                     {
                         ActiveBandKey = StringTable.LocalizedStrings.GetString(4330);
                     }
@@ -818,7 +818,7 @@ namespace CymeFen
                     else
 
 
-                        if (_EVEN.NewActiveBand == SentBand)
+                        if (_EVEN.NewActiveBand == ContactsBand)
                         {
                             ActiveBandKey = StringTable.LocalizedStrings.GetString(4446);
                         }
@@ -826,7 +826,7 @@ namespace CymeFen
 
                         else
 
-                            if (_EVEN.NewActiveBand == JournalBand)
+                            if (_EVEN.NewActiveBand == CalendarBand)
                             {
 
                                 ActiveBandKey = StringTable.LocalizedStrings.GetString(4228);
@@ -835,7 +835,7 @@ namespace CymeFen
 
                             else
 
-                                if (_EVEN.NewActiveBand == TrashBand)
+                                if (_EVEN.NewActiveBand == TasksBand)
                                 {
 
                                     ActiveBandKey = StringTable.LocalizedStrings.GetString(4272);
@@ -844,7 +844,7 @@ namespace CymeFen
 
                                 else
 
-                                    if (_EVEN.NewActiveBand == AboutBand)
+                                    if (_EVEN.NewActiveBand == AppointmentsBand)
                                     {
                                         ActiveBandKey = StringTable.LocalizedStrings.GetString(4466);
                                     }
@@ -857,7 +857,7 @@ namespace CymeFen
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void NoOpHandlerB(object _SENDER, EventArgs _EVEN)
+        private void MailBandClicked(object _SENDER, EventArgs _EVEN)
         {
            
         }

@@ -41,12 +41,12 @@ namespace CymeFen
         private void InitializeTreeViews()
         {
             // Each tree gets its own localized caption.
-            this.PopulateTree(StringTable.LocalizedStrings.GetString(4348), this.DraftsTree);
-            this.PopulateTree(StringTable.LocalizedStrings.GetString(4108), this.SentTree);
-            this.PopulateTree(StringTable.LocalizedStrings.GetString(4240), this.JournalTree);
-            this.PopulateTree(StringTable.LocalizedStrings.GetString(27946), this.TrashTree);
-            this.PopulateTree(StringTable.LocalizedStrings.GetString(4182), this.AboutTree);
-            this.PopulateTree(StringTable.LocalizedStrings.GetString(27960), this.ContactsTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(4348), this.MailTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(4108), this.ContactsTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(4240), this.CalendarTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(27946), this.TasksTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(4182), this.AppointmentsTree);
+            this.PopulateTree(StringTable.LocalizedStrings.GetString(27960), this.OtherTree);
         }
         #endregion Tree Views
         //====================================================================//
@@ -233,12 +233,12 @@ namespace CymeFen
                     // All trees are cleared before RunWorkerAsync, so the worker never adds nodes
                     // to a tree that is still being emptied.
                     form.folderTree.Nodes.Clear();
+                    form.OtherTree.Nodes.Clear();
+                    form.AppointmentsTree.Nodes.Clear();
+                    form.TasksTree.Nodes.Clear();
+                    form.CalendarTree.Nodes.Clear();
                     form.ContactsTree.Nodes.Clear();
-                    form.AboutTree.Nodes.Clear();
-                    form.TrashTree.Nodes.Clear();
-                    form.JournalTree.Nodes.Clear();
-                    form.SentTree.Nodes.Clear();
-                    form.DraftsTree.Nodes.Clear();
+                    form.MailTree.Nodes.Clear();
                     // A new worker is made for each pick. DoWork runs on a pool thread, so
                     // LoadDataWork must not touch controls directly. The parameterless methods in
                     // the helper classes below only set controls from their captured fields.

@@ -60,21 +60,21 @@ namespace CymeFen
             this.statusLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.mainSplitContainer = new System.Windows.Forms.SplitContainer();
             this.navigationBar = new Guifreaks.NavigationBar.NaviBar(this.components);
-            this.SentBand = new Guifreaks.NavigationBar.NaviBand(this.components);
-            this.SentTree = new System.Windows.Forms.TreeView();
-            this.smallImageList = new System.Windows.Forms.ImageList(this.components);
-            this.AboutBand = new Guifreaks.NavigationBar.NaviBand(this.components);
-            this.AboutTree = new System.Windows.Forms.TreeView();
-            this.DefaultBand = new Guifreaks.NavigationBar.NaviBand(this.components);
-            this.folderTree = new System.Windows.Forms.TreeView();
             this.ContactsBand = new Guifreaks.NavigationBar.NaviBand(this.components);
             this.ContactsTree = new System.Windows.Forms.TreeView();
-            this.JournalBand = new Guifreaks.NavigationBar.NaviBand(this.components);
-            this.JournalTree = new System.Windows.Forms.TreeView();
-            this.DraftsBand = new Guifreaks.NavigationBar.NaviBand(this.components);
-            this.DraftsTree = new System.Windows.Forms.TreeView();
-            this.TrashBand = new Guifreaks.NavigationBar.NaviBand(this.components);
-            this.TrashTree = new System.Windows.Forms.TreeView();
+            this.smallImageList = new System.Windows.Forms.ImageList(this.components);
+            this.AppointmentsBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.AppointmentsTree = new System.Windows.Forms.TreeView();
+            this.DefaultBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.folderTree = new System.Windows.Forms.TreeView();
+            this.OtherBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.OtherTree = new System.Windows.Forms.TreeView();
+            this.CalendarBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.CalendarTree = new System.Windows.Forms.TreeView();
+            this.MailBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.MailTree = new System.Windows.Forms.TreeView();
+            this.TasksBand = new Guifreaks.NavigationBar.NaviBand(this.components);
+            this.TasksTree = new System.Windows.Forms.TreeView();
             this.listSplitContainer = new System.Windows.Forms.SplitContainer();
             this.messageListView = new Welbelix.FastObjectListView();
             this.checkColumn = new Welbelix.OLVColumn();
@@ -111,20 +111,20 @@ namespace CymeFen
             this.mainSplitContainer.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.navigationBar)).BeginInit();
             this.navigationBar.SuspendLayout();
-            this.SentBand.ClientArea.SuspendLayout();
-            this.SentBand.SuspendLayout();
-            this.AboutBand.ClientArea.SuspendLayout();
-            this.AboutBand.SuspendLayout();
-            this.DefaultBand.ClientArea.SuspendLayout();
-            this.DefaultBand.SuspendLayout();
             this.ContactsBand.ClientArea.SuspendLayout();
             this.ContactsBand.SuspendLayout();
-            this.JournalBand.ClientArea.SuspendLayout();
-            this.JournalBand.SuspendLayout();
-            this.DraftsBand.ClientArea.SuspendLayout();
-            this.DraftsBand.SuspendLayout();
-            this.TrashBand.ClientArea.SuspendLayout();
-            this.TrashBand.SuspendLayout();
+            this.AppointmentsBand.ClientArea.SuspendLayout();
+            this.AppointmentsBand.SuspendLayout();
+            this.DefaultBand.ClientArea.SuspendLayout();
+            this.DefaultBand.SuspendLayout();
+            this.OtherBand.ClientArea.SuspendLayout();
+            this.OtherBand.SuspendLayout();
+            this.CalendarBand.ClientArea.SuspendLayout();
+            this.CalendarBand.SuspendLayout();
+            this.MailBand.ClientArea.SuspendLayout();
+            this.MailBand.SuspendLayout();
+            this.TasksBand.ClientArea.SuspendLayout();
+            this.TasksBand.SuspendLayout();
             this.listSplitContainer.Panel1.SuspendLayout();
             this.listSplitContainer.Panel2.SuspendLayout();
             this.listSplitContainer.SuspendLayout();
@@ -389,17 +389,17 @@ namespace CymeFen
             // 
             // navigationBar
             // 
-            this.navigationBar.ActiveBand = this.SentBand;
+            this.navigationBar.ActiveBand = this.ContactsBand;
             this.navigationBar.AutoScroll = true;
             this.navigationBar.BackColor = System.Drawing.Color.White;
             this.navigationBar.ButtonHeight = 35;
-            this.navigationBar.Controls.Add(this.SentBand);
-            this.navigationBar.Controls.Add(this.AboutBand);
-            this.navigationBar.Controls.Add(this.DefaultBand);
             this.navigationBar.Controls.Add(this.ContactsBand);
-            this.navigationBar.Controls.Add(this.JournalBand);
-            this.navigationBar.Controls.Add(this.DraftsBand);
-            this.navigationBar.Controls.Add(this.TrashBand);
+            this.navigationBar.Controls.Add(this.AppointmentsBand);
+            this.navigationBar.Controls.Add(this.DefaultBand);
+            this.navigationBar.Controls.Add(this.OtherBand);
+            this.navigationBar.Controls.Add(this.CalendarBand);
+            this.navigationBar.Controls.Add(this.MailBand);
+            this.navigationBar.Controls.Add(this.TasksBand);
             this.navigationBar.Dock = System.Windows.Forms.DockStyle.Fill;
             this.navigationBar.HeaderHeight = 32;
             this.navigationBar.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
@@ -413,35 +413,35 @@ namespace CymeFen
             this.navigationBar.Text = "naviBar1";
             this.navigationBar.ActiveBandChanging += new Guifreaks.NavigationBar.NaviBandEventHandler(this.OnActiveBandChanged);
             // 
-            // SentBand.ClientArea
+            // ContactsBand.ClientArea
             // 
-            this.SentBand.ClientArea.Controls.Add(this.SentTree);
-            this.SentBand.ClientArea.Location = new System.Drawing.Point(0, 0);
-            this.SentBand.ClientArea.Name = "ClientArea";
-            this.SentBand.ClientArea.Size = new System.Drawing.Size(257, 515);
-            this.SentBand.ClientArea.TabIndex = 0;
-            this.SentBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("qyWni9qw7F.LargeImage")));
-            this.SentBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
-            this.SentBand.Location = new System.Drawing.Point(1, 32);
-            this.SentBand.Name = "SentBand";
-            this.SentBand.Size = new System.Drawing.Size(257, 515);
-            this.SentBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("qyWni9qw7F.SmallImage")));
-            this.SentBand.TabIndex = 3;
-            this.SentBand.Text = "Inbox";
+            this.ContactsBand.ClientArea.Controls.Add(this.ContactsTree);
+            this.ContactsBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.ContactsBand.ClientArea.Name = "ClientArea";
+            this.ContactsBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.ContactsBand.ClientArea.TabIndex = 0;
+            this.ContactsBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("qyWni9qw7F.LargeImage")));
+            this.ContactsBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.ContactsBand.Location = new System.Drawing.Point(1, 32);
+            this.ContactsBand.Name = "ContactsBand";
+            this.ContactsBand.Size = new System.Drawing.Size(257, 515);
+            this.ContactsBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("qyWni9qw7F.SmallImage")));
+            this.ContactsBand.TabIndex = 3;
+            this.ContactsBand.Text = "Inbox";
             // 
-            // SentTree
+            // ContactsTree
             // 
-            this.SentTree.CheckBoxes = true;
-            this.SentTree.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.SentTree.ImageIndex = 0;
-            this.SentTree.ImageList = this.smallImageList;
-            this.SentTree.Location = new System.Drawing.Point(0, 0);
-            this.SentTree.Name = "SentTree";
-            this.SentTree.SelectedImageIndex = 0;
-            this.SentTree.Size = new System.Drawing.Size(257, 515);
-            this.SentTree.TabIndex = 18;
-            this.SentTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnCheckTreeFiveAfterCheck);
-            this.SentTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnPrimaryFolderSelected);
+            this.ContactsTree.CheckBoxes = true;
+            this.ContactsTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ContactsTree.ImageIndex = 0;
+            this.ContactsTree.ImageList = this.smallImageList;
+            this.ContactsTree.Location = new System.Drawing.Point(0, 0);
+            this.ContactsTree.Name = "ContactsTree";
+            this.ContactsTree.SelectedImageIndex = 0;
+            this.ContactsTree.Size = new System.Drawing.Size(257, 515);
+            this.ContactsTree.TabIndex = 18;
+            this.ContactsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.ContactsTreeAfterCheck);
+            this.ContactsTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.ContactsTreeAfterSelect);
             // 
             // smallImageList
             // 
@@ -463,35 +463,35 @@ namespace CymeFen
             this.smallImageList.Images.SetKeyName(13, "formmailcenterbtnNEW.png");
             this.smallImageList.Images.SetKeyName(14, "imap_172.png");
             // 
-            // AboutBand.ClientArea
+            // AppointmentsBand.ClientArea
             // 
-            this.AboutBand.ClientArea.Controls.Add(this.AboutTree);
-            this.AboutBand.ClientArea.Location = new System.Drawing.Point(0, 0);
-            this.AboutBand.ClientArea.Name = "ClientArea";
-            this.AboutBand.ClientArea.Size = new System.Drawing.Size(257, 515);
-            this.AboutBand.ClientArea.TabIndex = 0;
-            this.AboutBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("iO4n6QwUtG.LargeImage")));
-            this.AboutBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
-            this.AboutBand.Location = new System.Drawing.Point(1, 32);
-            this.AboutBand.Name = "AboutBand";
-            this.AboutBand.Size = new System.Drawing.Size(257, 515);
-            this.AboutBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("iO4n6QwUtG.SmallImage")));
-            this.AboutBand.TabIndex = 14;
-            this.AboutBand.Text = "Drafts";
+            this.AppointmentsBand.ClientArea.Controls.Add(this.AppointmentsTree);
+            this.AppointmentsBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.AppointmentsBand.ClientArea.Name = "ClientArea";
+            this.AppointmentsBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.AppointmentsBand.ClientArea.TabIndex = 0;
+            this.AppointmentsBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("iO4n6QwUtG.LargeImage")));
+            this.AppointmentsBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.AppointmentsBand.Location = new System.Drawing.Point(1, 32);
+            this.AppointmentsBand.Name = "AppointmentsBand";
+            this.AppointmentsBand.Size = new System.Drawing.Size(257, 515);
+            this.AppointmentsBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("iO4n6QwUtG.SmallImage")));
+            this.AppointmentsBand.TabIndex = 14;
+            this.AppointmentsBand.Text = "Drafts";
             // 
-            // AboutTree
+            // AppointmentsTree
             // 
-            this.AboutTree.CheckBoxes = true;
-            this.AboutTree.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.AboutTree.ImageIndex = 0;
-            this.AboutTree.ImageList = this.smallImageList;
-            this.AboutTree.Location = new System.Drawing.Point(0, 0);
-            this.AboutTree.Name = "AboutTree";
-            this.AboutTree.SelectedImageIndex = 0;
-            this.AboutTree.Size = new System.Drawing.Size(257, 515);
-            this.AboutTree.TabIndex = 18;
-            this.AboutTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnCheckTreeTwoAfterCheck);
-            this.AboutTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnTertiaryFolderSelected);
+            this.AppointmentsTree.CheckBoxes = true;
+            this.AppointmentsTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.AppointmentsTree.ImageIndex = 0;
+            this.AppointmentsTree.ImageList = this.smallImageList;
+            this.AppointmentsTree.Location = new System.Drawing.Point(0, 0);
+            this.AppointmentsTree.Name = "AppointmentsTree";
+            this.AppointmentsTree.SelectedImageIndex = 0;
+            this.AppointmentsTree.Size = new System.Drawing.Size(257, 515);
+            this.AppointmentsTree.TabIndex = 18;
+            this.AppointmentsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.AppointmentsTreeAfterCheck);
+            this.AppointmentsTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.AppointmentsTreeAfterSelect);
             // 
             // DefaultBand.ClientArea
             // 
@@ -525,127 +525,127 @@ namespace CymeFen
             this.folderTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.FolderTreeAfterCheck);
             this.folderTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnFolderSelected);
             // 
-            // ContactsBand.ClientArea
+            // OtherBand.ClientArea
             // 
-            this.ContactsBand.ClientArea.BackColor = System.Drawing.SystemColors.ActiveCaption;
-            this.ContactsBand.ClientArea.Controls.Add(this.ContactsTree);
-            this.ContactsBand.ClientArea.Location = new System.Drawing.Point(0, 0);
-            this.ContactsBand.ClientArea.Name = "ClientArea";
-            this.ContactsBand.ClientArea.Size = new System.Drawing.Size(257, 515);
-            this.ContactsBand.ClientArea.TabIndex = 0;
-            this.ContactsBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("B42nx3WwDh.LargeImage")));
-            this.ContactsBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
-            this.ContactsBand.Location = new System.Drawing.Point(1, 32);
-            this.ContactsBand.Name = "ContactsBand";
-            this.ContactsBand.Size = new System.Drawing.Size(257, 515);
-            this.ContactsBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("B42nx3WwDh.SmallImage")));
-            this.ContactsBand.TabIndex = 1;
-            this.ContactsBand.Text = "Sent Mail";
+            this.OtherBand.ClientArea.BackColor = System.Drawing.SystemColors.ActiveCaption;
+            this.OtherBand.ClientArea.Controls.Add(this.OtherTree);
+            this.OtherBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.OtherBand.ClientArea.Name = "ClientArea";
+            this.OtherBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.OtherBand.ClientArea.TabIndex = 0;
+            this.OtherBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("B42nx3WwDh.LargeImage")));
+            this.OtherBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.OtherBand.Location = new System.Drawing.Point(1, 32);
+            this.OtherBand.Name = "OtherBand";
+            this.OtherBand.Size = new System.Drawing.Size(257, 515);
+            this.OtherBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("B42nx3WwDh.SmallImage")));
+            this.OtherBand.TabIndex = 1;
+            this.OtherBand.Text = "Sent Mail";
             // 
-            // ContactsTree
+            // OtherTree
             // 
-            this.ContactsTree.CheckBoxes = true;
-            this.ContactsTree.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.ContactsTree.ImageIndex = 0;
-            this.ContactsTree.ImageList = this.smallImageList;
-            this.ContactsTree.Location = new System.Drawing.Point(0, 0);
-            this.ContactsTree.Name = "ContactsTree";
-            this.ContactsTree.SelectedImageIndex = 0;
-            this.ContactsTree.Size = new System.Drawing.Size(257, 515);
-            this.ContactsTree.TabIndex = 18;
-            this.ContactsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnCheckTreeThreeAfterCheck);
-            this.ContactsTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnQuaternaryFolderSelected);
+            this.OtherTree.CheckBoxes = true;
+            this.OtherTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.OtherTree.ImageIndex = 0;
+            this.OtherTree.ImageList = this.smallImageList;
+            this.OtherTree.Location = new System.Drawing.Point(0, 0);
+            this.OtherTree.Name = "OtherTree";
+            this.OtherTree.SelectedImageIndex = 0;
+            this.OtherTree.Size = new System.Drawing.Size(257, 515);
+            this.OtherTree.TabIndex = 18;
+            this.OtherTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OtherTreeAfterCheck);
+            this.OtherTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OtherTreeAfterSelect);
             // 
-            // JournalBand.ClientArea
+            // CalendarBand.ClientArea
             // 
-            this.JournalBand.ClientArea.Controls.Add(this.JournalTree);
-            this.JournalBand.ClientArea.Location = new System.Drawing.Point(0, 0);
-            this.JournalBand.ClientArea.Name = "ClientArea";
-            this.JournalBand.ClientArea.Size = new System.Drawing.Size(257, 515);
-            this.JournalBand.ClientArea.TabIndex = 0;
-            this.JournalBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("S9Unt3sdua.LargeImage")));
-            this.JournalBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
-            this.JournalBand.Location = new System.Drawing.Point(1, 32);
-            this.JournalBand.Name = "JournalBand";
-            this.JournalBand.Size = new System.Drawing.Size(257, 515);
-            this.JournalBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("S9Unt3sdua.SmallImage")));
-            this.JournalBand.TabIndex = 5;
-            this.JournalBand.Text = "Outbox";
+            this.CalendarBand.ClientArea.Controls.Add(this.CalendarTree);
+            this.CalendarBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.CalendarBand.ClientArea.Name = "ClientArea";
+            this.CalendarBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.CalendarBand.ClientArea.TabIndex = 0;
+            this.CalendarBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("S9Unt3sdua.LargeImage")));
+            this.CalendarBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.CalendarBand.Location = new System.Drawing.Point(1, 32);
+            this.CalendarBand.Name = "CalendarBand";
+            this.CalendarBand.Size = new System.Drawing.Size(257, 515);
+            this.CalendarBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("S9Unt3sdua.SmallImage")));
+            this.CalendarBand.TabIndex = 5;
+            this.CalendarBand.Text = "Outbox";
             // 
-            // JournalTree
+            // CalendarTree
             // 
-            this.JournalTree.CheckBoxes = true;
-            this.JournalTree.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.JournalTree.ImageIndex = 0;
-            this.JournalTree.ImageList = this.smallImageList;
-            this.JournalTree.Location = new System.Drawing.Point(0, 0);
-            this.JournalTree.Name = "JournalTree";
-            this.JournalTree.SelectedImageIndex = 0;
-            this.JournalTree.Size = new System.Drawing.Size(257, 515);
-            this.JournalTree.TabIndex = 18;
-            this.JournalTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnFolderSourceTreeAfterCheck);
-            this.JournalTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnFolderSelected2);
+            this.CalendarTree.CheckBoxes = true;
+            this.CalendarTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.CalendarTree.ImageIndex = 0;
+            this.CalendarTree.ImageList = this.smallImageList;
+            this.CalendarTree.Location = new System.Drawing.Point(0, 0);
+            this.CalendarTree.Name = "CalendarTree";
+            this.CalendarTree.SelectedImageIndex = 0;
+            this.CalendarTree.Size = new System.Drawing.Size(257, 515);
+            this.CalendarTree.TabIndex = 18;
+            this.CalendarTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.CalendarTreeAfterCheck);
+            this.CalendarTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.CalendarTreeAfterSelect);
             // 
-            // DraftsBand.ClientArea
+            // MailBand.ClientArea
             // 
-            this.DraftsBand.ClientArea.Controls.Add(this.DraftsTree);
-            this.DraftsBand.ClientArea.Location = new System.Drawing.Point(0, 0);
-            this.DraftsBand.ClientArea.Name = "ClientArea";
-            this.DraftsBand.ClientArea.Size = new System.Drawing.Size(257, 515);
-            this.DraftsBand.ClientArea.TabIndex = 0;
-            this.DraftsBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("sJTn8kOHjp.LargeImage")));
-            this.DraftsBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
-            this.DraftsBand.Location = new System.Drawing.Point(1, 32);
-            this.DraftsBand.Name = "DraftsBand";
-            this.DraftsBand.Size = new System.Drawing.Size(257, 515);
-            this.DraftsBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("sJTn8kOHjp.SmallImage")));
-            this.DraftsBand.TabIndex = 2;
-            this.DraftsBand.Text = "Junk Email";
-            this.DraftsBand.Click += new System.EventHandler(this.NoOpHandlerB);
+            this.MailBand.ClientArea.Controls.Add(this.MailTree);
+            this.MailBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.MailBand.ClientArea.Name = "ClientArea";
+            this.MailBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.MailBand.ClientArea.TabIndex = 0;
+            this.MailBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("sJTn8kOHjp.LargeImage")));
+            this.MailBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.MailBand.Location = new System.Drawing.Point(1, 32);
+            this.MailBand.Name = "MailBand";
+            this.MailBand.Size = new System.Drawing.Size(257, 515);
+            this.MailBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("sJTn8kOHjp.SmallImage")));
+            this.MailBand.TabIndex = 2;
+            this.MailBand.Text = "Junk Email";
+            this.MailBand.Click += new System.EventHandler(this.MailBandClicked);
             // 
-            // DraftsTree
+            // MailTree
             // 
-            this.DraftsTree.CheckBoxes = true;
-            this.DraftsTree.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.DraftsTree.ImageIndex = 0;
-            this.DraftsTree.ImageList = this.smallImageList;
-            this.DraftsTree.Location = new System.Drawing.Point(0, 0);
-            this.DraftsTree.Name = "DraftsTree";
-            this.DraftsTree.SelectedImageIndex = 0;
-            this.DraftsTree.Size = new System.Drawing.Size(257, 515);
-            this.DraftsTree.TabIndex = 18;
-            this.DraftsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnCheckTreeOneAfterCheck);
-            this.DraftsTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnSecondaryFolderSelected);
+            this.MailTree.CheckBoxes = true;
+            this.MailTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.MailTree.ImageIndex = 0;
+            this.MailTree.ImageList = this.smallImageList;
+            this.MailTree.Location = new System.Drawing.Point(0, 0);
+            this.MailTree.Name = "MailTree";
+            this.MailTree.SelectedImageIndex = 0;
+            this.MailTree.Size = new System.Drawing.Size(257, 515);
+            this.MailTree.TabIndex = 18;
+            this.MailTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.MailTreeAfterCheck);
+            this.MailTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.MailTreeAfterSelect);
             // 
-            // TrashBand.ClientArea
+            // TasksBand.ClientArea
             // 
-            this.TrashBand.ClientArea.Controls.Add(this.TrashTree);
-            this.TrashBand.ClientArea.Location = new System.Drawing.Point(0, 0);
-            this.TrashBand.ClientArea.Name = "ClientArea";
-            this.TrashBand.ClientArea.Size = new System.Drawing.Size(257, 515);
-            this.TrashBand.ClientArea.TabIndex = 0;
-            this.TrashBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("F8inp5BDoP.LargeImage")));
-            this.TrashBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
-            this.TrashBand.Location = new System.Drawing.Point(1, 32);
-            this.TrashBand.Name = "TrashBand";
-            this.TrashBand.Size = new System.Drawing.Size(257, 515);
-            this.TrashBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("F8inp5BDoP.SmallImage")));
-            this.TrashBand.TabIndex = 4;
-            this.TrashBand.Text = "Deleted Items";
+            this.TasksBand.ClientArea.Controls.Add(this.TasksTree);
+            this.TasksBand.ClientArea.Location = new System.Drawing.Point(0, 0);
+            this.TasksBand.ClientArea.Name = "ClientArea";
+            this.TasksBand.ClientArea.Size = new System.Drawing.Size(257, 515);
+            this.TasksBand.ClientArea.TabIndex = 0;
+            this.TasksBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("F8inp5BDoP.LargeImage")));
+            this.TasksBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
+            this.TasksBand.Location = new System.Drawing.Point(1, 32);
+            this.TasksBand.Name = "TasksBand";
+            this.TasksBand.Size = new System.Drawing.Size(257, 515);
+            this.TasksBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("F8inp5BDoP.SmallImage")));
+            this.TasksBand.TabIndex = 4;
+            this.TasksBand.Text = "Deleted Items";
             // 
-            // TrashTree
+            // TasksTree
             // 
-            this.TrashTree.CheckBoxes = true;
-            this.TrashTree.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.TrashTree.ImageIndex = 0;
-            this.TrashTree.ImageList = this.smallImageList;
-            this.TrashTree.Location = new System.Drawing.Point(0, 0);
-            this.TrashTree.Name = "TrashTree";
-            this.TrashTree.SelectedImageIndex = 0;
-            this.TrashTree.Size = new System.Drawing.Size(257, 515);
-            this.TrashTree.TabIndex = 18;
-            this.TrashTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnCheckTreeFourAfterCheck);
-            this.TrashTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnQuinaryFolderSelected);
+            this.TasksTree.CheckBoxes = true;
+            this.TasksTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.TasksTree.ImageIndex = 0;
+            this.TasksTree.ImageList = this.smallImageList;
+            this.TasksTree.Location = new System.Drawing.Point(0, 0);
+            this.TasksTree.Name = "TasksTree";
+            this.TasksTree.SelectedImageIndex = 0;
+            this.TasksTree.Size = new System.Drawing.Size(257, 515);
+            this.TasksTree.TabIndex = 18;
+            this.TasksTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TasksTreeAfterCheck);
+            this.TasksTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.TasksTreeAfterSelect);
             // 
             // listSplitContainer
             // 
@@ -1025,20 +1025,20 @@ namespace CymeFen
             this.mainSplitContainer.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.navigationBar)).EndInit();
             this.navigationBar.ResumeLayout(false);
-            this.SentBand.ClientArea.ResumeLayout(false);
-            this.SentBand.ResumeLayout(false);
-            this.AboutBand.ClientArea.ResumeLayout(false);
-            this.AboutBand.ResumeLayout(false);
-            this.DefaultBand.ClientArea.ResumeLayout(false);
-            this.DefaultBand.ResumeLayout(false);
             this.ContactsBand.ClientArea.ResumeLayout(false);
             this.ContactsBand.ResumeLayout(false);
-            this.JournalBand.ClientArea.ResumeLayout(false);
-            this.JournalBand.ResumeLayout(false);
-            this.DraftsBand.ClientArea.ResumeLayout(false);
-            this.DraftsBand.ResumeLayout(false);
-            this.TrashBand.ClientArea.ResumeLayout(false);
-            this.TrashBand.ResumeLayout(false);
+            this.AppointmentsBand.ClientArea.ResumeLayout(false);
+            this.AppointmentsBand.ResumeLayout(false);
+            this.DefaultBand.ClientArea.ResumeLayout(false);
+            this.DefaultBand.ResumeLayout(false);
+            this.OtherBand.ClientArea.ResumeLayout(false);
+            this.OtherBand.ResumeLayout(false);
+            this.CalendarBand.ClientArea.ResumeLayout(false);
+            this.CalendarBand.ResumeLayout(false);
+            this.MailBand.ClientArea.ResumeLayout(false);
+            this.MailBand.ResumeLayout(false);
+            this.TasksBand.ClientArea.ResumeLayout(false);
+            this.TasksBand.ResumeLayout(false);
             this.listSplitContainer.Panel1.ResumeLayout(false);
             this.listSplitContainer.Panel2.ResumeLayout(false);
             this.listSplitContainer.Panel2.PerformLayout();

@@ -44,12 +44,12 @@ namespace CymeFen
       this.searchResults = new List<Mime>();
       this.searchResultHeaders = new List<clsMessageHeader>();
       this.folderList = new List<clsFolderList>();
+      this.OtherFolderList = new List<clsFolderList>();
+      this.MailFolderList = new List<clsFolderList>();
       this.ContactsFolderList = new List<clsFolderList>();
-      this.DraftsFolderList = new List<clsFolderList>();
-      this.SentFolderList = new List<clsFolderList>();
-      this.JournalFolderList = new List<clsFolderList>();
-      this.TrashFolderList = new List<clsFolderList>();
-      this.AboutFolderList = new List<clsFolderList>();
+      this.CalendarFolderList = new List<clsFolderList>();
+      this.TasksFolderList = new List<clsFolderList>();
+      this.AppointmentsFolderList = new List<clsFolderList>();
       this.mapiMessages = new List<MapiMessage>();
       this.tempMessageHeaderList = new List<ExMailHeaderClass>();
       // The form starts in the status that RunStartupChecks treats as unlicensed, until the check

@@ -335,12 +335,12 @@ namespace CymeFen {
             }
             else
             {
-                PopulateTree("folder-name-1", DraftsTree);
-                PopulateTree("folder-name-2", SentTree);
-                PopulateTree("folder-name-3", JournalTree);
-                PopulateTree("folder-name-4", TrashTree);
-                PopulateTree("folder-name-5", AboutTree);
-                PopulateTree("folder-name-6", ContactsTree);
+                PopulateTree("folder-name-1", MailTree);
+                PopulateTree("folder-name-2", ContactsTree);
+                PopulateTree("folder-name-3", CalendarTree);
+                PopulateTree("folder-name-4", TasksTree);
+                PopulateTree("folder-name-5", AppointmentsTree);
+                PopulateTree("folder-name-6", OtherTree);
             }
             // Shown on the window's thread: under Mono a window made on the worker thread can crash the process.
             folderTree.Invoke(new MethodInvoker(() => MessageBox.Show("pst file is loaded successfully", Product.pd_title)));

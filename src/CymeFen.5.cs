@@ -137,7 +137,7 @@ namespace CymeFen
                         // Every folder accepted by the "All" filter is appended here. Calling
                         // PopulateTree again with the same FoldersType appends the folders again,
                         // because this list is never cleared in this method.
-                        ContactsFolderList.Add(fl);
+                        OtherFolderList.Add(fl);
 
                     }
 
@@ -147,7 +147,7 @@ namespace CymeFen
                     string rootwithslass1 = "";
                     TreeNode node1 = null;
                     // This branch takes folders whose container class contains "ipf.note" in any
-                    // case and appends them to DraftsFolderList.
+                    // case and appends them to MailFolderList.
                     if (itm.FullPath != null && itm.folderInfo.ContainerClass.ToLower().Contains("ipf.note"))
                     {
                         clsFolderList fl = new clsFolderList();
@@ -194,7 +194,7 @@ namespace CymeFen
                             }
                         }
 
-                        DraftsFolderList.Add(fl);
+                        MailFolderList.Add(fl);
                     }
 
 
@@ -204,7 +204,7 @@ namespace CymeFen
                     string rootwithslass2 = "";
                     TreeNode node2 = null;
                     // Under FoldersType "IPM.Task", this branch takes folders whose container
-                    // class contains "contact" and appends them to SentFolderList.
+                    // class contains "contact" and appends them to ContactsFolderList.
                     if (itm.FullPath != null && itm.folderInfo.ContainerClass.ToLower().Contains("contact"))
                     {
                         clsFolderList fl = new clsFolderList();
@@ -254,7 +254,7 @@ namespace CymeFen
                             }
                         }
 
-                        SentFolderList.Add(fl);
+                        ContactsFolderList.Add(fl);
                     }
 
 
@@ -264,7 +264,7 @@ namespace CymeFen
                     string rootwithslass3 = "";
                     TreeNode node3 = null;
                     // Under FoldersType "IPM.Task.Recall", this branch takes folders whose
-                    // container class contains "tasks" and appends them to TrashFolderList.
+                    // container class contains "tasks" and appends them to TasksFolderList.
                     if (itm.FullPath != null && itm.folderInfo.ContainerClass.ToLower().Contains("tasks"))
                     {
                         clsFolderList fl = new clsFolderList();
@@ -317,7 +317,7 @@ namespace CymeFen
                             }
                         }
 
-                        TrashFolderList.Add(fl);
+                        TasksFolderList.Add(fl);
                     }
 
 
@@ -327,7 +327,7 @@ namespace CymeFen
                     string rootwithslass4 = "";
                     TreeNode node4 = null;
                     // This branch takes folders whose container class contains "calendar" and
-                    // appends them to JournalFolderList.
+                    // appends them to CalendarFolderList.
                     if (itm.FullPath != null && itm.folderInfo.ContainerClass.ToLower().Contains("calendar"))
                     {
                         clsFolderList fl = new clsFolderList();
@@ -376,7 +376,7 @@ namespace CymeFen
                             }
                         }
 
-                        JournalFolderList.Add(fl);
+                        CalendarFolderList.Add(fl);
                     }
 
 
@@ -387,7 +387,7 @@ namespace CymeFen
                     TreeNode node5 = null;
 
                     // This branch takes folders whose container class contains "appointment" and
-                    // appends them to AboutFolderList.
+                    // appends them to AppointmentsFolderList.
                     if (itm.FullPath != null && itm.folderInfo.ContainerClass.ToLower().Contains("appointment"))
                     {
                         clsFolderList fl = new clsFolderList();
@@ -437,7 +437,7 @@ namespace CymeFen
                             }
                         }
 
-                        AboutFolderList.Add(fl);
+                        AppointmentsFolderList.Add(fl);
                     }
 
                 }
@@ -452,11 +452,11 @@ namespace CymeFen
 
         #region Events Triggers
         /// <summary>
-        /// Handles a selection in SentTree. Outside the "PST" and "EDB" modes a selection does
+        /// Handles a selection in ContactsTree. Outside the "PST" and "EDB" modes a selection does
         /// nothing. A selection starts a background load of the chosen folder's messages behind a
         /// progress window.
         /// </summary>
-        private void OnPrimaryFolderSelected(object sender, TreeViewEventArgs e)
+        private void ContactsTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
             if (loadWorker2 != null && loadWorker2.IsBusy)
@@ -476,7 +476,7 @@ namespace CymeFen
                         activeRootPath = alternateRootPath;
                     }
 
-                    TreeNode SelectedNode = SentTree.SelectedNode;
+                    TreeNode SelectedNode = ContactsTree.SelectedNode;
 
                     string Selectedpath = "";
                     pendingPath = "";
@@ -563,10 +563,10 @@ namespace CymeFen
             }
         }
         /// <summary>
-        /// This is the same selection flow for DraftsTree. The one difference is that the
+        /// This is the same selection flow for MailTree. The one difference is that the
         /// cached-headers branch locks folderTree instead of the navigation bar.
         /// </summary>
-        private void OnSecondaryFolderSelected(object sender, TreeViewEventArgs e)
+        private void MailTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
             if (loadWorker2 != null && loadWorker2.IsBusy)
@@ -584,7 +584,7 @@ namespace CymeFen
                         activeRootPath = alternateRootPath;
                     }
 
-                    TreeNode SelectedNode = DraftsTree.SelectedNode;
+                    TreeNode SelectedNode = MailTree.SelectedNode;
 
                     string Selectedpath = "";
                     pendingPath = "";
@@ -645,9 +645,9 @@ namespace CymeFen
             }
         }
         /// <summary>
-        /// This is the same selection flow for AboutTree.
+        /// This is the same selection flow for AppointmentsTree.
         /// </summary>
-        private void OnTertiaryFolderSelected(object sender, TreeViewEventArgs e)
+        private void AppointmentsTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
             if (loadWorker2 != null && loadWorker2.IsBusy)
@@ -665,7 +665,7 @@ namespace CymeFen
                         activeRootPath = alternateRootPath;
                     }
 
-                    TreeNode SelectedNode = AboutTree.SelectedNode;
+                    TreeNode SelectedNode = AppointmentsTree.SelectedNode;
 
                     string Selectedpath = "";
                     pendingPath = "";
@@ -726,9 +726,9 @@ namespace CymeFen
             }
         }
         /// <summary>
-        /// This is the same selection flow for ContactsTree.
+        /// This is the same selection flow for OtherTree.
         /// </summary>
-        private void OnQuaternaryFolderSelected(object sender, TreeViewEventArgs e)
+        private void OtherTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
             if (loadWorker2 != null && loadWorker2.IsBusy)
@@ -746,7 +746,7 @@ namespace CymeFen
                         activeRootPath = alternateRootPath;
                     }
 
-                    TreeNode SelectedNode = ContactsTree.SelectedNode;
+                    TreeNode SelectedNode = OtherTree.SelectedNode;
 
                     string Selectedpath = "";
                     pendingPath = "";
@@ -807,9 +807,9 @@ namespace CymeFen
             }
         }
         /// <summary>
-        /// This is the same selection flow for TrashTree.
+        /// This is the same selection flow for TasksTree.
         /// </summary>
-        private void OnQuinaryFolderSelected(object sender, TreeViewEventArgs e)
+        private void TasksTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
             if (loadWorker2 != null && loadWorker2.IsBusy)
@@ -827,7 +827,7 @@ namespace CymeFen
                         activeRootPath = alternateRootPath;
                     }
 
-                    TreeNode SelectedNode = TrashTree.SelectedNode;
+                    TreeNode SelectedNode = TasksTree.SelectedNode;
 
                     string Selectedpath = "";
                     pendingPath = "";

@@ -10,7 +10,7 @@ namespace CymeFen
     public partial class CymeFen : Form
     {
 
-        private void OnFolderSelected2(object sender, TreeViewEventArgs e)
+        private void CalendarTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
             if (loadWorker2 != null && loadWorker2.IsBusy)
@@ -29,9 +29,9 @@ namespace CymeFen
                         activeRootPath = alternateRootPath;
                     }
 
-                    // The folder comes from JournalTree's selection, not from e.Node. Its full
+                    // The folder comes from CalendarTree's selection, not from e.Node. Its full
                     // path must equal a stored FullPath exactly, and the first match wins.
-                    TreeNode Node = JournalTree.SelectedNode;
+                    TreeNode Node = CalendarTree.SelectedNode;
                     string s = "";
                     pendingPath = "";
 
@@ -103,12 +103,12 @@ namespace CymeFen
             }
         }
 
-        private void OnCheckTreeFiveAfterCheck(object sender, TreeViewEventArgs e)
+        private void ContactsTreeAfterCheck(object sender, TreeViewEventArgs e)
         {
             // BeginUpdate stops the tree redrawing while SetChildrenChecked walks the subtree.
             // EndUpdate must always follow, or the tree stops repainting. The other tree
             // AfterCheck handlers follow the same pattern.
-            SentTree.BeginUpdate();
+            ContactsTree.BeginUpdate();
 
             if (e.Node.Checked)
             {
@@ -120,60 +120,12 @@ namespace CymeFen
                 SetChildrenChecked(e.Node, false);
             }
 
-            SentTree.EndUpdate();
-        }
-
-        private void OnCheckTreeOneAfterCheck(object sender, TreeViewEventArgs e)
-        {
-            DraftsTree.BeginUpdate();
-
-            if (e.Node.Checked)
-            {
-                SetChildrenChecked(e.Node, true);
-            }
-            else
-            {
-                SetChildrenChecked(e.Node, false);
-            }
-
-            DraftsTree.EndUpdate();
-        }
-
-        private void OnCheckTreeTwoAfterCheck(object sender, TreeViewEventArgs e)
-        {
-            AboutTree.BeginUpdate();
-
-            if (e.Node.Checked)
-            {
-                SetChildrenChecked(e.Node, true);
-            }
-            else
-            {
-                SetChildrenChecked(e.Node, false);
-            }
-
-            AboutTree.EndUpdate();
-        }
-
-        private void OnCheckTreeThreeAfterCheck(object sender, TreeViewEventArgs e)
-        {
-            ContactsTree.BeginUpdate();
-
-            if (e.Node.Checked)
-            {
-                SetChildrenChecked(e.Node, true);
-            }
-            else
-            {
-                SetChildrenChecked(e.Node, false);
-            }
-
             ContactsTree.EndUpdate();
         }
 
-        private void OnCheckTreeFourAfterCheck(object sender, TreeViewEventArgs e)
+        private void MailTreeAfterCheck(object sender, TreeViewEventArgs e)
         {
-            TrashTree.BeginUpdate();
+            MailTree.BeginUpdate();
 
             if (e.Node.Checked)
             {
@@ -184,12 +136,12 @@ namespace CymeFen
                 SetChildrenChecked(e.Node, false);
             }
 
-            TrashTree.EndUpdate();
+            MailTree.EndUpdate();
         }
 
-        private void OnFolderSourceTreeAfterCheck(object sender, TreeViewEventArgs e)
+        private void AppointmentsTreeAfterCheck(object sender, TreeViewEventArgs e)
         {
-            JournalTree.BeginUpdate();
+            AppointmentsTree.BeginUpdate();
 
             if (e.Node.Checked)
             {
@@ -200,7 +152,55 @@ namespace CymeFen
                 SetChildrenChecked(e.Node, false);
             }
 
-            JournalTree.EndUpdate();
+            AppointmentsTree.EndUpdate();
+        }
+
+        private void OtherTreeAfterCheck(object sender, TreeViewEventArgs e)
+        {
+            OtherTree.BeginUpdate();
+
+            if (e.Node.Checked)
+            {
+                SetChildrenChecked(e.Node, true);
+            }
+            else
+            {
+                SetChildrenChecked(e.Node, false);
+            }
+
+            OtherTree.EndUpdate();
+        }
+
+        private void TasksTreeAfterCheck(object sender, TreeViewEventArgs e)
+        {
+            TasksTree.BeginUpdate();
+
+            if (e.Node.Checked)
+            {
+                SetChildrenChecked(e.Node, true);
+            }
+            else
+            {
+                SetChildrenChecked(e.Node, false);
+            }
+
+            TasksTree.EndUpdate();
+        }
+
+        private void CalendarTreeAfterCheck(object sender, TreeViewEventArgs e)
+        {
+            CalendarTree.BeginUpdate();
+
+            if (e.Node.Checked)
+            {
+                SetChildrenChecked(e.Node, true);
+            }
+            else
+            {
+                SetChildrenChecked(e.Node, false);
+            }
+
+            CalendarTree.EndUpdate();
         }
         
         private void ReloadFolderTree(string e)

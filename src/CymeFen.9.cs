@@ -618,12 +618,12 @@ namespace CymeFen
 
             //apply the option
             navigationBar.Bands[0] = DefaultBand;
-            navigationBar.Bands[1] = ContactsBand;
-            navigationBar.Bands[2] = DraftsBand;
-            navigationBar.Bands[3] = SentBand;
-            navigationBar.Bands[4] = JournalBand;
-            navigationBar.Bands[5] = TrashBand;
-            navigationBar.Bands[6] = AboutBand;
+            navigationBar.Bands[1] = OtherBand;
+            navigationBar.Bands[2] = MailBand;
+            navigationBar.Bands[3] = ContactsBand;
+            navigationBar.Bands[4] = CalendarBand;
+            navigationBar.Bands[5] = TasksBand;
+            navigationBar.Bands[6] = AppointmentsBand;
             navigationBar.ActiveBand = DefaultBand;
         }
 

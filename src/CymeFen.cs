@@ -109,29 +109,29 @@ namespace CymeFen
 
         private TreeView folderTree;
 
-        private NaviBand AboutBand;
+        private NaviBand AppointmentsBand;
 
-        private TreeView AboutTree;
+        private TreeView AppointmentsTree;
 
-        private NaviBand DraftsBand;
+        private NaviBand MailBand;
 
-        private TreeView DraftsTree;
+        private TreeView MailTree;
+
+        private NaviBand OtherBand;
+
+        private TreeView OtherTree;
+
+        private NaviBand CalendarBand;
+
+        private TreeView CalendarTree;
 
         private NaviBand ContactsBand;
 
         private TreeView ContactsTree;
 
-        private NaviBand JournalBand;
+        private NaviBand TasksBand;
 
-        private TreeView JournalTree;
-
-        private NaviBand SentBand;
-
-        private TreeView SentTree;
-
-        private NaviBand TrashBand;
-
-        private TreeView TrashTree;
+        private TreeView TasksTree;
 
         private PictureBox logoPictureBox;
 
@@ -221,17 +221,17 @@ namespace CymeFen
 
         private List<clsFolderList> folderList;
 
+        private List<clsFolderList> OtherFolderList;
+
+        private List<clsFolderList> MailFolderList;
+
         private List<clsFolderList> ContactsFolderList;
 
-        private List<clsFolderList> DraftsFolderList;
+        private List<clsFolderList> CalendarFolderList;
 
-        private List<clsFolderList> SentFolderList;
+        private List<clsFolderList> TasksFolderList;
 
-        private List<clsFolderList> JournalFolderList;
-
-        private List<clsFolderList> TrashFolderList;
-
-        private List<clsFolderList> AboutFolderList;
+        private List<clsFolderList> AppointmentsFolderList;
 
         private List<Aspose.Email.Mapi.MapiMessage> mapiMessages;
 

@@ -167,7 +167,7 @@ namespace CymeFen.Tests
             string store = TestStore.Write("export.ost", ("Inbox", "IPF.Note", 2), ("People", "IPF.Contact", 1), ("Drafts", "IPF.Note", 1));
             using (Ui ui = new Ui())
             {
-                Export(ui, store, "unlimitedRadioButton", false, out string destination, band: "SentBand");
+                Export(ui, store, "unlimitedRadioButton", false, out string destination, band: "ContactsBand");
                 Assert.Equal(new[] { 0, 1 }, new[] { "Inbox", "People" }.Select(f => Count("PST", destination, f)));
             }
         }

@@ -49,9 +49,9 @@ namespace CymeFen.Tests
                 TreeNode inbox = root.Nodes.Cast<TreeNode>().First(n => n.Text.StartsWith("Inbox"));
                 Assert.Equal("Projects#112661#11272", inbox.Nodes[0].Text);
                 Assert.All(Ui.All(form).OfType<TreeView>().SelectMany(t => t.Nodes.Cast<TreeNode>()).SelectMany(Folders), n => Assert.True(n.Checked));
-                TreeView notes = (TreeView)Ui.Get(form, "DraftsTree");
+                TreeView notes = (TreeView)Ui.Get(form, "MailTree");
                 Assert.Equal(new[] { "Inbox#112662#11272", "Sent Items#112661#11272" }, notes.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
-                TreeView contacts = (TreeView)Ui.Get(form, "SentTree");
+                TreeView contacts = (TreeView)Ui.Get(form, "ContactsTree");
                 Assert.Equal("Contacts#112661#11272", contacts.Nodes[0].Nodes[0].Text);
                 form.Dispose();
             }
@@ -91,8 +91,8 @@ namespace CymeFen.Tests
                 ObjectListView list = Select(form, tree, Node(tree, "Inbox"));
                 Assert.Equal(2, list.GetItemCount());
                 Assert.Equal("Maria Lopez(maria.lopez@example.com)|Quarterly report|" + new DateTime(2024, 3, 4, 9, 15, 0), Row(list, 0));
-                ((Guifreaks.NavigationBar.NaviBar)Ui.Get(form, "navigationBar")).ActiveBand = (Guifreaks.NavigationBar.NaviBand)Ui.Get(form, "DraftsBand");
-                TreeView band = (TreeView)Ui.Get(form, "DraftsTree");
+                ((Guifreaks.NavigationBar.NaviBar)Ui.Get(form, "navigationBar")).ActiveBand = (Guifreaks.NavigationBar.NaviBand)Ui.Get(form, "MailBand");
+                TreeView band = (TreeView)Ui.Get(form, "MailTree");
                 list = Select(form, band, Node(band, "Sent Items"));
                 Assert.Equal(1, list.GetItemCount());
                 Assert.Contains("Re: Quarterly report", Row(list, 0));
@@ -196,7 +196,7 @@ namespace CymeFen.Tests
             using (Ui ui = new Ui())
             {
                 CymeFen form = Open(ui, Sample);
-                foreach (string name in new[] { "folderTree", "DraftsTree" })
+                foreach (string name in new[] { "folderTree", "MailTree" })
                 {
                     TreeView tree = (TreeView)Ui.Get(form, name);
                     TreeNode inbox = Node(tree, "Inbox");
