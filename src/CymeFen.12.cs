@@ -241,7 +241,7 @@ namespace CymeFen
             }
             // The handler is attached before ShowDialog so it is in place when the modal dialog
             // closes.
-            _SO.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder1);
+            _SO.FormClosed += new FormClosedEventHandler(OnSaveOptionsFormClosed);
             _SO.ShowDialog();
         }
 
@@ -499,7 +499,7 @@ namespace CymeFen
             _WP.SetProduct(Product);
             _WP.SetLicense(License);
             _WP.SetSoftwareAs(LicenseStatus);
-            _WP.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder2);
+            _WP.FormClosed += new FormClosedEventHandler(OnLicenseFormClosed);
             _WP.ShowDialog();
         }
 
@@ -554,7 +554,7 @@ namespace CymeFen
             _RE.ProductInfo = Product;
             _RE.License = License;
             _RE.SoftwareAs = LicenseStatus;
-            _RE.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder3);
+            _RE.FormClosed += new FormClosedEventHandler(OnReviewFormClosed);
             _RE.ShowDialog();
         }
 
@@ -578,7 +578,7 @@ namespace CymeFen
             _WP.StartPosition = FormStartPosition.CenterParent;
             _WP.pd = Product;
             _WP.lc = License;
-            _WP.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder4);
+            _WP.FormClosed += new FormClosedEventHandler(OnActivateFormClosed);
             _WP.ShowDialog();
         }
 
@@ -631,7 +631,7 @@ namespace CymeFen
 
                 _SO.FolderList = folderList;
 
-                _SO.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder5);
+                _SO.FormClosed += new FormClosedEventHandler(OnImapExportFormClosed);
                 _SO.ShowDialog();
             }
         }
@@ -688,7 +688,7 @@ namespace CymeFen
                 _SO.SERVER = StringTable.LocalizedStrings.GetString(3594);
                 _SO.FolderList = folderList;
 
-                _SO.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder6);
+                _SO.FormClosed += new FormClosedEventHandler(OnOffice365ExportFormClosed);
                 _SO.ShowDialog();
             }
         }
@@ -740,7 +740,7 @@ namespace CymeFen
                 _SO.SERVER = StringTable.LocalizedStrings.GetString(3702);
                 _SO.FolderList = folderList;
 
-                _SO.FormClosed += new FormClosedEventHandler(HandleFormClosedPlaceholder7);
+                _SO.FormClosed += new FormClosedEventHandler(OnOffice365ServerExportFormClosed);
                 _SO.ShowDialog();
             }
         }

@@ -134,58 +134,58 @@ namespace CymeFen
         //====================================================================//
         #region Form Closed Handlers
         /// <summary>
-        /// Placeholder handler for a closed dialog.
+        /// The export options dialog closes; nothing is left to do then.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void HandleFormClosedPlaceholder1(object e, FormClosedEventArgs i)
+        private static void OnSaveOptionsFormClosed(object sender, FormClosedEventArgs e)
         {
         }
 
         /// <summary>
-        /// Placeholder handler for a closed dialog.
+        /// The licence dialog closes; nothing is left to do then.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void HandleFormClosedPlaceholder2(object e, FormClosedEventArgs i)
+        private static void OnLicenseFormClosed(object sender, FormClosedEventArgs e)
         {
         }
 
         /// <summary>
-        /// Placeholder handler for a closed dialog.
+        /// The review dialog closes; nothing is left to do then.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void HandleFormClosedPlaceholder3(object e, FormClosedEventArgs i)
+        private static void OnReviewFormClosed(object sender, FormClosedEventArgs e)
         {
         }
 
         /// <summary>
-        /// Placeholder handler for a closed dialog.
+        /// The activation dialog closes; nothing is left to do then.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void HandleFormClosedPlaceholder4(object e, FormClosedEventArgs i)
+        private static void OnActivateFormClosed(object sender, FormClosedEventArgs e)
         {
         }
 
         /// <summary>
-        /// Placeholder handler for a closed dialog.
+        /// The IMAP export dialog closes; nothing is left to do then.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void HandleFormClosedPlaceholder5(object e, FormClosedEventArgs i)
+        private static void OnImapExportFormClosed(object sender, FormClosedEventArgs e)
         {
         }
 
         /// <summary>
-        /// Placeholder handler for a closed dialog.
+        /// The Office 365 export dialog closes; nothing is left to do then.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void HandleFormClosedPlaceholder6(object e, FormClosedEventArgs i)
+        private static void OnOffice365ExportFormClosed(object sender, FormClosedEventArgs e)
         {
         }
 
         /// <summary>
-        /// Placeholder handler for a closed dialog.
+        /// The Office 365 export dialog of the second server closes; nothing is left to do then.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void HandleFormClosedPlaceholder7(object e, FormClosedEventArgs i)
+        private static void OnOffice365ServerExportFormClosed(object sender, FormClosedEventArgs e)
         {
         }
         #endregion Form Closed Handlers
@@ -203,30 +203,27 @@ namespace CymeFen
             public CymeFen form;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void OnDialogClosed(object e, FormClosedEventArgs arg)
+            public void OnDialogClosed(object sender, FormClosedEventArgs e)
             {
                 // A cancelled dialog changes nothing, so the trees and paths of the previous
                 // source stay as they were.
                 if (dialog != null && !dialog.CancelProcess)
                 {
-                    form.mailboxName = dialog.EDBFilePath;
-                    form.mailboxId = dialog.EDBSTMPath;
+                    form.edbFilePath = dialog.EDBFilePath;
+                    form.edbStmPath = dialog.EDBSTMPath;
                     form.EDBTempPath = dialog.EDBTempPath;
                     form.ExportMode = dialog.FileRecoveryType;
                     form.PrimaryOstPath = dialog.OSTFilePath;
                     form.alternateRootPath = dialog.PSTFilePath;
-                    form.outputFilePath = dialog.NSFFilePath;
-                    // searchText receives the MBOX folder path, and MboxFolderNodeAdder uses it as
-                    // the root node's key and text.
-                    form.searchText = dialog.MBOXFolderPath;
-                    // selectedFolderName receives the EML folder path, and EmlFolderNodeAdder uses
-                    // it as the root node's key and text.
-                    form.selectedFolderName = dialog.EMLFolderPath;
-                    // userName receives the MSG folder path, and FolderNodeAction uses it as the
-                    // root node's key and text.
-                    form.userName = dialog.MSGFolderPath;
+                    form.nsfFilePath = dialog.NSFFilePath;
+                    // MboxFolderNodeAdder uses the MBOX folder path as the root node's key and text.
+                    form.mboxFolderPath = dialog.MBOXFolderPath;
+                    // EmlFolderNodeAdder uses the EML folder path as the root node's key and text.
+                    form.emlFolderPath = dialog.EMLFolderPath;
+                    // FolderNodeAction uses the MSG folder path as the root node's key and text.
+                    form.msgFolderPath = dialog.MSGFolderPath;
                     form.isLoading = false;
-                    form.isBusy = dialog.advanceRecovery;
+                    form.advanceRecovery = dialog.advanceRecovery;
                     // A fresh list drops the entries of the previous source, whose tree nodes are
                     // about to be removed.
                     form.folderList = new List<clsFolderList>();
@@ -289,7 +286,7 @@ namespace CymeFen
             public void AddEmlFolderNode()
             {
                 // The root node uses the picked EML folder path as both key and text.
-                context.Node = context.owner.folderTree.Nodes.Add(context.owner.selectedFolderName, context.owner.selectedFolderName, imageIndex, imageIndex);
+                context.Node = context.owner.folderTree.Nodes.Add(context.owner.emlFolderPath, context.owner.emlFolderPath, imageIndex, imageIndex);
             }
         }
 
@@ -302,7 +299,7 @@ namespace CymeFen
             public void AddMsgFolderNode()
             {
                 // The root node uses the picked MSG folder path as both key and text.
-                context.Node = context.owner.folderTree.Nodes.Add(context.owner.userName, context.owner.userName, imageIndex, imageIndex);
+                context.Node = context.owner.folderTree.Nodes.Add(context.owner.msgFolderPath, context.owner.msgFolderPath, imageIndex, imageIndex);
             }
         }
 
@@ -366,7 +363,7 @@ namespace CymeFen
             public void AddMboxFolderNode()
             {
                 // The root node uses the picked MBOX folder path as both key and text.
-                expandHolder.Node = expandHolder.form.folderTree.Nodes.Add(expandHolder.form.searchText, expandHolder.form.searchText, imageIndex, imageIndex);
+                expandHolder.Node = expandHolder.form.folderTree.Nodes.Add(expandHolder.form.mboxFolderPath, expandHolder.form.mboxFolderPath, imageIndex, imageIndex);
             }
         }
 

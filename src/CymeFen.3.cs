@@ -27,15 +27,15 @@ namespace CymeFen
     {
       this.PrimaryOstPath = "";
       this.alternateRootPath = "";
-      this.outputFilePath = "";
-      this.searchText = "";
-      this.selectedFolderName = "";
-      this.userName = "";
+      this.nsfFilePath = "";
+      this.mboxFolderPath = "";
+      this.emlFolderPath = "";
+      this.msgFolderPath = "";
       this.ExportMode = StringTable.LocalizedStrings.GetString(5240);
       this.currentFolderPath = "";
       this.pendingPath = "";
-      this.exportLog = "";
-      this.workingPath = "";
+      this.selectedRelativePath = "";
+      this.selectedContainerClass = "";
       this.activeRootPath = "";
       this.messages = new List<Mime>();
       this.messageHeaders = new List<clsMessageHeader>();
@@ -65,13 +65,13 @@ namespace CymeFen
       this.mailHeaders = new List<ExMailHeaderClass>();
       this.smallImageList2 = new ImageList();
       this.largeImageList = new ImageList();
-      this.selectedTableName = "";
+      this.tempFolderPath = "";
       this.tableColumns = new List<ExMailBoxTableColumnList>();
       this.columnTable = new Hashtable();
       this.InitializeComponent();
       // This runs after InitializeComponent and replaces the empty value set above with the temp
       // folder path.
-      this.selectedTableName = Path.GetTempPath();
+      this.tempFolderPath = Path.GetTempPath();
     }
 
     private void ConfigureColumnImages()

@@ -485,7 +485,7 @@ namespace CymeFen
                     Selectedpath = SelectedNode.FullPath;
                     // This keeps the path relative to the active root. For example,
                     // "C:\m.ost\Inbox" with root "C:\m.ost" gives "\Inbox".
-                    exportLog = Selectedpath.Replace(activeRootPath, "");
+                    selectedRelativePath = Selectedpath.Replace(activeRootPath, "");
 
                     selectedFolder = null;
                     foreach (clsFolderList itm in folderList)
@@ -507,7 +507,7 @@ namespace CymeFen
                         // messages from the previously selected folder are not mixed into the new
                         // result.
                         messageListView.ClearObjects();
-                        workingPath = selectedFolder.folderInfo.ContainerClass;
+                        selectedContainerClass = selectedFolder.folderInfo.ContainerClass;
                         tempMessageHeaderList = new List<ExMailHeaderClass>();
                         mapiMessages = new List<MapiMessage>();
                         selectedFolder.MessageHeaderList = null;
@@ -589,7 +589,7 @@ namespace CymeFen
                     string Selectedpath = "";
                     pendingPath = "";
                     Selectedpath = SelectedNode.FullPath;
-                    exportLog = Selectedpath.Replace(activeRootPath, "");
+                    selectedRelativePath = Selectedpath.Replace(activeRootPath, "");
 
                     selectedFolder = null;
                     foreach (clsFolderList itm in folderList)
@@ -604,7 +604,7 @@ namespace CymeFen
                     if (selectedFolder != null)
                     {
                         messageListView.ClearObjects();
-                        workingPath = selectedFolder.folderInfo.ContainerClass;
+                        selectedContainerClass = selectedFolder.folderInfo.ContainerClass;
                         tempMessageHeaderList = new List<ExMailHeaderClass>();
                         mapiMessages = new List<MapiMessage>();
                         selectedFolder.MessageHeaderList = null;
@@ -670,7 +670,7 @@ namespace CymeFen
                     string Selectedpath = "";
                     pendingPath = "";
                     Selectedpath = SelectedNode.FullPath;
-                    exportLog = Selectedpath.Replace(activeRootPath, "");
+                    selectedRelativePath = Selectedpath.Replace(activeRootPath, "");
 
                     selectedFolder = null;
                     foreach (clsFolderList itm in folderList)
@@ -685,7 +685,7 @@ namespace CymeFen
                     if (selectedFolder != null)
                     {
                         messageListView.ClearObjects();
-                        workingPath = selectedFolder.folderInfo.ContainerClass;
+                        selectedContainerClass = selectedFolder.folderInfo.ContainerClass;
                         tempMessageHeaderList = new List<ExMailHeaderClass>();
                         mapiMessages = new List<MapiMessage>();
                         selectedFolder.MessageHeaderList = null;
@@ -751,7 +751,7 @@ namespace CymeFen
                     string Selectedpath = "";
                     pendingPath = "";
                     Selectedpath = SelectedNode.FullPath;
-                    exportLog = Selectedpath.Replace(activeRootPath, "");
+                    selectedRelativePath = Selectedpath.Replace(activeRootPath, "");
 
                     selectedFolder = null;
                     foreach (clsFolderList itm in folderList)
@@ -766,7 +766,7 @@ namespace CymeFen
                     if (selectedFolder != null)
                     {
                         messageListView.ClearObjects();
-                        workingPath = selectedFolder.folderInfo.ContainerClass;
+                        selectedContainerClass = selectedFolder.folderInfo.ContainerClass;
                         tempMessageHeaderList = new List<ExMailHeaderClass>();
                         mapiMessages = new List<MapiMessage>();
                         selectedFolder.MessageHeaderList = null;
@@ -832,7 +832,7 @@ namespace CymeFen
                     string Selectedpath = "";
                     pendingPath = "";
                     Selectedpath = SelectedNode.FullPath;
-                    exportLog = Selectedpath.Replace(activeRootPath, "");
+                    selectedRelativePath = Selectedpath.Replace(activeRootPath, "");
 
                     selectedFolder = null;
                     foreach (clsFolderList itm in folderList)
@@ -847,7 +847,7 @@ namespace CymeFen
                     if (selectedFolder != null)
                     {
                         messageListView.ClearObjects();
-                        workingPath = selectedFolder.folderInfo.ContainerClass;
+                        selectedContainerClass = selectedFolder.folderInfo.ContainerClass;
                         tempMessageHeaderList = new List<ExMailHeaderClass>();
                         mapiMessages = new List<MapiMessage>();
                         selectedFolder.MessageHeaderList = null;

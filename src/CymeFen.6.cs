@@ -38,7 +38,7 @@ namespace CymeFen
                     s = Node.FullPath;
                     // Removes the mode's root path from the tree path, so that path text is kept
                     // relative to the root.
-                    exportLog = s.Replace(activeRootPath, "");
+                    selectedRelativePath = s.Replace(activeRootPath, "");
 
                     selectedFolder = null;
 
@@ -54,7 +54,7 @@ namespace CymeFen
                     if (selectedFolder != null)
                     {
                         messageListView.ClearObjects();
-                        workingPath = selectedFolder.folderInfo.ContainerClass;
+                        selectedContainerClass = selectedFolder.folderInfo.ContainerClass;
 
                         // Fresh lists for the new load, so messages from the previously selected
                         // folder are not mixed in.
@@ -237,14 +237,14 @@ namespace CymeFen
                     rootNode.Expand();
             };
 
-            // OST mode builds the tree from selectedFolderName. Other modes use userName.
+            // OST mode builds the tree from emlFolderPath. Other modes use msgFolderPath.
             if (ExportMode == "OST")
             {
-                if (Directory.Exists(selectedFolderName))
+                if (Directory.Exists(emlFolderPath))
                 {
                     MethodInvoker methodImvoker = () =>
                     {
-                        var myNodeName = selectedFolderName;
+                        var myNodeName = emlFolderPath;
 
                         rootNode = folderTree.Nodes.Add(myNodeName);
                         rootNode.ImageIndex = 0;
@@ -257,14 +257,14 @@ namespace CymeFen
                         folderTree.Invoke(methodImvoker);
                     else
                     {
-                        rootNode = folderTree.Nodes.Add(selectedFolderName);
+                        rootNode = folderTree.Nodes.Add(emlFolderPath);
                     }
 
                     try
                     {
                         // ApplyLicense runs before any folder is read.
                         ApplyLicense();
-                        PopulateFolderNode(selectedFolderName, rootNode);
+                        PopulateFolderNode(emlFolderPath, rootNode);
                     }
                     catch (Exception ex)
                     {
@@ -279,11 +279,11 @@ namespace CymeFen
             }
             else
             {
-                if (Directory.Exists(userName))
+                if (Directory.Exists(msgFolderPath))
                 {
                     MethodInvoker methodImvoker = () =>
                     {
-                        var myNodeName = userName;
+                        var myNodeName = msgFolderPath;
 
                         rootNode = folderTree.Nodes.Add(myNodeName);
                         rootNode.ImageIndex = 0;
@@ -294,13 +294,13 @@ namespace CymeFen
                         folderTree.Invoke(methodImvoker);
                     else
                     {
-                        rootNode = folderTree.Nodes.Add(userName);
+                        rootNode = folderTree.Nodes.Add(msgFolderPath);
                     }
 
                     try
                     {
                         ApplyLicense();
-                        PopulateFolderNode(userName, rootNode);
+                        PopulateFolderNode(msgFolderPath, rootNode);
                     }
                     catch (Exception ex)
                     {
@@ -439,18 +439,18 @@ namespace CymeFen
         }
 
         /// <summary>
-        /// Same sequence as PopulateRootFolder, but rooted at searchText, and it fills the tree
+        /// Same sequence as PopulateRootFolder, but rooted at mboxFolderPath, and it fills the tree
         /// with both folders and mail files.
         /// </summary>
         private void PopulateRootPath()
         {
             TreeNode rootNode = null;
 
-            if (Directory.Exists(searchText))
+            if (Directory.Exists(mboxFolderPath))
             {
                 MethodInvoker methodImvoker = () =>
                 {
-                    var myNodeName = searchText;
+                    var myNodeName = mboxFolderPath;
 
                     rootNode = folderTree.Nodes.Add(myNodeName);
                     rootNode.ImageIndex = 0;
@@ -461,13 +461,13 @@ namespace CymeFen
                     folderTree.Invoke(methodImvoker);
                 else
                 {
-                    rootNode = folderTree.Nodes.Add(searchText);
+                    rootNode = folderTree.Nodes.Add(mboxFolderPath);
                 }
 
                 try
                 {
                     ApplyLicense();
-                    PopulateRootNode(searchText, rootNode);
+                    PopulateRootNode(mboxFolderPath, rootNode);
                 }
                 catch (Exception ex)
                 {

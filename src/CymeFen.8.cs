@@ -843,7 +843,7 @@ namespace CymeFen
                     fullPath = selectedNode.FullPath;
                     // The root path is removed from the node path to get the display text relative
                     // to the root.
-                    this.exportLog = fullPath.Replace(this.activeRootPath, "");
+                    this.selectedRelativePath = fullPath.Replace(this.activeRootPath, "");
                     this.selectedFolder = null;
                     foreach (clsFolderList current in this.folderList)
                     {
@@ -858,7 +858,7 @@ namespace CymeFen
                     if (this.selectedFolder != null)
                     {
                         this.messageListView.ClearObjects();
-                        this.workingPath = this.selectedFolder.folderInfo.ContainerClass;
+                        this.selectedContainerClass = this.selectedFolder.folderInfo.ContainerClass;
                         this.tempMessageHeaderList = new List<ExMailHeaderClass>();
                         this.mapiMessages = new List<MapiMessage>();
                         // The cached header list is cleared first, so the check below is always

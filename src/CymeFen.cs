@@ -161,13 +161,13 @@ namespace CymeFen
 
         private string alternateRootPath;
 
-        private string outputFilePath;
+        private string nsfFilePath;
 
-        private string searchText;
+        private string mboxFolderPath;
 
-        private string selectedFolderName;
+        private string emlFolderPath;
 
-        private string userName;
+        private string msgFolderPath;
 
         private string ExportMode;
 
@@ -181,15 +181,15 @@ namespace CymeFen
 
         private static string installPath;
 
-        private bool isBusy;
+        private bool advanceRecovery;
 
         private string currentFolderPath;
 
         private string pendingPath;
 
-        private string exportLog;
+        private string selectedRelativePath;
 
-        private string workingPath;
+        private string selectedContainerClass;
 
         private string activeRootPath;
 
@@ -263,9 +263,9 @@ namespace CymeFen
 
         private string ActiveBandKey;
 
-        private string mailboxName;
+        private string edbFilePath;
 
-        private string mailboxId;
+        private string edbStmPath;
 
         public string EDBTempPath;
 
@@ -293,7 +293,7 @@ namespace CymeFen
 
         private IconListManager iconManager;
 
-        private string selectedTableName;
+        private string tempFolderPath;
 
         /// <summary>
         /// This list is static, so its contents outlive any single form instance and are shared

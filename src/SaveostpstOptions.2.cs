@@ -17,7 +17,7 @@ namespace CymeFen
 	public partial class SaveostpstOptions : Form
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void ExportMailboxWork(object e, DoWorkEventArgs i)
+		private void ExportMailboxWork(object sender, DoWorkEventArgs e)
 		{
 			// The context is shared by the helper objects whose methods are marshalled to the UI
 			// thread. It carries the state those callbacks need, such as the split size.
