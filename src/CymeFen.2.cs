@@ -161,14 +161,14 @@ namespace CymeFen
             this.exportMenuItem,
             this.exitMenuItem});
             this.fileMenuItem.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
-            this.fileMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("isGYXOGL7j.Image")));
+            this.fileMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("fileMenuItem.Image")));
             this.fileMenuItem.Name = "fileMenuItem";
             this.fileMenuItem.Size = new System.Drawing.Size(46, 23);
             this.fileMenuItem.Text = "FILE";
             // 
             // openMenuItem
             // 
-            this.openMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("wBfYl8RID8.Image")));
+            this.openMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("openMenuItem.Image")));
             this.openMenuItem.Name = "openMenuItem";
             this.openMenuItem.Size = new System.Drawing.Size(154, 22);
             this.openMenuItem.Text = "Add GalnoRo OST ...";
@@ -176,7 +176,7 @@ namespace CymeFen
             // 
             // exportMenuItem
             // 
-            this.exportMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("EA1nrFs62R.Image")));
+            this.exportMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("exportMenuItem.Image")));
             this.exportMenuItem.Name = "exportMenuItem";
             this.exportMenuItem.Size = new System.Drawing.Size(154, 22);
             this.exportMenuItem.Text = "Add Folder DIR";
@@ -184,7 +184,7 @@ namespace CymeFen
             // 
             // exitMenuItem
             // 
-            this.exitMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("A6snSLfeWU.Image")));
+            this.exitMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("exitMenuItem.Image")));
             this.exitMenuItem.Name = "exitMenuItem";
             this.exitMenuItem.Size = new System.Drawing.Size(154, 22);
             this.exitMenuItem.Text = "Export ...";
@@ -193,7 +193,7 @@ namespace CymeFen
             // helpMenuItem
             // 
             this.helpMenuItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.helpMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("EtPn5L9CLg.Image")));
+            this.helpMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("helpMenuItem.Image")));
             this.helpMenuItem.Name = "helpMenuItem";
             this.helpMenuItem.Size = new System.Drawing.Size(65, 23);
             this.helpMenuItem.Text = "VIEW";
@@ -202,7 +202,7 @@ namespace CymeFen
             // aboutMenuItem
             // 
             this.aboutMenuItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.aboutMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("YVtnqDKP6B.Image")));
+            this.aboutMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("aboutMenuItem.Image")));
             this.aboutMenuItem.Name = "aboutMenuItem";
             this.aboutMenuItem.Size = new System.Drawing.Size(76, 23);
             this.aboutMenuItem.Text = "HELP";
@@ -213,7 +213,7 @@ namespace CymeFen
             this.howToUseMenuItem.BackColor = System.Drawing.Color.Transparent;
             this.howToUseMenuItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.howToUseMenuItem.ForeColor = System.Drawing.Color.Black;
-            this.howToUseMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("mgdnds988W.Image")));
+            this.howToUseMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("howToUseMenuItem.Image")));
             this.howToUseMenuItem.Name = "howToUseMenuItem";
             this.howToUseMenuItem.Size = new System.Drawing.Size(97, 23);
             this.howToUseMenuItem.Text = "วิธีใช้โปรแกรม";
@@ -257,7 +257,7 @@ namespace CymeFen
             // 
             // openButton
             // 
-            this.openButton.Image = ((System.Drawing.Image)(resources.GetObject("lp9neTNunK.Image")));
+            this.openButton.Image = ((System.Drawing.Image)(resources.GetObject("openButton.Image")));
             this.openButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.openButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.openButton.Name = "openButton";
@@ -273,7 +273,7 @@ namespace CymeFen
             // 
             // saveButton
             // 
-            this.saveButton.Image = ((System.Drawing.Image)(resources.GetObject("H8lnnxaYtx.Image")));
+            this.saveButton.Image = ((System.Drawing.Image)(resources.GetObject("saveButton.Image")));
             this.saveButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.saveButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.saveButton.Name = "saveButton";
@@ -289,7 +289,7 @@ namespace CymeFen
             // 
             // office365Button
             // 
-            this.office365Button.Image = ((System.Drawing.Image)(resources.GetObject("nTDn7w3KXn.Image")));
+            this.office365Button.Image = ((System.Drawing.Image)(resources.GetObject("office365Button.Image")));
             this.office365Button.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.office365Button.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.office365Button.Name = "office365Button";
@@ -305,7 +305,7 @@ namespace CymeFen
             // 
             // BuyButton
             // 
-            this.BuyButton.Image = ((System.Drawing.Image)(resources.GetObject("e3enEq1f1B.Image")));
+            this.BuyButton.Image = ((System.Drawing.Image)(resources.GetObject("BuyButton.Image")));
             this.BuyButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.BuyButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.BuyButton.Name = "BuyButton";
@@ -321,7 +321,7 @@ namespace CymeFen
             // 
             // ActivateButton
             // 
-            this.ActivateButton.Image = ((System.Drawing.Image)(resources.GetObject("K5mnHfsDLf.Image")));
+            this.ActivateButton.Image = ((System.Drawing.Image)(resources.GetObject("ActivateButton.Image")));
             this.ActivateButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.ActivateButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.ActivateButton.Name = "ActivateButton";
@@ -337,7 +337,7 @@ namespace CymeFen
             // 
             // exitButton
             // 
-            this.exitButton.Image = ((System.Drawing.Image)(resources.GetObject("lUanc75lNG.Image")));
+            this.exitButton.Image = ((System.Drawing.Image)(resources.GetObject("exitButton.Image")));
             this.exitButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.exitButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.exitButton.Name = "exitButton";
@@ -420,12 +420,12 @@ namespace CymeFen
             this.ContactsBand.ClientArea.Name = "ClientArea";
             this.ContactsBand.ClientArea.Size = new System.Drawing.Size(257, 515);
             this.ContactsBand.ClientArea.TabIndex = 0;
-            this.ContactsBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("qyWni9qw7F.LargeImage")));
+            this.ContactsBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("ContactsBand.LargeImage")));
             this.ContactsBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
             this.ContactsBand.Location = new System.Drawing.Point(1, 32);
             this.ContactsBand.Name = "ContactsBand";
             this.ContactsBand.Size = new System.Drawing.Size(257, 515);
-            this.ContactsBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("qyWni9qw7F.SmallImage")));
+            this.ContactsBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("ContactsBand.SmallImage")));
             this.ContactsBand.TabIndex = 3;
             this.ContactsBand.Text = "Inbox";
             // 
@@ -445,7 +445,7 @@ namespace CymeFen
             // 
             // smallImageList
             // 
-            this.smallImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("Ey9nD7ZhQZ.ImageStream")));
+            this.smallImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("smallImageList.ImageStream")));
             this.smallImageList.TransparentColor = System.Drawing.Color.Transparent;
             this.smallImageList.Images.SetKeyName(0, "default (1).png");
             this.smallImageList.Images.SetKeyName(1, "pst.png");
@@ -470,12 +470,12 @@ namespace CymeFen
             this.AppointmentsBand.ClientArea.Name = "ClientArea";
             this.AppointmentsBand.ClientArea.Size = new System.Drawing.Size(257, 515);
             this.AppointmentsBand.ClientArea.TabIndex = 0;
-            this.AppointmentsBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("iO4n6QwUtG.LargeImage")));
+            this.AppointmentsBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("AppointmentsBand.LargeImage")));
             this.AppointmentsBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
             this.AppointmentsBand.Location = new System.Drawing.Point(1, 32);
             this.AppointmentsBand.Name = "AppointmentsBand";
             this.AppointmentsBand.Size = new System.Drawing.Size(257, 515);
-            this.AppointmentsBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("iO4n6QwUtG.SmallImage")));
+            this.AppointmentsBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("AppointmentsBand.SmallImage")));
             this.AppointmentsBand.TabIndex = 14;
             this.AppointmentsBand.Text = "Drafts";
             // 
@@ -500,12 +500,12 @@ namespace CymeFen
             this.DefaultBand.ClientArea.Name = "ClientArea";
             this.DefaultBand.ClientArea.Size = new System.Drawing.Size(257, 515);
             this.DefaultBand.ClientArea.TabIndex = 0;
-            this.DefaultBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("nEUnBRt9Ds.LargeImage")));
+            this.DefaultBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("DefaultBand.LargeImage")));
             this.DefaultBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
             this.DefaultBand.Location = new System.Drawing.Point(1, 32);
             this.DefaultBand.Name = "DefaultBand";
             this.DefaultBand.Size = new System.Drawing.Size(257, 515);
-            this.DefaultBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("nEUnBRt9Ds.SmallImage")));
+            this.DefaultBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("DefaultBand.SmallImage")));
             this.DefaultBand.TabIndex = 0;
             this.DefaultBand.Text = "naviBar1";
             // 
@@ -533,12 +533,12 @@ namespace CymeFen
             this.OtherBand.ClientArea.Name = "ClientArea";
             this.OtherBand.ClientArea.Size = new System.Drawing.Size(257, 515);
             this.OtherBand.ClientArea.TabIndex = 0;
-            this.OtherBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("B42nx3WwDh.LargeImage")));
+            this.OtherBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("OtherBand.LargeImage")));
             this.OtherBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
             this.OtherBand.Location = new System.Drawing.Point(1, 32);
             this.OtherBand.Name = "OtherBand";
             this.OtherBand.Size = new System.Drawing.Size(257, 515);
-            this.OtherBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("B42nx3WwDh.SmallImage")));
+            this.OtherBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("OtherBand.SmallImage")));
             this.OtherBand.TabIndex = 1;
             this.OtherBand.Text = "Sent Mail";
             // 
@@ -563,12 +563,12 @@ namespace CymeFen
             this.CalendarBand.ClientArea.Name = "ClientArea";
             this.CalendarBand.ClientArea.Size = new System.Drawing.Size(257, 515);
             this.CalendarBand.ClientArea.TabIndex = 0;
-            this.CalendarBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("S9Unt3sdua.LargeImage")));
+            this.CalendarBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("CalendarBand.LargeImage")));
             this.CalendarBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
             this.CalendarBand.Location = new System.Drawing.Point(1, 32);
             this.CalendarBand.Name = "CalendarBand";
             this.CalendarBand.Size = new System.Drawing.Size(257, 515);
-            this.CalendarBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("S9Unt3sdua.SmallImage")));
+            this.CalendarBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("CalendarBand.SmallImage")));
             this.CalendarBand.TabIndex = 5;
             this.CalendarBand.Text = "Outbox";
             // 
@@ -593,12 +593,12 @@ namespace CymeFen
             this.MailBand.ClientArea.Name = "ClientArea";
             this.MailBand.ClientArea.Size = new System.Drawing.Size(257, 515);
             this.MailBand.ClientArea.TabIndex = 0;
-            this.MailBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("sJTn8kOHjp.LargeImage")));
+            this.MailBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("MailBand.LargeImage")));
             this.MailBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
             this.MailBand.Location = new System.Drawing.Point(1, 32);
             this.MailBand.Name = "MailBand";
             this.MailBand.Size = new System.Drawing.Size(257, 515);
-            this.MailBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("sJTn8kOHjp.SmallImage")));
+            this.MailBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("MailBand.SmallImage")));
             this.MailBand.TabIndex = 2;
             this.MailBand.Text = "Junk Email";
             this.MailBand.Click += new System.EventHandler(this.MailBandClicked);
@@ -624,12 +624,12 @@ namespace CymeFen
             this.TasksBand.ClientArea.Name = "ClientArea";
             this.TasksBand.ClientArea.Size = new System.Drawing.Size(257, 515);
             this.TasksBand.ClientArea.TabIndex = 0;
-            this.TasksBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("F8inp5BDoP.LargeImage")));
+            this.TasksBand.LargeImage = ((System.Drawing.Image)(resources.GetObject("TasksBand.LargeImage")));
             this.TasksBand.LayoutStyle = Guifreaks.NavigationBar.NaviLayoutStyle.Office2007Silver;
             this.TasksBand.Location = new System.Drawing.Point(1, 32);
             this.TasksBand.Name = "TasksBand";
             this.TasksBand.Size = new System.Drawing.Size(257, 515);
-            this.TasksBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("F8inp5BDoP.SmallImage")));
+            this.TasksBand.SmallImage = ((System.Drawing.Image)(resources.GetObject("TasksBand.SmallImage")));
             this.TasksBand.TabIndex = 4;
             this.TasksBand.Text = "Deleted Items";
             // 
@@ -779,7 +779,7 @@ namespace CymeFen
             // 
             // largeImageList2
             // 
-            this.largeImageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("ohinVdFyQ1.ImageStream")));
+            this.largeImageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("largeImageList2.ImageStream")));
             this.largeImageList2.TransparentColor = System.Drawing.Color.Transparent;
             this.largeImageList2.Images.SetKeyName(0, "mailread.png");
             this.largeImageList2.Images.SetKeyName(1, "envelope_letter_.png");
@@ -970,7 +970,7 @@ namespace CymeFen
             // 
             this.logoPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.logoPictureBox.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(242)))), ((int)(((byte)(242)))), ((int)(((byte)(242)))));
-            this.logoPictureBox.Image = ((System.Drawing.Image)(resources.GetObject("jJVnUopbZv.Image")));
+            this.logoPictureBox.Image = ((System.Drawing.Image)(resources.GetObject("logoPictureBox.Image")));
             this.logoPictureBox.Location = new System.Drawing.Point(793, 33);
             this.logoPictureBox.Name = "logoPictureBox";
             this.logoPictureBox.Size = new System.Drawing.Size(182, 42);
@@ -980,7 +980,7 @@ namespace CymeFen
             // 
             // imapButton
             // 
-            this.imapButton.Image = ((System.Drawing.Image)(resources.GetObject("T5NnXTjtDJ.Image")));
+            this.imapButton.Image = ((System.Drawing.Image)(resources.GetObject("imapButton.Image")));
             this.imapButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.imapButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.imapButton.Name = "imapButton";
