@@ -14,9 +14,9 @@ namespace CymeFen
 		private TextBox selectedEDBFilePath;
 		private TextBox selectedEDBTempPath;
 		private Button BrowseOST;
-		private Button Button1;
-		private Button Button2;
-		private Button btnBrowseEDBSTM;
+		private Button browseTempButton;
+		private Button okButton;
+		private Button cancelButton;
 		private Label Label3;
 		private PictureBox PictureBox1;
 		public Product CurrentProduct { get; set; }
@@ -44,7 +44,7 @@ namespace CymeFen
 		/// Wired to the Cancel button; CancelProcess is set before closing so callers see it as
 		/// soon as the dialog returns.
 		/// </summary>
-		private void Button1_Click(object sender, EventArgs e)
+		private void cancelButton_Click(object sender, EventArgs e)
 		{
 			this.CancelProcess = true;
 			this.Close();
@@ -61,9 +61,7 @@ namespace CymeFen
 				OpenFileDialog openFileDialog1 = new OpenFileDialog();
 				openFileDialog1.Filter = "EDB files (*.edb)|*.edb";
 				openFileDialog1.Title = "Select EDB File";
-				DialogResult dialogResult = openFileDialog1.ShowDialog();
-				DialogResult dialogResult_1 = dialogResult;
-				if (dialogResult_1 == DialogResult.OK)
+				if (openFileDialog1.ShowDialog() == DialogResult.OK)
 				{
 					this.EDBFilePath = openFileDialog1.FileName;
 					this.selectedEDBFilePath.Text = this.EDBFilePath;
@@ -74,9 +72,7 @@ namespace CymeFen
 				OpenFileDialog openFileDialog1 = new OpenFileDialog();
 				openFileDialog1.Filter = "OST files (*.ost)|*.ost";
 				openFileDialog1.Title = "Select OST File";
-				DialogResult dialogResult = openFileDialog1.ShowDialog();
-				DialogResult dialogResult_1 = dialogResult;
-				if (dialogResult_1 == DialogResult.OK)
+				if (openFileDialog1.ShowDialog() == DialogResult.OK)
 				{
 					this.OSTFilePath = openFileDialog1.FileName;
 					this.selectedEDBFilePath.Text = this.OSTFilePath;
@@ -87,9 +83,7 @@ namespace CymeFen
 				OpenFileDialog openFileDialog1 = new OpenFileDialog();
 				openFileDialog1.Filter = "PST files (*.pst)|*.pst";
 				openFileDialog1.Title = "Select Outlook PST File";
-				DialogResult dialogResult = openFileDialog1.ShowDialog();
-				DialogResult dialogResult_1 = dialogResult;
-				if (dialogResult_1 == DialogResult.OK)
+				if (openFileDialog1.ShowDialog() == DialogResult.OK)
 				{
 					this.PSTFilePath = openFileDialog1.FileName;
 					this.selectedEDBFilePath.Text = this.PSTFilePath;
@@ -100,9 +94,7 @@ namespace CymeFen
 				OpenFileDialog openFileDialog1 = new OpenFileDialog();
 				openFileDialog1.Filter = "NSF files (*.nsf)|*.nsf";
 				openFileDialog1.Title = "Select Lotus Notes NSF File";
-				DialogResult dialogResult = openFileDialog1.ShowDialog();
-				DialogResult dialogResult_1 = dialogResult;
-				if (dialogResult_1 == DialogResult.OK)
+				if (openFileDialog1.ShowDialog() == DialogResult.OK)
 				{
 					this.NSFFilePath = openFileDialog1.FileName;
 					this.selectedEDBFilePath.Text = this.NSFFilePath;
@@ -111,9 +103,7 @@ namespace CymeFen
 			else if (this.FileRecoveryType == "MBOX")
 			{
 				FolderBrowserDialog folderBrowserDialog1 = new FolderBrowserDialog();
-				DialogResult dialogResult = folderBrowserDialog1.ShowDialog();
-				DialogResult dialogResult_1 = dialogResult;
-				if (dialogResult_1 == DialogResult.OK)
+				if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
 				{
 					this.MBOXFolderPath = folderBrowserDialog1.SelectedPath;
 					this.selectedEDBFilePath.Text = this.MBOXFolderPath;
@@ -122,9 +112,7 @@ namespace CymeFen
 			else if (this.FileRecoveryType == "EML")
 			{
 				FolderBrowserDialog folderBrowserDialog1 = new FolderBrowserDialog();
-				DialogResult dialogResult = folderBrowserDialog1.ShowDialog();
-				DialogResult dialogResult_1 = dialogResult;
-				if (dialogResult_1 == DialogResult.OK)
+				if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
 				{
 					this.EMLFolderPath = folderBrowserDialog1.SelectedPath;
 					this.selectedEDBFilePath.Text = this.EMLFolderPath;
@@ -133,9 +121,7 @@ namespace CymeFen
 			else if (this.FileRecoveryType == "MSG")
 			{
 				FolderBrowserDialog folderBrowserDialog1 = new FolderBrowserDialog();
-				DialogResult dialogResult = folderBrowserDialog1.ShowDialog();
-				DialogResult dialogResult_1 = dialogResult;
-				if (dialogResult_1 == DialogResult.OK)
+				if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
 				{
 					this.MSGFolderPath = folderBrowserDialog1.SelectedPath;
 					this.selectedEDBFilePath.Text = this.MSGFolderPath;
@@ -146,9 +132,7 @@ namespace CymeFen
 				OpenFileDialog openFileDialog1 = new OpenFileDialog();
 				openFileDialog1.Filter = "EDB files (*.edb)|*.edb";
 				openFileDialog1.Title = "Select EDB File";
-				DialogResult dialogResult = openFileDialog1.ShowDialog();
-				DialogResult dialogResult_1 = dialogResult;
-				if (dialogResult_1 == DialogResult.OK)
+				if (openFileDialog1.ShowDialog() == DialogResult.OK)
 				{
 					this.EDBFilePath = openFileDialog1.FileName;
 					this.selectedEDBFilePath.Text = this.EDBFilePath;
@@ -157,8 +141,8 @@ namespace CymeFen
 		}
 
 		/// <summary>
-		/// The picked .stm path is stored only, never displayed; in the layout, the button with
-		/// this name is the Cancel button and is wired to Button1_Click.
+		/// The picked .stm path is stored only, never displayed; no button of the layout is wired
+		/// to it.
 		/// </summary>
 		private void btnBrowseEDBSTM_Click(object sender, EventArgs e)
 		{
@@ -166,21 +150,17 @@ namespace CymeFen
 			openFileDialog1.Filter = "Text Files (.stm)|*.stm";
 			openFileDialog1.InitialDirectory = "D:\\";
 			openFileDialog1.Title = "Select EDB.stm File";
-			DialogResult dialogResult = openFileDialog1.ShowDialog();
-			DialogResult dialogResult_1 = dialogResult;
-			if (dialogResult_1 == DialogResult.OK)
+			if (openFileDialog1.ShowDialog() == DialogResult.OK)
 				this.EDBSTMPath = openFileDialog1.FileName;
 		}
 
 		/// <summary>
 		/// Wired to the second Browse button, the one that picks the temp folder.
 		/// </summary>
-		private void Button2_Click(object sender, EventArgs e)
+		private void browseTempButton_Click(object sender, EventArgs e)
 		{
 			FolderBrowserDialog folderBrowserDialog1 = new FolderBrowserDialog();
-			DialogResult dialogResult = folderBrowserDialog1.ShowDialog();
-			DialogResult dialogResult_1 = dialogResult;
-			if (dialogResult_1 == DialogResult.OK)
+			if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
 			{
 				this.EDBTempPath = folderBrowserDialog1.SelectedPath;
 				this.selectedEDBTempPath.Text = this.EDBTempPath;
@@ -205,7 +185,7 @@ namespace CymeFen
 			this.advanceRecovery = true;
 		}
 
-		private void Button2_Click_1(object sender, EventArgs e)
+		private void okButton_Click(object sender, EventArgs e)
 		{
 			// Only OSTFilePath is checked, so a file picked under any other recovery type still
 			// fails here; an empty string and null are both rejected.
@@ -242,10 +222,10 @@ namespace CymeFen
 			this.selectedEDBFilePath = new TextBox();
 			this.selectedEDBTempPath = new TextBox();
 			this.Label3 = new Label();
-			this.btnBrowseEDBSTM = new Button();
+			this.cancelButton = new Button();
 			this.BrowseOST = new Button();
-			this.Button1 = new Button();
-			this.Button2 = new Button();
+			this.browseTempButton = new Button();
+			this.okButton = new Button();
 			this.PictureBox1 = new PictureBox();
 			((ISupportInitialize)this.PictureBox1).BeginInit();
 			this.SuspendLayout();
@@ -286,18 +266,18 @@ namespace CymeFen
 			this.Label3.Size = new Size(219, 16);
 			this.Label3.TabIndex = 13;
 			this.Label3.Text = "Temporary files are stored in this folder.";
-			this.btnBrowseEDBSTM.BackColor = Color.FromArgb(107, 92, 115);
-			this.btnBrowseEDBSTM.FlatStyle = FlatStyle.Flat;
-			this.btnBrowseEDBSTM.Font = new Font("Verdana", 11.25f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
-			this.btnBrowseEDBSTM.ForeColor = Color.White;
-			this.btnBrowseEDBSTM.Location = new Point(287, 197);
-			this.btnBrowseEDBSTM.Name = "btnBrowseEDBSTM";
-			this.btnBrowseEDBSTM.Size = new Size(108, 36);
-			this.btnBrowseEDBSTM.TabIndex = 10;
-			this.btnBrowseEDBSTM.Text = "Cancel";
-			this.btnBrowseEDBSTM.TextImageRelation = TextImageRelation.ImageBeforeText;
-			this.btnBrowseEDBSTM.UseVisualStyleBackColor = false;
-			this.btnBrowseEDBSTM.Click += new EventHandler(this.Button1_Click);
+			this.cancelButton.BackColor = Color.FromArgb(107, 92, 115);
+			this.cancelButton.FlatStyle = FlatStyle.Flat;
+			this.cancelButton.Font = new Font("Verdana", 11.25f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+			this.cancelButton.ForeColor = Color.White;
+			this.cancelButton.Location = new Point(287, 197);
+			this.cancelButton.Name = "cancelButton";
+			this.cancelButton.Size = new Size(108, 36);
+			this.cancelButton.TabIndex = 10;
+			this.cancelButton.Text = "Cancel";
+			this.cancelButton.TextImageRelation = TextImageRelation.ImageBeforeText;
+			this.cancelButton.UseVisualStyleBackColor = false;
+			this.cancelButton.Click += new EventHandler(this.cancelButton_Click);
 			this.BrowseOST.Image = (Image)global::CymeFen.Properties.Resources.GetBitmap3();
 			this.BrowseOST.Location = new Point(433, 84);
 			this.BrowseOST.Name = "BrowseOST";
@@ -307,30 +287,30 @@ namespace CymeFen
 			this.BrowseOST.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.BrowseOST.UseVisualStyleBackColor = true;
 			this.BrowseOST.Click += new EventHandler(this.BrowseOST_Click);
-			this.Button1.Image = (Image)global::CymeFen.Properties.Resources.GetBitmap3();
-			this.Button1.Location = new Point(434, 143);
-			this.Button1.Name = "Button1";
-			this.Button1.Size = new Size(105, 30);
-			this.Button1.TabIndex = 8;
-			this.Button1.Text = "Browse";
-			this.Button1.TextImageRelation = TextImageRelation.ImageBeforeText;
-			this.Button1.UseVisualStyleBackColor = true;
-			this.Button1.Click += new EventHandler(this.Button2_Click);
-			this.Button2.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-			this.Button2.BackColor = Color.FromArgb(75, 181, 73);
-			this.Button2.BackgroundImageLayout = ImageLayout.None;
-			this.Button2.FlatStyle = FlatStyle.Flat;
-			this.Button2.Font = new Font("Verdana", 11.25f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
-			this.Button2.ForeColor = Color.White;
-			this.Button2.ImageAlign = ContentAlignment.MiddleLeft;
-			this.Button2.Location = new Point(168, 197);
-			this.Button2.Name = "Button2";
-			this.Button2.Size = new Size(109, 35);
-			this.Button2.TabIndex = 9;
-			this.Button2.Text = "OK";
-			this.Button2.TextImageRelation = TextImageRelation.ImageBeforeText;
-			this.Button2.UseVisualStyleBackColor = false;
-			this.Button2.Click += new EventHandler(this.Button2_Click_1);
+			this.browseTempButton.Image = (Image)global::CymeFen.Properties.Resources.GetBitmap3();
+			this.browseTempButton.Location = new Point(434, 143);
+			this.browseTempButton.Name = "browseTempButton";
+			this.browseTempButton.Size = new Size(105, 30);
+			this.browseTempButton.TabIndex = 8;
+			this.browseTempButton.Text = "Browse";
+			this.browseTempButton.TextImageRelation = TextImageRelation.ImageBeforeText;
+			this.browseTempButton.UseVisualStyleBackColor = true;
+			this.browseTempButton.Click += new EventHandler(this.browseTempButton_Click);
+			this.okButton.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+			this.okButton.BackColor = Color.FromArgb(75, 181, 73);
+			this.okButton.BackgroundImageLayout = ImageLayout.None;
+			this.okButton.FlatStyle = FlatStyle.Flat;
+			this.okButton.Font = new Font("Verdana", 11.25f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+			this.okButton.ForeColor = Color.White;
+			this.okButton.ImageAlign = ContentAlignment.MiddleLeft;
+			this.okButton.Location = new Point(168, 197);
+			this.okButton.Name = "okButton";
+			this.okButton.Size = new Size(109, 35);
+			this.okButton.TabIndex = 9;
+			this.okButton.Text = "OK";
+			this.okButton.TextImageRelation = TextImageRelation.ImageBeforeText;
+			this.okButton.UseVisualStyleBackColor = false;
+			this.okButton.Click += new EventHandler(this.okButton_Click);
 			this.PictureBox1.BackColor = Color.Transparent;
 			this.PictureBox1.Image = (Image)resources.GetObject("PictureBox1.Image");
 			this.PictureBox1.Location = new Point(181, 5);
@@ -349,11 +329,11 @@ namespace CymeFen
 			this.Controls.Add(this.BrowseOST);
 			this.Controls.Add(this.Label3);
 			this.Controls.Add(this.selectedEDBFilePath);
-			this.Controls.Add(this.Button1);
+			this.Controls.Add(this.browseTempButton);
 			this.Controls.Add(this.selectedEDBTempPath);
-			this.Controls.Add(this.btnBrowseEDBSTM);
+			this.Controls.Add(this.cancelButton);
 			this.Controls.Add(this.Label2);
-			this.Controls.Add(this.Button2);
+			this.Controls.Add(this.okButton);
 			this.FormBorderStyle = FormBorderStyle.FixedSingle;
 			this.Icon = (Icon)resources.GetObject("$this.Icon");
 			this.MaximizeBox = false;
