@@ -1,4 +1,4 @@
-namespace Resources3 {
+namespace CymeFen.Properties {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
