@@ -15,7 +15,7 @@ using System.Management;
 using Aspose.Email;
 using System.ComponentModel;
 using System.Security.Permissions;
-using Welbelix;
+using BrightIdeasSoftware;
 
 
 namespace CymeFen
@@ -76,13 +76,13 @@ namespace CymeFen
             this.TasksBand = new Guifreaks.NavigationBar.NaviBand(this.components);
             this.TasksTree = new System.Windows.Forms.TreeView();
             this.listSplitContainer = new System.Windows.Forms.SplitContainer();
-            this.messageListView = new Welbelix.FastObjectListView();
-            this.checkColumn = new Welbelix.OLVColumn();
-            this.attachmentColumn = new Welbelix.OLVColumn();
-            this.typeColumn = new Welbelix.OLVColumn();
-            this.fromColumn = new Welbelix.OLVColumn();
-            this.subjectColumn = new Welbelix.OLVColumn();
-            this.dateColumn = new Welbelix.OLVColumn();
+            this.messageListView = new BrightIdeasSoftware.FastObjectListView();
+            this.checkColumn = new BrightIdeasSoftware.OLVColumn();
+            this.attachmentColumn = new BrightIdeasSoftware.OLVColumn();
+            this.typeColumn = new BrightIdeasSoftware.OLVColumn();
+            this.fromColumn = new BrightIdeasSoftware.OLVColumn();
+            this.subjectColumn = new BrightIdeasSoftware.OLVColumn();
+            this.dateColumn = new BrightIdeasSoftware.OLVColumn();
             this.largeImageList2 = new System.Windows.Forms.ImageList(this.components);
             this.previewTabControl = new System.Windows.Forms.TabControl();
             this.messageTabPage = new System.Windows.Forms.TabPage();
@@ -714,7 +714,7 @@ namespace CymeFen
             this.messageListView.Location = new System.Drawing.Point(0, 0);
             this.messageListView.Name = "messageListView";
             this.messageListView.RowHeight = 20;
-            this.messageListView.SelectColumnsOnRightClickBehaviour = Welbelix.ObjectListView.ColumnSelectBehaviour.Submenu;
+            this.messageListView.SelectColumnsOnRightClickBehaviour = BrightIdeasSoftware.ObjectListView.ColumnSelectBehaviour.Submenu;
             this.messageListView.ShowGroups = false;
             this.messageListView.ShowImagesOnSubItems = true;
             this.messageListView.Size = new System.Drawing.Size(720, 251);

@@ -12,7 +12,7 @@ using IOPath = System.IO.Path;
 using System.Security.Cryptography.X509Certificates;
 using Guifreaks.NavigationBar;
 using Aspose.Email;
-using Welbelix;
+using BrightIdeasSoftware;
 using NaviBar = Guifreaks.NavigationBar.NaviBar;
 
 

@@ -10,7 +10,7 @@ using System.Net.Sockets;
 using System.Xml;
 using System.Xml.Linq;
 using Microsoft.Win32;
-using Welbelix;
+using BrightIdeasSoftware;
 using System.Data.SqlClient;
 using System.Management;
 using System.Security.Cryptography;

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Data;
-using Welbelix;
+using BrightIdeasSoftware;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using CymeFen;
 using Aspose.Email.Mapi;
 using Microsoft.Win32;
-using Welbelix;
+using BrightIdeasSoftware;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 

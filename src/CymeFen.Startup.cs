@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using Aspose.Email.Mapi;
 using Guifreaks.NavigationBar;
 using MRG.Controls.UI;
-using Welbelix;
+using BrightIdeasSoftware;
 
 namespace CymeFen
 {

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Resources;
 using System.Windows.Forms;
 using Guifreaks.NavigationBar;
-using Welbelix;
+using BrightIdeasSoftware;
 
 namespace CymeFen
 {

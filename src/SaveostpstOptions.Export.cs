@@ -11,7 +11,7 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Management;
-using Welbelix;
+using BrightIdeasSoftware;
 namespace CymeFen
 {
 	public partial class SaveostpstOptions : Form

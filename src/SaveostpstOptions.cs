@@ -6,7 +6,7 @@ using System.IO;
 using System.Management;
 using System.Windows.Forms;
 using Aspose.Email.Storage.Pst;
-using Welbelix;
+using BrightIdeasSoftware;
 
 namespace CymeFen
 {

@@ -1,4 +1,4 @@
-// A small replacement for the ObjectListView library (here named Welbelix), written for this project.
+// A small replacement for the ObjectListView library (namespace BrightIdeasSoftware), written for this project.
 // It has only the members the program uses: a plain ListView that shows one row per object, each cell
 // read by reflection from the column's AspectName, and the first column's ImageGetter as the row image.
 using System;
@@ -9,7 +9,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
-namespace Welbelix
+namespace BrightIdeasSoftware
 {
     public delegate object ImageGetterDelegate(object rowObject);
 

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Welbelix;
+using BrightIdeasSoftware;
 using Xunit;
 
 namespace CymeFen.Tests
