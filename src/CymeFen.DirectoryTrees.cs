@@ -13,7 +13,7 @@ namespace CymeFen
         private void CalendarTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
-            if (loadWorker2 != null && loadWorker2.IsBusy)
+            if (loadWorker != null && loadWorker.IsBusy)
                 return;
             // Only OST and NSF modes load messages on selection. Other modes ignore it.
             if ((ExportMode == StringTable.LocalizedStrings.GetString(5388)) || (ExportMode == StringTable.LocalizedStrings.GetString(5536)))
@@ -67,14 +67,14 @@ namespace CymeFen
                         // OnExportCompleted.
                         if (selectedFolder.MessageHeaderList == null)
                         {
-                            loadWorker2 = new BackgroundWorker();
-                            loadWorker2.WorkerReportsProgress = true;
-                            loadWorker2.WorkerSupportsCancellation = true;
-                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
-                            loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
-                            loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
+                            loadWorker = new BackgroundWorker();
+                            loadWorker.WorkerReportsProgress = true;
+                            loadWorker.WorkerSupportsCancellation = true;
+                            loadWorker.DoWork += new DoWorkEventHandler(background_DoWork);
+                            loadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
+                            loadWorker.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
-                            if (!loadWorker2.IsBusy)
+                            if (!loadWorker.IsBusy)
                             {
                                 // The progress window is created and shown before the worker
                                 // starts, so it can receive progress reports and trigger
@@ -85,7 +85,7 @@ namespace CymeFen
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += new System.EventHandler<System.EventArgs>(OnAlertCanceled);
                                 progressAlert.Show();
-                                loadWorker2.RunWorkerAsync();
+                                loadWorker.RunWorkerAsync();
                             }
                         }
                         else
@@ -230,7 +230,7 @@ namespace CymeFen
 
             // This runs after population whether or not the root directory exists. It resets the
             // progress bar and, when a root was created, expands it.
-            MethodInvoker methodImvoker1 = () =>
+            MethodInvoker resetProgressAndExpandRoot = () =>
             {
                 progressBar.Value = 0;
                 if (rootNode != null)
@@ -242,7 +242,7 @@ namespace CymeFen
             {
                 if (Directory.Exists(emlFolderPath))
                 {
-                    MethodInvoker methodImvoker = () =>
+                    MethodInvoker addRootNode = () =>
                     {
                         var myNodeName = emlFolderPath;
 
@@ -254,7 +254,7 @@ namespace CymeFen
                     // Invoke is synchronous, so rootNode is set before PopulateFolderNode receives
                     // it.
                     if (folderTree.InvokeRequired)
-                        folderTree.Invoke(methodImvoker);
+                        folderTree.Invoke(addRootNode);
                     else
                     {
                         rootNode = folderTree.Nodes.Add(emlFolderPath);
@@ -273,15 +273,15 @@ namespace CymeFen
                 }
 
                 if (folderTree.InvokeRequired)
-                    folderTree.Invoke(methodImvoker1);
+                    folderTree.Invoke(resetProgressAndExpandRoot);
                 else
-                    methodImvoker1();
+                    resetProgressAndExpandRoot();
             }
             else
             {
                 if (Directory.Exists(msgFolderPath))
                 {
-                    MethodInvoker methodImvoker = () =>
+                    MethodInvoker addRootNode = () =>
                     {
                         var myNodeName = msgFolderPath;
 
@@ -291,7 +291,7 @@ namespace CymeFen
                     };
 
                     if (folderTree.InvokeRequired)
-                        folderTree.Invoke(methodImvoker);
+                        folderTree.Invoke(addRootNode);
                     else
                     {
                         rootNode = folderTree.Nodes.Add(msgFolderPath);
@@ -309,9 +309,9 @@ namespace CymeFen
                 }
 
                 if (folderTree.InvokeRequired)
-                    folderTree.Invoke(methodImvoker1);
+                    folderTree.Invoke(resetProgressAndExpandRoot);
                 else
-                    methodImvoker1();
+                    resetProgressAndExpandRoot();
             }
         }
 
@@ -330,7 +330,7 @@ namespace CymeFen
 
                 EMLPopulateFolderTreeView(directoryValue, parentNode);
 
-                MethodInvoker methodInvoker2 = () =>
+                MethodInvoker selectParentNode = () =>
                 {
                     if (parentNode != null)
                     {
@@ -340,9 +340,9 @@ namespace CymeFen
                 };
 
                 if (folderTree.InvokeRequired)
-                    folderTree.Invoke(methodInvoker2);
+                    folderTree.Invoke(selectParentNode);
                 else
-                    methodInvoker2();
+                    selectParentNode();
             }
             catch (Exception ex)
             {
@@ -383,16 +383,16 @@ namespace CymeFen
                             item.TreeNode = myNode;
                             folderList.Add(item);
 
-                            MethodInvoker methodInvoker2 = () =>
+                            MethodInvoker addNodeToParent = () =>
                             {
                                 parentNode.Nodes.Add(myNode);
                             };
 
                             if (folderTree.InvokeRequired)
-                                folderTree.Invoke(methodInvoker2);
+                                folderTree.Invoke(addNodeToParent);
                             else
                             {
-                                methodInvoker2();
+                                addNodeToParent();
                             }
 
                             try
@@ -448,7 +448,7 @@ namespace CymeFen
 
             if (Directory.Exists(mboxFolderPath))
             {
-                MethodInvoker methodImvoker = () =>
+                MethodInvoker addRootNode = () =>
                 {
                     var myNodeName = mboxFolderPath;
 
@@ -458,7 +458,7 @@ namespace CymeFen
                 };
 
                 if (folderTree.InvokeRequired)
-                    folderTree.Invoke(methodImvoker);
+                    folderTree.Invoke(addRootNode);
                 else
                 {
                     rootNode = folderTree.Nodes.Add(mboxFolderPath);
@@ -475,7 +475,7 @@ namespace CymeFen
                 }
             }
 
-            MethodInvoker methodImvoker1 = () =>
+            MethodInvoker resetProgressAndExpandRoot = () =>
             {
                 progressBar.Value = 0;
                 if (rootNode != null)
@@ -483,9 +483,9 @@ namespace CymeFen
             };
 
             if (folderTree.InvokeRequired)
-                folderTree.Invoke(methodImvoker1);
+                folderTree.Invoke(resetProgressAndExpandRoot);
             else
-                methodImvoker1();
+                resetProgressAndExpandRoot();
         }
 
         private void PopulateRootNode(string directoryValue, TreeNode parentNode)
@@ -500,7 +500,7 @@ namespace CymeFen
 
                 PopulateFolderTreeView(directoryValue, parentNode);
 
-                MethodInvoker methodInvoker2 = () =>
+                MethodInvoker selectParentNode = () =>
                 {
                     if (parentNode != null)
                     {
@@ -510,9 +510,9 @@ namespace CymeFen
                 };
 
                 if (folderTree.InvokeRequired)
-                    folderTree.Invoke(methodInvoker2);
+                    folderTree.Invoke(selectParentNode);
                 else
-                    methodInvoker2();
+                    selectParentNode();
             }
             catch (Exception ex)
             {
@@ -549,16 +549,16 @@ namespace CymeFen
                             temp.type = "Folder";
                             folderList.Add(temp);
 
-                            MethodInvoker methodInvoker2 = () =>
+                            MethodInvoker addNodeToParent = () =>
                             {
                                 parentNode.Nodes.Add(myNode);
                             };
 
                             if (folderTree.InvokeRequired)
-                                folderTree.Invoke(methodInvoker2);
+                                folderTree.Invoke(addNodeToParent);
                             else
                             {
-                                methodInvoker2();
+                                addNodeToParent();
                             }
 
                             DirectoryInfo directoryInfo = new DirectoryInfo(directory);
@@ -570,7 +570,7 @@ namespace CymeFen
                             {
                                 if (IsMailFile(theFile.FullName))
                                 {
-                                    MethodInvoker methodInvoker3 = () =>
+                                    MethodInvoker addFileNode = () =>
                                     {
                                         // Image index 14 marks a mail-file node. Its key and its
                                         // text are both the bare file name.
@@ -582,9 +582,9 @@ namespace CymeFen
                                     };
 
                                     if (folderTree.InvokeRequired)
-                                        folderTree.Invoke(methodInvoker3);
+                                        folderTree.Invoke(addFileNode);
                                     else
-                                        methodInvoker3();
+                                        addFileNode();
                                 }
                             }
 
@@ -715,7 +715,7 @@ namespace CymeFen
 
                     // lastNode is set inside the delegate. This works because Invoke runs it
                     // synchronously, so the next segment sees the new node as its parent.
-                    MethodInvoker methodInvoker2 = () =>
+                    MethodInvoker addPathNode = () =>
                     {
                         if (lastNode == null)
                         {
@@ -728,9 +728,9 @@ namespace CymeFen
                     };
 
                     if (folderTree.InvokeRequired)
-                        folderTree.Invoke(methodInvoker2);
+                        folderTree.Invoke(addPathNode);
                     else
-                        methodInvoker2();
+                        addPathNode();
                 }
                 else
                     lastNode = tempNodes[0];

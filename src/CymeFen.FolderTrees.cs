@@ -459,7 +459,7 @@ namespace CymeFen
         private void ContactsTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
-            if (loadWorker2 != null && loadWorker2.IsBusy)
+            if (loadWorker != null && loadWorker.IsBusy)
                 return;
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
@@ -514,23 +514,23 @@ namespace CymeFen
                         if (selectedFolder.MessageHeaderList == null)
                         {
                             // A new worker is created for every selection, with the handlers
-                            // attached to that instance only. Replacing loadWorker2 does not stop
+                            // attached to that instance only. Replacing loadWorker does not stop
                             // a worker that is still running from an earlier selection.
-                            loadWorker2 = new BackgroundWorker();
+                            loadWorker = new BackgroundWorker();
 
-                            loadWorker2.WorkerReportsProgress = true;
+                            loadWorker.WorkerReportsProgress = true;
                             // Cancellation must be enabled here, or CancelAsync from the progress
                             // window's Canceled handler throws.
-                            loadWorker2.WorkerSupportsCancellation = true;
+                            loadWorker.WorkerSupportsCancellation = true;
 
-                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
-                            loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
+                            loadWorker.DoWork += new DoWorkEventHandler(background_DoWork);
+                            loadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
                             // The worker was created on the UI thread, so ProgressChanged and
                             // RunWorkerCompleted are raised back on that thread. Their handlers
                             // can touch controls, while background_DoWork cannot.
-                            loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
+                            loadWorker.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
-                            if (!loadWorker2.IsBusy)
+                            if (!loadWorker.IsBusy)
                             {
                                 // A new progress window is opened for each load. The label shows
                                 // the root being loaded, the alternate one in "EDB" mode.
@@ -542,7 +542,7 @@ namespace CymeFen
 
                                 // The alert is shown before the worker starts, so early progress
                                 // reports and a fast completion have a window to update or close.
-                                loadWorker2.RunWorkerAsync();
+                                loadWorker.RunWorkerAsync();
                             }
                         }
                         else
@@ -569,7 +569,7 @@ namespace CymeFen
         private void MailTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
-            if (loadWorker2 != null && loadWorker2.IsBusy)
+            if (loadWorker != null && loadWorker.IsBusy)
                 return;
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
@@ -610,23 +610,23 @@ namespace CymeFen
                         selectedFolder.MessageHeaderList = null;
                         if (selectedFolder.MessageHeaderList == null)
                         {
-                            loadWorker2 = new BackgroundWorker();
+                            loadWorker = new BackgroundWorker();
 
-                            loadWorker2.WorkerReportsProgress = true;
-                            loadWorker2.WorkerSupportsCancellation = true;
+                            loadWorker.WorkerReportsProgress = true;
+                            loadWorker.WorkerSupportsCancellation = true;
 
-                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
-                            loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
-                            loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
+                            loadWorker.DoWork += new DoWorkEventHandler(background_DoWork);
+                            loadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
+                            loadWorker.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
-                            if (!loadWorker2.IsBusy)
+                            if (!loadWorker.IsBusy)
                             {
                                 progressAlert = new AlertForm();
                                 progressAlert.prSourcePath = "Source File : " + activeRootPath; ;
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += OnAlertCanceled;
                                 progressAlert.Show();
-                                loadWorker2.RunWorkerAsync();
+                                loadWorker.RunWorkerAsync();
                             }
                         }
                         else
@@ -650,7 +650,7 @@ namespace CymeFen
         private void AppointmentsTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
-            if (loadWorker2 != null && loadWorker2.IsBusy)
+            if (loadWorker != null && loadWorker.IsBusy)
                 return;
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
@@ -691,23 +691,23 @@ namespace CymeFen
                         selectedFolder.MessageHeaderList = null;
                         if (selectedFolder.MessageHeaderList == null)
                         {
-                            loadWorker2 = new BackgroundWorker();
+                            loadWorker = new BackgroundWorker();
 
-                            loadWorker2.WorkerReportsProgress = true;
-                            loadWorker2.WorkerSupportsCancellation = true;
+                            loadWorker.WorkerReportsProgress = true;
+                            loadWorker.WorkerSupportsCancellation = true;
 
-                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
-                            loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
-                            loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
+                            loadWorker.DoWork += new DoWorkEventHandler(background_DoWork);
+                            loadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
+                            loadWorker.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
-                            if (!loadWorker2.IsBusy)
+                            if (!loadWorker.IsBusy)
                             {
                                 progressAlert = new AlertForm();
                                 progressAlert.prSourcePath = "Source File : " + activeRootPath; ;
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += OnAlertCanceled;
                                 progressAlert.Show();
-                                loadWorker2.RunWorkerAsync();
+                                loadWorker.RunWorkerAsync();
                             }
                         }
                         else
@@ -731,7 +731,7 @@ namespace CymeFen
         private void OtherTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
-            if (loadWorker2 != null && loadWorker2.IsBusy)
+            if (loadWorker != null && loadWorker.IsBusy)
                 return;
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
@@ -772,23 +772,23 @@ namespace CymeFen
                         selectedFolder.MessageHeaderList = null;
                         if (selectedFolder.MessageHeaderList == null)
                         {
-                            loadWorker2 = new BackgroundWorker();
+                            loadWorker = new BackgroundWorker();
 
-                            loadWorker2.WorkerReportsProgress = true;
-                            loadWorker2.WorkerSupportsCancellation = true;
+                            loadWorker.WorkerReportsProgress = true;
+                            loadWorker.WorkerSupportsCancellation = true;
 
-                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
-                            loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
-                            loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
+                            loadWorker.DoWork += new DoWorkEventHandler(background_DoWork);
+                            loadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
+                            loadWorker.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
-                            if (!loadWorker2.IsBusy)
+                            if (!loadWorker.IsBusy)
                             {
                                 progressAlert = new AlertForm();
                                 progressAlert.prSourcePath = "Source File : " + activeRootPath; ;
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += OnAlertCanceled;
                                 progressAlert.Show();
-                                loadWorker2.RunWorkerAsync();
+                                loadWorker.RunWorkerAsync();
                             }
                         }
                         else
@@ -812,7 +812,7 @@ namespace CymeFen
         private void TasksTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
-            if (loadWorker2 != null && loadWorker2.IsBusy)
+            if (loadWorker != null && loadWorker.IsBusy)
                 return;
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
             {
@@ -853,23 +853,23 @@ namespace CymeFen
                         selectedFolder.MessageHeaderList = null;
                         if (selectedFolder.MessageHeaderList == null)
                         {
-                            loadWorker2 = new BackgroundWorker();
+                            loadWorker = new BackgroundWorker();
 
-                            loadWorker2.WorkerReportsProgress = true;
-                            loadWorker2.WorkerSupportsCancellation = true;
+                            loadWorker.WorkerReportsProgress = true;
+                            loadWorker.WorkerSupportsCancellation = true;
 
-                            loadWorker2.DoWork += new DoWorkEventHandler(background_DoWork);
-                            loadWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
-                            loadWorker2.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
+                            loadWorker.DoWork += new DoWorkEventHandler(background_DoWork);
+                            loadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportCompleted);
+                            loadWorker.ProgressChanged += new ProgressChangedEventHandler(ReportExportProgress);
 
-                            if (!loadWorker2.IsBusy)
+                            if (!loadWorker.IsBusy)
                             {
                                 progressAlert = new AlertForm();
                                 progressAlert.prSourcePath = "Source File : " + activeRootPath; ;
                                 progressAlert.StartPosition = FormStartPosition.CenterScreen;
                                 progressAlert.Canceled += OnAlertCanceled;
                                 progressAlert.Show();
-                                loadWorker2.RunWorkerAsync();
+                                loadWorker.RunWorkerAsync();
                             }
                         }
                         else

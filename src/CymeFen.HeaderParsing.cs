@@ -34,9 +34,7 @@ namespace CymeFen
                     string[] lines = headerText.Split(new string[] { StringTable.LocalizedStrings.GetString(11496) }, StringSplitOptions.RemoveEmptyEntries);
                     if (lines.Length >= 1)
                     {
-                        string[] array = lines;
-                        string[] array2 = array;
-                        foreach (string line in array2)
+                        foreach (string line in lines)
                         {
                             string currentLine = line;
                             if (string.IsNullOrEmpty(currentLine))
@@ -807,12 +805,12 @@ namespace CymeFen
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnAlertCanceled(object sender, EventArgs e)
         {
-            if (this.loadWorker2 != null && this.loadWorker2.WorkerSupportsCancellation)
+            if (this.loadWorker != null && this.loadWorker.WorkerSupportsCancellation)
             {
                 // The flag is set before CancelAsync so the work loop can see the cancel request.
                 // The alert closes whether or not a worker exists.
                 this.stopRequested = true;
-                this.loadWorker2.CancelAsync();
+                this.loadWorker.CancelAsync();
             }
             this.progressAlert.Close();
         }
@@ -820,7 +818,7 @@ namespace CymeFen
         private void OnFolderSelected(object sender, System.Windows.Forms.TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
-            if (this.loadWorker2 != null && this.loadWorker2.IsBusy)
+            if (this.loadWorker != null && this.loadWorker.IsBusy)
                 return;
             // The cancel flag is reset on every selection so that an earlier cancel does not stop
             // the new load.
@@ -868,13 +866,13 @@ namespace CymeFen
                         {
                             // A new worker is created on every selection. An older worker's events
                             // remain attached to its own instance.
-                            this.loadWorker2 = new System.ComponentModel.BackgroundWorker();
-                            this.loadWorker2.WorkerReportsProgress = true;
-                            this.loadWorker2.WorkerSupportsCancellation = true;
-                            this.loadWorker2.DoWork += new System.ComponentModel.DoWorkEventHandler(this.background_DoWork);
-                            this.loadWorker2.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.OnExportCompleted);
-                            this.loadWorker2.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.ReportExportProgress);
-                            if (!this.loadWorker2.IsBusy)
+                            this.loadWorker = new System.ComponentModel.BackgroundWorker();
+                            this.loadWorker.WorkerReportsProgress = true;
+                            this.loadWorker.WorkerSupportsCancellation = true;
+                            this.loadWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.background_DoWork);
+                            this.loadWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.OnExportCompleted);
+                            this.loadWorker.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.ReportExportProgress);
+                            if (!this.loadWorker.IsBusy)
                             {
                                 // The progress window is shown before RunWorkerAsync, so
                                 // cancelling it can reach the running worker.
@@ -883,7 +881,7 @@ namespace CymeFen
                                 this.progressAlert.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
                                 this.progressAlert.Canceled += new EventHandler<EventArgs>(this.OnAlertCanceled);
                                 this.progressAlert.Show();
-                                this.loadWorker2.RunWorkerAsync();
+                                this.loadWorker.RunWorkerAsync();
                             }
                         }
                         else
@@ -918,8 +916,7 @@ namespace CymeFen
             // Navigation is disabled before the import and the folder tree is enabled after it. If
             // the import throws, the re-enable step does not run.
             this.ImportFolderMessages(this.selectedFolder);
-            bool invokeRequired2 = this.folderTree.InvokeRequired;
-            if (invokeRequired2)
+            if (this.folderTree.InvokeRequired)
             {
                 this.folderTree.Invoke(new System.Windows.Forms.MethodInvoker(this.EnableFolderTree));
             }

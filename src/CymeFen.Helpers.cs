@@ -239,9 +239,9 @@ namespace CymeFen
                     // A new worker is made for each pick. DoWork runs on a pool thread, so
                     // LoadDataWork must not touch controls directly. The parameterless methods in
                     // the helper classes below only set controls from their captured fields.
-                    form.loadWorker2 = new BackgroundWorker();
-                    form.loadWorker2.DoWork += new DoWorkEventHandler(form.LoadDataWork);
-                    form.loadWorker2.RunWorkerAsync();
+                    form.loadWorker = new BackgroundWorker();
+                    form.loadWorker.DoWork += new DoWorkEventHandler(form.LoadDataWork);
+                    form.loadWorker.RunWorkerAsync();
                     // Clearing the reference makes this handler do its work only once, even if
                     // FormClosed is raised again for the same dialog.
                     dialog = null;

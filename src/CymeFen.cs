@@ -243,8 +243,6 @@ namespace CymeFen
 
         private CymeFen activeForm;
 
-        private BackgroundWorker loadWorker2;
-
         private BackgroundWorker loadWorker;
 
         private bool isLoading;

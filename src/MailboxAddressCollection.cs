@@ -70,10 +70,9 @@ namespace CymeFen
             // Splitting on commas through the quote-aware splitter keeps a comma inside a quoted
             // display name within one entry.
             string[] strArrays = TextUtils.SplitQuotedString(mailboxList, ',');
-            string[] strArrays1 = strArrays;
-            for (int i = 0; i < (int)strArrays1.Length; i++)
+            for (int i = 0; i < strArrays.Length; i++)
             {
-                string box = strArrays1[i];
+                string box = strArrays[i];
                 this.m_arMailbox.Add(MailboxAddress.Parse(box));
             }
         }

@@ -30,7 +30,7 @@ namespace CymeFen.Tests
             Assert.True(Ui.Pump(() => ui.Saw("EvaluationsDlg")));
             Ui.Click(form, "openButton");
             if (store != null)
-                Assert.True(Ui.Pump(() => ui.Seen.Any(s => s.Contains("pst file is loaded successfully")) && !((System.ComponentModel.BackgroundWorker)Ui.Get(form, "loadWorker2")).IsBusy));
+                Assert.True(Ui.Pump(() => ui.Seen.Any(s => s.Contains("pst file is loaded successfully")) && !((System.ComponentModel.BackgroundWorker)Ui.Get(form, "loadWorker")).IsBusy));
             return form;
         }
 
