@@ -613,7 +613,7 @@ namespace CymeFen
                 folderContext.form.progressBar.Value = counters.countj;
                 if (subject != null)
                 {
-                    folderContext.form.statusLabel.Text = string.Concat(new object[] { StringTable.LocalizedStrings.GetString(35178), counters.countj, StringTable.LocalizedStrings.GetString(3946), counters.counter, StringTable.LocalizedStrings.GetString(3952), subject.ToString(), StringTable.LocalizedStrings.GetString(3872) });
+                    folderContext.form.statusLabel.Text = StringTable.LocalizedStrings.GetString(35178) + counters.countj + StringTable.LocalizedStrings.GetString(3946) + counters.counter + StringTable.LocalizedStrings.GetString(3952) + subject.ToString() + StringTable.LocalizedStrings.GetString(3872);
                 }
             }
         }

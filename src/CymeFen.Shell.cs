@@ -16,7 +16,7 @@ namespace CymeFen
 		
 		private sealed class PstFolderContext
 		{
-			public CymeFen hm;
+			public CymeFen form;
 		}
 
 		private sealed class PstFolderState
@@ -58,22 +58,22 @@ namespace CymeFen
 			public void AddListItem()
 			{
 				// Progress.i must lie within the bar's Minimum..Maximum, or setting Value throws.
-				Controls.hm.progressBar.Value = Progress.i;
-				((ObjectListView)Controls.hm.messageListView).AddObject(tempheader);
+				Controls.form.progressBar.Value = Progress.i;
+				Controls.form.messageListView.AddObject(tempheader);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void UpdateProgress()
 			{
-				Controls.hm.progressBar.Value = Progress.i;
+				Controls.form.progressBar.Value = Progress.i;
 				if (message.Subject != null)
 				{
-					Controls.hm.statusLabel.Text = ((StringLookup.StringTable.GetString(49196) + Progress.i) + StringLookup.StringTable.GetString(3946)) + Progress.counter + StringLookup.StringTable.GetString(3952) + message.Subject.ToString() + StringLookup.StringTable.GetString(3872);
+					Controls.form.statusLabel.Text = StringLookup.StringTable.GetString(49196) + Progress.i + StringLookup.StringTable.GetString(3946) + Progress.counter + StringLookup.StringTable.GetString(3952) + message.Subject.ToString() + StringLookup.StringTable.GetString(3872);
 					// Any failure updating the alert is ignored; the status label is already set.
 					try
 					{
-						Controls.hm.progressAlert.ProgressValue = Progress.i;
-						Controls.hm.progressAlert.prStatus = (((StringLookup.StringTable.GetString(49196) + Progress.i) + StringLookup.StringTable.GetString(3946)) + Progress.counter + StringLookup.StringTable.GetString(3952) + message.Subject.ToString() + StringLookup.StringTable.GetString(3872));
+						Controls.form.progressAlert.ProgressValue = Progress.i;
+						Controls.form.progressAlert.prStatus = StringLookup.StringTable.GetString(49196) + Progress.i + StringLookup.StringTable.GetString(3946) + Progress.counter + StringLookup.StringTable.GetString(3952) + message.Subject.ToString() + StringLookup.StringTable.GetString(3872);
 					}
 					catch
 					{

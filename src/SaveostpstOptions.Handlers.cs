@@ -391,16 +391,7 @@ namespace CymeFen
 				// reporters refresh regardless of the subject.
 				if (this.message.Subject != null)
 				{
-					this.Context.Owner.statusLabel.Text = string.Concat(new object[]
-					{
-						"Extracting Data :: ",
-						this.Counters.Index,
-						" completed out of ",
-						this.Counters.counter,
-						" | Message Subject = ",
-						this.message.Subject.ToString(),
-						"..."
-					});
+					this.Context.Owner.statusLabel.Text = "Extracting Data :: " + this.Counters.Index + " completed out of " + this.Counters.counter + " | Message Subject = " + this.message.Subject.ToString() + "...";
 					if (this.Context.Owner.currentItem != null)
 					{
 						this.Context.Owner.fileListView.RefreshObject(this.Context.Owner.currentItem);
@@ -473,16 +464,7 @@ namespace CymeFen
 				this.Context.Owner.exportProgress.Value = this.Counters.Index;
 				if (this.message.Subject != null)
 				{
-					this.Context.Owner.statusLabel.Text = string.Concat(new object[]
-					{
-						"Extracting Data :: ",
-						this.Counters.Index,
-						" completed out of ",
-						this.Counters.counter,
-						" | Message Subject = ",
-						this.message.Subject.ToString(),
-						"..."
-					});
+					this.Context.Owner.statusLabel.Text = "Extracting Data :: " + this.Counters.Index + " completed out of " + this.Counters.counter + " | Message Subject = " + this.message.Subject.ToString() + "...";
 				}
 				// The refresh runs whether or not the subject is null, unlike
 				// PstMessageUpdate.ReportMessage.
@@ -557,16 +539,7 @@ namespace CymeFen
 				this.Context.Owner.exportProgress.Value = this.Counters.Index;
 				if (this.message.Subject != null)
 				{
-					this.Context.Owner.statusLabel.Text = string.Concat(new object[]
-					{
-						"Extracting Data :: ",
-						this.Counters.Index,
-						" completed out of ",
-						this.Counters.counter,
-						" | Message Subject = ",
-						this.message.Subject.ToString(),
-						"..."
-					});
+					this.Context.Owner.statusLabel.Text = "Extracting Data :: " + this.Counters.Index + " completed out of " + this.Counters.counter + " | Message Subject = " + this.message.Subject.ToString() + "...";
 				}
 				if (this.Context.Owner.currentItem != null)
 				{
@@ -639,16 +612,7 @@ namespace CymeFen
 				this.Context.Owner.exportProgress.Value = this.Counters.Index;
 				if (this.message.Subject != null)
 				{
-					this.Context.Owner.statusLabel.Text = string.Concat(new object[]
-					{
-						"Extracting Data :: ",
-						this.Counters.Index,
-						" completed out of ",
-						this.Counters.counter,
-						" | Message Subject = ",
-						this.message.Subject.ToString(),
-						"..."
-					});
+					this.Context.Owner.statusLabel.Text = "Extracting Data :: " + this.Counters.Index + " completed out of " + this.Counters.counter + " | Message Subject = " + this.message.Subject.ToString() + "...";
 				}
 				if (this.Context.Owner.currentItem != null)
 				{
