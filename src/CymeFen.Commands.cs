@@ -14,7 +14,6 @@ namespace CymeFen
         /// <summary>
         /// write at file
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool WriteBytesToFile(string _FILE, byte[] contents, string charset)
         {
             // Any failure, including a null contents array or an unopenable path, is caught and
@@ -77,7 +76,6 @@ namespace CymeFen
         /// <summary>
         /// write contents to the file
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private Boolean WriteTextToFile(string filePath, string contents)
         {
             BinaryWriter writer = null;
@@ -144,7 +142,6 @@ namespace CymeFen
         /// <summary>
         /// Exit the application
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ExitClicked(Object _SENDER, EventArgs _EVEN)
         {
             System.Windows.Forms.Application.Exit();
@@ -153,25 +150,21 @@ namespace CymeFen
         /// <summary>
         /// Exit the application
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CloseClicked(Object _SENDER, EventArgs _EVEN)
         {
             System.Windows.Forms.Application.Exit();
         }
         
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void PlaceholderClickA(Object _SENDER, EventArgs _EVEN)
         {
 
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void PlaceholderClickB(Object _SENDER, EventArgs _EVEN)
         {
             
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenSaveOptions(Object _SENDER, EventArgs _EV)
         {
             // With an empty main folder tree there is nothing to export, so the dialog is not
@@ -245,18 +238,15 @@ namespace CymeFen
             _SO.ShowDialog();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenMailboxFromButton(object _SENDER, EventArgs _EV)
         {
             ShowBrowseDialog(null, null);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnIdleClick(object _SENDER, EventArgs _EV)
         {
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static String DecodeMimeHeader(String _BODY)
         {
             // Scans a header for encoded words that start with "=?" and end with "?=", decodes
@@ -358,7 +348,6 @@ namespace CymeFen
             return workStringBuilder.ToString();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string DecodeQuotedPrintable(Encoding encoding, string contents)
         {
             
@@ -368,7 +357,6 @@ namespace CymeFen
         /// <summary>
         /// Quoted-printable to String
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string DecodeQuotedPrintableBytes(Encoding encoding, string contents, int newLineCount, bool detectEncodedFile)
         {
             // Decoding happens in place on this byte array: the write position never passes the
@@ -472,7 +460,6 @@ namespace CymeFen
         /// <summary>
         /// Support URL
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenSupportUrl(Object _SENDER, EventArgs _EVEN)
         {
             System.Diagnostics.Process.Start(Product.pd_support_url);
@@ -480,7 +467,6 @@ namespace CymeFen
          /// <summary>
          /// Buy URL
          /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenBuyUrl(Object _SENDER, EventArgs _EVEN)
         {
             System.Diagnostics.Process.Start(Product.pd_buyurl);
@@ -491,7 +477,6 @@ namespace CymeFen
         /// <summary>
         /// Open the license dialog
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenLicenseDialog(Object _SENDER, EventArgs _EVEN)
         {
             LicenseForm _WP = new LicenseForm();
@@ -506,13 +491,11 @@ namespace CymeFen
         /// <summary>
         /// Action save
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ExportFromMenu(Object _SENDER, EventArgs _EVEN)
         {
             OpenSaveOptions(null, null);
         }
        
-       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void NoOpHandlerA(Object _SENDER, EventArgs _EVEN)
         {
 
@@ -522,7 +505,6 @@ namespace CymeFen
         /// <summary>
         /// Open the help page
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenHelpUrl(Object _SENDER, EventArgs _EVEN)
         {
             System.Diagnostics.Process.Start(Product.pd_helpurl);
@@ -532,7 +514,6 @@ namespace CymeFen
         /// <summary>
         /// Ask before closing
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ConfirmClose(Object _SENDER, FormClosingEventArgs _EVEN)
         {
             if (MessageBox.Show(StringTable.LocalizedStrings.GetString(39964), Product.pd_title, MessageBoxButtons.YesNo) == DialogResult.No)
@@ -546,7 +527,6 @@ namespace CymeFen
         /// <summary>
         /// Open the review form
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenReviewForm(Object _SENDER, EventArgs _EVEN)
         {
             ReviewForm _RE = new ReviewForm();
@@ -561,7 +541,6 @@ namespace CymeFen
         /// <summary>
         /// Action Buy
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenBuyPage(Object _SENDER, EventArgs _EVEN)
         {
             System.Diagnostics.Process.Start(Product.pd_buyurl);
@@ -571,7 +550,6 @@ namespace CymeFen
         /// <summary>
         /// Open the activation form
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenActivateForm(Object _SENDER, EventArgs _EVEN)
         {
             ActivateSoftware _WP = new ActivateSoftware();
@@ -585,7 +563,6 @@ namespace CymeFen
         /// <summary>
         /// Demo URL
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenDemoUrl(Object _SENDER, EventArgs _EVEN)
         {
             System.Diagnostics.Process.Start(Product.pd_demo_url);
@@ -594,7 +571,6 @@ namespace CymeFen
         /// <summary>
         /// Export to an IMAP server
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ExportToImapServer(object _SENDER, EventArgs _EVEN)
 
         {
@@ -639,7 +615,6 @@ namespace CymeFen
         /// <summary>
         /// Export to Office 365
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ExportToOffice365Primary(object _SENDER, EventArgs _EVEN)
         {
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
@@ -696,7 +671,6 @@ namespace CymeFen
         /// <summary>
         /// Export to Office 365 through the second server setting
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ExportToOffice365Secondary(object _SENDER, EventArgs _EVEN)
         {
             if (ExportMode == StringTable.LocalizedStrings.GetString(5388) || ExportMode == StringTable.LocalizedStrings.GetString(5536))
@@ -749,7 +723,6 @@ namespace CymeFen
         /// <summary>
         /// Report export progress
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ReportExportProgress(Object _SENDER, ProgressChangedEventArgs _EVEN)
         {
             try
@@ -768,7 +741,6 @@ namespace CymeFen
         /// <summary>
         /// Restore the form when the export has finished
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnExportCompleted(object _SENDER, RunWorkerCompletedEventArgs _EVEN)
         {
             try
@@ -789,7 +761,6 @@ namespace CymeFen
         /// <summary>
         /// Remember which navigation band is active
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
         private void OnActiveBandChanged(object _SENDER, NaviBandEventArgs _EVEN)
         {
@@ -856,7 +827,6 @@ namespace CymeFen
 
         }
         
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void MailBandClicked(object _SENDER, EventArgs _EVEN)
         {
            
@@ -865,7 +835,6 @@ namespace CymeFen
         /// <summary>
         /// Set title, buttons and offer page for the current license state
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RefreshLicenseState()
         {
             // Both branches set LicenseStatus, which other dialogs and export checks compare
@@ -942,7 +911,6 @@ namespace CymeFen
        /// <summary>
        /// Show the evaluation dialog while running as trial
        /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenEvaluationsDialog()
         {
             // The dialog opens only in trial state; in the registered state this call does
@@ -958,13 +926,11 @@ namespace CymeFen
             }
         }
        
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void OnSaveOptionsClosedNoOp(object _SENDER, FormClosedEventArgs _EVEN)
         {
 
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void OnEvaluationsClosed(object _SENDER, FormClosedEventArgs _EVEN)
         {
 
@@ -973,7 +939,6 @@ namespace CymeFen
         /// <summary>
         /// Show the progress bar
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ShowProgressBar()
         {
            progressBar.Visible = true;

@@ -10,7 +10,6 @@ using Exception = System.Exception;
 using System.Collections.Concurrent;
 using Application = System.Windows.Forms.Application;
 using Point = System.Drawing.Point;
-using System.Runtime.CompilerServices;
 using System.Management;
 using Aspose.Email;
 using System.ComponentModel;
@@ -29,7 +28,6 @@ namespace CymeFen
         /// resources.GetObject key must match an entry in the form's resource file or loading
         /// throws.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();

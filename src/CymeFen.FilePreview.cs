@@ -10,7 +10,6 @@
   {
     public partial class CymeFen : Form
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       private void ShowMapiMessage(clsMessageHeader selectedHeader)
       {
         // A null selection leaves the previous preview on screen.
@@ -127,7 +126,6 @@
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       private static byte [] GetUnicodeBytes(string text)
       {
         // Copies the raw UTF-16 code units, two bytes per char in machine byte order, so "AB"
@@ -137,7 +135,6 @@
         return bytes;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       private void ShowMboxMessage(clsMessageHeader selectedHeader)
       {
         if(selectedHeader!=null)
@@ -287,7 +284,6 @@
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       private string ConvertRtfToText(string rtf)
       {
         // RichTextBox parses the RTF and returns only its plain text. Malformed RTF makes the Rtf

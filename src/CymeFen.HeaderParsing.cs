@@ -9,7 +9,6 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Serialization;
 using System.Xml.Linq;
-using System.Runtime.CompilerServices;
 using Aspose.Email.Mapi;
 
 
@@ -17,7 +16,6 @@ namespace CymeFen
 {
     public partial class CymeFen : System.Windows.Forms.Form
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ParseHeaderFields(string headerText, ref string firstValue, ref string secondValue, ref string thirdValue)
         {
             try
@@ -86,7 +84,6 @@ namespace CymeFen
             {
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string ExtractCharset(string text, ref bool isFound)
         {
             string charset = string.Empty;
@@ -248,7 +245,6 @@ namespace CymeFen
             }
             return result;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string ResolveHeaderValue(ref List<string> values, ref Hashtable indexMap, string key, ref Hashtable headers, string headerName, bool append)
         {
             try
@@ -304,7 +300,6 @@ namespace CymeFen
             }
             return "";
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string StripNoiseCharacters(string text)
         {
             string result = "";
@@ -318,7 +313,6 @@ namespace CymeFen
                 return result;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string TrimTrailingChar(StringBuilder builder, char character)
         {
             // Throws on an empty builder. At most one trailing character is removed.
@@ -328,7 +322,6 @@ namespace CymeFen
             }
             return builder.ToString();
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string TrimLeadingChar(StringBuilder builder, char character)
         {
             string result;
@@ -341,7 +334,6 @@ namespace CymeFen
             result = builder.ToString();
             return result;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string TrimChar(StringBuilder builder, char character)
         {
             // If every character matches, both loops leave their defaults, so the text is returned
@@ -370,13 +362,11 @@ namespace CymeFen
             builder.Length = num2 + 1;
             return builder.ToString(num, builder.Length - num);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string ReplaceInBuilder(StringBuilder builder, string oldValue, string newValue)
         {
             builder.Replace(oldValue, newValue);
             return builder.ToString();
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string FileTimeToString(string fileTimeText, string format)
         {
             string result;
@@ -406,12 +396,10 @@ namespace CymeFen
             }
             return "";
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsMatchingPattern(string text)
         {
             return System.Text.RegularExpressions.Regex.IsMatch(text, StringTable.LocalizedStrings.GetString(34722));
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string CleanTextBody(string body, string replacement)
         {
             string result;
@@ -458,7 +446,6 @@ namespace CymeFen
             result = body;
             return result;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ExtractDelimitedValues(string source, ref StringBuilder values)
         {
             try
@@ -515,7 +502,6 @@ namespace CymeFen
             {
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void CopyBytes(byte[] source, ref byte[] destination, int offset)
         {
             try
@@ -533,7 +519,6 @@ namespace CymeFen
                 ex.ToString();
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static uint ParseHexUInt32(string hexText)
         {
             uint num = 0u;
@@ -556,7 +541,6 @@ namespace CymeFen
             result = num;
             return result;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private byte[] GetStringBytes(string text)
         {
             // Two bytes per char, in UTF-16 machine order. Surrogate pairs are copied as they are.
@@ -564,7 +548,6 @@ namespace CymeFen
             Buffer.BlockCopy(text.ToCharArray(), 0, array, 0, array.Length);
             return array;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string GuessFileExtension(string contentType)
         {
             // The default extension is set first, so any content type that matches no group keeps
@@ -615,7 +598,6 @@ namespace CymeFen
             }
             return text;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string DecodeSafely(string text, string charset)
         {
             try
@@ -630,7 +612,6 @@ namespace CymeFen
             return "";
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string DecodeMimeWord(string encodedWord)
         {
             StringBuilder stringBuilder = new StringBuilder();
@@ -682,7 +663,6 @@ namespace CymeFen
             }
             return stringBuilder.ToString();
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool NormalizeHeaderValue(string value, ref string normalized)
         {
             try
@@ -729,7 +709,6 @@ namespace CymeFen
                 return true;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void DeleteIfExists(string path)
         {
             try
@@ -743,7 +722,6 @@ namespace CymeFen
             {
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool ReplaceFile(string sourcePath, string targetPath)
         {
             try
@@ -773,7 +751,6 @@ namespace CymeFen
             }
             return false;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string MatchGroupValue(string input, string pattern)
         {
             System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(pattern);
@@ -783,7 +760,6 @@ namespace CymeFen
             string result = match.Groups[1].ToString();
             return result;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string StripRichText(string text)
         {
             try
@@ -802,7 +778,6 @@ namespace CymeFen
             return "";
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnAlertCanceled(object sender, EventArgs e)
         {
             if (this.loadWorker != null && this.loadWorker.WorkerSupportsCancellation)
@@ -814,7 +789,6 @@ namespace CymeFen
             }
             this.progressAlert.Close();
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnFolderSelected(object sender, System.Windows.Forms.TreeViewEventArgs e)
         {
             // While a folder is still loading, another selection is ignored.
@@ -898,7 +872,6 @@ namespace CymeFen
                 }
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ImportFolderWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
 

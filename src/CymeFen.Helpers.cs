@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using Aspose.Email.Storage.Pst;
@@ -17,7 +16,6 @@ namespace CymeFen
         /// <summary>
         /// Sets the initial values of the shared state.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static CymeFen()
         {
             isExporting = false;
@@ -37,7 +35,6 @@ namespace CymeFen
         /// <summary>
         /// Fills the navigation tree views.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeTreeViews()
         {
             // Each tree gets its own localized caption.
@@ -55,7 +52,6 @@ namespace CymeFen
         /// <summary>
         /// Clear Folder Tree
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ClearFolderTree()
         {
             this.folderTree.Nodes.Clear();
@@ -65,7 +61,6 @@ namespace CymeFen
         /// <summary>
         /// Clear Folder Tree
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ClearFolderTreeAndEnable()
         {
             this.folderTree.Nodes.Clear();
@@ -75,7 +70,6 @@ namespace CymeFen
         /// <summary>
         /// Disable Navigation Bar
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DisableNavigation()
         {
             this.navigationBar.Enabled = false;
@@ -84,7 +78,6 @@ namespace CymeFen
         /// <summary>
         /// Enable Folder Tree
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void EnableFolderTree()
         {
             this.folderTree.Enabled = true;
@@ -93,7 +86,6 @@ namespace CymeFen
         /// <summary>
         /// Locks the navigation and shows the progress bar.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BeginBusyState()
         {
             // Both the navigation bar and the folder tree are locked, so the selection cannot
@@ -108,7 +100,6 @@ namespace CymeFen
         /// <summary>
         /// Unlocks the navigation and hides the progress bar.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void EndBusyState()
         {
             this.navigationBar.Enabled = true;
@@ -122,7 +113,6 @@ namespace CymeFen
         /// <summary>
         /// Resetting the Progress and Status Text when Process Completed
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ResetProgress()
         {
             // Zero is always within range, whatever Maximum was set before.
@@ -136,7 +126,6 @@ namespace CymeFen
         /// <summary>
         /// The export options dialog closes; nothing is left to do then.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnSaveOptionsFormClosed(object sender, FormClosedEventArgs e)
         {
         }
@@ -144,7 +133,6 @@ namespace CymeFen
         /// <summary>
         /// The licence dialog closes; nothing is left to do then.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnLicenseFormClosed(object sender, FormClosedEventArgs e)
         {
         }
@@ -152,7 +140,6 @@ namespace CymeFen
         /// <summary>
         /// The review dialog closes; nothing is left to do then.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnReviewFormClosed(object sender, FormClosedEventArgs e)
         {
         }
@@ -160,7 +147,6 @@ namespace CymeFen
         /// <summary>
         /// The activation dialog closes; nothing is left to do then.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnActivateFormClosed(object sender, FormClosedEventArgs e)
         {
         }
@@ -168,7 +154,6 @@ namespace CymeFen
         /// <summary>
         /// The IMAP export dialog closes; nothing is left to do then.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnImapExportFormClosed(object sender, FormClosedEventArgs e)
         {
         }
@@ -176,7 +161,6 @@ namespace CymeFen
         /// <summary>
         /// The Office 365 export dialog closes; nothing is left to do then.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnOffice365ExportFormClosed(object sender, FormClosedEventArgs e)
         {
         }
@@ -184,7 +168,6 @@ namespace CymeFen
         /// <summary>
         /// The Office 365 export dialog of the second server closes; nothing is left to do then.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnOffice365ServerExportFormClosed(object sender, FormClosedEventArgs e)
         {
         }
@@ -202,7 +185,6 @@ namespace CymeFen
             public BrowseLoadDialog dialog;
             public CymeFen form;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void OnDialogClosed(object sender, FormClosedEventArgs e)
             {
                 // A cancelled dialog changes nothing, so the trees and paths of the previous
@@ -254,7 +236,6 @@ namespace CymeFen
             public TreeNode Node;
             public CymeFen owner;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void ExpandSelectedNode()
             {
                 // The bar is reset before expanding, so leftover progress is not shown next to the
@@ -266,7 +247,6 @@ namespace CymeFen
                 }
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void ResetAndExpandNode()
             {
                 owner.progressBar.Value = 0;
@@ -282,7 +262,6 @@ namespace CymeFen
             public DirectoryLoadContext context;
             public int imageIndex;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddEmlFolderNode()
             {
                 // The root node uses the picked EML folder path as both key and text.
@@ -295,7 +274,6 @@ namespace CymeFen
             public DirectoryLoadContext context;
             public int imageIndex;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddMsgFolderNode()
             {
                 // The root node uses the picked MSG folder path as both key and text.
@@ -308,7 +286,6 @@ namespace CymeFen
             public CymeFen form;
             public TreeNode Node1;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void ExpandAndSelect()
             {
                 // Node1 stays null if no root node was added, and then the tree is left as it is.
@@ -330,7 +307,6 @@ namespace CymeFen
             public NodeParentHolder parentHolder;
             public TreeNode myNode;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddToParent()
             {
                 // parentNode must already be set, or this throws NullReferenceException.
@@ -343,7 +319,6 @@ namespace CymeFen
             public TreeNode Node;
             public CymeFen form;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void ResetAndExpandHolder()
             {
                 form.progressBar.Value = 0;
@@ -359,7 +334,6 @@ namespace CymeFen
             public ExpandNodeHolder expandHolder;
             public int imageIndex;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddMboxFolderNode()
             {
                 // The root node uses the picked MBOX folder path as both key and text.
@@ -372,7 +346,6 @@ namespace CymeFen
             public CymeFen form;
             public TreeNode Node1;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void ExpandAndSelectNode()
             {
                 if (Node1 != null)
@@ -395,7 +368,6 @@ namespace CymeFen
             public TreeNode myNode;
             public clsFolderList temp;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddChildNode()
             {
                 // parentContext.parentNode must be set before this runs.
@@ -409,7 +381,6 @@ namespace CymeFen
             public ChildNodeContext parentContext;
             public FileInfo theFile;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddFileNode()
             {
                 // File nodes always use image 14 and hang under the folder node in folderAdder.
@@ -438,7 +409,6 @@ namespace CymeFen
             public SubPathNodeContext context;
             public string subPath;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddSubPathNode()
             {
                 // The first segment becomes a root node of the given tree, and each later one
@@ -462,7 +432,6 @@ namespace CymeFen
             public CymeFen form;
             public string filename;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void SelectAndExpandFolder()
             {
                 form.progressBar.Value = 0;
@@ -478,7 +447,6 @@ namespace CymeFen
             public FolderSelectContext context;
             public int imageIndex;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddNamedNode()
             {
                 // The root node uses the file name as both key and text, and the node is kept for
@@ -500,7 +468,6 @@ namespace CymeFen
             public TreeNode tempNode;
             public int countmessage;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddFolderNodeWithCount()
             {
                 imageContext.imageIndex = selectContext.form.GetFolderImageIndex(folderHolder.folderInfo.DisplayName, folderHolder.folderInfo.ContainerClass);
@@ -543,7 +510,6 @@ namespace CymeFen
             public TreeNode tempNode;
             public int countmessage;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddFolderNodeWithMessageCount()
             {
                 imageHolder.imageIndex = parentHolder.form.GetFolderImageIndex(folderContainer.folderInfo.DisplayName, folderContainer.folderInfo.ContainerClass);
@@ -569,7 +535,6 @@ namespace CymeFen
             public FolderContext folderContext;
             public int countfile;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void UpdateFolderProgress()
             {
                 // The maximum is one above the file count, so it stays at least 1 for an empty
@@ -596,7 +561,6 @@ namespace CymeFen
             public clsMessageHeader tempheader;
             public string subject;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddMessageToListView()
             {
                 // Value must not exceed the Maximum set before the loop, or the ProgressBar throws
@@ -605,7 +569,6 @@ namespace CymeFen
                 folderContext.form.messageListView.AddObject(tempheader);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void UpdateMessageStatus()
             {
                 // Progress still advances for a message with no subject; only the status text is
@@ -629,7 +592,6 @@ namespace CymeFen
             public MessageInfoCollection messageInfoCollection;
             public CymeFen form;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void InitializeMessageProgress()
             {
                 // The alert and the bar get the same maximum, Count + 1. An empty folder gives 1,

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Runtime.Versioning;
 using System.Security;
 using System.Security.Permissions;
@@ -22,7 +21,6 @@ namespace CymeFen
         /// Fills the list with 84 entries in a fixed order. Some ids repeat, so the list holds
         /// duplicates and callers must not assume the entries are unique.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void PopulateStrings(ref List<string> header_by_email)
         {
             try
@@ -125,7 +123,6 @@ namespace CymeFen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyLicense()
         {
             // Any failure is swallowed, so the mail library keeps running in whatever state it had
@@ -160,7 +157,6 @@ namespace CymeFen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadPstFile(string filename)
         {
             var selectContext = new FolderSelectContext();
@@ -289,7 +285,6 @@ namespace CymeFen
         /// branch wins. Names are compared exactly and case-sensitively. Container classes are
         /// matched by substring.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private int GetFolderImageIndex(string name_folder, string ContainerClass)
         {
             int num = 0;
@@ -336,7 +331,6 @@ namespace CymeFen
         /// Adds the children of one folder under node t, then recurses into each child. The
         /// recursion goes as deep as the folder nesting.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddSubFolders(PersonalStorage _pst_file, FolderInfo _node_folder, TreeNode t)
         {
             var parentHolder = new ParentNodeHolder();
@@ -405,7 +399,6 @@ namespace CymeFen
         /// A null array gives null and an empty array gives "". The capacity reserves two
         /// characters per byte.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string BytesToHex(byte[] values)
         {
             if (values == null)
@@ -423,7 +416,6 @@ namespace CymeFen
         /// BitConverter.ToInt64 reads only the first 8 bytes, in machine byte order. Arrays shorter
         /// than 8 bytes throw, which gives "". A null array gives null.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string BytesToInt64Text(byte[] values)
         {
             if (values == null)
@@ -441,7 +433,6 @@ namespace CymeFen
         /// <summary>
         /// Encoding.Unicode is UTF-16 little-endian, so two bytes make one character.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string DecodeUnicode(byte[] values)
         {
             if (values == null)
@@ -453,7 +444,6 @@ namespace CymeFen
         /// Encoding.UTF8 replaces invalid byte sequences with U+FFFD instead of throwing, so bad
         /// input still decodes.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string DecodeUtf8(byte[] values)
         {
             try
@@ -474,7 +464,6 @@ namespace CymeFen
         /// gives -1. On a little-endian machine, "1A2B" gives the bytes 2B 1A 00 00. Invalid text
         /// or more than 8 digits returns "". Null parses to 0, giving four zero bytes.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string HexToByteText(string nx_size)
         {
             try
@@ -495,7 +484,6 @@ namespace CymeFen
         /// <summary>
         /// Only ASCII 0 to 9 count as digits. An empty string returns true, and null throws.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsAllDigits(string val)
         {
             for (int index = 0; index < val.Length; ++index)
@@ -510,7 +498,6 @@ namespace CymeFen
         /// <summary>
         /// Null or empty input is false. The pattern is compiled again on each call.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool MatchesPattern(string inputEmail)
         {
             if (!string.IsNullOrEmpty(inputEmail))
@@ -527,7 +514,6 @@ namespace CymeFen
         /// name is looked up by name. An empty or unknown name, or digits too large for Int32,
         /// falls back to Encoding.Default.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Encoding GetEncodingByName(string encES)
         {
             var encoding = Encoding.Default;
@@ -552,7 +538,6 @@ namespace CymeFen
             return encoding;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Encoding DetectEncoding(string strmessage, Encoding enccc)
         {
             try
@@ -573,7 +558,6 @@ namespace CymeFen
         /// The return value is always "". Results come back only through the ref parameters, and
         /// they are left unchanged when neither pattern matches.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string ParseNamePair(string val, ref string value, ref string attachmentFilename)
         {
             string empty = "";

@@ -6,7 +6,6 @@ using CymeFen;
 using Aspose.Email.Mapi;
 using Microsoft.Win32;
 using BrightIdeasSoftware;
-using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 
 namespace CymeFen
@@ -54,7 +53,6 @@ namespace CymeFen
 
 			public ExMailHeaderClass tempheader;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void AddListItem()
 			{
 				// Progress.i must lie within the bar's Minimum..Maximum, or setting Value throws.
@@ -62,7 +60,6 @@ namespace CymeFen
 				Controls.form.messageListView.AddObject(tempheader);
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void UpdateProgress()
 			{
 				Controls.form.progressBar.Value = Progress.i;
@@ -97,7 +94,6 @@ namespace CymeFen
 			Closed
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Icon GetFileIcon(string name, IconSize size, bool linkOverlay)
 		{
 			Shell32.SHFILEINFO sHFILEINFO = default(Shell32.SHFILEINFO);
@@ -120,7 +116,6 @@ namespace CymeFen
 			return icon;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Icon GetFolderIcon(IconSize size, FolderType folderType)
 		{
 			uint num = (uint)(0x100 | 0x10);

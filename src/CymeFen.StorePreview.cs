@@ -5,14 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using Aspose.Email.Mapi;
-using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace CymeFen
 {
     public partial class CymeFen : Form
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowMessage(ExMailHeaderClass exMailHeaderClass)
         {
             string szIndex = "";

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Aspose.Email;
 using Aspose.Email.Storage.Pst;
 using Aspose.Email.Mapi;
-using System.Runtime.CompilerServices;
 
 namespace CymeFen
 {
@@ -11,7 +10,6 @@ namespace CymeFen
     {
         private sealed partial class EmlxMessageBatch
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void StartMessages()
             {
                 // The extra step keeps Value within range: Value is set to a message index, and an
@@ -39,7 +37,6 @@ namespace CymeFen
             public SaveostpstOptions.EmlxFolderUpdate Folder;
             public SaveostpstOptions.ExportContext Context;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void ReportMessage()
             {
                 // Index must lie between the bar's Minimum and Maximum, otherwise setting Value
@@ -65,7 +62,6 @@ namespace CymeFen
             public SaveostpstOptions.ExportContext Context;
             public FolderInfo folderInfo;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void ShowFolder()
             {
                 this.Context.Owner.destinationLabel.Text = "";
@@ -87,7 +83,6 @@ namespace CymeFen
             public SaveostpstOptions.HtmlFolderUpdate Folder;
             public MessageInfoCollection messageInfoCollection;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void StartMessages()
             {
                 // Same plus-one bound as the other folder update, for the same reason.
@@ -111,7 +106,6 @@ namespace CymeFen
             public SaveostpstOptions.HtmlFolderUpdate Folder;
             public SaveostpstOptions.ExportContext Context;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void ReportMessage()
             {
                 // Same range rule as the other message update; the Maximum set for this folder has

@@ -6,7 +6,6 @@ using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Resources;
-using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Xml.Serialization;
@@ -16,7 +15,6 @@ namespace CymeFen
 {
 	public partial class SaveostpstOptions : Form
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ExportMailboxWork(object sender, DoWorkEventArgs e)
 		{
 			// The context is shared by the helper objects whose methods are marshalled to the UI

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
@@ -14,7 +13,6 @@ namespace CymeFen
 		/// A null string yields 0 because the NullReferenceException is caught. Any string,
 		/// including an empty one, yields its Length.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private int MeasureLength(string str)
 		{
 			int result = 0;
@@ -28,7 +26,6 @@ namespace CymeFen
 			return result;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool ByteArrayToFile(string _FileName, byte[] _ByteArray)
 		{
 			try
@@ -49,7 +46,6 @@ namespace CymeFen
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string SanitizeName(string inputString)
 		{
 			// Removes the "(MBOX)" marker and then the ".mbox" extension, each matched
@@ -59,7 +55,6 @@ namespace CymeFen
 			return inputString.Replace(".mbox", string.Empty);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void HandleNoOp(object sender, EventArgs e)
 		{
 		}
@@ -181,28 +176,24 @@ namespace CymeFen
 		/// Each format option stores its tag in exportFormat. Only the PST option enables
 		/// detailsPanel; every other format disables it.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void unlimitedRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = StringTable.LocalizedStrings.GetString(10646);
 			this.detailsPanel.Enabled = true;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void splitBySizeRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = StringTable.LocalizedStrings.GetString(11442);
 			this.detailsPanel.Enabled = false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void separateRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = StringTable.LocalizedStrings.GetString(11208);
 			this.detailsPanel.Enabled = false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void multiFolderRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			// The same "TXT" tag is also set by splitByYearRadioButton_CheckedChanged, so two
@@ -211,42 +202,36 @@ namespace CymeFen
 			this.detailsPanel.Enabled = false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void splitByDateRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = "PDF";
 			this.detailsPanel.Enabled = false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void splitByFolderRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = StringTable.LocalizedStrings.GetString(11452);
 			this.detailsPanel.Enabled = false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void splitByMonthRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = "MSGFORMAT";
 			this.detailsPanel.Enabled = false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void splitByItemsRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = "CSVMAIL";
 			this.detailsPanel.Enabled = false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void splitByYearRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
 			this.exportFormat = "TXT";
 			this.detailsPanel.Enabled = false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnSplitCheckedChanged(object sender, EventArgs e)
 		{
 			// The split size controls are usable only while splitting is checked. Both branches
@@ -267,7 +252,6 @@ namespace CymeFen
 		/// Returns the controls changed by BeginExport to their idle state and shows the note that
 		/// stopping an export is slow.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ResetExportUi()
 		{
 			this.exportProgress.Value = 0;
@@ -279,7 +263,6 @@ namespace CymeFen
 			this.statusLabel.Text = "NOTE :- To terminate export process it will take some time...Please wait";
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CloseDialog()
 		{
 			base.Close();
@@ -295,7 +278,6 @@ namespace CymeFen
 
 			public SaveostpstOptions Owner;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void BeginExport()
 			{
 				// Puts the form into its exporting state. ResetExportUi restores each of these
@@ -319,7 +301,6 @@ namespace CymeFen
 
 			public FolderInfo folderInfo;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ShowFolder()
 			{
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
@@ -344,7 +325,6 @@ namespace CymeFen
 
 			public MessageInfoCollection messageInfoCollection;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void StartMessages()
 			{
 				// Maximum is one more than the message count, so setting Value to any index from 0
@@ -379,7 +359,6 @@ namespace CymeFen
 
 			public MapiMessage message;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ReportMessage()
 			{
 				// Value must lie between the bar's Minimum and Maximum, or WinForms throws
@@ -406,7 +385,6 @@ namespace CymeFen
 
 			public FolderInfo folderInfo;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ShowFolder()
 			{
 				this.Context.Owner.destinationLabel.Text = "Extracting Messages from Folders";
@@ -422,7 +400,6 @@ namespace CymeFen
 
 			public MessageInfoCollection messageInfoCollection;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void StartMessages()
 			{
 				// Same Count + 1 rule as PstMessageBatch.StartMessages, so the bar range fits this
@@ -458,7 +435,6 @@ namespace CymeFen
 
 			public MapiMessage message;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ReportMessage()
 			{
 				this.Context.Owner.exportProgress.Value = this.Counters.Index;
@@ -481,7 +457,6 @@ namespace CymeFen
 
 			public FolderInfo folderInfo;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ShowFolder()
 			{
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
@@ -497,7 +472,6 @@ namespace CymeFen
 
 			public MessageInfoCollection messageInfoCollection;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void StartMessages()
 			{
 				// Same Count + 1 rule; every folder resets the bar's range before its
@@ -533,7 +507,6 @@ namespace CymeFen
 
 			public MapiMessage message;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ReportMessage()
 			{
 				this.Context.Owner.exportProgress.Value = this.Counters.Index;
@@ -554,7 +527,6 @@ namespace CymeFen
 
 			public FolderInfo folderInfo;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ShowFolder()
 			{
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
@@ -576,7 +548,6 @@ namespace CymeFen
 
 			public MessageInfoCollection messageInfoCollection;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void StartMessages()
 			{
 				// Unlike the other batch starters, this one only resets the range and text and
@@ -606,7 +577,6 @@ namespace CymeFen
 
 			public MapiMessage message;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ReportMessage()
 			{
 				this.Context.Owner.exportProgress.Value = this.Counters.Index;
@@ -627,7 +597,6 @@ namespace CymeFen
 
 			public FolderInfo folderInfo;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ShowFolder()
 			{
 				this.Context.Owner.statusLabel.Text = "Extracting Messages from Folders";
