@@ -60,7 +60,7 @@ namespace CymeFen
             this.navigationBar = new Guifreaks.NavigationBar.NaviBar(this.components);
             this.ContactsBand = new Guifreaks.NavigationBar.NaviBand(this.components);
             this.ContactsTree = new System.Windows.Forms.TreeView();
-            this.smallImageList = new System.Windows.Forms.ImageList(this.components);
+            this.folderImageList = new System.Windows.Forms.ImageList(this.components);
             this.AppointmentsBand = new Guifreaks.NavigationBar.NaviBand(this.components);
             this.AppointmentsTree = new System.Windows.Forms.TreeView();
             this.DefaultBand = new Guifreaks.NavigationBar.NaviBand(this.components);
@@ -81,7 +81,7 @@ namespace CymeFen
             this.fromColumn = new BrightIdeasSoftware.OLVColumn();
             this.subjectColumn = new BrightIdeasSoftware.OLVColumn();
             this.dateColumn = new BrightIdeasSoftware.OLVColumn();
-            this.largeImageList2 = new System.Windows.Forms.ImageList(this.components);
+            this.messageImageList = new System.Windows.Forms.ImageList(this.components);
             this.previewTabControl = new System.Windows.Forms.TabControl();
             this.messageTabPage = new System.Windows.Forms.TabPage();
             this.OfferBrowser = new System.Windows.Forms.WebBrowser();
@@ -432,7 +432,7 @@ namespace CymeFen
             this.ContactsTree.CheckBoxes = true;
             this.ContactsTree.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ContactsTree.ImageIndex = 0;
-            this.ContactsTree.ImageList = this.smallImageList;
+            this.ContactsTree.ImageList = this.folderImageList;
             this.ContactsTree.Location = new System.Drawing.Point(0, 0);
             this.ContactsTree.Name = "ContactsTree";
             this.ContactsTree.SelectedImageIndex = 0;
@@ -441,25 +441,25 @@ namespace CymeFen
             this.ContactsTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.ContactsTreeAfterCheck);
             this.ContactsTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.ContactsTreeAfterSelect);
             // 
-            // smallImageList
+            // folderImageList
             // 
-            this.smallImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("smallImageList.ImageStream")));
-            this.smallImageList.TransparentColor = System.Drawing.Color.Transparent;
-            this.smallImageList.Images.SetKeyName(0, "default (1).png");
-            this.smallImageList.Images.SetKeyName(1, "pst.png");
-            this.smallImageList.Images.SetKeyName(2, "blue_file.png");
-            this.smallImageList.Images.SetKeyName(3, "open.png");
-            this.smallImageList.Images.SetKeyName(4, "imap_new1.png");
-            this.smallImageList.Images.SetKeyName(5, "default (2).png");
-            this.smallImageList.Images.SetKeyName(6, "default (4).png");
-            this.smallImageList.Images.SetKeyName(7, "default (6).png");
-            this.smallImageList.Images.SetKeyName(8, "default (3).png");
-            this.smallImageList.Images.SetKeyName(9, "default5.png");
-            this.smallImageList.Images.SetKeyName(10, "imap_new2.png");
-            this.smallImageList.Images.SetKeyName(11, "imap_new3.png");
-            this.smallImageList.Images.SetKeyName(12, "imap_new4.png");
-            this.smallImageList.Images.SetKeyName(13, "formmailcenterbtnNEW.png");
-            this.smallImageList.Images.SetKeyName(14, "imap_172.png");
+            this.folderImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("folderImageList.ImageStream")));
+            this.folderImageList.TransparentColor = System.Drawing.Color.Transparent;
+            this.folderImageList.Images.SetKeyName(0, "default (1).png");
+            this.folderImageList.Images.SetKeyName(1, "pst.png");
+            this.folderImageList.Images.SetKeyName(2, "blue_file.png");
+            this.folderImageList.Images.SetKeyName(3, "open.png");
+            this.folderImageList.Images.SetKeyName(4, "imap_new1.png");
+            this.folderImageList.Images.SetKeyName(5, "default (2).png");
+            this.folderImageList.Images.SetKeyName(6, "default (4).png");
+            this.folderImageList.Images.SetKeyName(7, "default (6).png");
+            this.folderImageList.Images.SetKeyName(8, "default (3).png");
+            this.folderImageList.Images.SetKeyName(9, "default5.png");
+            this.folderImageList.Images.SetKeyName(10, "imap_new2.png");
+            this.folderImageList.Images.SetKeyName(11, "imap_new3.png");
+            this.folderImageList.Images.SetKeyName(12, "imap_new4.png");
+            this.folderImageList.Images.SetKeyName(13, "formmailcenterbtnNEW.png");
+            this.folderImageList.Images.SetKeyName(14, "imap_172.png");
             // 
             // AppointmentsBand.ClientArea
             // 
@@ -482,7 +482,7 @@ namespace CymeFen
             this.AppointmentsTree.CheckBoxes = true;
             this.AppointmentsTree.Dock = System.Windows.Forms.DockStyle.Fill;
             this.AppointmentsTree.ImageIndex = 0;
-            this.AppointmentsTree.ImageList = this.smallImageList;
+            this.AppointmentsTree.ImageList = this.folderImageList;
             this.AppointmentsTree.Location = new System.Drawing.Point(0, 0);
             this.AppointmentsTree.Name = "AppointmentsTree";
             this.AppointmentsTree.SelectedImageIndex = 0;
@@ -514,7 +514,7 @@ namespace CymeFen
             this.folderTree.CheckBoxes = true;
             this.folderTree.Dock = System.Windows.Forms.DockStyle.Fill;
             this.folderTree.ImageIndex = 0;
-            this.folderTree.ImageList = this.smallImageList;
+            this.folderTree.ImageList = this.folderImageList;
             this.folderTree.Location = new System.Drawing.Point(0, 0);
             this.folderTree.Name = "folderTree";
             this.folderTree.SelectedImageIndex = 0;
@@ -545,7 +545,7 @@ namespace CymeFen
             this.OtherTree.CheckBoxes = true;
             this.OtherTree.Dock = System.Windows.Forms.DockStyle.Fill;
             this.OtherTree.ImageIndex = 0;
-            this.OtherTree.ImageList = this.smallImageList;
+            this.OtherTree.ImageList = this.folderImageList;
             this.OtherTree.Location = new System.Drawing.Point(0, 0);
             this.OtherTree.Name = "OtherTree";
             this.OtherTree.SelectedImageIndex = 0;
@@ -575,7 +575,7 @@ namespace CymeFen
             this.CalendarTree.CheckBoxes = true;
             this.CalendarTree.Dock = System.Windows.Forms.DockStyle.Fill;
             this.CalendarTree.ImageIndex = 0;
-            this.CalendarTree.ImageList = this.smallImageList;
+            this.CalendarTree.ImageList = this.folderImageList;
             this.CalendarTree.Location = new System.Drawing.Point(0, 0);
             this.CalendarTree.Name = "CalendarTree";
             this.CalendarTree.SelectedImageIndex = 0;
@@ -606,7 +606,7 @@ namespace CymeFen
             this.MailTree.CheckBoxes = true;
             this.MailTree.Dock = System.Windows.Forms.DockStyle.Fill;
             this.MailTree.ImageIndex = 0;
-            this.MailTree.ImageList = this.smallImageList;
+            this.MailTree.ImageList = this.folderImageList;
             this.MailTree.Location = new System.Drawing.Point(0, 0);
             this.MailTree.Name = "MailTree";
             this.MailTree.SelectedImageIndex = 0;
@@ -636,7 +636,7 @@ namespace CymeFen
             this.TasksTree.CheckBoxes = true;
             this.TasksTree.Dock = System.Windows.Forms.DockStyle.Fill;
             this.TasksTree.ImageIndex = 0;
-            this.TasksTree.ImageList = this.smallImageList;
+            this.TasksTree.ImageList = this.folderImageList;
             this.TasksTree.Location = new System.Drawing.Point(0, 0);
             this.TasksTree.Name = "TasksTree";
             this.TasksTree.SelectedImageIndex = 0;
@@ -708,7 +708,7 @@ namespace CymeFen
             this.messageListView.HighlightBackgroundColor = System.Drawing.Color.Empty;
             this.messageListView.HighlightForegroundColor = System.Drawing.Color.Empty;
             this.messageListView.IncludeColumnHeadersInCopy = true;
-            this.messageListView.LargeImageList = this.largeImageList2;
+            this.messageListView.LargeImageList = this.messageImageList;
             this.messageListView.Location = new System.Drawing.Point(0, 0);
             this.messageListView.Name = "messageListView";
             this.messageListView.RowHeight = 20;
@@ -716,8 +716,8 @@ namespace CymeFen
             this.messageListView.ShowGroups = false;
             this.messageListView.ShowImagesOnSubItems = true;
             this.messageListView.Size = new System.Drawing.Size(720, 251);
-            this.messageListView.SmallImageList = this.largeImageList2;
-            this.messageListView.StateImageList = this.largeImageList2;
+            this.messageListView.SmallImageList = this.messageImageList;
+            this.messageListView.StateImageList = this.messageImageList;
             this.messageListView.TabIndex = 0;
             this.messageListView.UnfocusedSelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(192)))), ((int)(((byte)(255)))));
             this.messageListView.UnfocusedSelectedForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(128)))), ((int)(((byte)(255)))));
@@ -775,18 +775,18 @@ namespace CymeFen
             this.dateColumn.Text = "Date";
             this.dateColumn.Width = 200;
             // 
-            // largeImageList2
+            // messageImageList
             // 
-            this.largeImageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("largeImageList2.ImageStream")));
-            this.largeImageList2.TransparentColor = System.Drawing.Color.Transparent;
-            this.largeImageList2.Images.SetKeyName(0, "mailread.png");
-            this.largeImageList2.Images.SetKeyName(1, "envelope_letter_.png");
-            this.largeImageList2.Images.SetKeyName(2, "mail_attach.png");
-            this.largeImageList2.Images.SetKeyName(3, "20797634-Flag-sign-isolated-on-white-background-with-clipping-path.jpg");
-            this.largeImageList2.Images.SetKeyName(4, "w0EoN.jpg");
-            this.largeImageList2.Images.SetKeyName(5, "43464296-cute-cartoon-funny-outlined-funny-turquoise-smiling-emoticon-with-let-s-get-started-text-smil.jpg");
-            this.largeImageList2.Images.SetKeyName(6, "default_blank.PNG");
-            this.largeImageList2.Images.SetKeyName(7, "blue_file.png");
+            this.messageImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("messageImageList.ImageStream")));
+            this.messageImageList.TransparentColor = System.Drawing.Color.Transparent;
+            this.messageImageList.Images.SetKeyName(0, "mailread.png");
+            this.messageImageList.Images.SetKeyName(1, "envelope_letter_.png");
+            this.messageImageList.Images.SetKeyName(2, "mail_attach.png");
+            this.messageImageList.Images.SetKeyName(3, "20797634-Flag-sign-isolated-on-white-background-with-clipping-path.jpg");
+            this.messageImageList.Images.SetKeyName(4, "w0EoN.jpg");
+            this.messageImageList.Images.SetKeyName(5, "43464296-cute-cartoon-funny-outlined-funny-turquoise-smiling-emoticon-with-let-s-get-started-text-smil.jpg");
+            this.messageImageList.Images.SetKeyName(6, "default_blank.PNG");
+            this.messageImageList.Images.SetKeyName(7, "blue_file.png");
             // 
             // previewTabControl
             // 

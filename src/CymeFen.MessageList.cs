@@ -600,14 +600,14 @@ namespace CymeFen
         {
             ResizeListColumns(messageListView);
 
-            smallImageList2.ColorDepth = ColorDepth.Depth32Bit;
-            largeImageList.ColorDepth = ColorDepth.Depth32Bit;
-            smallImageList2.ImageSize = new Size(16, 16);
-            largeImageList.ImageSize = new Size(16, 16);
-            iconManager = new IconListManager(smallImageList2, largeImageList);
+            attachmentSmallImageList.ColorDepth = ColorDepth.Depth32Bit;
+            attachmentLargeImageList.ColorDepth = ColorDepth.Depth32Bit;
+            attachmentSmallImageList.ImageSize = new Size(16, 16);
+            attachmentLargeImageList.ImageSize = new Size(16, 16);
+            iconManager = new IconListManager(attachmentSmallImageList, attachmentLargeImageList);
 
-            attachmentListView.SmallImageList = smallImageList2;
-            attachmentListView.LargeImageList = largeImageList;
+            attachmentListView.SmallImageList = attachmentSmallImageList;
+            attachmentListView.LargeImageList = attachmentLargeImageList;
 
             StartStartupChecks();
 

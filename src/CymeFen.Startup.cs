@@ -63,8 +63,8 @@ namespace CymeFen
       this.mailboxFolderTree = new List<ExMailBoxFolderTreeClass>();
       this.mailboxDetails = new List<ExMailBoxDetailsClass>();
       this.mailHeaders = new List<ExMailHeaderClass>();
-      this.smallImageList2 = new ImageList();
-      this.largeImageList = new ImageList();
+      this.attachmentSmallImageList = new ImageList();
+      this.attachmentLargeImageList = new ImageList();
       this.tempFolderPath = "";
       this.tableColumns = new List<ExMailBoxTableColumnList>();
       this.columnTable = new Hashtable();

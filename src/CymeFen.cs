@@ -87,9 +87,9 @@ namespace CymeFen
 
         private ToolStripStatusLabel statusLabel;
 
-        private ImageList smallImageList;
+        private ImageList folderImageList;
 
-        private ImageList largeImageList2;
+        private ImageList messageImageList;
 
         private TabControl previewTabControl;
 
@@ -285,9 +285,9 @@ namespace CymeFen
 
         private static bool isConverting;
 
-        private ImageList smallImageList2;
+        private ImageList attachmentSmallImageList;
 
-        private ImageList largeImageList;
+        private ImageList attachmentLargeImageList;
 
         private IconListManager iconManager;
 
