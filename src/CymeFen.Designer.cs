@@ -85,7 +85,7 @@ namespace CymeFen
             this.previewTabControl = new System.Windows.Forms.TabControl();
             this.messageTabPage = new System.Windows.Forms.TabPage();
             this.OfferBrowser = new System.Windows.Forms.WebBrowser();
-            this.folderTabPage = new System.Windows.Forms.TabPage();
+            this.attachmentTabPage = new System.Windows.Forms.TabPage();
             this.attachmentListView = new System.Windows.Forms.ListView();
             this.folderTreePanel = new System.Windows.Forms.Panel();
             this.dateTextBox = new System.Windows.Forms.TextBox();
@@ -129,7 +129,7 @@ namespace CymeFen
             ((System.ComponentModel.ISupportInitialize)(this.messageListView)).BeginInit();
             this.previewTabControl.SuspendLayout();
             this.messageTabPage.SuspendLayout();
-            this.folderTabPage.SuspendLayout();
+            this.attachmentTabPage.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).BeginInit();
             this.SuspendLayout();
             // 
@@ -794,7 +794,7 @@ namespace CymeFen
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.previewTabControl.Controls.Add(this.messageTabPage);
-            this.previewTabControl.Controls.Add(this.folderTabPage);
+            this.previewTabControl.Controls.Add(this.attachmentTabPage);
             this.previewTabControl.Location = new System.Drawing.Point(-1, 77);
             this.previewTabControl.Name = "previewTabControl";
             this.previewTabControl.Padding = new System.Drawing.Point(12, 5);
@@ -822,16 +822,16 @@ namespace CymeFen
             this.OfferBrowser.Size = new System.Drawing.Size(709, 207);
             this.OfferBrowser.TabIndex = 2;
             // 
-            // folderTabPage
+            // attachmentTabPage
             // 
-            this.folderTabPage.Controls.Add(this.attachmentListView);
-            this.folderTabPage.Location = new System.Drawing.Point(4, 26);
-            this.folderTabPage.Name = "folderTabPage";
-            this.folderTabPage.Padding = new System.Windows.Forms.Padding(3);
-            this.folderTabPage.Size = new System.Drawing.Size(713, 211);
-            this.folderTabPage.TabIndex = 1;
-            this.folderTabPage.Text = "Attachment";
-            this.folderTabPage.UseVisualStyleBackColor = true;
+            this.attachmentTabPage.Controls.Add(this.attachmentListView);
+            this.attachmentTabPage.Location = new System.Drawing.Point(4, 26);
+            this.attachmentTabPage.Name = "attachmentTabPage";
+            this.attachmentTabPage.Padding = new System.Windows.Forms.Padding(3);
+            this.attachmentTabPage.Size = new System.Drawing.Size(713, 211);
+            this.attachmentTabPage.TabIndex = 1;
+            this.attachmentTabPage.Text = "Attachment";
+            this.attachmentTabPage.UseVisualStyleBackColor = true;
             // 
             // attachmentListView
             // 
@@ -1044,7 +1044,7 @@ namespace CymeFen
             ((System.ComponentModel.ISupportInitialize)(this.messageListView)).EndInit();
             this.previewTabControl.ResumeLayout(false);
             this.messageTabPage.ResumeLayout(false);
-            this.folderTabPage.ResumeLayout(false);
+            this.attachmentTabPage.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -95,7 +95,7 @@ namespace CymeFen
 
         private TabPage messageTabPage;
 
-        private TabPage folderTabPage;
+        private TabPage attachmentTabPage;
 
         private ToolStripButton office365Button;
 
