@@ -66,11 +66,10 @@ namespace CymeFen
                     if (itm.FullPath != null && !itm.folderInfo.ContainerClass.ToLower().Contains("ipf.note") && !itm.folderInfo.ContainerClass.ToLower().Contains("contact") && !itm.folderInfo.ContainerClass.ToLower().Contains("tasks")
                         && !itm.folderInfo.ContainerClass.ToLower().Contains("calendar") && !itm.folderInfo.ContainerClass.ToLower().Contains("appointment"))
                     {
-                        clsFolderList fl = new clsFolderList();
                         // fl is the same object as itm, not a copy. The TreeNode assignments below
                         // therefore write into the entry held in folderList, and the same object
                         // is also added to the per-kind list.
-                        fl = itm;
+                        clsFolderList fl = itm;
                         fl.FullPath = itm.FullPath;
                         string Str = itm.FullPath;
                         // This strips the mailbox path to leave the relative folder path. For
@@ -150,8 +149,7 @@ namespace CymeFen
                     // case and appends them to MailFolderList.
                     if (itm.FullPath != null && itm.folderInfo.ContainerClass.ToLower().Contains("ipf.note"))
                     {
-                        clsFolderList fl = new clsFolderList();
-                        fl = itm;
+                        clsFolderList fl = itm;
                         fl.FullPath = itm.FullPath;
                         string Str = itm.FullPath;
                         Str = Str.Replace(PrimaryOstPath, "");
@@ -207,8 +205,7 @@ namespace CymeFen
                     // class contains "contact" and appends them to ContactsFolderList.
                     if (itm.FullPath != null && itm.folderInfo.ContainerClass.ToLower().Contains("contact"))
                     {
-                        clsFolderList fl = new clsFolderList();
-                        fl = itm;
+                        clsFolderList fl = itm;
                         fl.FullPath = itm.FullPath;
                         string Str = itm.FullPath;
                         Str = Str.Replace(PrimaryOstPath, "");
@@ -267,8 +264,7 @@ namespace CymeFen
                     // container class contains "tasks" and appends them to TasksFolderList.
                     if (itm.FullPath != null && itm.folderInfo.ContainerClass.ToLower().Contains("tasks"))
                     {
-                        clsFolderList fl = new clsFolderList();
-                        fl = itm;
+                        clsFolderList fl = itm;
                         fl.FullPath = itm.FullPath;
                         string Str = itm.FullPath;
                         Str = Str.Replace(PrimaryOstPath, "");
@@ -330,8 +326,7 @@ namespace CymeFen
                     // appends them to CalendarFolderList.
                     if (itm.FullPath != null && itm.folderInfo.ContainerClass.ToLower().Contains("calendar"))
                     {
-                        clsFolderList fl = new clsFolderList();
-                        fl = itm;
+                        clsFolderList fl = itm;
                         fl.FullPath = itm.FullPath;
                         string Str = itm.FullPath;
                         Str = Str.Replace(PrimaryOstPath, "");
@@ -390,8 +385,7 @@ namespace CymeFen
                     // appends them to AppointmentsFolderList.
                     if (itm.FullPath != null && itm.folderInfo.ContainerClass.ToLower().Contains("appointment"))
                     {
-                        clsFolderList fl = new clsFolderList();
-                        fl = itm;
+                        clsFolderList fl = itm;
                         fl.FullPath = itm.FullPath;
                         string Str = itm.FullPath;
                         Str = Str.Replace(PrimaryOstPath, "");

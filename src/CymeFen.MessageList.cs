@@ -67,8 +67,7 @@ namespace CymeFen
                                 {
                                     try
                                     {
-                                        Mime messageMBOX = new Mime();
-                                        messageMBOX = Mime.Parse(post.FullName);
+                                        Mime messageMBOX = Mime.Parse(post.FullName);
                                         //get the header information
                                         clsMessageHeader tempheader = new clsMessageHeader();
 

@@ -106,8 +106,7 @@ namespace CymeFen
                         {
                             string contactstr = "";
 
-                            MapiContact mContact = new MapiContact();
-                            mContact = (MapiContact)(m_currentItem.ToMapiMessageItem());
+                            MapiContact mContact = (MapiContact)(m_currentItem.ToMapiMessageItem());
                             string vDisplayName = mContact.NameInfo.DisplayName;
                             if (!string.IsNullOrEmpty(vDisplayName))
                                 contactstr = contactstr + "<tr><td>姓名：</td><td>" + WebUtility.HtmlEncode(vDisplayName) + "</td></tr>";
@@ -340,8 +339,7 @@ namespace CymeFen
                         else if (m_currentItem.MessageClass.ToLower().Contains("appointment"))
                         {
                             string caleHtmlstr = "";
-                            MapiCalendar mCalendar = new MapiCalendar();
-                            mCalendar = (MapiCalendar)(m_currentItem.ToMapiMessageItem());
+                            MapiCalendar mCalendar = (MapiCalendar)(m_currentItem.ToMapiMessageItem());
                             DateTime startDate = mCalendar.StartDate;
                             string vStartDate = mCalendar.StartDate.ToString();
                             if (!string.IsNullOrEmpty(vStartDate))
@@ -408,8 +406,7 @@ namespace CymeFen
                         else if (m_currentItem.MessageClass.ToLower().Contains("task"))
                         {
                             string taskHtmlstr = "";
-                            MapiTask mTask = new MapiTask();
-                            mTask = (MapiTask)(m_currentItem.ToMapiMessageItem());
+                            MapiTask mTask = (MapiTask)(m_currentItem.ToMapiMessageItem());
                             DateTime startDate = mTask.StartDate;
                             string vStartDate = mTask.StartDate.ToString();
                             if (!string.IsNullOrEmpty(vStartDate))

@@ -25,8 +25,7 @@ namespace CymeFen
 
         public int Add(FolderList NewItem)
         {
-            FolderList newItem = new FolderList();
-            newItem = NewItem;
+            FolderList newItem = NewItem;
             // The passed item itself is linked in front, so its old Next link is overwritten.
             newItem.Next = Head;
             Head = newItem;

@@ -14,10 +14,6 @@ namespace CymeFen
         private readonly MimeEntity[] m_Entities;
         private readonly MimeEntity[] m_Attachments;
 
-        public Mime() : this(new MK.MimeMessage())
-        {
-        }
-
         private Mime(MK.MimeMessage message)
         {
             this.m_Message = message;

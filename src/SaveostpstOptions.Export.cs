@@ -335,11 +335,10 @@ namespace CymeFen
 													{
 														try
 														{
-															Aspose.Email.Mapi.MapiContact mapiContact = new Aspose.Email.Mapi.MapiContact();
 															// The cast throws if the item is not a contact. The
 															// empty catch then skips only this file, and the
 															// progress report below still runs.
-															mapiContact = (Aspose.Email.Mapi.MapiContact)update.message.ToMapiMessageItem();
+															Aspose.Email.Mapi.MapiContact mapiContact = (Aspose.Email.Mapi.MapiContact)update.message.ToMapiMessageItem();
 															mapiContact.Save(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(11406), Aspose.Email.Mapi.ContactSaveFormat.VCard);
 															currentItem.saved_message_count++;
 														}
@@ -351,11 +350,10 @@ namespace CymeFen
 													{
 														try
 														{
-															Aspose.Email.Mapi.MapiCalendar mapiCalendar = new Aspose.Email.Mapi.MapiCalendar();
 															// As with contacts, an item that does not convert to
 															// a calendar entry is silently not written, but it
 															// still counts toward the progress.
-															mapiCalendar = (Aspose.Email.Mapi.MapiCalendar)update.message.ToMapiMessageItem();
+															Aspose.Email.Mapi.MapiCalendar mapiCalendar = (Aspose.Email.Mapi.MapiCalendar)update.message.ToMapiMessageItem();
 															mapiCalendar.Save(folderPath + StringTable.LocalizedStrings.GetString(7040) + subject + StringTable.LocalizedStrings.GetString(11418), Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
 															currentItem.saved_message_count++;
 														}
