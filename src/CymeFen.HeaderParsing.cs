@@ -249,7 +249,6 @@ namespace CymeFen
         {
             try
             {
-                string result;
                 if (indexMap.ContainsKey(key))
                 {
                     string indexText = indexMap[key].ToString();
@@ -280,20 +279,15 @@ namespace CymeFen
                                 // The index text is returned only when a non-empty value exists at
                                 // that index. This holds whether or not the header table actually
                                 // changed.
-                                result = indexText;
-                                return result;
+                                return indexText;
                             }
-                            result = "";
-                            return result;
+                            return "";
                         }
-                        result = "";
-                        return result;
+                        return "";
                     }
-                    result = "";
-                    return result;
+                    return "";
                 }
-                result = "";
-                return result;
+                return "";
             }
             catch
             {
@@ -302,15 +296,13 @@ namespace CymeFen
         }
         private string StripNoiseCharacters(string text)
         {
-            string result = "";
             try
             {
-                result = CymeFen.ReplaceInBuilder(new StringBuilder(text, text.Length * 2), StringTable.LocalizedStrings.GetString(28612), "");
-                return result;
+                return CymeFen.ReplaceInBuilder(new StringBuilder(text, text.Length * 2), StringTable.LocalizedStrings.GetString(28612), "");
             }
             catch
             {
-                return result;
+                return "";
             }
         }
         private static string TrimTrailingChar(StringBuilder builder, char character)
@@ -324,15 +316,12 @@ namespace CymeFen
         }
         private static string TrimLeadingChar(StringBuilder builder, char character)
         {
-            string result;
             if (builder[0] == character)
             {
                 // Only one leading occurrence is dropped, and the builder itself is not modified.
-                result = builder.ToString(1, builder.Length - 1);
-                return result;
+                return builder.ToString(1, builder.Length - 1);
             }
-            result = builder.ToString();
-            return result;
+            return builder.ToString();
         }
         private static string TrimChar(StringBuilder builder, char character)
         {
@@ -369,7 +358,6 @@ namespace CymeFen
         }
         private static string FileTimeToString(string fileTimeText, string format)
         {
-            string result;
             try
             {
                 if (fileTimeText.Length > 3)
@@ -385,11 +373,9 @@ namespace CymeFen
                         // requested format.
                         dateTime = DateTime.FromFileTime(num);
                     }
-                    result = dateTime.ToString(format);
-                    return result;
+                    return dateTime.ToString(format);
                 }
-                result = "";
-                return result;
+                return "";
             }
             catch
             {
@@ -402,11 +388,9 @@ namespace CymeFen
         }
         private static string CleanTextBody(string body, string replacement)
         {
-            string result;
             if (string.IsNullOrEmpty(body))
             {
-                result = "";
-                return result;
+                return "";
             }
             bool firstKindMarked = false;
             bool secondKindMarked = false;
@@ -433,18 +417,15 @@ namespace CymeFen
             // bodies of the first kind are returned unchanged.
             if (!firstKindMarked && !body.ToLower().Contains(StringTable.LocalizedStrings.GetString(34844)) && !body.ToLower().Contains(StringTable.LocalizedStrings.GetString(34856)) && !secondKindMarked)
             {
-                result = body.Replace(StringTable.LocalizedStrings.GetString(11496), replacement).Replace(StringTable.LocalizedStrings.GetString(17340), replacement).Replace(StringTable.LocalizedStrings.GetString(28624), replacement);
-                return result;
+                return body.Replace(StringTable.LocalizedStrings.GetString(11496), replacement).Replace(StringTable.LocalizedStrings.GetString(17340), replacement).Replace(StringTable.LocalizedStrings.GetString(28624), replacement);
             }
             if (secondKindMarked)
             {
                 // For bodies of the second kind, the markup piece and the line breaks are removed
                 // outright instead of being replaced.
-                result = body.Replace(StringTable.LocalizedStrings.GetString(34868), "").Replace(StringTable.LocalizedStrings.GetString(11496), "").Replace(StringTable.LocalizedStrings.GetString(17340), "").Replace(StringTable.LocalizedStrings.GetString(28624), "");
-                return result;
+                return body.Replace(StringTable.LocalizedStrings.GetString(34868), "").Replace(StringTable.LocalizedStrings.GetString(11496), "").Replace(StringTable.LocalizedStrings.GetString(17340), "").Replace(StringTable.LocalizedStrings.GetString(28624), "");
             }
-            result = body;
-            return result;
+            return body;
         }
         private static void ExtractDelimitedValues(string source, ref StringBuilder values)
         {
@@ -522,7 +503,6 @@ namespace CymeFen
         private static uint ParseHexUInt32(string hexText)
         {
             uint num = 0u;
-            uint result;
             try
             {
                 // The hex value is parsed as a signed 32-bit number and its bytes are reversed. On
@@ -532,14 +512,12 @@ namespace CymeFen
                 byte[] bytes = BitConverter.GetBytes(num2);
                 Array.Reverse(bytes);
                 num = BitConverter.ToUInt32(bytes, 0);
-                result = num;
-                return result;
+                return num;
             }
             catch
             {
             }
-            result = num;
-            return result;
+            return num;
         }
         private byte[] GetStringBytes(string text)
         {
@@ -615,16 +593,13 @@ namespace CymeFen
         private static string DecodeMimeWord(string encodedWord)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            string result;
             if (!encodedWord.StartsWith(StringTable.LocalizedStrings.GetString(35104)))
             {
-                result = encodedWord;
-                return result;
+                return encodedWord;
             }
             if (!encodedWord.EndsWith(StringTable.LocalizedStrings.GetString(35112)))
             {
-                result = encodedWord;
-                return result;
+                return encodedWord;
             }
             // The charset name is read from index 2 up to the first separator found at or after
             // index 2; if no separator exists, IndexOf returns -1 and the negative length makes
@@ -757,8 +732,7 @@ namespace CymeFen
             System.Text.RegularExpressions.Match match = regex.Match(input);
             // Groups[1] is empty when there is no match. The pattern must define a capturing
             // group.
-            string result = match.Groups[1].ToString();
-            return result;
+            return match.Groups[1].ToString();
         }
         private static string StripRichText(string text)
         {
