@@ -210,12 +210,12 @@ namespace CymeFen
                         charset = charset.Trim();
                         if (string.IsNullOrEmpty(charset))
                         {
-                            charset = CymeFen.appDataPath;
+                            charset = CymeFen.fallbackCharset;
                         }
                     }
                     else
                     {
-                        charset = CymeFen.appDataPath;
+                        charset = CymeFen.fallbackCharset;
                         isFound = false;
                     }
                     try
@@ -227,7 +227,7 @@ namespace CymeFen
                     }
                     catch
                     {
-                        charset = CymeFen.appDataPath;
+                        charset = CymeFen.fallbackCharset;
                         isFound = false;
                     }
                     result = charset;
@@ -235,13 +235,13 @@ namespace CymeFen
                 else
                 {
                     isFound = false;
-                    result = CymeFen.appDataPath;
+                    result = CymeFen.fallbackCharset;
                 }
             }
             catch
             {
                 isFound = false;
-                result = CymeFen.appDataPath;
+                result = CymeFen.fallbackCharset;
             }
             return result;
         }

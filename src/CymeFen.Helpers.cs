@@ -19,7 +19,7 @@ namespace CymeFen
         static CymeFen()
         {
             isExporting = false;
-            appDataPath = string.Empty;
+            fallbackCharset = string.Empty;
             logFilePath = string.Empty;
             installPath = string.Empty;
             // The display name is taken from the localized string table when the type is first

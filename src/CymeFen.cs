@@ -172,10 +172,10 @@ namespace CymeFen
         private string ExportMode;
 
         /// <summary>
-        /// This path is static, like logFilePath and installPath, so it holds one value per process
-        /// instead of one per form.
+        /// The charset ExtractCharset gives when a text names none it can use (empty). Static, like
+        /// logFilePath and installPath, so it holds one value per process instead of one per form.
         /// </summary>
-        private static string appDataPath;
+        private static string fallbackCharset;
 
         private static string logFilePath;
 
