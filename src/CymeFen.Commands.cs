@@ -761,7 +761,6 @@ namespace CymeFen
         /// <summary>
         /// Remember which navigation band is active
         /// </summary>
-
         private void OnActiveBandChanged(object _SENDER, NaviBandEventArgs _EVEN)
         {
             // Stores a localized key for the active band, which OpenSaveOptions compares against
